@@ -1,0 +1,17 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Syrinex.Direct
+{
+    /// <summary>
+    /// A named property change, holding its old and current values as strings.
+    /// </summary>
+    [Serializable]
+    [XmlType(Namespace = "http://schemas.solnero.example/direct")]
+    public class AuditProperty
+    {
+        public String OldValue { get; set; }
+        public String CurrentValue { get; set; }
+        public String Name { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Syrinex.Direct
+{
+    /// <summary>
+    /// Open is the zero value, so new runs default to open.
+    /// </summary>
+    public enum CaptureRunStatus
+    {
+        Open,
+        Closed
+    }
+}

@@ -1,0 +1,13 @@
+using Syrinex.EvvaDex;
+
+namespace Syrinex.Direct
+{
+	/// <summary>
+	/// Implemented by CaptureRunInfo, whose GetCaptureRun is virtual so that derived types can load
+	/// the run lazily.
+	/// </summary>
+	interface ICaptureRunInfo
+	{
+		CaptureRun GetCaptureRun();
+	}
+}

@@ -1,0 +1,25 @@
+namespace Syrinex.Direct
+{
+    /// <summary>
+    /// Implicit numbering in listed order; add new stages at the end to keep stored values.
+    /// </summary>
+    public enum ProcessingStage
+    {
+        Initialization,
+        Client,
+        ReadyForEngine,
+        ReadyForEngineUpdate,
+        RejectedByEngine,
+        Engine,
+        ReadyForGateway,
+        Gateway,
+        ReadyForExport,
+        Exported,
+        ReadyForServerLocked,
+        ReadyForServerUpdateLocked,
+        SubmittedForApproval,
+        Extracted,
+        Imported,
+        RejectedByEngineUpdate
+    }
+}

@@ -1,0 +1,7 @@
+using System.Runtime.InteropServices;
+
+namespace Syrinex.Direct.Utility
+{
+    [ComVisible(false)]
+    public delegate void CaptureItemEventHandler(object sender, CaptureItemEventArgs e);
+}

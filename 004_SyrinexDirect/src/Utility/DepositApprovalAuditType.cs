@@ -1,0 +1,17 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Syrinex.Direct.Utility
+{
+    /// <summary>
+    /// Both bits may be set at once, Merchant|FI = 0x03.
+    /// </summary>
+    [XmlType(Namespace = "http://schemas.solnero.example/direct/util")]
+    [Flags]
+    public enum DepositApprovalAuditType
+    {
+        None = 0,
+        Merchant = 0x01,
+        FI = 0x02
+    }
+}

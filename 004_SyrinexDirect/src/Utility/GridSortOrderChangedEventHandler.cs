@@ -1,0 +1,5 @@
+namespace Syrinex.Direct.Utility
+{
+    public delegate void GridSortOrderChangedHandler(object sender, GridSortOrderChangedEventArgs args);
+    
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Syrinex.Direct.Utility
+{
+    public interface IGuidContainer
+    {
+        Guid Id { get; set; }
+    }
+}

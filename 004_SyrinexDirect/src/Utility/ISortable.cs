@@ -1,0 +1,7 @@
+namespace Syrinex.Direct.Utility
+{
+    public interface ISortable
+    {
+        string IndexName { get; }
+    }
+}

@@ -1,0 +1,7 @@
+using System.Runtime.InteropServices;
+
+namespace Syrinex.Direct.Utility
+{
+    [ComVisible(false)]
+    public delegate void ItemApprovalEventHandler(object sender, ItemApprovalEventArgs e);
+}

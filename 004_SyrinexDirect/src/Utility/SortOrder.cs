@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+namespace Syrinex.Direct.Utility
+{
+    /// <summary>
+    /// The implicit values are ASC = 0 and DESC = 1.
+    /// </summary>
+    [XmlType(Namespace = "http://schemas.solnero.example/direct/util")]
+    public enum SortOrder
+    {
+        ASC,
+        DESC
+    }
+}

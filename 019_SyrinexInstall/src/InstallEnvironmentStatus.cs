@@ -1,0 +1,12 @@
+namespace Syrinex.Install
+{
+    /// <summary>
+    /// Result of one environment test; Warning does not block installation.
+    /// </summary>
+    public enum InstallEnvironmentStatus
+    {
+        Pass = 0,
+        Warning = 1,
+        Fail = 2,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Syrinex.Install.Gui
+{
+    /// <summary>
+    /// Pending is the default (0) value.
+    /// </summary>
+    public enum InstallProgress { Pending, Installing, Completed, }
+}

@@ -1,0 +1,31 @@
+using System.Configuration;
+using System.Configuration.Provider;
+using System.Security.Permissions;
+using System.Security;
+
+namespace Syrinex.Membership.Common.Security
+{
+    public class DataAccessProviderSection : ConfigurationSection
+    {
+        public const string SectionName = "dataAccessProvider";
+
+        [ConfigurationProperty("providers")]
+        public ProviderSettingsCollection Providers
+        {
+            get { return (ProviderSettingsCollection)base["providers"]; }
+        }
+
+        [StringValidator(MinLength = 1)]
+        [ConfigurationProperty("defaultProvider", DefaultValue = "dataAccessProvider")]
+        public string DefaultProvider
+        {
+            get { return (string)base["defaultProvider"]; }
+            set { base["defaultProvider"] = value; }
+        }
+
+        public IDataAccessProvider Provider
+        {
+            get { return (IDataAccessProvider)base[DefaultProvider]; }
+        }
+    }
+}
