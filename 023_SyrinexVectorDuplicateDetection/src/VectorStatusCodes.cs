@@ -7,6 +7,11 @@ namespace Syrinex.VectorDuplicateDetection
     public enum VectorStatusCodes
     {
         Success = 0,
+        OK = Success,
+        /// <summary>
+        /// The server is maintaining its database; the item is accepted all the same.
+        /// </summary>
+        DatabaseMaintenance = 1,
         INVALID_CONTEXT = -1,
         INVALID_SERVER_NAME = -2,
         INVALID_PORT_SPEC = -3,
