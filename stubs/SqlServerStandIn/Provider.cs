@@ -1,0 +1,196 @@
+// Stand-in for SQL Server's ADO.NET provider (SQL Server does not run here): factory, connection, command, parameters,
+// transaction and data adapter of the provider that a configuration registers under the invariant name
+// "SqlServerStandIn". The commands run on the tables of Store.cs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+
+namespace SqlServerStandIn
+{
+    public sealed class SqlServerStandInFactory : DbProviderFactory
+    {
+        public static readonly SqlServerStandInFactory Instance = new SqlServerStandInFactory();
+
+        public override DbConnection CreateConnection() { return new StandInConnection(); }
+        public override DbCommand CreateCommand() { return new StandInCommand(); }
+        public override DbParameter CreateParameter() { return new StandInParameter(); }
+        public override DbDataAdapter CreateDataAdapter() { return new StandInDataAdapter(); }
+    }
+
+    /// <summary>Connects to the tables of its data source: "Data Source=name" (with "Initial Catalog" when given)
+    /// in memory, or "Data Source=file.xml" in that file.</summary>
+    public sealed class StandInConnection : DbConnection
+    {
+        private string _connectionString = string.Empty;
+        private ConnectionState _state;
+
+        internal Store Store { get; private set; }
+
+        public override string ConnectionString { get => _connectionString; set => _connectionString = value ?? string.Empty; }
+        public override string Database => Setting("Initial Catalog", "Database");
+        public override string DataSource => Setting("Data Source", "Server");
+        public override string ServerVersion => "SqlServerStandIn";
+        public override ConnectionState State => _state;
+
+        public override void Open()
+        {
+            Store = Store.For(DataSource, Database);
+            _state = ConnectionState.Open;
+        }
+
+        public override void Close() { _state = ConnectionState.Closed; }
+        public override void ChangeDatabase(string databaseName) { throw new NotSupportedException(); }
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) { return new StandInTransaction(this, isolationLevel); }
+        protected override DbCommand CreateDbCommand() { return new StandInCommand { Connection = this }; }
+
+        private string Setting(params string[] keys)
+        {
+            DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = _connectionString };
+            return keys.Select(k => builder.TryGetValue(k, out object v) ? v.ToString() : null).FirstOrDefault(v => v != null) ?? string.Empty;
+        }
+    }
+
+    /// <summary>A snapshot of the tables taken at the start; Rollback (or Dispose before Commit) puts it back.</summary>
+    public sealed class StandInTransaction : DbTransaction
+    {
+        private readonly StandInConnection _connection;
+        private readonly IsolationLevel _isolationLevel;
+        private readonly DataSet _snapshot;
+        private bool _done;
+
+        internal StandInTransaction(StandInConnection connection, IsolationLevel isolationLevel)
+        {
+            if (connection.State != ConnectionState.Open)
+                throw new InvalidOperationException("The connection is not open.");
+            _connection = connection;
+            _isolationLevel = isolationLevel;
+            lock (connection.Store)
+                _snapshot = connection.Store.Data.Copy();
+        }
+
+        public override IsolationLevel IsolationLevel => _isolationLevel;
+        protected override DbConnection DbConnection => _connection;
+
+        public override void Commit()
+        {
+            _done = true;
+            lock (_connection.Store)
+                _connection.Store.Save();
+        }
+
+        public override void Rollback()
+        {
+            if (!_done)
+                lock (_connection.Store)
+                    _connection.Store.Data = _snapshot;
+            _done = true;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                Rollback();
+            base.Dispose(disposing);
+        }
+    }
+
+    public sealed class StandInCommand : DbCommand
+    {
+        private readonly StandInParameterCollection _parameters = new StandInParameterCollection();
+
+        public override string CommandText { get; set; }
+        public override int CommandTimeout { get; set; } = 30;
+        public override CommandType CommandType { get; set; } = CommandType.Text;
+        public override UpdateRowSource UpdatedRowSource { get; set; }
+        public override bool DesignTimeVisible { get; set; }
+        protected override DbConnection DbConnection { get; set; }
+        protected override DbTransaction DbTransaction { get; set; }
+        protected override DbParameterCollection DbParameterCollection => _parameters;
+
+        public override void Cancel() { }
+        public override void Prepare() { }
+        protected override DbParameter CreateDbParameter() { return new StandInParameter(); }
+
+        public override int ExecuteNonQuery() { return Execute(out _); }
+
+        public override object ExecuteScalar()
+        {
+            Execute(out DataTable result);
+            return result.Rows.Count > 0 && result.Columns.Count > 0 ? result.Rows[0][0] : null;
+        }
+
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
+        {
+            Execute(out DataTable result);
+            // The reader holds its rows itself, so a connection it should close is closed now.
+            if ((behavior & CommandBehavior.CloseConnection) != 0)
+                Connection.Close();
+            return new DataTableReader(result);
+        }
+
+        private int Execute(out DataTable result)
+        {
+            StandInConnection connection = Connection as StandInConnection;
+            if (connection == null || connection.State != ConnectionState.Open)
+                throw new InvalidOperationException("The command needs an open SqlServerStandIn connection.");
+            if (CommandType != CommandType.StoredProcedure)
+                throw new NotSupportedException("SqlServerStandIn runs stored procedures only: " + CommandText);
+            return connection.Store.Run(CommandText, _parameters.Items, Transaction != null, out result);
+        }
+    }
+
+    public sealed class StandInParameter : DbParameter
+    {
+        public override DbType DbType { get; set; } = DbType.String;
+        public override ParameterDirection Direction { get; set; } = ParameterDirection.Input;
+        public override bool IsNullable { get; set; }
+        public override string ParameterName { get; set; } = string.Empty;
+        public override int Size { get; set; }
+        public override string SourceColumn { get; set; } = string.Empty;
+        public override bool SourceColumnNullMapping { get; set; }
+        public override DataRowVersion SourceVersion { get; set; } = DataRowVersion.Current;
+        public override object Value { get; set; }
+        public override void ResetDbType() { DbType = DbType.String; }
+    }
+
+    public sealed class StandInParameterCollection : DbParameterCollection
+    {
+        internal readonly List<DbParameter> Items = new List<DbParameter>();
+
+        public override int Count => Items.Count;
+        public override object SyncRoot => Items;
+        public override bool IsFixedSize => false;
+        public override bool IsReadOnly => false;
+        public override bool IsSynchronized => false;
+        public override int Add(object value) { Items.Add((DbParameter)value); return Items.Count - 1; }
+        public override void AddRange(Array values) { Items.AddRange(values.Cast<DbParameter>()); }
+        public override void Clear() { Items.Clear(); }
+        public override bool Contains(object value) { return Items.Contains(value); }
+        public override bool Contains(string value) { return IndexOf(value) >= 0; }
+        public override void CopyTo(Array array, int index) { ((ICollection)Items).CopyTo(array, index); }
+        public override IEnumerator GetEnumerator() { return Items.GetEnumerator(); }
+        public override int IndexOf(object value) { return Items.IndexOf((DbParameter)value); }
+        public override int IndexOf(string parameterName) { return Items.FindIndex(p => string.Equals(p.ParameterName, parameterName, StringComparison.OrdinalIgnoreCase)); }
+        public override void Insert(int index, object value) { Items.Insert(index, (DbParameter)value); }
+        public override void Remove(object value) { Items.Remove((DbParameter)value); }
+        public override void RemoveAt(int index) { Items.RemoveAt(index); }
+        public override void RemoveAt(string parameterName) { Items.RemoveAt(Find(parameterName)); }
+        protected override DbParameter GetParameter(int index) { return Items[index]; }
+        protected override DbParameter GetParameter(string parameterName) { return Items[Find(parameterName)]; }
+        protected override void SetParameter(int index, DbParameter value) { Items[index] = value; }
+        protected override void SetParameter(string parameterName, DbParameter value) { Items[Find(parameterName)] = value; }
+
+        private int Find(string parameterName)
+        {
+            int index = IndexOf(parameterName);
+            if (index < 0)
+                throw new IndexOutOfRangeException("No parameter named " + parameterName + ".");
+            return index;
+        }
+    }
+
+    public sealed class StandInDataAdapter : DbDataAdapter { }
+}
