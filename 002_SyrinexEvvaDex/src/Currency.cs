@@ -399,9 +399,9 @@ namespace Syrinex.EvvaDex
             else
             {
                 CultureInfo formatCulture = null;
-                if (!string.IsNullOrEmpty(_cultureName))
+                if (_currentCulture != null)
                 {
-                    formatCulture = new CultureInfo(_cultureName);
+                    formatCulture = _currentCulture;
                 }
                 else
                 {

@@ -250,14 +250,14 @@ namespace Syrinex.EvvaDex
                 {
                     if ((((allowedCharList & AsciiCharGroup.Numeric) == AsciiCharGroup.Numeric)))
                     {
-                        inChar = OwaspHelper.Default.AsciiTable[kch];
+                        inChar = kch < OwaspHelper.Default.AsciiTable.Length ? OwaspHelper.Default.AsciiTable[kch] : ch;
                     }
                 }
                 else if (char.IsLetter(ch))
                 {
                     if ((((allowedCharList & AsciiCharGroup.Alpha) == AsciiCharGroup.Alpha)))
                     {
-                        inChar = OwaspHelper.Default.AsciiTable[kch];
+                        inChar = kch < OwaspHelper.Default.AsciiTable.Length ? OwaspHelper.Default.AsciiTable[kch] : ch;
                     }
                 }
                 else

@@ -90,10 +90,11 @@ namespace Syrinex.EvvaDex
             // inner dictionary element.
             r.Read();
             r.MoveToContent();
-            // An empty dictionary element means no items, and the method returns with the reader
-            // still on it.
+            // An empty dictionary element means no items; it and the outer element are read past.
             if (r.IsEmptyElement)
             {
+                r.Read();
+                r.ReadEndElement();
                 return;
             }
             // This start element is matched by name only, without the namespace, unlike the item
@@ -114,6 +115,8 @@ namespace Syrinex.EvvaDex
                 // read.
                 this.Add(key, val);
             }
+            r.ReadEndElement();
+            // Closes the serializer's outer element too, so the members after it are read.
             r.ReadEndElement();
         }
 

@@ -19,12 +19,14 @@ namespace Syrinex.EvvaDex
         public XmlAttribute[] ExtendedAttributes
         {
             get { return this._extendedAttributes; }
+            set { this._extendedAttributes = value; }
         }
 
         [XmlAnyElement]
         public XmlElement[] ExtendedElements
         {
             get { return this._extendedElements; }
+            set { this._extendedElements = value; }
         }
 
         /// <summary>

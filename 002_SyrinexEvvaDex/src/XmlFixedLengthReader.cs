@@ -132,12 +132,12 @@ namespace Syrinex.EvvaDex {
             {
                 if (_parseChunk != null && _parseChunk.Length > 0)
                 {
-                    return true;
+                    return false;
                 }
                 else
                 {
                     int next = _reader.Peek();
-                    return (next != -1);
+                    return (next == -1);
                 }
             }
         }

@@ -11,6 +11,11 @@ namespace SolneRo
     Unknown = 0,
 
     /// <summary>
+    /// The image names no side; this is the side an image has until its description gives one.
+    /// </summary>
+    Unspecified = Unknown,
+
+    /// <summary>
     /// This image is of the front of an item.
     /// </summary>
     Front = 1,

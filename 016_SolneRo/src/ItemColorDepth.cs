@@ -18,7 +18,17 @@ namespace SolneRo
 		/// <summary>
 		/// 256 Shades of gray.
 		/// </summary>
-    Grayscale = 0x002
+    Grayscale = 0x002,
+
+		/// <summary>
+		/// Full color.
+		/// </summary>
+    Color = 0x004,
+
+		/// <summary>
+		/// The depth is chosen at capture.
+		/// </summary>
+    Auto = 0x008
 	}
 
 	#endregion

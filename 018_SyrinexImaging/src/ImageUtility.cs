@@ -180,11 +180,11 @@ namespace Syrinex.Imaging
 
 				for (int y = 0; y < b.Height; ++y)
 				{
-					for (int x = 0; x < nWidth; ++x)
+					for (int x = 0; x < nWidth; x += 3)
 					{
 
-						p[0] = (byte)((p[0] + p[1] + p[2]) / 3);
-						++p;
+						p[0] = p[1] = p[2] = (byte)((p[0] + p[1] + p[2]) / 3);
+						p += 3;
 					}
 					p += nOffset;
 				}
@@ -553,22 +553,19 @@ namespace Syrinex.Imaging
 				}
 			}
 
-			// Only images that were originally 1bpp are inverted, to suit the MINISWHITE encoding.
-			// The bits made by convertToBitonal are left as they are.
-			if (img.PixelFormat == PixelFormat.Format1bppIndexed)
+			// GDI+ 1bpp bits, whether from the image or from convertToBitonal, are 1 for white,
+			// so all are inverted to suit the MINISWHITE encoding.
+			for (int i = 0; i < bytes.Length; i++)
 			{
-				for (int i = 0; i < bytes.Length; i++)
-				{
-					bytes[i] = (byte)~bytes[i];
-				}
+				bytes[i] = (byte)~bytes[i];
 			}
 
 			return bytes;
 		}
 
 		/// <summary>
-		/// Thresholds on the sum of three bytes from each 32bpp pixel. Sums above 500 set the bit.
-		/// For example, three bytes of 200 give 600, which sets it.
+		/// Thresholds on the sum of the blue, green and red bytes of each 32bpp pixel. Sums above
+		/// 500 set the bit. For example, three bytes of 200 give 600, which sets it.
 		/// </summary>
 		private static Bitmap convertToBitonal(Bitmap original)
 		{
@@ -606,7 +603,7 @@ namespace Syrinex.Imaging
 				for (int pixel = 0; pixel < width; pixel++)
 				{
 					// Compute pixel brightness (i.e. total of Red, Green, and Blue values)
-					pixelTotal = sourceBuffer[sourceIndex + 1] + sourceBuffer[sourceIndex + 2] + sourceBuffer[sourceIndex + 3];
+					pixelTotal = sourceBuffer[sourceIndex] + sourceBuffer[sourceIndex + 1] + sourceBuffer[sourceIndex + 2];
 
 					if (pixelTotal > threshold)
 						destinationValue += (byte)pixelValue;
