@@ -260,14 +260,14 @@ namespace Syrinex.Capture
 			else
 				dupDirectory = Config.DataDirectory;
 
-			string[] strSplitFilePath = dupDirectory.Split(new Char[] { '\\' });
+			string[] strSplitFilePath = dupDirectory.Split(new Char[] { '\\', '/' });
 			int nStringElements = 0;
 			nStringElements = strSplitFilePath.GetLength(0);
-			// Keeps only the last two path segments, joined by a backslash: for
+			// Keeps only the last two path segments, joined by the separator: for
 			// "C:\\data\\lane1\\items\\" the split ends with an empty element, so this yields
 			// "lane1\\items". A directory with fewer than three segments makes the index negative
 			// and throws.
-			dupDirectory = strSplitFilePath[nStringElements - 3] + "\\" + strSplitFilePath[nStringElements - 2];
+			dupDirectory = Path.Combine(strSplitFilePath[nStringElements - 3], strSplitFilePath[nStringElements - 2]);
 
 			// Make call to Interop Duplicate Checker implementation
 			bool res = _dc.Search(micr);

@@ -295,8 +295,11 @@ namespace Syrinex.Capture
         Other,
         NotImplemented,
         CoverClosed,
-        SocketError
-
+        SocketError,
+        ErrorRegistration,
+        // Names that callers use for existing codes
+        DeviceDoc = HasPaper,
+        DeviceError = Other
     }
 
     #endregion
@@ -306,6 +309,7 @@ namespace Syrinex.Capture
     public delegate void UserItemCaptureEvent(object sender, XCaptureItemEventArgs e);
     public delegate void UserCaptureExceptionEvent(object sender, XCaptureExceptionEventArgs e);
     public delegate void UserCaptureEvent(object sender, EventArgs e);
+    public delegate void BeforeProcessNewXCaptureItem(object sender, XCaptureItemEventArgs e);
     /// <summary>
     /// The delegates from here on have native-style signatures. Keep each delegate instance
     /// referenced for as long as native code may call it, or the garbage collector can collect it

@@ -318,7 +318,7 @@ namespace Syrinex.Capture.Utility
 
                 _historyFiles[fileID].Close();
 
-                _historyFiles[fileID] = new FileStream(_historyPath + "\\" + HISTORY_FILES[fileID], FileMode.Truncate, FileAccess.ReadWrite);
+                _historyFiles[fileID] = new FileStream(Path.Combine(_historyPath, HISTORY_FILES[fileID]), FileMode.Truncate, FileAccess.ReadWrite);
 
                 DupTrace.TraceStop("ResetFile()");
             }
