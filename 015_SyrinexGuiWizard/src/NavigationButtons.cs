@@ -14,5 +14,7 @@ namespace Syrinex.Gui.Wizard
         Previous,
         StartOver,
         Save,
+        Back,
+        Cancel,
     }
 }

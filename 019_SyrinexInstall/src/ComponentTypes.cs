@@ -11,6 +11,12 @@ namespace Syrinex.Install
         Data = 3,
         Reporting = 4,
         Hotfix = 5,
-        Zip = 6
+        Zip = 6,
+        GCWS = 7,
+        Porting = 8,
+        DatabaseChangeDeployment = 9,
+        Logging = 10,
+        NodeController = 11,
+        Sql = Data
     }
 }

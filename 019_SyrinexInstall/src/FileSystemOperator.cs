@@ -319,7 +319,7 @@ namespace Syrinex.Install
                     new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
 
                 // Create new entry for file (replaces entry for existing files)
-                zipFile.UpdateEntry(fileInfo.Name, archivePath, fileStream);
+                zipFile.UpdateEntry(Path.Combine(archivePath ?? string.Empty, fileInfo.Name), fileStream);
                 return true;
             }
             catch (Exception ex)
@@ -380,7 +380,7 @@ namespace Syrinex.Install
                         new FileStream(replaceZipFile.FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
 
                     // Create new entry for file (replaces entry for existing files)
-                    zipFile.UpdateEntry(replaceZipFile.ArchiveFileName, replaceZipFile.ArchivePath, fileStream);
+                    zipFile.UpdateEntry(Path.Combine(replaceZipFile.ArchivePath ?? string.Empty, replaceZipFile.ArchiveFileName), fileStream);
                     return true;
                 }
                 else

@@ -9,6 +9,8 @@ namespace Syrinex.Install
         ReleasePath = 1,
         AppDataFolder = 2,
 		ShowValidateAfterInstall = 3,
-        ShowSignAfterInstall = 4
+        ShowSignAfterInstall = 4,
+        ShowManifestSigning = 5,
+        ShowValidationUtility = 6
     }
 }

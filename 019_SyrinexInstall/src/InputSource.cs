@@ -237,7 +237,7 @@ namespace Syrinex.Install
         }
         private ConfigurationSection GetConfigSection(InputType type, string section, FileInfo fileInfo)
         {
-            Configuration config = null;
+            System.Configuration.Configuration config = null;
             try
             {
                 switch (type)
@@ -482,17 +482,17 @@ namespace Syrinex.Install
             // XPath step then fails instead.
             return string.Empty;
         }
-        private Configuration GetWebConfig(FileInfo fileInfo)
+        private System.Configuration.Configuration GetWebConfig(FileInfo fileInfo)
         {
             // The file's folder is mapped as the site root "/" so the web.config there is opened
             // as that application's configuration.
             var virt = new VirtualDirectoryMapping(fileInfo.DirectoryName, true);
             var wcfm = new WebConfigurationFileMap();
             wcfm.VirtualDirectories.Add("/", virt);
-            Configuration webConfig = WebConfigurationManager.OpenMappedWebConfiguration(wcfm, "/");
+            System.Configuration.Configuration webConfig = WebConfigurationManager.OpenMappedWebConfiguration(wcfm, "/");
             return webConfig;
         }
-        private Configuration GetAppConfig(FileInfo fileInfo)
+        private System.Configuration.Configuration GetAppConfig(FileInfo fileInfo)
         {
             string path = fileInfo.FullName;
             // OpenExeConfiguration expects the executable path and adds ".config" itself. For
@@ -508,7 +508,7 @@ namespace Syrinex.Install
                 }
             }
 
-            Configuration config = ConfigurationManager.OpenExeConfiguration(fileInfo.FullName);
+            System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(fileInfo.FullName);
             return config;
         }
 

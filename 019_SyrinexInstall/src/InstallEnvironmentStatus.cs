@@ -8,5 +8,8 @@ namespace Syrinex.Install
         Pass = 0,
         Warning = 1,
         Fail = 2,
+        Okay = Pass,
+        Passed = Pass,
+        True = Pass,
     }
 }

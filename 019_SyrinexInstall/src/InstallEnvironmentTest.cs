@@ -11,6 +11,9 @@ namespace Syrinex.Install
         IISSupported = 3,
         DotNetFrameworkVersion35Supported = 4,
         DotNetFrameworkVersion40Supported = 5,
-        DotNetFrameworkVersion47Supported = 6
+        DotNetFrameworkVersion47Supported = 6,
+        NetFramework = 7,
+        MasterServer = 8,
+        ReportServerURL = 9
     }
 }

@@ -9,5 +9,7 @@ namespace Syrinex.Install
         Failed = 1,
         Warning = 2,
         RebootRequired = 3,
+        Skipped = 4,
+        Successful = Success,
     }
 }

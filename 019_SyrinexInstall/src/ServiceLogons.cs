@@ -8,5 +8,6 @@ namespace Syrinex.Install
         LocalSystem = 0,
         LocalService = 1,
         NetworkService = 2,
+        Specific_User = 3,
     }
 }

@@ -291,11 +291,11 @@ namespace Syrinex.Install.Msi
                 {
                     foreach (string productSubKeyName in productKey.GetSubKeyNames())
                     {
-                        if (productSubKeyName == compressedProductCode)
+                        if (string.Equals(productSubKeyName, compressedProductCode, StringComparison.OrdinalIgnoreCase))
                         {
                             // S-1-5-18 is the LocalSystem SID, under which machine-wide installs
                             // are recorded.
-                            if (subKeyName == "S-1-5-18")
+                            if (string.Equals(subKeyName, "S-1-5-18", StringComparison.OrdinalIgnoreCase))
                             {
                                 isSystem = true;
                             }
