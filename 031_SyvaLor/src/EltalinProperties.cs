@@ -1,3 +1,5 @@
+using SyvaLor.Log;
+
 namespace SyvaLor
 {
     public static class EltalinProperties

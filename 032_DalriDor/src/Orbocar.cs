@@ -220,105 +220,6 @@ namespace DalriDor
             return rc;
         }
 
-        #region Allocation and Population
-
-        /// <summary>
-        /// Frees only the window block allocated with AllocHGlobal in GetRecodoc or
-        /// GetRecodoc_with_Wins. A recodoc built elsewhere must not be passed here.
-        /// </summary>
-        protected static void FreeRecodoc(s_recodoc recodoc)
-        {
-            Marshal.FreeHGlobal(recodoc.win);
-        }
-
-        /// <summary>
-        /// Builds a recodoc with one default window. The caller owns the unmanaged win block and
-        /// must release it with FreeRecodoc.
-        /// </summary>
-        protected static DalriDor.Results.s_recodoc GetRecodoc(string imgName, byte[] imgBuf, Int32 imgLen)
-        {
-            s_recodoc recodoc = new s_recodoc();
-            recodoc.imglen = (UInt32)imgLen;
-            recodoc.docname = imgName;
-            recodoc.dpi = 200;
-            recodoc.nrows = 0;
-            recodoc.ncols = 0;
-            recodoc.doctype = 3;
-            recodoc.docalign = 9;
-            recodoc.imgorient = 1;
-            recodoc.imgformat = 2;
-            recodoc.flags = 0;
-            recodoc.num_wins = 1;
-            DalriDor.Results.s_recowin dummyWin = GetRecoWin();
-            // The window is copied into unmanaged memory because the struct stores it as a raw
-            // pointer.
-            recodoc.win = Marshal.AllocHGlobal(Marshal.SizeOf(dummyWin));
-            Marshal.StructureToPtr(dummyWin, recodoc.win, false);
-            // The image bytes are carried as a string decoded with the system ANSI code page, so
-            // the marshalled bytes depend on that code page.
-            recodoc.img = Encoding.Default.GetString(imgBuf);
-
-            recodoc.fmask = "";
-            return recodoc;
-        }
-
-        /// <summary>
-        /// Like GetRecodoc, but copies num_wins caller windows into one contiguous unmanaged block.
-        /// wins must hold at least num_wins entries.
-        /// </summary>
-        protected static DalriDor.Results.s_recodoc GetRecodoc_with_Wins(string imgName, byte[] imgBuf, Int32 imgLen, UInt16 num_wins, s_recowin[] wins, UInt16 recodoc_flags)
-        {
-            s_recodoc recodoc = new s_recodoc();
-            recodoc.imglen = (UInt32)imgLen;
-            recodoc.docname = imgName;
-            recodoc.dpi = 200;
-            recodoc.nrows = 0;
-            recodoc.ncols = 0;
-            recodoc.doctype = 3;
-            recodoc.docalign = 9;
-            recodoc.imgorient = 1;
-            recodoc.imgformat = 2;
-            recodoc.flags = recodoc_flags;
-            recodoc.num_wins = num_wins;
-
-            s_recowin lwin = new s_recowin();
-            s_recowin[] lwins = new s_recowin[num_wins];
-
-            for(int i = 0; i  < num_wins; i++)
-            {
-                lwins[i] = wins[i];
-            }
-
-             // The windows are laid out back to back, each Marshal.SizeOf(s_recowin) bytes apart.
-             // For example, 3 windows of 40 bytes take 120 bytes, at offsets 0, 40 and 80.
-             recodoc.win = Marshal.AllocHGlobal((int)num_wins * Marshal.SizeOf(lwin));
-            for (int i = 0; i < num_wins; i++)
-            {
-                Marshal.StructureToPtr(lwins[i], IntPtr.Add(recodoc.win, i * Marshal.SizeOf(lwin)), false);
-            }
-            recodoc.img = Encoding.Default.GetString(imgBuf);
-
-            recodoc.fmask = "";
-            return recodoc;
-        }
-
-        protected static DalriDor.Results.s_recowin GetRecoWin()
-        {
-            return new DalriDor.Results.s_recowin
-            {
-                origin = 3,
-                start_pixel = 0,
-                num_pixels = 0,
-                start_scan = 0,
-                num_scans = 1,
-                orient = 1,
-                reference = "",
-                wintype = 13,
-                winflags = 0
-            };
-        }
-
-        #endregion Allocation and Population
 
         protected int SetRecodoc(s_recodoc recodoc, Int32 mode)
         {
@@ -332,58 +233,6 @@ namespace DalriDor
             return 0;
         }
 
-        protected static string GetFunctionNameByCode(MultiResultFunctions multiResultFunctions)
-        {
-            string str = string.Empty;
-            switch (multiResultFunctions)
-            {
-
-                case MultiResultFunctions.IcrRecv:
-                    str = "orbocar_icr_recv";
-                    break;
-                case MultiResultFunctions.PPayRecv:
-                    str = "orbocar_ppay_recv";
-                    break;
-                case MultiResultFunctions.AiqaAdv:
-                    str = "orbocar_aiqa_adv_multi_recv";
-                    break;
-                case MultiResultFunctions.AdvRecv:
-                    str = "orbocar_adv_recv";
-                    break;
-                case MultiResultFunctions.AiqaRecv:
-                    str = "orbocar_aiqa_multi_recv";
-                    break;
-                case MultiResultFunctions.OfflineApexAiqaAdvRecv:
-                    str = "orbocar_aiqa_adv_offline_apex_multi_recv";
-                    break;
-                case MultiResultFunctions.OfflineApexAdvRecv:
-                    str = "orbocar_adv_offline_apex_multi_recv";
-                    break;
-                case MultiResultFunctions.OfflineApexAiqaRecv:
-                    str = "orbocar_aiqa_offline_apex_multi_recv";
-                    break;
-                case MultiResultFunctions.OfflineApexPPayRecv:
-                    str = "orbocar_offline_apex_ppay_recv";
-                    break;
-                case MultiResultFunctions.OfflineApexMicrMatch:
-                    str = "orbocar_apex_micr_match_recv";
-                    break;
-                case MultiResultFunctions.AdvMultiRecv:
-                    str = "orbocar_adv_multi_recv";
-                    break;
-                case MultiResultFunctions.Orbocar_adv_micr:
-                    str = "orbocar_adv_micr";
-                    break;
-
-                default:
-                    {
-                        throw new EltalinCarException(string.Format("Orbocar::GetFunctionNameByCode, multiResultFunctions = {0}", (int)multiResultFunctions));
-                    }
-
-            }
-
-            return str;
-        }
 
         #region Function CALLS
         /// <summary>
@@ -477,23 +326,6 @@ namespace DalriDor
             return 251;
         }
 
-        public static s_ppay_params SetPPayParams(string imgName, byte[] imgBuf, Int32 imgLen, string issuedName, string scanner )
-        {
-
-            s_ppay_params ppay_params = new s_ppay_params();
-            ppay_params.batch_id = "";
-            ppay_params.docname = imgName;
-            ppay_params.doctype = 0;
-
-            ppay_params.flags = (uint)ppay_flags.ORB_PPAY_FLAGS_NONE;
-            ppay_params.img = Encoding.Default.GetString(imgBuf);
-            ppay_params.imglen = (UInt32)imgLen;
-            ppay_params.issued_name = issuedName;
-            ppay_params.scan_name = scanner;
-            ppay_params.thresh = 100;
-
-            return ppay_params;
-        }
 
         public static void SetSaveXml(string path, bool ToSave)
         {
@@ -1558,73 +1390,6 @@ namespace DalriDor
             return 0;
         }
 
-        internal static void Convert_s_aiqa_field_cnfg(s_aiqa_field_cnfg from, inner_s_aiqa_field_cnfg to)
-        {
-            // The interop type exposes its array as separate fields named detectors_buf0,
-            // detectors_buf1 and so on, found by reflection. One field must exist for every
-            // element of from.detectors_buf.
-            for (int i = 0; i < from.detectors_buf.Length; i++)
-            {
-                to.GetType().GetField("detectors_buf" + i.ToString()).SetValue(to, from.detectors_buf[i]);
-            }
-            to.field_type = from.field_type;
-            to.flags = from.flags;
-            to.high_amount_threshold = from.high_amount_threshold;
-            to.micr_exp = from.micr_exp;
-            to.num_active_detectors = from.num_active_detectors;
-            to.perf_mode = from.perf_mode;
-            to.reserved = from.reserved;
-        }
-
-        internal static void Convert_s_aiqa_field_cnfg(inner_s_aiqa_field_cnfg from, s_aiqa_field_cnfg to)
-        {
-            for (int i = 0; i < to.detectors_buf.Length; i++)
-            {
-                to.detectors_buf[i] = (s_aiqa_detector_cnfg)from.GetType().GetField("detectors_buf" + i.ToString()).GetValue(from);
-            }
-            to.field_type = from.field_type;
-            to.flags = from.flags;
-            to.high_amount_threshold = from.high_amount_threshold;
-            to.micr_exp = from.micr_exp;
-            to.num_active_detectors = from.num_active_detectors;
-            to.perf_mode = from.perf_mode;
-            to.reserved = from.reserved;
-        }
-
-        internal static void Convert_s_aiqadoc_cnfg(s_aiqadoc_cnfg from, inner_s_aiqadoc_cnfg to)
-        {
-            for (int i = 0; i < from.fields_buf.Length; i++)
-            {
-                // The nested interop struct is taken by reflection from fields_buf0, fields_buf1
-                // and so on, and filled in place. The fields_bufN members must be reference types
-                // for the change to stick.
-                var field = to.GetType().GetField("fields_buf" + i.ToString());
-                var fields_buf = field.GetValue(to);                
-                Convert_s_aiqa_field_cnfg(from.fields_buf[i], (inner_s_aiqa_field_cnfg)fields_buf);
-            }
-            to.doctype = from.doctype;
-            to.flags = from.flags;
-            to.iqa_field_mask = from.iqa_field_mask;
-            to.iqa_mode = from.iqa_mode;
-            to.iqa_reco_disabled_mask = from.iqa_reco_disabled_mask;
-            to.reserved = from.reserved;
-        }
-
-        internal static void Convert_s_aiqadoc_cnfg(inner_s_aiqadoc_cnfg from, s_aiqadoc_cnfg to)
-        {
-            for (int i = 0; i < to.fields_buf.Length; i++)
-            {
-                // The reverse copy uses the same fields_bufN naming, bounded by the length of the
-                // public array.
-                Convert_s_aiqa_field_cnfg((inner_s_aiqa_field_cnfg)from.GetType().GetField("fields_buf" + i.ToString()).GetValue(from), to.fields_buf[i]);
-            }
-            to.doctype = from.doctype;
-            to.flags = from.flags;
-            to.iqa_field_mask = from.iqa_field_mask;
-            to.iqa_mode = from.iqa_mode;
-            to.iqa_reco_disabled_mask = from.iqa_reco_disabled_mask;
-            to.reserved = from.reserved;
-        }
 
         public int orbocar_aiqa_send_with_micr(IntPtr fd, string docName, byte[] p_img,
             int imglen, string micr, string scanName, string reference,

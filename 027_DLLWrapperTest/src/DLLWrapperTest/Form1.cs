@@ -1167,19 +1167,19 @@ namespace DLLWrapperTest
             {
                 case (int)eRecvFunctionName.orbocar_adv_multi_recv:
                     {
-                        return MultiResultFunctions.adv_multi_recv;
+                        return MultiResultFunctions.AdvMultiRecv;
                     }//case orbocar_adv_multi_recv
                 case (int)eRecvFunctionName.orbocar_aiqa_adv_multi_recv:
                     {
-                        return MultiResultFunctions.aiqa_adv_multi_recv;
+                        return MultiResultFunctions.AiqaAdv;
                     } //case orbocar_aiqa_adv_multi_recv
                 case (int)eRecvFunctionName.orbocar_aiqa_multi_recv:
                     {
-                        return MultiResultFunctions.aiqa_multi_recv;
+                        return MultiResultFunctions.AiqaRecv;
                     } //case orbocar_aiqa_multi_recv
                 case (int)eRecvFunctionName.PPay_recv:
                     {
-                        return MultiResultFunctions.PPay_adv_multi_recv;
+                        return MultiResultFunctions.PPayRecv;
                     } //case PPay_recv
                 default:
                     {
@@ -2062,15 +2062,15 @@ namespace DLLWrapperTest
         private static IqaField GetIqaFieldByListBoxIndex(uint index)
         {
             // The order here must match the item order of checkedListBoxIQUAFields.
-            IqaField[] iqaFieldList = { IqaField.IQA_CAR,  IqaField.IQA_LAR,  IqaField.IQA_MICR, IqaField.IQA_PAYEE, 
-                                        IqaField.IQA_PAYER, IqaField.IQA_SIGNTURE, IqaField.IQA_DOCUMENT, IqaField.IQA_DATE, 
-                                        IqaField.IQA_REAR_ENDORSEMENT };
+            IqaField[] iqaFieldList = { IqaField.IqFieldCar,  IqaField.IqFieldLar,  IqaField.IqFieldMicr, IqaField.IqFieldPayee, 
+                                        IqaField.IqFieldPayer, IqaField.IqFieldSignature, IqaField.IqDocument, IqaField.IqFieldDate, 
+                                        IqaField.IqFieldRearEndorsement };
             // Indices 0 to 8 map in the same order as the items in checkedListBoxIQUAFields.
-            // Reordering either list breaks the mapping. Any larger index returns IQA_FIELD_MASK.
+            // Reordering either list breaks the mapping. Any larger index returns IqFieldAll.
             if (index <= 8)
                 return iqaFieldList[index];
             
-            return IqaField.IQA_FIELD_MASK;
+            return IqaField.IqFieldAll;
         } //GetIqaFieldByListBoxIndex
 
         /// <summary>

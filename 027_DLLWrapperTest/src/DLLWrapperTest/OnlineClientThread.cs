@@ -1,7 +1,7 @@
 using SyvaLor;
 using SyvaLor.Results;
 using SyvaLor.Types;
-using SyvaLor.Utils;
+using DalriDor.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +46,7 @@ namespace DLLWrapperTest
         public void ThreadMainFunction()
         {
             m_PrintUtil = new EltalinPrintUtils();
-            m_Stat = new EltalinIquaStat();
+            m_Stat = new EltalinIQUAStat(m_form.textBox1.Text);
 
             CreateLogs();
 
@@ -58,7 +58,7 @@ namespace DLLWrapperTest
                 SampleClose();
             }
 
-            m_PrintUtil.CloseLogFile();
+            m_PrintUtil.CloseLogFile(LogFiles.FileMode.online);
             // Clearing m_init lets the next run of this thread open a fresh session, because
             // SampleOpen refuses to reopen while it is nonzero.
             m_init = 0;
@@ -74,11 +74,11 @@ namespace DLLWrapperTest
             // Each thread writes to its own result file, named from the shared name plus the
             // thread id, so parallel threads never share a log.
             var tresultFileNAme = EltalinPrintUtils.AppendThreadId(Form1.m_OnlineResultFileNAme, m_id);
-            var s = m_PrintUtil.OpenLogFiles(tresultFileNAme);
+            var s = m_PrintUtil.OpenLogFiles(tresultFileNAme, "");
             if (s.Length > 0)
                 m_form.SetTextBox(s);
 
-            s = m_Stat.OpenLogFiles(m_form.textBox1.Text);
+            s = m_Stat.OpenLogFiles(m_form.textBox1.Text, "");
             if (s.Length > 0)
                 m_form.SetTextBox(s);
         }
@@ -180,9 +180,9 @@ namespace DLLWrapperTest
                 m_form.SetTextBox(String.Format("Close succeeded.{0}{1}{0}sent: {2} items.{0}recv {3} items.", Environment.NewLine, tRates, m_item_sent, m_item_recieved));
             }
 
-            m_Stat.PrintIquaStat();
-            m_PrintUtil.CloseLogFile();
-            m_Stat.CloseLogFile();
+            m_Stat.PrintIQUAStat(LogFiles.FileMode.online);
+            m_PrintUtil.CloseLogFile(LogFiles.FileMode.online);
+            m_Stat.CloseLogFile(LogFiles.FileMode.online);
         }
 
         void EltalinCarSend()
@@ -236,7 +236,7 @@ namespace DLLWrapperTest
                 {
                     // Sending continues only while the queue is below the low watermark and files
                     // remain. A failed watermark query also stops sending for this pass.
-                    while (Form1.bOnlineActiveSession && m_OnlineEltalinInst.GetWatermark(ref watermark) == 0 && watermark < res_low && n_file < files.Length)
+                    while (Form1.bOnlineActiveSession && m_OnlineEltalinInst.GetWatermark(out watermark) == 0 && watermark < res_low && n_file < files.Length)
                     {
                         var fileName = files[n_file].Name.ToLower();
                         var buf = Form1.GetFileData(files[n_file].FullName);
@@ -305,15 +305,15 @@ namespace DLLWrapperTest
             {
                 bool bRepairAfterMicrReject = m_form.checkBoxMicrRepair.Checked;
 
-                while (Form1.bOnlineActiveSession && m_OnlineEltalinInst.GetWatermark(ref watermark) == 0 && watermark > wmLow)
+                while (Form1.bOnlineActiveSession && m_OnlineEltalinInst.GetWatermark(out watermark) == 0 && watermark > wmLow)
                 {
                     var multiFuncType = Form1.GetRecvFuncByEnum(Form1.m_selected_recv_function_index);
                     var res = (int)EltalinErrorCodes.Error_Type.NONE;
                     var bufproc = new s_aiqares_doc();
                     switch (multiFuncType)
                     {
-                        case MultiResultFunctions.ELTALIN_RECV_AIQA_ADV_MULTI:
-                            res = m_OnlineEltalinInst.AiqaAdvMultiRecv(ref qResults, ref qAddResults, ref res_size, 0, bufproc, 0);
+                        case MultiResultFunctions.AiqaAdv:
+                            res = m_OnlineEltalinInst.AiqaAdvMultiRecv(out qResults, out qAddResults, out res_size, 0, bufproc, 0);
                             if (res == (int)EltalinErrorCodes.Error_Type.NONE)
                             {
                                 // checks&repair for Micr Reject
@@ -323,13 +323,13 @@ namespace DLLWrapperTest
                                 var bufresPayer = qResults.SingleOrDefault(r => r.wintype == 9);
                                 if (bufresPayer != null)
                                 {
-                                    m_OnlineEltalinInst.AdvToPayer(bufresPayer, ref bufpayer);
+                                    m_OnlineEltalinInst.AdvToPayer(bufresPayer, out bufpayer);
                                 }
                                 // This assumes at least one result came back, because qResults[0]
                                 // is read without a check.
                                 m_form.SetResultsText("Got result for image " + qResults[0].docname);
-                                m_PrintUtil.PrintResults(qResults, qAddResults, res_size, bufproc);
-                                m_Stat.ProcessIquaResult(bufproc);
+                                m_PrintUtil.PrintResults(LogFiles.FileMode.online, qResults, qAddResults, res_size, bufproc);
+                                m_Stat.ProcessIQUAResult(bufproc);
                             }
                             else
                             {
@@ -337,12 +337,12 @@ namespace DLLWrapperTest
                                 return res;
                             }
                             break;
-                        case MultiResultFunctions.ELTALIN_RECV_ADV_MULTI:
-                            res = m_OnlineEltalinInst.AdvMultiRecv(ref qResults, ref qAddResults, ref res_size, 0, 0);
+                        case MultiResultFunctions.AdvMultiRecv:
+                            res = m_OnlineEltalinInst.AdvMultiRecv(out qResults, out qAddResults, out res_size, 0, 0);
                             if (res == (int)EltalinErrorCodes.Error_Type.NONE)
                             {
                                 m_form.SetResultsText("Got result for image " + qResults[0].docname);
-                                m_PrintUtil.PrintResults(qResults, qAddResults, res_size, null);
+                                m_PrintUtil.PrintResults(LogFiles.FileMode.online, qResults, qAddResults, res_size, null);
                             }
                             else
                             {
@@ -350,12 +350,12 @@ namespace DLLWrapperTest
                                 return res;
                             }
                             break;
-                        case MultiResultFunctions.ELTALIN_RECV_AIQA_MULTI:
+                        case MultiResultFunctions.AiqaRecv:
                             res = m_OnlineEltalinInst.AiqaMultiRecv(bufproc, 0);
                             if (res == (int)EltalinErrorCodes.Error_Type.NONE)
                             {
-                                m_PrintUtil.PrintIquaResults(bufproc);
-                                m_Stat.ProcessIquaResult(bufproc);
+                                m_PrintUtil.PrintIQUAResults(LogFiles.FileMode.online, bufproc);
+                                m_Stat.ProcessIQUAResult(bufproc);
                                 m_form.SetResultsText("Got result for image " + bufproc.docname);
                             }
                             else
@@ -364,11 +364,11 @@ namespace DLLWrapperTest
                                 return res;
                             }
                             break;
-                        case MultiResultFunctions.ELTALIN_RECV_PPAY:
-                            res = m_OnlineEltalinInst.PpayRecv(ref ppay_result, 0);
+                        case MultiResultFunctions.PPayRecv:
+                            res = m_OnlineEltalinInst.PpayRecv(out ppay_result, 0);
                             if (res == (int)EltalinErrorCodes.Error_Type.NONE)
                             {
-                                m_PrintUtil.PrintPayeeResults(ppay_result);
+                                m_PrintUtil.PrintPayeeResults(LogFiles.FileMode.online, ppay_result);
                                 m_form.SetResultsText("Got result for image " + ppay_result.docname);
                             }
                             else
@@ -404,7 +404,7 @@ namespace DLLWrapperTest
             {
                 int new_size = 0;
                 var mp = default(s_micrmap);
-                m_OnlineEltalinInst.AdvMicr(bufbuf, ref new_size, micrRec.Micr, 1, ref mp);
+                m_OnlineEltalinInst.AdvMicr(bufbuf, out new_size, micrRec.Micr, 1, ref mp);
             }
         }
 
@@ -505,7 +505,7 @@ namespace DLLWrapperTest
         IOrbocar m_OnlineEltalinInst;
         Form1 m_form;
         EltalinPrintUtils m_PrintUtil;
-        EltalinIquaStat m_Stat;
+        EltalinIQUAStat m_Stat;
         bool m_getWaterMark;
         DateTime m_begin, m_end;
     }

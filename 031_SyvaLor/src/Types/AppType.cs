@@ -17,5 +17,6 @@ namespace SyvaLor.Types
         OrbocarApptypeRpsOrbocarOnly = 6,                   //!< @brief Received in some time, no Apex (IE: Apex mode forced off) @see OrbocarApptypePod, OrbocarSetRunmode() & s_advres::apex_ret
         OrbocarApptypeIqaOnly = 7,                          //!< @brief Set it when doing only IQA without check specific local recognition
         OrbocarApptypeLast = 8
+        ,ELTALIN_APP_BANK = OrbocarApptypePod
     }
 }

@@ -8,5 +8,6 @@ namespace SyvaLor.Types
         DocSignUnsigned = 0,
         DocSignDebit = 1,
         DocSignCredit = 2
+        ,None = DocSignUnsigned
     }
 }

@@ -12,6 +12,7 @@ namespace SyvaLor.Types
         /// Each field has one bit, so masks such as the fields mask and the recognition-disabled
         /// mask are ORs of these values.
         /// </summary>
+        NONE = 0,
         IqFieldCar = 0x1,
         IqFieldLar = 0x2,
         IqFieldAmount = 0x4,
@@ -36,5 +37,7 @@ namespace SyvaLor.Types
         IqDocument +
         IqFieldDate +
         IqFieldRearEndorsement,
+        NOT_CRITICAL_FOR_BACK = 0x400,
+        NUMERICAL_CHECK_AMOUNT = IqFieldAmount,
     }
 }

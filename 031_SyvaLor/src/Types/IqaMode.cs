@@ -12,5 +12,6 @@ namespace SyvaLor.Types
         IqaModeOff = 0,     //!< @brief IQA is turned off.
         IqaModeSuspect = 1,    //!< @brief IQA considers all documents as suspect
         IqaModeFull = 2,    //!< @brief IQA is turned on, full check
+        ONE_SIDE_CRITICAL = 3
     }
 }

@@ -13,5 +13,6 @@ namespace SyvaLor.Types
         IqaPerformanceCostEffectiveMode = 0, //!< @brief optimal performance for most of applications 
         IqaPerformanceFastMode = 1,    //!< @brief when consumer has super stable system and cameras configuration (no need to check image orientation, positions, etc.)
         IqaPerformanceAccurateMode = 2,    //!< @brief in case of special purposes when standard quality settings don't meet detection requirements
+        FASTEST = IqaPerformanceFastMode
     }
 }

@@ -7,5 +7,6 @@ namespace SyvaLor.Types
         /// </summary>
         OrbocarResetRunmode = 0x00000000,  //!< @brief Sets default values
         OrbocarRunmodeMulti = 0x00000010   //!< @brief Turns kind of MONITOR RUN MODE or APEX PROTECTOR RUN MODE on 
+        ,ELTALIN_ONLINE_ASYNCH_MODE = OrbocarRunmodeMulti, ELTALIN_BATCH_MODE = OrbocarResetRunmode
     }
 }

@@ -1,7 +1,8 @@
 using System;
 using System.IO;
-using DalriDor.Results;
+using SyvaLor.Results;
 using DalriDor.Types;
+using SyvaLor.Types;
 
 namespace DalriDor.Utils
 {
@@ -263,19 +264,19 @@ namespace DalriDor.Utils
         /// Maps a recognition window type to the quality field it belongs to. Type 18 maps to the
         /// whole document, and unmapped types give -1.
         /// </summary>
-        static e_IQAField MapWt2IQAField(int wintype)
+        static IqaField MapWt2IQAField(int wintype)
         {
             switch (wintype)
             {
-                case (int)e_wintype.WT_AMOUNT_NUMONLY: return e_IQAField.IQ_FIELD_CAR;
-                case (int)e_wintype.WT_LINE_NUMONLY: return e_IQAField.IQ_FIELD_LAR;
-                case (int)e_wintype.WT_MICR: return e_IQAField.IQ_FIELD_MICR;
-                case (int)e_wintype.WT_PAYER: return e_IQAField.IQ_FIELD_PAYER;
-                case (int)e_wintype.WT_PAYEE: return e_IQAField.IQ_FIELD_PAYEE;
-                case (int)e_wintype.WT_SIGNATURE: return e_IQAField.IQ_FIELD_SIGNATURE;
-                case (int)e_wintype.WT_ENDOS_DATE: return e_IQAField.IQ_FIELD_DATE;
-                case 18: return e_IQAField.IQ_DOCUMENT;   //! this is a pseudo type - not defined
-                default: return (e_IQAField)(-1);
+                case (int)e_wintype.WT_AMOUNT_NUMONLY: return IqaField.IqFieldCar;
+                case (int)e_wintype.WT_LINE_NUMONLY: return IqaField.IqFieldLar;
+                case (int)e_wintype.WT_MICR: return IqaField.IqFieldMicr;
+                case (int)e_wintype.WT_PAYER: return IqaField.IqFieldPayer;
+                case (int)e_wintype.WT_PAYEE: return IqaField.IqFieldPayee;
+                case (int)e_wintype.WT_SIGNATURE: return IqaField.IqFieldSignature;
+                case (int)e_wintype.WT_ENDOS_DATE: return IqaField.IqFieldDate;
+                case 18: return IqaField.IqDocument;   //! this is a pseudo type - not defined
+                default: return (IqaField)(-1);
             }
         }
 
@@ -287,10 +288,10 @@ namespace DalriDor.Utils
         {
             int operation_mode = 0;
 
-            if (aiqadoc.iqa_mode == e_IQAMode.IQA_MODE_SUSPECT)
+            if (aiqadoc.iqa_mode == IqaMode.IqaModeSuspect)
                 operation_mode |= (int)e_IQA_OM.DAMAGE_OM;
             else
-                if (aiqadoc.iqa_mode == e_IQAMode.IQA_MODE_FULL)
+                if (aiqadoc.iqa_mode == IqaMode.IqaModeFull)
                     operation_mode |= ((int)e_IQA_OM.DAMAGE_OM | (int)e_IQA_OM.FRONTREAR_OM);
 
             return operation_mode;
@@ -299,7 +300,7 @@ namespace DalriDor.Utils
         /// <summary>
         /// Counts the set bits in the mask; for example, 0b1011 gives 3 and 0 gives 0.
         /// </summary>
-        private static int GetNumFields(e_IQAField field_mask)
+        private static int GetNumFields(IqaField field_mask)
         {
             int i = 1;
             int sum = (int)field_mask;
@@ -318,7 +319,7 @@ namespace DalriDor.Utils
         /// Assumes fields_buf holds one entry per bit of iqa_field_mask, so only that many entries
         /// are searched. Returns -1 if no entry matches field_bit.
         /// </summary>
-        private static int GetFieldIndex(s_aiqadoc_cnfg aiqadoc, e_IQAField field_bit)
+        private static int GetFieldIndex(s_aiqadoc_cnfg aiqadoc, IqaField field_bit)
         {
             int i = 0;
             int num_fields = GetNumFields(aiqadoc.iqa_field_mask);
@@ -470,7 +471,7 @@ namespace DalriDor.Utils
         /// config is null or does not list field_type.
         /// </summary>
         private static int aiqadoc_single_field_to_string(s_aiqadoc_cnfg aiqadoc,// in
-                                                  e_IQAField field_type,
+                                                  IqaField field_type,
                                                   out string str// out
                                                   )
         {
@@ -512,7 +513,7 @@ namespace DalriDor.Utils
         /// end.
         /// </summary>
         private static int AppendIQUACfgToAdvStr(s_aiqadoc_cnfg iqadoc,
-                                         e_IQAField field_type,
+                                         IqaField field_type,
                                          out string str
                                         )
         {
@@ -527,7 +528,7 @@ namespace DalriDor.Utils
 
             str += adv_cfg;
 
-            if ((field_type) >= e_IQAField.IQ_FIELD_CAR)
+            if ((field_type) >= IqaField.IqFieldCar)
                 ret = aiqadoc_single_field_to_string(iqadoc, field_type, out iqadoc_str);
 
             str += iqadoc_str + " }\n";
@@ -569,7 +570,7 @@ namespace DalriDor.Utils
 
                 // The quality configuration is appended only when document results exist and
                 // quality mode is not off.
-                if (docres != null && docres.aiqadoc.iqa_mode != e_IQAMode.IQA_MODE_OFF)
+                if (docres != null && docres.aiqadoc.iqa_mode != IqaMode.IqaModeOff)
                 {
                     string sIQA_AdvRes = "";
 
@@ -699,7 +700,7 @@ namespace DalriDor.Utils
                 sResult += "Id=" + docres.docname;
                 sResult += " Dt=" + docres.doctype;
 
-                if (((long)fieldres.flags & (long)e_IQAFieldFlags.eFieldInternalError) != 0)
+                if (((long)fieldres.flags & (long)IqaFieldFlags.FieldInternalError) != 0)
                 {
                     sResult += "INTERNAL ERROR";
                     continue;
@@ -814,7 +815,7 @@ namespace DalriDor.Utils
         public class IquaFieldResult
         {
             public IQUATotal Field_Total;
-            public e_IQAField field_type;
+            public IqaField field_type;
 
             public IquaFieldResult()
             {
@@ -958,7 +959,7 @@ namespace DalriDor.Utils
                 if ((fieldres.flags & (uint)e_aiqa_field_flags.AIQA_FIELD_SUSPECTED) != 0)
                     FieldDamaged++;
 
-                if ((fieldres.flags & (uint)e_IQAFieldFlags.eFieldInternalError) != 0)
+                if ((fieldres.flags & (uint)IqaFieldFlags.FieldInternalError) != 0)
                     FieldInternalError++;
 
                 if ((fieldres.flags & (uint)e_aiqa_field_flags.AIQA_FIELD_CLEARED) != 0)
