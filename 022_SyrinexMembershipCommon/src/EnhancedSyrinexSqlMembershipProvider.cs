@@ -260,14 +260,14 @@ namespace Syrinex.Membership.Common
 
             if (MinRequiredNumericChars != 0)
             {
-                sb.Append("(?=(.*[0-9]{" + MinRequiredNumericChars + ",}.*))");
+                sb.Append("(?=(?:.*[0-9]){" + MinRequiredNumericChars + ",})");
             }
 
             if (MinRequiredSpecialChars != 0)
             {
                 // AllowedSpecialChars is placed inside a character class unescaped, so ], \, ^ and
                 // - in it act as class syntax.
-                sb.Append("(?=(.*" + String.Format("[{0}]", AllowedSpecialChars) + "{" + MinRequiredSpecialChars + ",}.*))");
+                sb.Append("(?=(?:.*" + String.Format("[{0}]", AllowedSpecialChars) + "){" + MinRequiredSpecialChars + ",})");
                 // Restricts the whole password to ASCII letters, digits and AllowedSpecialChars.
                 sb.Append("(?=^(" + String.Format("[A-Za-z0-9{0}]*", AllowedSpecialChars) + ")$)");
             }

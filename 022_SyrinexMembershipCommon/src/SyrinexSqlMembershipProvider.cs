@@ -129,7 +129,7 @@ namespace Syrinex.Membership.Common
 			// Uses the configured length and symbol minimums. It does not apply the blacklist or
 			// the user-name rule.
 			return
-				Membership.GeneratePassword(this.MinRequiredPasswordLength, this.MinRequiredNonAlphanumericCharacters);
+				System.Web.Security.Membership.GeneratePassword(this.MinRequiredPasswordLength, this.MinRequiredNonAlphanumericCharacters);
 		}
 
 		//
@@ -1518,7 +1518,7 @@ namespace Syrinex.Membership.Common
 			{
 				// The same salt is reused with the configured membership algorithm, so the base
 				// ValidateUser can verify the new hash straight away.
-				string hash = ComputeHashWithSalt(password, dataContainer.Salt, Membership.HashAlgorithmType);
+				string hash = ComputeHashWithSalt(password, dataContainer.Salt, System.Web.Security.Membership.HashAlgorithmType);
 				SetUserHashAndSalt(username, hash, dataContainer.Salt, DateTime.Now);
 			}
 		}
@@ -1597,7 +1597,7 @@ namespace Syrinex.Membership.Common
 			// grace period, so validation fails.
 			if (!string.IsNullOrEmpty(currentHash) && !string.IsNullOrEmpty(sslt))
 			{
-				validatedUser = (ComputeHashWithSalt(password, sslt, Membership.HashAlgorithmType) == currentHash);
+				validatedUser = (ComputeHashWithSalt(password, sslt, System.Web.Security.Membership.HashAlgorithmType) == currentHash);
 				
 				// A successful login with the previous password also resets the failed-attempt
 				// count. Without this, the failures the base class recorded just before could

@@ -1,0 +1,49 @@
+using System.Collections.Specialized;
+using System.Text.RegularExpressions;
+using System.Web.Security;
+using Xunit;
+
+namespace Syrinex.Membership.Common.Tests
+{
+    using Membership = System.Web.Security.Membership;
+
+    public class PasswordRulesTests
+    {
+        [Fact]
+        public void RulesAndGeneratedPasswordFollowTheWebConfigSettings()
+        {
+            string[] result = WebApp.Run(() =>
+            {
+                var provider = (EnhancedSyrinexSqlMembershipProvider)Membership.Provider;
+                return provider.PasswordRulesRegex("alice") + "\n" + provider.PasswordRulesString("alice") + "\n" + provider.GeneratePassword("alice");
+            }).Split('\n');
+            var rules = new Regex(result[0]);
+
+            Assert.Matches(rules, "Ab#12cdEf");
+            Assert.Matches(rules, "Ab#1cd2Ef");     // the digits need not stand together
+            Assert.DoesNotMatch(rules, "Ab#12licEf");   // 3 characters of the user name
+            Assert.DoesNotMatch(rules, "Ab#cdEfgh");    // fewer than 2 digits
+            Assert.DoesNotMatch(rules, "Ab#12cdEf&");   // '&' is not an allowed special character
+            Assert.DoesNotMatch(rules, "Ab#12cdEfghij"); // longer than 12
+            Assert.Contains("- contains 2 or more numeric characters.", result);
+            Assert.Contains("- no more than 12 characters.", result);
+            Assert.Matches(rules, result[result.Length - 1]);
+            Assert.Equal(12, result[result.Length - 1].Length);
+        }
+
+        [Fact]
+        public void InitializeRefusesSettingsThatNoPasswordCanMeet()
+        {
+            string result = WebApp.Run(() =>
+            {
+                new EnhancedSyrinexSqlMembershipProvider().Initialize("rules", new NameValueCollection
+                {
+                    { "connectionStringName", "SyrinexMembership" }, { "minRequiredPasswordLength", "8" }, { "maxAllowedPasswordLength", "6" }
+                });
+                return "initialised";
+            });
+
+            Assert.Equal("ProviderException: MaxAllowedPasswordLength must be greater or equal to MinRequiredPasswordLength.", result);
+        }
+    }
+}
