@@ -1,18 +1,17 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text;
-using System.Threading;
-using System.Web;
-using System.Web.Hosting;
+using System.Net;
+using System.Net.Sockets;
 using System.Xml.Linq;
 using Xunit;
 
 namespace Syrinex.EvvaDex.Tests
 {
     /// <summary>
-    /// Runs the module in an ASP.NET application hosted in-process (ApplicationHost), with the
-    /// web.config that 002 ships; Debian's xsp4 4.2 does not start on Mono 6.8.
+    /// Runs the module in an ASP.NET application with the web.config that 002 ships, served over HTTP by the xsp4
+    /// stand-in (stubs/Xsp4; Debian's xsp4 4.2 does not start on Mono 6.8) started as its own process.
     /// </summary>
     public class TraceSoapHttpModuleTests
     {
@@ -31,16 +30,29 @@ namespace Syrinex.EvvaDex.Tests
             string site = Path.Combine(Path.GetTempPath(), "tracesoap-" + Guid.NewGuid().ToString("N"));
             string traceFolder = Path.Combine(site, "trace");
             Directory.CreateDirectory(Path.Combine(site, "bin"));
-            foreach (var assembly in new[] { typeof(TraceSoapHttpModule).Assembly, typeof(Host).Assembly })
-                File.Copy(assembly.Location, Path.Combine(site, "bin", Path.GetFileName(assembly.Location)));
+            string module = typeof(TraceSoapHttpModule).Assembly.Location;
+            File.Copy(module, Path.Combine(site, "bin", Path.GetFileName(module)));
             File.WriteAllText(Path.Combine(site, "Echo.ashx"), Handler);
             var config = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TraceSoap", "web.config"));
             config.Descendants("add").First(e => (string)e.Attribute("key") == "TraceSoapFolder").SetAttributeValue("value", traceFolder);
             config.Save(Path.Combine(site, "web.config"));
+
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var server = Process.Start(new ProcessStartInfo("mono",
+                $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xsp4-standin.exe")}\" --root \"{site}\" --port {port}")
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
             try
             {
-                var host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", site);
-                string response = host.Post("Echo.ashx", "\"urn:test/GetThing\"", "<soap>ping</soap>");
+                string line;
+                while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("Listening on port")) { }
+                Assert.NotNull(line);
+                var client = new WebClient { Proxy = null };
+                client.Headers["Content-Type"] = "text/xml";
+                client.Headers["SOAPAction"] = "\"urn:test/GetThing\"";
+                string response = client.UploadString($"http://127.0.0.1:{port}/Echo.ashx", "<soap>ping</soap>");
                 Assert.Equal("<echo><soap>ping</soap></echo>", response);
 
                 string requestFile = Directory.GetFiles(traceFolder, "*.Echo.ashx.GetThing.Request.xml").Single();
@@ -49,57 +61,16 @@ namespace Syrinex.EvvaDex.Tests
                 Assert.Equal(response, File.ReadAllText(responseFile));
 
                 // A request without SOAPAction is not traced.
-                host.Post("Echo.ashx", null, "<plain/>");
+                new WebClient { Proxy = null }.UploadString($"http://127.0.0.1:{port}/Echo.ashx", "<plain/>");
                 Assert.Equal(2, Directory.GetFiles(traceFolder).Length);
             }
             finally
             {
+                server.StandardInput.WriteLine();
+                if (!server.WaitForExit(10000))
+                    server.Kill();
                 Directory.Delete(site, true);
             }
-        }
-
-        public class Host : MarshalByRefObject
-        {
-            public string Post(string page, string soapAction, string body)
-            {
-                var output = new StringWriter();
-                var request = new SoapWorkerRequest(page, soapAction, Encoding.UTF8.GetBytes(body), output);
-                HttpRuntime.ProcessRequest(request);
-                request.Done.WaitOne(60000);
-                return output.ToString();
-            }
-        }
-
-        private class SoapWorkerRequest : SimpleWorkerRequest
-        {
-            private readonly string _soapAction;
-            private readonly byte[] _body;
-            public readonly ManualResetEvent Done = new ManualResetEvent(false);
-
-            public SoapWorkerRequest(string page, string soapAction, byte[] body, TextWriter output)
-                : base(page, null, output)
-            {
-                _soapAction = soapAction;
-                _body = body;
-            }
-
-            public override string GetHttpVerbName() { return "POST"; }
-            public override string GetKnownRequestHeader(int index)
-            {
-                if (index == HeaderContentType) return "text/xml";
-                if (index == HeaderContentLength) return _body.Length.ToString();
-                return base.GetKnownRequestHeader(index);
-            }
-            public override string GetUnknownRequestHeader(string name) { return name == "SOAPAction" ? _soapAction : null; }
-            public override string[][] GetUnknownRequestHeaders()
-            {
-                return _soapAction == null ? new string[0][] : new[] { new[] { "SOAPAction", _soapAction } };
-            }
-            public override byte[] GetPreloadedEntityBody() { return _body; }
-            public override int GetPreloadedEntityBodyLength() { return _body.Length; }
-            public override bool IsEntireEntityBodyIsPreloaded() { return true; }
-            public override int GetTotalEntityBodyLength() { return _body.Length; }
-            public override void EndOfRequest() { base.EndOfRequest(); Done.Set(); }
         }
     }
 }
