@@ -265,10 +265,10 @@ static int feed(Device *d)
 
 void *GetNewHandle(void) { return calloc(1, sizeof(Device)); }
 
-int RegisterCallbackTable(Device *d, CallbackTable cb, int registerCallbacks)
+int RegisterCallbackTable(Device *d, const CallbackTable *cb, int registerCallbacks)
 {
     if (!d) return DeviceReferenceNull;
-    if (registerCallbacks) d->cb = cb; else memset(&d->cb, 0, sizeof d->cb);
+    if (registerCallbacks) d->cb = *cb; else memset(&d->cb, 0, sizeof d->cb);
     return Success;
 }
 

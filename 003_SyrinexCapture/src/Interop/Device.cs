@@ -17,8 +17,17 @@ namespace Syrinex.Capture.Interop
 		[DllImport(Library)]
 		public static extern IntPtr GetNewHandle();
 
+		/// <summary>
+		/// The table goes to the library by reference: Mono's by-value copy of this packed struct of
+		/// function pointers crashes now and then.
+		/// </summary>
+		public static int RegisterCallbackTable(IntPtr handle, CallbackTable callbackTable, bool registerCallbacks)
+		{
+			return RegisterCallbackTable(handle, ref callbackTable, registerCallbacks);
+		}
+
 		[DllImport(Library)]
-		public static extern int RegisterCallbackTable(IntPtr handle, CallbackTable callbackTable, bool registerCallbacks);
+		private static extern int RegisterCallbackTable(IntPtr handle, ref CallbackTable callbackTable, bool registerCallbacks);
 
 		/// <summary>
 		/// The config goes to the library by reference, as a Windows x64 caller passes a struct this
