@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Syrinex.Gui.Ultra.Helpers;
 using System.Windows.Forms;
-using Syrinex.EvvaDex.SyrinexMisc.Delegates;
 
 namespace Syrinex.Gui.Ultra.Controls
 {

@@ -63,13 +63,11 @@ namespace Syrinex.Gui.Ultra.Forms
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(WebBrowserForm));
             this._webBrowser = new System.Windows.Forms.WebBrowser();
-            ((System.ComponentModel.ISupportInitialize)(this._webBrowser)).BeginInit();
             this.SuspendLayout();
             // 
             // _webBrowser
             // 
             this._webBrowser.Dock = System.Windows.Forms.DockStyle.Fill;
-            this._webBrowser.Enabled = true;
             this._webBrowser.Location = new System.Drawing.Point(0, 0);
             this._webBrowser.Size = new System.Drawing.Size(664, 566);
             this._webBrowser.TabIndex = 0;
@@ -83,7 +81,6 @@ namespace Syrinex.Gui.Ultra.Forms
             this.Name = "WebBrowserForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "WebBrowserForm";
-            ((System.ComponentModel.ISupportInitialize)(this._webBrowser)).EndInit();
             this.ResumeLayout(false);
 
 		}
