@@ -9,7 +9,7 @@ namespace Syrinex.Direct
     /// Groups per-deposit, per-item, daily and multi-day limits, and writes each one twice in XML:
     /// as a full hard/soft limit and as a single older-format value.
     /// </summary>
-    [Serializable, XmlType(Namespace = "http://schemas.solnero.example/direct"), DebuggerDisplay("DepositLimit={DepositLimit} ItemLimit={ItemLimit} DailyLimit={DailyLimit} MultiDayAmountLimit={MultiDayAmountLimit}")]
+    [Serializable, XmlType(Namespace = DirectNamespace.Direct), DebuggerDisplay("DepositLimit={DepositLimit} ItemLimit={ItemLimit} DailyLimit={DailyLimit} MultiDayAmountLimit={MultiDayAmountLimit}")]
     public class AmountLimits : ICloneable
     {
         private static AmountLimits _Max;

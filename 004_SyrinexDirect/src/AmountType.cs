@@ -12,7 +12,11 @@ namespace Syrinex.Direct
         /// Both is Debit and Credit combined, so Both tested for Debit matches.
         /// </summary>
         Both		= 0x03,
-        Batch		= 0x04
+        Batch		= 0x04,
+		CourtesyAmount = 0x08,
+		Undefined	= None,
+		CreditAndDebit = Both,
+		NotApplicable = None
     }
 
     /// <summary>

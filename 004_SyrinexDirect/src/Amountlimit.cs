@@ -8,7 +8,7 @@ namespace Syrinex.Direct
     /// <summary>
     /// Pair of amount caps. Either value may be null, and both null counts as empty.
     /// </summary>
-    [Serializable, XmlType(Namespace = "http://schemas.solnero.example/direct"), DebuggerDisplay("Hard={Hard}, Soft={Soft}")]
+    [Serializable, XmlType(Namespace = DirectNamespace.Direct), DebuggerDisplay("Hard={Hard}, Soft={Soft}")]
     public class AmountLimit : ICloneable
     {
         private Currency _Soft;

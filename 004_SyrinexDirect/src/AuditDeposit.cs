@@ -8,7 +8,7 @@ namespace Syrinex.Direct
     /// XML.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.solnero.example/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     public class AuditDeposit
     {
         public Guid DepositId { get; set; }

@@ -7,7 +7,7 @@ namespace Syrinex.Direct
     /// A named property change, holding its old and current values as strings.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.solnero.example/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     public class AuditProperty
     {
         public String OldValue { get; set; }

@@ -7,6 +7,7 @@ namespace Syrinex.Direct
     {
         None,
         Physical,
-        Virtual
+        Virtual,
+        CMC7
     }
 }

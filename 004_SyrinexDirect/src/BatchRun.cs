@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 namespace Syrinex.Direct
 {
     [Serializable]
-    [XmlType(Namespace = "http://schemas.solnero.example/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     public class Batch : CaptureGroup
     {
         /// <summary>
@@ -18,7 +18,7 @@ namespace Syrinex.Direct
     }
 
     [Serializable]
-    [XmlType(Namespace = "http://schemas.solnero.example/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     public class Block : CaptureGroup
     {
         /// <summary>

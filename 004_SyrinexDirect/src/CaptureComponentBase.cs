@@ -11,7 +11,7 @@ namespace Syrinex.Direct
 {
     [Serializable]
     [System.Runtime.InteropServices.ComVisible(false)]
-    [XmlType(Namespace = "http://schemas.capture.example/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     [XmlInclude(typeof(CaptureItemBase))]
     [System.Diagnostics.DebuggerDisplay("Id = {Id}")]
     public abstract class CaptureComponentBase : Syrinex.Direct.Utility.IGuidContainer, INotifyPropertyChanged
@@ -239,7 +239,7 @@ namespace Syrinex.Direct
             // mixed case such as "AcctNo" asked for as "acctno".
             if (!found)
             {
-                List<string> keys = Fields.GetKeys();
+                List<string> keys = new List<string>(Fields.GetKeys());
                 foreach (string key in keys)
                 {
                     if (key.Equals(fieldName, StringComparison.InvariantCultureIgnoreCase))

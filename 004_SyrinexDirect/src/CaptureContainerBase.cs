@@ -13,7 +13,7 @@ namespace Syrinex.Direct
 	/// </summary>
 	[Serializable]
 	[System.Runtime.InteropServices.ComVisible(false)]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     public abstract class CaptureContainerBase : CaptureComponentBase
     {
         private CaptureItemCollection _items;

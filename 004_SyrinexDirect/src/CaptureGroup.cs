@@ -12,7 +12,7 @@ namespace Syrinex.Direct
 	/// that are physically related (i.e. The items exist together on a real-world deposit sheet).
     /// </summary>
     [Serializable]
-    [XmlType(Namespace="http://schemas.solnero.com/direct")]
+    [XmlType(Namespace=DirectNamespace.Direct)]
     public class CaptureGroup : CaptureContainerBase, ICloneable
     {
         private CaptureGroupConstraint _constraint = null;

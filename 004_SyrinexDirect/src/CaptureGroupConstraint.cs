@@ -11,7 +11,7 @@ namespace Syrinex.Direct
     /// Encapsulates the constraints placed on 
     /// a CaptureElement when being captured.
     /// </summary>
-    [XmlType(Namespace="http://schemas.solnero.com/direct")]
+    [XmlType(Namespace=DirectNamespace.Direct)]
     [Serializable()]
     public class CaptureGroupConstraint : NameBase
     {

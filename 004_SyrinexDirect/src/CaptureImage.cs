@@ -9,7 +9,7 @@ namespace Syrinex.Direct
     /// Class to contain captured images.
     /// </summary>
     [Serializable()]
-    [XmlType(Namespace="http://schemas.solnero.com/direct")]
+    [XmlType(Namespace=DirectNamespace.Direct)]
     public class CaptureImage
     {
         /// <summary>

@@ -10,7 +10,6 @@ using System.Globalization;
 using System.Collections.Specialized;
 using Syrinex.Direct.Utility;
 using Syrinex.Direct.Collections;
-using FrameworkHelpers;
 using Syrinex.EvvaDex;
 using Syrinex.Imaging;
 using Syrinex.Direct.Common;
@@ -37,6 +36,11 @@ namespace Syrinex.Direct
 		/// The field name used for the amount field.
 		/// </summary>
 		public const string AmountFieldName = "Amount";
+		/// <summary>
+		/// Property names that item change notifications carry.
+		/// </summary>
+		public const string UserEditedPropertyName = "UserEdited";
+		public const string CancelledPropertyName = "Cancelled";
 		/// <summary>
 		/// The field name for the amount type field.
 		/// </summary>

@@ -53,7 +53,8 @@ namespace Syrinex.Direct
 		public enum PropertyFlags
 		{
 			None = 0,
-			ItemType = 1
+			ItemType = 1,
+			FrontImageCaptureRegions = 2
 		}
 
 		PropertyFlags _propertyFlags = PropertyFlags.None;

@@ -8,6 +8,8 @@ namespace Syrinex.Direct
         AllRuns,
         Pending,
         Transmitted,
-        Offline
+        Offline,
+        All = AllRuns,
+        Complete = Transmitted
     }
 }

@@ -6,6 +6,8 @@ namespace Syrinex.Direct
     public enum CaptureRunStatus
     {
         Open,
-        Closed
+        Closed,
+        ReadyForIslandProcessing,
+        Unapproved
     }
 }

@@ -3,7 +3,7 @@ namespace Syrinex.Direct {
     using System.Xml.Serialization;
     
     [Serializable]
-    [XmlType(Namespace="http://schemas.solnero.com/direct")]
+    [XmlType(Namespace=DirectNamespace.Direct)]
     [System.Diagnostics.DebuggerDisplay ("DepositCountLimit={DepositCountLimit} ItemCountLimit={ItemCountLimit}")]
     public class CountLimits : ICloneable
     {

@@ -10,7 +10,7 @@ namespace Syrinex.Direct
     /// </summary>
     [Serializable]
     [DebuggerDisplay("DepositId={DepositId} ItemCount={ItemCount} SourceName={SourceName} DepositTotal={DepositTotal} CapturedProcessingDate={CapturedProcessingDate}")]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     [XmlInclude(typeof(Syrinex.Direct.Utility.MerchantTransmission))]
     public class Deposit
     {

@@ -8,6 +8,7 @@ namespace Syrinex.Direct
 		Client,
 		CaptureEngine,
 		Aggregator,
-		None
+		None,
+		Submitted
 	}
 }

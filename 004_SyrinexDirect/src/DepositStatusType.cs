@@ -15,6 +15,15 @@ namespace Syrinex.Direct {
         Review,
         Disposed,
         None,
-        Empty
+        Empty,
+        ConditionallySubmitted,
+        Delayed,
+        Deleted,
+        InProcess,
+        Open,
+        ReadyForEngine,
+        ReadyForIslandProcessing,
+        Settled,
+        Canceled = Cancelled
     }
 }

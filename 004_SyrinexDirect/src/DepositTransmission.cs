@@ -9,7 +9,7 @@ namespace Syrinex.Direct
     /// Use this class for handling a deposit and its items, as in Merchant Data Service
     /// This is the data sent to the MDS server
     /// </summary>
-    [XmlType(Namespace = "http://schemas.solnero.com/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     public class DepositTransmission
     {
         /// <summary>

@@ -15,8 +15,8 @@ namespace Syrinex.Direct
         public DirectXmlNamespaceManager(XmlNameTable nt)
             : base(nt)
         {
-            AddNamespace(DirectPrefix, "http://schemas.solnero.com/direct");
-            AddNamespace(DirectUtilPrefix, "http://schemas.solnero.com/direct/util");
+            AddNamespace(DirectPrefix, DirectNamespace.Direct);
+            AddNamespace(DirectUtilPrefix, DirectNamespace.DirectUtil);
             AddNamespace(EvvaDexPrefix, "http://schemas.solnero.com/evvadex");
         }
     }

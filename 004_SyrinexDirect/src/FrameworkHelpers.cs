@@ -104,10 +104,8 @@ namespace Syrinex.Direct
 		{
 			public static IEnumerable<T> GetTypes<T>()
 			{
-				foreach (var name in System.Enum.GetNames(typeof(T)))
-				{
-					yield return (T)System.Enum.Parse(typeof(T), name);
-				}
+				// Aliased members share a value; each value is returned once.
+				return System.Enum.GetNames(typeof(T)).Select(name => (T)System.Enum.Parse(typeof(T), name)).Distinct();
 			}
 		}
 

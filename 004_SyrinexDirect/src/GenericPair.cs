@@ -9,7 +9,7 @@ namespace Syrinex.Direct
 	/// An object that holds a key value pair.  
 	/// </summary>
 	[Serializable]
-	[XmlType(Namespace = "http://schemas.solnero.com/direct")]
+	[XmlType(Namespace = DirectNamespace.Direct)]
 	[DebuggerDisplay("Key = {Key}, Value = {Value}")]
 	public class GenericPair<TKey, TValue>: ICloneable
 	{

@@ -6,7 +6,7 @@ namespace Syrinex.Direct
     /// <summary>
     /// Summary of one capture run: sequence range, stage, date, counts and totals.
     /// </summary>
-    public interface ICaptureRunInfo
+    public partial interface ICaptureRunInfo
     {
         Guid Id { get; set; }
         /// <summary>

@@ -6,7 +6,7 @@ namespace Syrinex.Direct
 	/// Implemented by CaptureRunInfo, whose GetCaptureRun is virtual so that derived types can load
 	/// the run lazily.
 	/// </summary>
-	interface ICaptureRunInfo
+	public partial interface ICaptureRunInfo
 	{
 		CaptureRun GetCaptureRun();
 	}

@@ -5,7 +5,7 @@ namespace Syrinex.Direct
     /// <summary>
     /// Used to track grouping capture items ( images, etc. ) when data is transmitted to the web24 server
     /// </summary>
-    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.solnero.com/direct")]
+    [System.Xml.Serialization.XmlType(Namespace = DirectNamespace.Direct)]
     public class ImageTransmissionInfo
     {
         #region Private Fields

@@ -12,6 +12,7 @@ namespace Syrinex.Direct
         ATMCashInTicket,
         ATMDepositTicket,
         ATMCashOutTicket,
-        ATMWithdrawalTicket
+        ATMWithdrawalTicket,
+        None
     }
 }

@@ -60,8 +60,7 @@ namespace Syrinex.Direct
             lwitem.CaptureSequence = item.CaptureSequence;
             lwitem.Id = item.Id;
             lwitem.TransissionId = item.TransmissionGuid;
-            // Enum names are parsed back to values, so aliased members give the same value twice
-            // and it can be added twice.
+            // GetTypes gives each value once, so aliased members do not add an image twice.
             foreach (var it in Syrinex.Direct.FrameworkHelpers.Enum.GetTypes<ImageType>())
             {
                 if (!Syrinex.Direct.FrameworkHelpers.Array.IsNullOrEmpty(item.GetImageBytes(it)))

@@ -12,7 +12,7 @@ namespace Syrinex.Direct
 	/// be immeialty accepted.
 	/// </summary>
 	[Serializable]
-	[XmlType(Namespace="http://schemas.solnero.com/direct")]
+	[XmlType(Namespace=DirectNamespace.Direct)]
 	[DebuggerDisplay("Days={Days}")]
 	public class MultiDayAmountLimit: AmountLimit
 	{

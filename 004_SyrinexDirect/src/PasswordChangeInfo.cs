@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 namespace Syrinex.Direct
 {
     [Serializable]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     public class PasswordChangeInfo
     {
         private PasswordChangeState _state;

@@ -7,6 +7,8 @@ namespace Syrinex.Direct
     {
         Failed,
         Sucess,
-        InvalidPassword
+        InvalidPassword,
+        Success = Sucess,
+        Changed = Sucess
     }
 }

@@ -5,6 +5,10 @@ namespace Syrinex.Direct {
     public enum PasswordState {
         Normal,
         Warn,
-        MustChange
+        MustChange,
+        Warning = Warn,
+        PendingExpiration = Warn,
+        Expired = MustChange,
+        Expire = MustChange
     }
 }

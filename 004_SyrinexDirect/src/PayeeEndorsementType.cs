@@ -7,6 +7,8 @@ namespace Syrinex.Direct
     {
         None,
         UseInherited,
-        Custom
+        Custom,
+        NoAlteration = None,
+        Standard = UseInherited
     }
 }

@@ -6,7 +6,6 @@ using System.IO;
 using System.Diagnostics.CodeAnalysis;
 
 using Syrinex.EvvaDex;
-using Syrinex.EvvaDex.Text;
 using Syrinex.Direct.Utility;
 using Syrinex.EvvaDex.ComponentModel;
 
@@ -17,7 +16,7 @@ namespace Syrinex.Direct
 	/// </summary>
 	[Serializable]
 	[TypeConverter(typeof(UntitledExpandableObjectConverter))]
-	[XmlType(Namespace = "http://schemas.imaging.example/direct")]
+	[XmlType(Namespace = DirectNamespace.Direct)]
 	public class PhysicalItem : CaptureItemBase
 	{
 		#region Data

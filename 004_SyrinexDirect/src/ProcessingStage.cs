@@ -20,6 +20,26 @@ namespace Syrinex.Direct
         SubmittedForApproval,
         Extracted,
         Imported,
-        RejectedByEngineUpdate
+        RejectedByEngineUpdate,
+        Analysis,
+        Batching,
+        Branch,
+        Capture,
+        Integrator,
+        Island,
+        OfflineHold,
+        Pending,
+        PendingTransmittalToCentralDepository,
+        PostSettlement,
+        Ready,
+        Recognition,
+        Rejected,
+        Research,
+        Scanned,
+        Scanning,
+        Submitted,
+        Transmitted,
+        Uncropped,
+        Unsubmitted
     }
 }

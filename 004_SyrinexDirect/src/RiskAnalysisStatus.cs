@@ -5,7 +5,7 @@ namespace Syrinex.Direct
     /// <summary>
     /// Separate bits so several statuses can be held at once.
     /// </summary>
-    [Serializable, Flags, System.Xml.Serialization.XmlType(Namespace="http://schemas.solnero.com/direct")]
+    [Serializable, Flags, System.Xml.Serialization.XmlType(Namespace=DirectNamespace.Direct)]
     public enum RiskAnalysisStatus
     {
         None        = 0x0000,
@@ -14,6 +14,8 @@ namespace Syrinex.Direct
         Completed   = 0x0004,
         Error       = 0x0008,
         Exception   = 0x0010,
-        Passed      = 0x0020
+        Passed      = 0x0020,
+        Caution = 0x0040,
+        Failed = 0x0080
     }
 }

@@ -5,7 +5,7 @@ namespace Syrinex.Direct
     /// <summary>
     /// One bit per risk check; checks can be combined in one value.
     /// </summary>
-    [Serializable, Flags, System.Xml.Serialization.XmlType(Namespace="http://schemas.solnero.com/direct")]
+    [Serializable, Flags, System.Xml.Serialization.XmlType(Namespace=DirectNamespace.Direct)]
     public enum RiskAnalysisType	
     {
         None                 = 0x0000,

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace Syrinex.Direct
 {
 	[Serializable]
-	[XmlType(Namespace = "http://schemas.solnero.com/direct")]
+	[XmlType(Namespace = DirectNamespace.Direct)]
 	public class RiskReviewDetails : System.ICloneable
 	{
 		public string ResultId { get; set; }
@@ -35,7 +35,7 @@ namespace Syrinex.Direct
 	/// RiskReviewResults
 	/// </summary>
 	[Serializable]
-	[XmlType(Namespace = "http://schemas.solnero.com/direct")]
+	[XmlType(Namespace = DirectNamespace.Direct)]
 	public class RiskReviewResults
 	{
 		/// <summary>

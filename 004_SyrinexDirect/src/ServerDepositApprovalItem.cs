@@ -9,7 +9,7 @@ namespace Syrinex.Direct
     /// assigned directly; the unboxing casts throw InvalidCastException when the runtime type does
     /// not match exactly.
     /// </summary>
-    [XmlType(Namespace = "http://schemas.solnero.com/direct")]
+    [XmlType(Namespace = DirectNamespace.Direct)]
     public class ServerDepositApprovalItem
     {
         /// <summary>

@@ -5,7 +5,7 @@ namespace Syrinex.Direct
 	/// <summary>
 	/// Plain data holder; every field starts null or false until assigned.
 	/// </summary>
-	[XmlType(Namespace = "http://schemas.solnero.com/direct")]
+	[XmlType(Namespace = DirectNamespace.Direct)]
 	public class UserGeolocation
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Syrinex.Direct
 {
 	[Serializable]
 	[DebuggerDisplay("Status = {Status}, Reason = {Reason}, PasswordState = {PasswordState}, Privileges = {Privileges.Count}, DaysTillPasswordExpires = {DaysTillPasswordExpires}")]
-	[XmlType(Namespace = "http://schemas.solnero.com/direct")]
+	[XmlType(Namespace = DirectNamespace.Direct)]
 	public class UserInfo
 	{
 		/// <summary>

@@ -6,6 +6,11 @@ namespace Syrinex.Direct {
         Valid,
         Invalid,
         Locked,
-        InvalidInstitution
+        InvalidInstitution,
+        InvalidUser = Invalid,
+        LockedUser = Locked,
+        Ok = Valid,
+        Successful = Valid,
+        Validated = Valid
     }
 }

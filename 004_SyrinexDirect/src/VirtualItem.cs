@@ -9,7 +9,6 @@ using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
 using Syrinex.Capture;
-using Syrinex.Capture.Devices;
 using Syrinex.Direct.Imaging;
 
 namespace Syrinex.Direct

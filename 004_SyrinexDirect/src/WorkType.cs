@@ -1,5 +1,4 @@
 using Syrinex.Direct.Configuration;
-using Syrinex.Direct.Services;
 using System;
 using System.Xml.Serialization;
 using System.ServiceModel;

@@ -619,3 +619,60 @@ int orbocar_xml_multi_recv(void *cfd, int mode, char *xml, int xmlsize, char *do
     s->received++;
     return 0;
 }
+
+/* 004 (Syrinex.Direct IxvivikSession): documents sent with their MICR are answered, oldest first, as advres
+   records: "car" with the reference amount sent or else the first "$amount" of the image text, then the
+   routing, account and serial numbers read from the MICR line sent. */
+typedef struct { char docName[32]; char regExp[1024]; char reference[64]; char cbuf[2048]; char cmap[2048]; char win[16];
+                 unsigned flags, engnmask, grade, ptime; float score;
+                 unsigned short doctype, imgformat, imgorient, dpi, bpp, imgalign, imgquality, lockscore, wintype, winorient;
+                 char reserved[874]; } s_ixadvres;
+typedef struct { char reserved[32]; } s_ixfield;
+
+int orbocar_get_run_mode(void *cfd, int *mode)
+{
+    if (!cfd) return ERR_HANDLE;
+    *mode = S(cfd)->run_mode;
+    return 0;
+}
+
+int orbocar_icr_send_with_micr(void *cfd, const char *docname, const char *img, unsigned imglen, const char *micr,
+                               const char *scanname, const char *ref)
+{
+    doc *d;
+    if (!img || imglen == 0) return ERR_IMGLEN;
+    int rc = enqueue(S(cfd), K_ADV, docname, micr, ref, 0, &d);
+    if (rc == 0) fill_found(d, img, imglen);
+    return rc;
+}
+
+static void ix_field(s_ixadvres *r, s_ixfield *f, const doc *d, const char *name, const char *value)
+{
+    memset(r, 0, sizeof *r);
+    copy(r->docName, sizeof r->docName, d->name);
+    copy(r->regExp, sizeof r->regExp, value);
+    copy(r->reference, sizeof r->reference, d->ref);
+    copy(r->reserved, sizeof r->reserved, name);
+    copy(f->reserved, sizeof f->reserved, name);
+    r->score = value[0] ? 100 : 0;
+    r->doctype = (unsigned short)d->doctype;
+}
+
+/* Returns 0 with *num 0 when nothing is pending. */
+int orbocar_adv_multi_recv(void *cfd, s_ixadvres *res, s_ixfield *names, int bufsize, int *num, int mode, int pack)
+{
+    session *s = S(cfd);
+    char routing[16], account[32], serial[32];
+    if (!s) return ERR_HANDLE;
+    *num = 0;
+    if (s->count == 0) return 0;
+    doc *d = &s->queue[s->head];
+    const char *fields[4][2] = { { "car", d->ref[0] ? d->ref : d->found }, { "RoutingNumber", routing }, { "Account", account }, { "Serial", serial } };
+    int n = parse_micr(d->micr, routing, account, serial) == 0 ? 4 : 1;
+    for (int i = 0; i < n && i < bufsize; i++) ix_field(&res[i], &names[i], d, fields[i][0], fields[i][1]);
+    *num = n < bufsize ? n : bufsize;
+    s->head = (s->head + 1) % QUEUE_MAX;
+    s->count--;
+    s->received++;
+    return 0;
+}

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml.Serialization;
-using Syrinex.Imaging.Reporting;
 using Syrinex.Direct;
 using Syrinex.Direct.Configuration;
 using Syrinex.Direct.Utility;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using Syrinex.Imaging.Reporting;
 using Syrinex.Direct;
 using Syrinex.Direct.Utility;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Syrinex.Direct.Configuration;
-using Syrinex.Imaging.Document;
-using Syrinex.Imaging.Reporting;
 using Syrinex.Direct;
 
 namespace Syrinex.Direct.Collections

@@ -1,4 +1,3 @@
-using Syrinex.Direct.Export.Sap;
 using Syrinex.Imaging;
 using System;
 

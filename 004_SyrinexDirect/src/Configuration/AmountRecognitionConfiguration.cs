@@ -254,6 +254,8 @@ namespace Syrinex.Direct.Configuration
             ServerCARAggregationService = Server | (1 << 1),
             // ReSharper disable once InconsistentNaming
             ClientCARAggregationService = 1 << 2,
+            Local = Client,
+            LocalToAggregationService = ClientCARAggregationService,
 	    }
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace Syrinex.Direct.Configuration
     public enum BranchApplicationMode
     {
         Local = 0,
-        Central = 1
+        Central = 1,
+        PublicGateway = 2
     }
 }

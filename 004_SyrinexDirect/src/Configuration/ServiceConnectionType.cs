@@ -12,6 +12,8 @@ namespace Syrinex.Direct.Configuration
         WSHttpMessage,
 		BasicHttpNone,
         BasicHttpTransportCredentialOnly,
-        Asmx
+        Asmx,
+        Https,
+        HttpsAndHttp
     }
 }

@@ -5,7 +5,7 @@ namespace Syrinex.Direct.ExceptionMonitor
     /// <summary>
     /// Serializeable class to test
     /// </summary>
-    [XmlType(Namespace="http://schemas.syrinex.example/direct/exceptionmonitor")]
+    [XmlType(Namespace="http://schemas.solnero.com/direct/exceptionmonitor")]
     [System.Serializable]
     public class BranchHealthCheckExceptionItem:IInstitutionName
     {

@@ -1,7 +1,5 @@
 using System;
 
-using Syrinex.Direct.Extensions;
-using Syrinex.Direct.IO;
 using Syrinex.Direct.Utility;
 
 using ICSharpCode.SharpZipLib.Zip;

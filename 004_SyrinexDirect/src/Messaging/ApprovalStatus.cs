@@ -10,6 +10,10 @@ namespace Syrinex.Direct.Messaging
     {
         Success=1,
         Failed=2,
-        Cancelled=3
+        Cancelled=3,
+        Submitted = 4,
+        Successful = Success,
+        Approved = Success,
+        Canceled = Cancelled
     }
 }

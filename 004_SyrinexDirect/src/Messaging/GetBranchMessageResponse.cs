@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace Syrinex.Direct.Messaging
 {
     [Serializable]
-    [XmlType(Namespace = "http://schemas.example/direct/messaging")]
+    [XmlType(Namespace = Namespaces.Message)]
 	public class GetBranchMessageResponse
 	{
 		/// <summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using Syrinex.Direct.Common;
-using Syrinex.Direct.Extensions;
-using Syrinex.Direct.IO;
 using Syrinex.Direct.Utility;
 
 using ICSharpCode.SharpZipLib.Zip;

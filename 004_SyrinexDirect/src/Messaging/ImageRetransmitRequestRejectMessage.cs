@@ -1,5 +1,3 @@
-using Syrinex.Direct.Extensions;
-using Syrinex.Direct.IO;
 using Syrinex.Direct.Utility;
 
 using ICSharpCode.SharpZipLib.Zip;

@@ -11,6 +11,7 @@ namespace Syrinex.Direct.Messaging
         Pending = 1,
         Completed = 2,
         Rejected=4,
-		Deleted=8
+		Deleted=8,
+        New = Pending
     }
 }

@@ -13,6 +13,7 @@ namespace Syrinex.Direct.Messaging
         Uploaded=4,
         Invalid=8,
         Deleted=16,
+        Success = Sucess,
     }
 
 }

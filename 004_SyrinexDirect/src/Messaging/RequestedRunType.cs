@@ -12,5 +12,7 @@ namespace Syrinex.Direct.Messaging
         Delayed = 2,
         Transmitting = 4,
         Transmitted = 8,
+        DelayedDeposit = Delayed,
+        TransmittedDeposit = Transmitted,
     }
 }

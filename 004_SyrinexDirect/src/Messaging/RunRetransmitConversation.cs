@@ -1,8 +1,6 @@
 using Syrinex.Direct.Collections;
-using Syrinex.Direct.Extensions;
 using Syrinex.Direct.Utility;
 
-using Syrinex.Common.Generics;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace Syrinex.Direct.Messaging

@@ -1,4 +1,3 @@
-using Syrinex.Direct.Services;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 
 using System;

@@ -8,7 +8,7 @@ namespace Syrinex.Direct.Utility
     /// Holds data identifying items that failed deposit analysis.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [DebuggerDisplay("Id = {Id}, Errors = {Errors}")]
     public class AnalysisFailure : IGuidContainer
     {

@@ -11,7 +11,17 @@ namespace Syrinex.Direct.Utility
         Pending,
         Override,
         Disabled,
-        Unavailable
+        Unavailable,
+        Error,
+        Reject,
+        InProcess,
+        ReviewingRisk,
+        Suspect,
+        Suspended,
+        Unknown,
+        E13BResolveVerify,
+        Fail = Failed,
+        Ok = Passed
     }
 
 }

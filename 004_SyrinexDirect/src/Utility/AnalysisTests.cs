@@ -21,7 +21,21 @@ namespace Syrinex.Direct.Utility
         /// <summary>
         /// All covers exactly the eight tests; a new test needs a new bit and a wider All.
         /// </summary>
-        All                     = 0x00FF
+        All                     = 0x00FF,
+        EnterpriseDuplicate = Duplicate,
+        Essential = Iqa1,
+        Advanced = Iqa2,
+        Unknown = None,
+        NotSpecified            = None,
+        CarLar = AmountRecognition,
+        CarTest = AmountRecognition,
+        DupeTest = Duplicate,
+        DuplicateCheck = Duplicate,
+        DuplicateChequeDetection = Duplicate,
+        IqaTest1 = Iqa1,
+        FrontImageQualityAssurance = Iqa1,
+        IqaTest2 = Iqa2,
+        BackImageQualityAssurance = Iqa2
     }
 
 

@@ -10,7 +10,7 @@ namespace Syrinex.Direct.Utility
     /// Class to store approval checkout token.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [DebuggerDisplay("UserName = {UserName}, Expiration = {Expiration}, DepositId = {DepositId}, LastModifiedKey = {LastModifiedKey}")]
     public class ApprovalCheckoutToken
     {

@@ -6,7 +6,7 @@ namespace Syrinex.Direct.Utility
     /// Members without explicit values count up from 0, so RequestFailed is 0 and ReferDeposit is
     /// 5. The negative members sit below them and cannot collide.
     /// </summary>
-    [XmlType(Namespace = "http://schemas.solnero.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public enum ApprovalRequestReturnStatus
     {
         RequestFailed,

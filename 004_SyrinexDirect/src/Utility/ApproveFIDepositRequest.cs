@@ -7,7 +7,7 @@ namespace Syrinex.Direct.Utility
     /// Request to approve an FI deposit
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class ApproveFIDepositRequest
     {
         /// <summary>

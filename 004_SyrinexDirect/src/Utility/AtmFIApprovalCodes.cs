@@ -10,7 +10,7 @@ namespace Syrinex.Direct.Utility
     /// </summary>
     [Serializable]
     [Flags]
-    [XmlType(Namespace = "http://schemas.solnero.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public enum AtmFIApprovalCodes
     {
         [Description("None")]
@@ -28,5 +28,8 @@ namespace Syrinex.Direct.Utility
         /// </summary>
         [Description("All")]
         All = 0x001E,
+        DuplicateDetection = 0x0020,
+        NoApprovalCodes = None,
+        CarLar = AmountRecognition,
     }
 }

@@ -11,7 +11,7 @@ namespace Syrinex.Direct.Utility
     /// Holds details of the Financial Institution's approval (or otherwise) of a deposit.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [DebuggerDisplay("DepositId = {DepositId}, Status = {Status}")]
     public class AtmFIDepositApproval
     {

@@ -10,7 +10,7 @@ namespace Syrinex.Direct.Utility
     /// to (potential) FI users...read only
     /// </summary>
     [Serializable]
-    [XmlType(Namespace="http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace=DirectNamespace.DirectUtil)]
     public class AtmTransmission : Deposit
     {
         private UserFieldCollection _userFields;

@@ -1,6 +1,7 @@
 namespace Syrinex.Direct.Utility
 {
     using System;
+    using System.Collections.Generic;
 
     /// <summary>
     /// Provides basic implementation of dispatching work to one thread in a
@@ -9,6 +10,19 @@ namespace Syrinex.Direct.Utility
     public class BackgroundDispatcher : IThreadDispatcher
     {
         #region Methods
+
+        /// <summary>
+        /// Runs the lazy sequence that func produces to its end on a thread-pool thread.
+        /// </summary>
+        public void DoWork<T>(Func<IEnumerable<T>> func)
+        {
+            this.Invoke(() => { foreach (T step in func()) { } });
+        }
+
+        public void DoWork<T>(IEnumerable<T> e)
+        {
+            this.DoWork(() => e);
+        }
 
         public void Invoke(Action action)
         {

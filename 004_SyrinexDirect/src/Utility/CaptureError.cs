@@ -6,7 +6,7 @@ using SolneRo;
 namespace Syrinex.Direct.Utility
 {
 	[Serializable]
-	[System.Xml.Serialization.XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+	[System.Xml.Serialization.XmlType(Namespace = DirectNamespace.DirectUtil)]
 	public class CaptureError : NameBase, ICloneable
 	{
 		#region Constructors

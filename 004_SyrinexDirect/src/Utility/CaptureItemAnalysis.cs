@@ -13,7 +13,7 @@ namespace Syrinex.Direct.Utility
 	[Serializable]
 	[TypeConverter(typeof(Syrinex.EvvaDex.ComponentModel.UntitledExpandableObjectConverter))]
 	[System.Runtime.InteropServices.ComVisible(false)]
-	[XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+	[XmlType(Namespace = DirectNamespace.DirectUtil)]
 	public class CaptureItemAnalysis : ICloneable
 	{
 		#region Events

@@ -3,7 +3,7 @@ using System;
 namespace Syrinex.Direct.Utility
 {
 	[System.Runtime.InteropServices.ComVisible(false)]
-	[System.Xml.Serialization.XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+	[System.Xml.Serialization.XmlType(Namespace = DirectNamespace.DirectUtil)]
 	public class CaptureItemEventArgs : ExtendedPropertyChangedEventArgs
 	{
 		private CaptureItemBase _item;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 namespace Syrinex.Direct.Utility
 {
 	[Serializable]
-	[System.Xml.Serialization.XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+	[System.Xml.Serialization.XmlType(Namespace = DirectNamespace.DirectUtil)]
 	public class CaptureListChangedEventArgs : ListChangedEventArgs
 	{
 		// Summary:

@@ -4,7 +4,7 @@ namespace Syrinex.Direct.Utility
 {
 	[Serializable]
 	[System.Runtime.InteropServices.ComVisible(false)]
-	[System.Xml.Serialization.XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+	[System.Xml.Serialization.XmlType(Namespace = DirectNamespace.DirectUtil)]
 	public class CaptureRunEventArgs : ExtendedPropertyChangedEventArgs
 	{
 		private CaptureRun _run;

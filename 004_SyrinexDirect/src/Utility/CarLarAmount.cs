@@ -4,7 +4,7 @@ using System.Diagnostics;
 namespace Syrinex.Direct.Utility
 {
 	[Serializable]
-	[System.Xml.Serialization.XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+	[System.Xml.Serialization.XmlType(Namespace = DirectNamespace.DirectUtil)]
 	[DebuggerDisplay("Value={Value} Passed={Passed} Score={Score}")]
 	public class CarLarAmount : CarLarField
 	{

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 namespace Syrinex.Direct.Utility
 {
 	[Serializable]
-	[XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+	[XmlType(Namespace = DirectNamespace.DirectUtil)]
 	public class CarLarField : AnalysisResult, ICloneable
 	{
 		private string _name;

@@ -9,7 +9,7 @@ namespace Syrinex.Direct.Utility
     /// Gets the information about the client last status updated time and the client has recent update flag used to know if the screen needs to be refreshed
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [DebuggerDisplay("WorkFlowEnabled={WorkFlowEnabled} StatusUpdatedTimeStamp={StatusUpdatedTimeStamp}")]
     public class ClientLastDepositApprovalState
     {

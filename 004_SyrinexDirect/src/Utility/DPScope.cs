@@ -6,6 +6,7 @@ namespace Syrinex.Direct.Utility
     public enum DPScope
     {
         MachineLevel,
-        UserLevel
+        UserLevel,
+        LocalMachine = MachineLevel
     }
 }

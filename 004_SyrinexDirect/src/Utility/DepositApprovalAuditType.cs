@@ -6,7 +6,7 @@ namespace Syrinex.Direct.Utility
     /// <summary>
     /// Both bits may be set at once, Merchant|FI = 0x03.
     /// </summary>
-    [XmlType(Namespace = "http://schemas.solnero.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [Flags]
     public enum DepositApprovalAuditType
     {

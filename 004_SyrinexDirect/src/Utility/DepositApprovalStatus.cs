@@ -8,7 +8,7 @@ namespace Syrinex.Direct.Utility
     /// bit.
     /// </summary>
     [Flags]
-    [XmlType(Namespace = "http://schemas.solnero.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public enum DepositApprovalStatus
     {
         Empty = 0,

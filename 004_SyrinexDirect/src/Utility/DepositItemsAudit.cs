@@ -8,7 +8,7 @@ namespace Syrinex.Direct.Utility
     /// on the items in the deposit.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class DepositItemsAudit
     {
 

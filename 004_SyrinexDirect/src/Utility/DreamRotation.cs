@@ -9,6 +9,7 @@ namespace Syrinex.Direct.Utility
         None,
         Rotate180,
         SwitchFrontBack,
-        Rotate180AndSwitchFrontBack
+        Rotate180AndSwitchFrontBack,
+        NoRotation = None
     }
 }

@@ -125,6 +125,8 @@ namespace Syrinex.Direct.Utility
         {
         }
 
+        public abstract CarLarResults GetResults(EltalinRequestBase request);
+
         protected void AddToClearQueue(string docId)
         {
             lock (_clearQueue)

@@ -19,14 +19,14 @@ namespace Syrinex.Direct.Utility
             // The secondary key is static state on a shared class. Setting it and then decrypting
             // is not atomic, so concurrent callers with different user names can interleave
             // between these two steps.
-            Syrinex.Capture.Utility.SymmetricCryptography.SecondaryKey = userName;
+            Syrinex.Direct.Utility.SymmetricCryptography.SecondaryKey = userName;
 
             // A value without the expected prefix, including one shorter than ten characters,
             // yields an empty string rather than an error. A null password throws here.
             if ((password.Length >= 10) && (password.Substring(0, 10) == PasswordEncryptString))
             {
                 // Only the text after the ten-character prefix is ciphertext.
-                return Syrinex.Capture.Utility.SymmetricCryptography.AESDecrypt(password.Substring(10));
+                return Syrinex.Direct.Utility.SymmetricCryptography.AESDecrypt(password.Substring(10));
             }
             else
             {
@@ -36,10 +36,10 @@ namespace Syrinex.Direct.Utility
 
         public static string GetEncryptedPassword(string userName, string password)
         {
-            Syrinex.Capture.Utility.SymmetricCryptography.SecondaryKey = userName;
+            Syrinex.Direct.Utility.SymmetricCryptography.SecondaryKey = userName;
             // The output is the prefix plus the ciphertext, which is the format
             // GetDecryptedPassword expects back.
-            return PasswordEncryptString + Syrinex.Capture.Utility.SymmetricCryptography.AESEncrypt(password);
+            return PasswordEncryptString + Syrinex.Direct.Utility.SymmetricCryptography.AESEncrypt(password);
         }
 
         // Special functions for EmailNotifications
@@ -47,11 +47,11 @@ namespace Syrinex.Direct.Utility
         {
             // Email notification passwords use a fixed secondary key and their own prefix, so they
             // never decrypt through the user-name methods.
-            Syrinex.Capture.Utility.SymmetricCryptography.SecondaryKey = "SECONDARY_KEY_PLACEHOLDER";
+            Syrinex.Direct.Utility.SymmetricCryptography.SecondaryKey = "SECONDARY_KEY_PLACEHOLDER";
 
             if ((password.Length >= 10) && (password.Substring(0, 10) == PasswordEncryptStringForEmailNotifications))
             {
-                return Syrinex.Capture.Utility.SymmetricCryptography.AESDecrypt(password.Substring(10));
+                return Syrinex.Direct.Utility.SymmetricCryptography.AESDecrypt(password.Substring(10));
             }
             else
             {
@@ -62,8 +62,8 @@ namespace Syrinex.Direct.Utility
         // Special functions for EmailNotifications
         public static string GetEncryptedPasswordForEmailNotifications(string password)
         {
-            Syrinex.Capture.Utility.SymmetricCryptography.SecondaryKey = "SECONDARY_KEY_PLACEHOLDER";
-            return PasswordEncryptStringForEmailNotifications + Syrinex.Capture.Utility.SymmetricCryptography.AESEncrypt(password);
+            Syrinex.Direct.Utility.SymmetricCryptography.SecondaryKey = "SECONDARY_KEY_PLACEHOLDER";
+            return PasswordEncryptStringForEmailNotifications + Syrinex.Direct.Utility.SymmetricCryptography.AESEncrypt(password);
         }
 
         // These two functions are for Purge Notification Jobs. We are not saving UserName in the database.
@@ -73,11 +73,11 @@ namespace Syrinex.Direct.Utility
             // This uses the user-name prefix with a fixed secondary key. A value encrypted with a
             // real user name will therefore have a matching prefix but will not decrypt correctly
             // here.
-            Syrinex.Capture.Utility.SymmetricCryptography.SecondaryKey = "SECONDARY_KEY_PLACEHOLDER";
+            Syrinex.Direct.Utility.SymmetricCryptography.SecondaryKey = "SECONDARY_KEY_PLACEHOLDER";
 
             if ((password.Length >= 10) && (password.Substring(0, 10) == PasswordEncryptString))
             {
-                return Syrinex.Capture.Utility.SymmetricCryptography.AESDecrypt(password.Substring(10));
+                return Syrinex.Direct.Utility.SymmetricCryptography.AESDecrypt(password.Substring(10));
             }
             else
             {
@@ -87,8 +87,8 @@ namespace Syrinex.Direct.Utility
 
         public static string GetEncryptedPasswordWithoutUserName(string password)
         {
-            Syrinex.Capture.Utility.SymmetricCryptography.SecondaryKey = "SECONDARY_KEY_PLACEHOLDER";
-            return PasswordEncryptString + Syrinex.Capture.Utility.SymmetricCryptography.AESEncrypt(password);
+            Syrinex.Direct.Utility.SymmetricCryptography.SecondaryKey = "SECONDARY_KEY_PLACEHOLDER";
+            return PasswordEncryptString + Syrinex.Direct.Utility.SymmetricCryptography.AESEncrypt(password);
         }
       
 

@@ -9,7 +9,7 @@ namespace Syrinex.Direct.Utility
     /// wire format.
     /// </summary>
     [Serializable()]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [DebuggerDisplay("IsDuplicate = {IsDuplicate}, PreviousItemId = {PreviousItemId}, Institution = {Institution}")]
     public class EnterpriseDuplicateResults : ICloneable
     {

@@ -10,7 +10,7 @@ namespace Syrinex.Direct.Utility
     /// </summary>
     [Serializable]
     [Flags]
-    [XmlType(Namespace = "http://schemas.solnero.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public enum FIApprovalCodes
     {
         [Description("None")]
@@ -62,6 +62,24 @@ namespace Syrinex.Direct.Utility
         /// defined reasons. A new flag above 0x200000 needs All widened.
         /// </summary>
         [Description("All")]
-        All = 0x3fffFE
+        All = 0x3fffFE,
+        MicrErrors = 0x400000,
+        ItemCountEqualsZero = 0x800000,
+        GeneralError = 0x1000000,
+        NoApprovalCodes = None,
+        DuplicateDetection = Duplicate,
+        CarLar = AmountRecognition,
+        CarLarAndIqa = AmountRecognition | Iqa1 | Iqa2,
+        CaptureErrors = CaptureError,
+        ItemAmountLimitExceeded = ItemAmountLimit,
+        ItemAmountLimitException = ItemAmountLimit,
+        AmountLimitExceeded = DepositAmountLimit,
+        DepositAmountlimitException = DepositAmountLimit,
+        AmountExceedsLimit = DepositAmountThreshold,
+        DepositAmountEdited = EditedDepositControlTotal,
+        MicrOverridden = EditedMICR,
+        NewMerchantLocation = NewMerchant,
+        FlatbedCapture = CapturedFlatbedScanner,
+        ForeignItems = CapturedOutsideUSCanada
     }
 }

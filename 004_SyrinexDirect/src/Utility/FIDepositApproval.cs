@@ -10,7 +10,7 @@ namespace Syrinex.Direct.Utility
     /// rebuild it.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [System.Diagnostics.DebuggerDisplay("DepositId = {DepositId}, Status = {Status}")]
     public class FIDepositApproval
     {

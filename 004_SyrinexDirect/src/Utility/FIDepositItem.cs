@@ -7,7 +7,7 @@ namespace Syrinex.Direct.Utility
     /// Class to get items audit deleted by the Financial Institution Admin
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class FIDepositItem
     {
         /// <summary>

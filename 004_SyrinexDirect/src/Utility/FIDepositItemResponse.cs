@@ -8,7 +8,7 @@ namespace Syrinex.Direct.Utility
     /// Holds a list of deposit items.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class FIDepositItemResponse
     {
         /// <summary>

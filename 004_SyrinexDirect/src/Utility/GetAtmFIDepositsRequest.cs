@@ -9,7 +9,7 @@ namespace Syrinex.Direct.Utility
     /// </summary>
     /// <seealso cref="Managers.FiManager.GetFIDeposits"/>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class GetAtmFIDepositsRequest
     {
         /// <summary>

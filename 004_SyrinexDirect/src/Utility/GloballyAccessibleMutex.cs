@@ -57,7 +57,14 @@ namespace Syrinex.Direct.Utility
 
                 mSec.AddAccessRule(MUTEX_ACCESS_EVERYONE);
 
-                mutex.SetAccessControl(mSec);
+                try
+                {
+                    mutex.SetAccessControl(mSec);
+                }
+                catch (PlatformNotSupportedException)
+                {
+                    // Mono keeps no access rules on named mutexes; every process may open it.
+                }
             }
         }
 

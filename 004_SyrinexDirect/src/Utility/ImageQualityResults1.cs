@@ -43,6 +43,7 @@ namespace Syrinex.Direct.Utility
         FrontBackRatioExcessive = 0x08000000,
         MayBeWrongImage = 0x10000000,
         ImageIsUpSideDown = 0x20000000,
-        ImageIsBackwards = 0x40000000
+        ImageIsBackwards = 0x40000000,
+        None = NoError
     };
 }

@@ -30,6 +30,7 @@ namespace Syrinex.Direct.Utility
         BankEndorsementNotUsable = 0x00004000,
         TransitEndorsementNotUsable = 0x00008000,
         HasStrip = 0x00010000,
-        ItemSkewedInCarrier = 0x00020000
+        ItemSkewedInCarrier = 0x00020000,
+        None = NoError
     }
 }

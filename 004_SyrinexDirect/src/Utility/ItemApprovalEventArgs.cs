@@ -6,7 +6,7 @@ namespace Syrinex.Direct.Utility
     /// <summary>
     /// Marked ComVisible(false) to keep this type out of the COM type library.
     /// </summary>
-    [XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [ComVisible(false)]
     public class ItemApprovalEventArgs : ExtendedPropertyChangedEventArgs
     {

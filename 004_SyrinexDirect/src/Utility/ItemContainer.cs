@@ -8,7 +8,7 @@ namespace Syrinex.Direct.Utility
     /// there we use it to store all copy related information.
     /// </summary>
     [Serializable()]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class ItemContainer
     {
         #region Properties

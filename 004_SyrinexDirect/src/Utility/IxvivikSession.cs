@@ -1,6 +1,5 @@
 #define TRACE
 
-using Syrinex.Lib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

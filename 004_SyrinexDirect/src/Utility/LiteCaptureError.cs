@@ -6,7 +6,7 @@ using System.Web;
 namespace Syrinex.Direct.Utility
 {
     [Serializable]
-    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.vendor.example/direct/util")]
+    [System.Xml.Serialization.XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class LiteCaptureError : ICloneable
     {
         #region Public Properties

@@ -9,7 +9,7 @@ namespace Syrinex.Direct.Utility
     /// current local time.
     /// </summary>
     [Serializable()]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class MerchantApprovalSubmission
     {
         #region Declarations

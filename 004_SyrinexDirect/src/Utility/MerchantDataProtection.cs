@@ -3,8 +3,6 @@
 using System;
 using System.IO;
 using System.Xml;
-using SolneRo.DataAccess;
-using SolneRo.Helpers;
 
 #endregion
 

@@ -14,7 +14,7 @@ namespace Syrinex.Direct.Utility
     /// serialization.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [DebuggerDisplay("DepositId = {DepositId}, LockExpirationTime = {LockExpirationTime}, LockedSuccessfully = {LockedSuccessfully}")]
     public class MerchantOpenDepositsLock
     {

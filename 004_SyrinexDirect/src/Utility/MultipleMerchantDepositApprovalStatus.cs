@@ -1,7 +1,6 @@
 namespace Syrinex.Direct.Utility
 {
     using System;
-    using Syrinex.EvvaDex.FrameWork;
     using System.Diagnostics;
     using System.Xml.Serialization;
 
@@ -10,7 +9,7 @@ namespace Syrinex.Direct.Utility
     /// ApproveDeposit status, which a serializer keeps when those elements are absent.
     /// </summary>
     [Serializable()]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [DebuggerDisplay("DepositId = {DepositId}, ApprovalStatus = {ApprovalStatus}")]
     public class MultipleMerchantDepositApprovalStatus
     {

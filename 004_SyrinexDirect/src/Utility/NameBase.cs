@@ -7,7 +7,7 @@ namespace Syrinex.Direct.Utility
     /// Serves as the base name class for all entities having a Name.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace="http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace=DirectNamespace.DirectUtil)]
     [System.Runtime.InteropServices.ComVisible(false)]
     public class NameBase : ISortable
     {

@@ -8,7 +8,7 @@ namespace Syrinex.Direct.Utility
     /// Serialized with an explicit XML namespace.
     /// </summary>
     [Serializable()]
-    [XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     [DebuggerDisplay("Name = {Name}, Value = {Value}")]
     public class NameValuePair
     {

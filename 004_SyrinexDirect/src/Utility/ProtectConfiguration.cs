@@ -43,8 +43,9 @@ namespace Syrinex.Direct.Utility
                     // ForceSave makes the save write the section even when nothing else in the
                     // file changed.
                     section.SectionInformation.ForceSave = true;
-                    // Only modified sections are written back to the file at the mapped path.
-                    config.Save(ConfigurationSaveMode.Modified);
+                    // Full mode: Mono writes no section text in Modified mode, so the protected
+                    // section would come out empty.
+                    config.Save(ConfigurationSaveMode.Full);
                 }
             }
 
@@ -81,7 +82,7 @@ namespace Syrinex.Direct.Utility
                     // Unprotecting writes the section back in plaintext.
                     section.SectionInformation.UnprotectSection();
                     section.SectionInformation.ForceSave = true;
-                    config.Save(ConfigurationSaveMode.Modified);
+                    config.Save(ConfigurationSaveMode.Full);
                 }
             }
 

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace Syrinex.Direct.Utility
 {
-    [Serializable, XmlType(Namespace = "http://schemas.solnero.com/direct/util"), System.Diagnostics.DebuggerDisplay("FieldName={FieldName} FieldValue={FieldValue} FieldType={FieldType} ComparisonOperator={ComparisonOperator} LogicalOperator={LogicalOperator} IgnoreDashesInQueryValue={IgnoreDashesInQueryValue} GroupCriteria={GroupCriteria} OverrideLogicalOperator={OverrideLogicalOperator}")]
+    [Serializable, XmlType(Namespace = DirectNamespace.DirectUtil), System.Diagnostics.DebuggerDisplay("FieldName={FieldName} FieldValue={FieldValue} FieldType={FieldType} ComparisonOperator={ComparisonOperator} LogicalOperator={LogicalOperator} IgnoreDashesInQueryValue={IgnoreDashesInQueryValue} GroupCriteria={GroupCriteria} OverrideLogicalOperator={OverrideLogicalOperator}")]
     public class QueryField
     {
         public enum FieldTypes { String, Numeric, Date, DateTime };

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 
 namespace Syrinex.Direct.Utility
 {
-    [Serializable, XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [Serializable, XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class GetBranchHealthCheckDetailsRequest
     {
         public Guid? InstitutionId { get; set; }
@@ -21,7 +21,7 @@ namespace Syrinex.Direct.Utility
         public int PageSize { get; set; }
     }
 
-    [Serializable, XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [Serializable, XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class GetBranchHealthCheckDetailsResponse
     {
         public List<CaptureDepositStatus> Details { get; set; }

@@ -5,7 +5,7 @@ namespace Syrinex.Direct.Utility
     /// <summary>
     /// The implicit values are ASC = 0 and DESC = 1.
     /// </summary>
-    [XmlType(Namespace = "http://schemas.solnero.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public enum SortOrder
     {
         ASC,

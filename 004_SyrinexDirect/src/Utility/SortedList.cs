@@ -7,7 +7,7 @@ using System.Xml.Schema;
 
 namespace Syrinex.Direct.Utility
 {
-    [ComVisible(false), XmlType(Namespace = "http://schemas.solnero.com/direct/util")]
+    [ComVisible(false), XmlType(Namespace = DirectNamespace.DirectUtil)]
     public abstract class SortBase
     {
         internal abstract string IndexName { get; }

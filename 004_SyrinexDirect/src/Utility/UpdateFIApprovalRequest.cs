@@ -7,7 +7,7 @@ namespace Syrinex.Direct.Utility
     /// Holds all data specifying a deposit item approval update.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class UpdateFIApprovalRequest
     {
         /// <summary>

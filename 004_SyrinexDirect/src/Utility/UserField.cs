@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 namespace Syrinex.Direct.Utility
 {
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class UserField
     {
         private string _fieldName;

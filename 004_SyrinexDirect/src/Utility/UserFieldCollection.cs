@@ -9,7 +9,7 @@ namespace Syrinex.Direct.Utility
     /// there is no remove or set.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.capture.example/direct/util")]
+    [XmlType(Namespace = DirectNamespace.DirectUtil)]
     public class UserFieldCollection : ReadOnlyCollectionBase
     {
 

@@ -183,7 +183,7 @@ namespace Syrinex.Direct.Utility {
     using System.Xml.Schema;
 
     [SerializableAttribute()]
-    [XmlType(Namespace= "http://schemas.imaging.example/direct/util")]
+    [XmlType(Namespace= DirectNamespace.DirectUtil)]
     public class AnalysisResult {
         private bool _passed;
 

@@ -15,7 +15,7 @@ namespace Syrinex.Direct.Utility
     /// This class helps build up xml messages and serialize/deserialize objects.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace="http://schemas.syrinex.example/direct/util")]
+    [XmlType(Namespace=DirectNamespace.DirectUtil)]
     public sealed class XmlFactory
     {
         #region Constructor
