@@ -2,8 +2,6 @@
 using System.Xml.Serialization;
 
 using Syrinex.Direct.DepositGateway;
-using Syrinex.Direct.DepositGateway.Services;
-using Syrinex.Direct.DepositGateway.Security;
 #endregion
 
 namespace Syrinex.Direct.DepositGateway.Core

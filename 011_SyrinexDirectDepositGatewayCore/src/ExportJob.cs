@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using System.Xml.Xsl;
 
 using Syrinex.Direct.DepositGateway;
-using Syrinex.Direct.DepositGateway.Services;
-using Syrinex.Direct.DepositGateway.Security;
 #endregion
 
 namespace Syrinex.Direct.DepositGateway.Core

@@ -13,7 +13,11 @@ namespace Syrinex.VectorDuplicateDetection
 
         Insert =1,
 
-        RemoveIfFound =2
+        RemoveIfFound =2,
+
+        DontInsert = NoInsert,
+
+        InsertImmedIfNonDuplicate = Insert
 	}
 
     [DebuggerDisplay("Date = {Date}, Insert = {Insert}, ItemType = {ItemType}, ItemSource = {ItemSource}")]

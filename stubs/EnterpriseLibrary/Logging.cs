@@ -37,7 +37,8 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
 
     public static class Logger
     {
-        private static LogWriter _writer, _default;
+        private static LogWriter _writer;
+        private static readonly Lazy<LogWriter> _default = new Lazy<LogWriter>(() => new LogWriterFactory().Create());
 
         /// <summary>Until a writer is set, the application configuration's writer is used.</summary>
         public static void SetLogWriter(LogWriter logWriter, bool throwIfSet = true)
@@ -49,7 +50,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
 
         public static void Write(LogEntry log)
         {
-            (_writer ?? (_default ?? (_default = new LogWriterFactory().Create()))).Write(log);
+            (_writer ?? _default.Value).Write(log);
         }
 
         public static void Write(object message, string category)

@@ -1,0 +1,18 @@
+using System;
+
+namespace Syrinex.Direct.DepositGateway.Core
+{
+    [Flags]
+    public enum DaysOfWeek
+    {
+        None = 0,
+        Monday = 1,
+        Tuesday = 2,
+        Wednesday = 4,
+        Thursday = 8,
+        Friday = 16,
+        Saturday = 32,
+        Sunday = 64,
+        WeekDays = Monday | Tuesday | Wednesday | Thursday | Friday
+    }
+}

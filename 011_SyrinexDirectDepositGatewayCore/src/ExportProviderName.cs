@@ -1,0 +1,8 @@
+namespace Syrinex.Direct.DepositGateway.Core
+{
+    public enum ExportProviderName
+    {
+        ImageVision,
+        X937
+    }
+}
