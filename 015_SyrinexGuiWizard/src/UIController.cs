@@ -90,10 +90,12 @@ namespace Syrinex.Gui.Wizard
         }
 
         /// <summary>
-        /// Called by a page while it loads: passes over it in the direction of the last move, without leaving it.
+        /// Called by a page while it loads: passes over it in the direction of the last move; going forward, the
+        /// page is left first, so what it selected on its own is recorded.
         /// </summary>
         public void SkipPage()
         {
+            if (_direction > 0 && !CurrentPage.LeavePage()) return;
             Show(_current + _direction);
         }
 

@@ -4,6 +4,7 @@ using System.Collections;
 
 namespace Syrinex.Install.Gui
 {
+#if GUI_INSTALL_RESULTS // the older enum; the pages and 026 use Syrinex.Install.InstallResults
 	/// <summary>
 	/// InstallResults holds the outcome of the installation.
 	/// </summary>
@@ -17,6 +18,7 @@ namespace Syrinex.Install.Gui
 		Successful = 1,
 		Failed = 2,
 	}
+#endif
 
 	/// <summary>
 	/// InstallData holds the selections made by the user and the result of the installation.
@@ -40,7 +42,8 @@ namespace Syrinex.Install.Gui
 
 		private InstallationTypes _selectedType;
 
-		private InstallResults _installResult;
+		// Skipped until a result is recorded: 019's Success is 0, which the setter would never move from.
+		private InstallResults _installResult = InstallResults.Skipped;
 
 		/// <summary>
 		/// Constructor

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Diagnostics;
-using EvvaDex.Diagnostics;
 using Syrinex.Gui.Wizard;
 using Syrinex.Install.Gui.Pages;
 

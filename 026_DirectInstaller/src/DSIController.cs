@@ -48,18 +48,18 @@ namespace DirectInstaller
         protected override void LoadPages()
         {
             ClearPages();
-            AddPage(ControllerPageNames.WelcomePage, new WelcomePage(this));
-            AddPage(ControllerPageNames.LicensePage, new LicensePage(this));
-            AddPage(ControllerPageNames.QualificationPage, new QualificationPage(this));
-            AddPage(ControllerPageNames.ProductPage, new ProductPage(this));
-            AddPage(ControllerPageNames.TierPage, new DSITierPage(this));
-            AddPage(ControllerPageNames.StatusPage, new DSIStatusPage(this));
+            AddPage(BasePageNames.WelcomePage, new WelcomePage(this));
+            AddPage(BasePageNames.LicensePage, new LicensePage(this));
+            AddPage(BasePageNames.QualificationPage, new QualificationPage(this));
+            AddPage(BasePageNames.ProductPage, new ProductPage(this));
+            AddPage(BasePageNames.TierPage, new DSITierPage(this));
+            AddPage(BasePageNames.StatusPage, new DSIStatusPage(this));
             // The component page is keyed by a literal string, which has to match the literal used
             // in InitializeSteps.
             AddPage("ComponentPage", new ComponentPage(this));
-            AddPage(ControllerPageNames.ConfigurationPage, new DSIConfigurationPage(this));
-            AddPage(ControllerPageNames.SummaryPage, new SummaryPage(this));
-            AddPage(ControllerPageNames.InstallPage, new DSIInstallPage(this));
+            AddPage(BasePageNames.ConfigurationPage, new DSIConfigurationPage(this));
+            AddPage(BasePageNames.SummaryPage, new SummaryPage(this));
+            AddPage(BasePageNames.InstallPage, new DSIInstallPage(this));
             AddPage(PageNames.DSIFinishPage, new DSIFinishPage(this));
         }
 
@@ -71,16 +71,16 @@ namespace DirectInstaller
         {
             ClearSteps();
 
-            AppendStep(ControllerPageNames.WelcomePage);
-            AppendStep(ControllerPageNames.LicensePage);
-            AppendStep(ControllerPageNames.QualificationPage);
-            AppendStep(ControllerPageNames.ProductPage);
-            AppendStep(ControllerPageNames.TierPage);
-            AppendStep(ControllerPageNames.StatusPage);
+            AppendStep(BasePageNames.WelcomePage);
+            AppendStep(BasePageNames.LicensePage);
+            AppendStep(BasePageNames.QualificationPage);
+            AppendStep(BasePageNames.ProductPage);
+            AppendStep(BasePageNames.TierPage);
+            AppendStep(BasePageNames.StatusPage);
             AppendStep("ComponentPage");
-            AppendStep(ControllerPageNames.ConfigurationPage);
-            AppendStep(ControllerPageNames.SummaryPage);
-            AppendStep(ControllerPageNames.InstallPage);
+            AppendStep(BasePageNames.ConfigurationPage);
+            AppendStep(BasePageNames.SummaryPage);
+            AppendStep(BasePageNames.InstallPage);
             AppendStep(PageNames.DSIFinishPage);
         }
         #endregion

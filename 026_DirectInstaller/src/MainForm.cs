@@ -27,7 +27,7 @@ namespace DirectInstaller
         /// Hides the base Controller with a typed view; null if the base controller is not a
         /// DSIController.
         /// </summary>
-        protected new DSIController Controller
+        public new DSIController Controller
         {
             get { return base.Controller as DSIController; }
         }

@@ -43,6 +43,7 @@ namespace Infragistics.Win
 	public enum UIElementBorderStyle { Default, None, Solid, Inset, Raised }
 	public enum ScaleImage { Default, Never, OnlyWhenNeeded, Always }
 	public enum ShowInkButton { Default, Always, Never }
+	public enum Alpha { Default, Opaque, Transparent }
 
 	public class FontData
 	{
@@ -87,6 +88,7 @@ namespace Infragistics.Win
 		}
 
 		public short AlphaLevel { get; set; }
+		public Alpha ThemedElementAlpha { get; set; }
 		public Color BackColor { get { return _backColor; } set { _backColor = value; OnChanged(); } }
 		public Color BackColor2 { get { return _backColor2; } set { _backColor2 = value; OnChanged(); } }
 		public Color ForeColor { get { return _foreColor; } set { _foreColor = value; OnChanged(); } }

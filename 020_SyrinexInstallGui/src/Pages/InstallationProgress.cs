@@ -1,5 +1,4 @@
 using Infragistics.Win.UltraWinListView;
-using Syrinex.Install.Gui.Installers;
 using Syrinex.Install.Msi;
 
 namespace Syrinex.Install.Gui.Pages

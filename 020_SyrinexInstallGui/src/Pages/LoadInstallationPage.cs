@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
 using System.Windows.Forms;
+using Syrinex.Gui.Wizard;
 using Syrinex.EvvaDex.Encryption;
 
 namespace Syrinex.Install.Gui.Pages
@@ -16,7 +17,7 @@ namespace Syrinex.Install.Gui.Pages
 		{
 			get
 			{
-				return ResourceSettings.ControlName;
+				return BasePageNames.LoadInstallationPage;
 			}
 		}
 

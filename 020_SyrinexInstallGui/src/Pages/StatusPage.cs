@@ -30,7 +30,7 @@ namespace Syrinex.Install.Gui.Pages
 		{
 			get
 			{
-				return ResourceSettings.ControlName;
+				return BasePageNames.StatusPage;
 			}
 		}
 		#endregion 

@@ -4,16 +4,12 @@ using System.Windows.Forms;
 using System.IO;
 using Syrinex.Install;
 using Syrinex.Install.Gui;
-using Syrinex.Install.Gui.Config.ControlResources;
 using Syrinex.Install.Gui.Handlers;
 
 using Syrinex.EvvaDex.Extensions;
 using DirectInstaller;
 using System.Net.NetworkInformation;
 using System.Xml;
-using Syrinex.Install.Component;
-using Syrinex.Install.Utility;
-using Syrinex.Gui.Wizard.Control;
 
 
 
