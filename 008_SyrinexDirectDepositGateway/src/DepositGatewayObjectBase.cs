@@ -26,7 +26,24 @@ namespace Syrinex.Direct.DepositGateway
         /// <summary>
         /// The object has been removed.
         /// </summary>
-        Removed
+        Removed,
+        /// <summary>
+        /// Other names the configuration and data layers use for the states above.
+        /// </summary>
+        NotSet = None, Existing = None, EXISTING = None, Original = None, Retrieved = None, Saved = None, Read = None,
+        Clean = None, Unchanged = None, UnchangedObject = None, GettingData = None, Archived = None, Edit = None,
+        Add = New, Added = New, Adding = New, NewObject = New, ToBeAdded = New, NewDefault = New,
+        Modify = Modified, ModifiedObject = Modified, ToBeModified = Modified, Update = Modified, Updated = Modified,
+        Updating = Modified, Dirty = Modified,
+        Delete = Removed, Deleted = Removed, Remove = Removed, RemovedObject = Removed, ToBeRemoved = Removed,
+        /// <summary>
+        /// Inheritable options with no values of their own at their level.
+        /// </summary>
+        Default,
+        /// <summary>
+        /// Inheritable options with values of their own at their level.
+        /// </summary>
+        Inherited
     }
 
     /// <summary>
