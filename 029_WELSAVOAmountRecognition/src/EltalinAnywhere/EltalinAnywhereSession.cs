@@ -213,11 +213,12 @@ namespace WELSAVO.AmountRecognition.EltalinAnywhere
 
                 try
                 {
+                    // Registered before the async call so the completion handler can find it
+                    // when the reply arrives, and before the connection check so CancelRequest
+                    // also completes this request when there is no connection.
+                    _sentMap[requestItem.ItemId] = requestItem;
                     if (IsConnected)
                     {
-                        // Registered before the async call so the completion handler can find it
-                        // when the reply arrives.
-                        _sentMap[requestItem.ItemId] = requestItem;
                         Client.ValidateCheckAsync(requestItem.Request, _timeout, requestItem);
                         // Releases only requests that timed out; pending ones are left alone.
                         CleanUp(false);
@@ -273,7 +274,7 @@ namespace WELSAVO.AmountRecognition.EltalinAnywhere
             if (!e.Cancelled && e.Error == null)
             {
                 Diagnostics.Trace(string.Format("ValidationResponse for ItemId {0} is: {1}", asyncRequest.ItemId, e.Result.ToXml().InnerXml));
-                asyncRequest.Response = SyvaLor.GenerateFromValidationResponse(e.Result);
+                asyncRequest.Response = EltalinAnywhereAdapter.GenerateFromValidationResponse(e.Result);
 
                 EltalinAnywhereRequest actualRequest = null;
                 // Only requests still in the map are completed. Entries removed by CleanUp or
