@@ -92,9 +92,9 @@ namespace Syrinex.Direct.CaptureServer.Contract
 
   [Serializable]
   [CEContractXmlType]
-  public class ValidateCredentialsResponse : CaptureEngineResponse<DepositGateway.Configuration.UserInfo>
+  public class ValidateCredentialsResponse : CaptureEngineResponse<Syrinex.Direct.UserInfo>
   {
-    public ValidateCredentialsResponse( DepositGateway.Configuration.UserInfo user )
+    public ValidateCredentialsResponse( Syrinex.Direct.UserInfo user )
     {
       Value = user;
     }
@@ -106,13 +106,13 @@ namespace Syrinex.Direct.CaptureServer.Contract
 
   [Serializable]
   [CEContractXmlType]
-  public class CreateUserResponse : CaptureEngineResponse<DepositGateway.Configuration.UserInfo>
+  public class CreateUserResponse : CaptureEngineResponse<Syrinex.Direct.UserInfo>
   {
     public CreateUserResponse()
     {
     }
 
-    public CreateUserResponse( DepositGateway.Configuration.UserInfo userInfo )
+    public CreateUserResponse( Syrinex.Direct.UserInfo userInfo )
     {
       Value = userInfo;
     }

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using Syrinex.Direct.Common;
-using Syrinex.Imaging.Core.Model;
 
 namespace Syrinex.Direct.DepositGateway.Common {
         /// <summary>

@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Text;
-using Syrinex.Imaging.Core.Model;
 
 namespace Syrinex.Direct.DepositGateway.Common
 {
@@ -179,7 +178,7 @@ namespace Syrinex.Direct.DepositGateway.Common
         public static string BuildRescannedImagePath(string baseDir, string fileName, DateTime date)
         {
             // Layout is base\Data\RescannedImages\yyyyMMdd\fileName.
-            return GetCanonicalPath(Path.Combine(baseDir, Path.Combine(@"Data\RescannedImages", Path.Combine(date.ToString("yyyyMMdd"), fileName))));
+            return GetCanonicalPath(Path.Combine(baseDir, Path.Combine(Path.Combine("Data", "RescannedImages"), Path.Combine(date.ToString("yyyyMMdd"), fileName))));
         }
 
         /// <summary>
@@ -314,7 +313,7 @@ namespace Syrinex.Direct.DepositGateway.Common
             // Takes the first folder after the removed base, skipping the leading separator; for a
             // removed prefix leaving \srv1\20240307\x it returns srv1. Throws if no further
             // separator follows.
-            directory = directory.Substring(1, directory.IndexOf(@"\", 1) - 1);
+            directory = directory.Substring(1, directory.IndexOf(Path.DirectorySeparatorChar, 1) - 1);
             return directory;
         }
 

@@ -12,6 +12,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 	{
 		KeepExistingAccountInformation,
 		AssignNewAccountInformation,
-		DontMigrateAccountInformation
+		DontMigrateAccountInformation,
+		MigrateAccountInformation = KeepExistingAccountInformation
 	}
 }

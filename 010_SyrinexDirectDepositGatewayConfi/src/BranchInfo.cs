@@ -1,8 +1,6 @@
 using System;
 using System.Configuration;
 using Syrinex.Direct.Configuration;
-using Syrinex.Direct.Data.Cache;
-using Syrinex.Direct.Data;
 using Syrinex.Direct.Utility;
 
 namespace Syrinex.Direct.DepositGateway.Configuration

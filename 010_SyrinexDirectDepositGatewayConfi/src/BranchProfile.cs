@@ -2,9 +2,7 @@ using System;
 using System.Configuration;
 using System.Xml;
 using Syrinex.Direct.Configuration;
-using Syrinex.Direct.Data;
 using Syrinex.Direct.Utility;
-using Syrinex.Direct.Utility.ExtensionMethods;
 
 namespace Syrinex.Direct.DepositGateway.Configuration
 {

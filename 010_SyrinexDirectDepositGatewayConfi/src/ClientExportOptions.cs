@@ -4,25 +4,6 @@ using System.Xml.Serialization;
 namespace Syrinex.Direct.DepositGateway.Configuration; 
 
 /// <summary>
-/// Type of client export file.
-/// </summary>
-public enum ClientExportOptionsType :int
-{
-    /// <summary>
-    /// CSV file option.
-    /// </summary>
-    CSV,
-    /// <summary>
-    /// OFX file option.
-    /// </summary>
-    OFX,
-    /// <summary>
-    /// FlatFile file option.
-    /// </summary>
-    FlatFile
-}
-
-/// <summary>
 /// ClientExportOptions
 /// Client export options properties
 /// </summary>

@@ -13,6 +13,10 @@ namespace Syrinex.Direct.DepositGateway.Configuration
     public abstract class ConfigurationObjectBase : DepositGatewayObjectBase
     {
         /// <summary>
+        /// The XML namespace of the configuration objects.
+        /// </summary>
+        public const string Namespace = ConfigNamespace.Value;
+        /// <summary>
         /// Not initialized, so Children is null until assigned; callers must check before
         /// enumerating or adding.
         /// </summary>

@@ -2,7 +2,6 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
     using System;
     using System.Data;
     using System.Data.Common;
-    using Syrinex.Direct.DepositGateway.Reporting.Common;
     using Microsoft.Practices.EnterpriseLibrary.Data;
     using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 

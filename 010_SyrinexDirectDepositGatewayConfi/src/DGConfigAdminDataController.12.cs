@@ -1,6 +1,3 @@
-using Syrinex.EvvaDex.Util;
-using Syrinex.Direct.DepositGateway.License;
-using Syrinex.Direct.License;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System;

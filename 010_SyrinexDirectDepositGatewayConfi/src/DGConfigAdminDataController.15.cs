@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using Syrinex.Direct.Collections;
-using Syrinex.Direct.DepositGateway.DataController;
 using Syrinex.Direct.Utility;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
@@ -187,7 +186,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 {
                     // A new command is built per account, because parameters cannot be re-added to
                     // the same command. An empty list leaves the user with no linked accounts.
-                    sqlCommand = (SqlCommand)db.GetStoredProcCommand("AddMerchantUserAccount");
+                    sqlCommand = db.GetStoredProcCommand("AddMerchantUserAccount");
                     db.AddInParameter(sqlCommand, "@MerchantId", SqlDbType.UniqueIdentifier, merchantId);
                     db.AddInParameter(sqlCommand, "@UserName", SqlDbType.NVarChar, userName);
                     db.AddInParameter(sqlCommand, "@AccountId", SqlDbType.UniqueIdentifier, account.AccountId);

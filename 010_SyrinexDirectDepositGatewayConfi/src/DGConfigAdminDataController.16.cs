@@ -75,9 +75,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
 
             // The profile row, its file rows and the change-log entry share one transaction, so
             // they commit or roll back together.
-            SqlConnection sqlConnection = (SqlConnection)db.CreateConnection();
+            DbConnection sqlConnection = db.CreateConnection();
             sqlConnection.Open();
-            SqlTransaction transaction = sqlConnection.BeginTransaction();
+            DbTransaction transaction = sqlConnection.BeginTransaction();
 
             try {
                 success |= db.ExecuteNonQuery(dbCommand, transaction) == 1;
@@ -127,9 +127,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
 
             MsSql.SqlDatabase db = GetDatabase();
             bool success = false;
-            SqlConnection sqlConnection = (SqlConnection)db.CreateConnection();
+            DbConnection sqlConnection = db.CreateConnection();
             sqlConnection.Open();
-            SqlTransaction transaction = sqlConnection.BeginTransaction();
+            DbTransaction transaction = sqlConnection.BeginTransaction();
             try {
                 // Removed directives are deleted from storage and also dropped from the list, so
                 // the CaptureEngineConfiguration XML written below no longer lists them.
@@ -213,9 +213,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
             DbCommand dbCommand = db.GetStoredProcCommand("RemoveBranchProfile");
             db.AddInParameter(dbCommand, "@BranchProfileId", SqlDbType.UniqueIdentifier, branchProfileId);
 
-            SqlConnection sqlConnection = (SqlConnection)db.CreateConnection();
+            DbConnection sqlConnection = db.CreateConnection();
             sqlConnection.Open();
-            SqlTransaction transaction = sqlConnection.BeginTransaction();
+            DbTransaction transaction = sqlConnection.BeginTransaction();
 
             try {
                 success |= db.ExecuteNonQuery(dbCommand, transaction) == 1;

@@ -4,14 +4,11 @@ using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
-using Syrinex.Direct.System.Membership;
 using Syrinex.Direct.DepositGateway.Configuration;
 using System.Collections.Generic;
 using Syrinex.Direct.Utility;
 using System.Text.RegularExpressions;
 using Syrinex.Direct.Configuration;
-using Syrinex.Direct.DepositGateway.Transaction;
-using EvvaDex.Membership;
 
 
 namespace Syrinex.Direct.DepositGateway.Configuration

@@ -20,7 +20,6 @@ namespace Syrinex.Direct.DepositGateway.Configuration
     /// <summary>
     /// A wrapper for the SQL Server database for operations required for configuration and administration.
     /// </summary>
-    [XmlType(Namespace = "http://schemas.vendor.example/direct/depositgateway/config")]
     public partial class DGConfigAdminDataController
     {
         #region Approval Profile endpoint

@@ -12,7 +12,6 @@ namespace Syrinex.Direct.DepositGateway.Configuration
     /// <summary>
     /// This class provides database access for DepositGatewaySubscription objects. 
     /// </summary>
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://schemas.solnero.com/direct/depositgateway/config")]
     public partial class DGConfigAdminDataController
     {
         #region Subscription

@@ -1,5 +1,4 @@
 using Syrinex.Direct.Common;
-using Syrinex.Direct.DepositGateway.Encoders;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System;

@@ -8,8 +8,6 @@ namespace Syrinex.Direct.DepositGateway.Configuration
     using System.Text;
     using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
     using Utility;
-    using Utility.ExceptionHandling;
-    using Utility.XML;
     #endregion
 
     /// <summary>

@@ -10,10 +10,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Xml.Serialization;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using Syrinex.EvvaDex;
-using Syrinex.Direct.DepositGateway.UserConfig;
 using Syrinex.Direct.Utility;
 using Syrinex.Imaging;
-using Syrinex.Direct.DepositGateway.Daemon.Configuration;
 
 namespace Syrinex.Direct.DepositGateway.Configuration
 {

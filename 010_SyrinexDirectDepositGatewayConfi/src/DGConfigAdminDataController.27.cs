@@ -9,9 +9,7 @@ using System.Data.Sql;
 using Syrinex.Direct.Security;
 using Syrinex.Direct;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
-using Syrinex.Direct.Extensions;
 using System.Security.Cryptography;
-using Syrinex.Direct.ADConfiguration;
 
 namespace Syrinex.Direct.DepositGateway.Configuration
 {

@@ -12,20 +12,11 @@ using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 
 using Syrinex.Direct.Common;
 
-using Syrinex.Direct.DepositGateway.XAA;
-using Syrinex.Direct.DepositGateway.XAA.ClientData;
-using Syrinex.Direct.DepositGateway.Enumerations;
 
-using Syrinex.Direct.Common.Membership;
-using icp.tools.utils;
 using System.ServiceModel;
 using System.ServiceModel.Configuration;
-using Syrinex.Direct.DepositGateway.XAA.IcpSecBillingWs;
 
-using Syrinex.Direct.DepositGateway.DepositManagement;
-using Syrinex.Membership.Wcf.Common;
 using System.Messaging;
-using Syrinex.Direct.DepositGateway.QueueMessages;
 
 namespace Syrinex.Direct.DepositGateway.Configuration
 {

@@ -1,10 +1,6 @@
 using System;
 using System.Configuration;
 using System.Data.SqlTypes;
-using Syrinex.Direct.DepositGateway.Configuration.AffiliateDetail;
-using Syrinex.Direct.DepositGateway.Configuration.Approval;
-using Syrinex.Direct.DepositGateway.Configuration.EduSource;
-using Syrinex.Direct.DepositGateway.Configuration.Notification;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data;

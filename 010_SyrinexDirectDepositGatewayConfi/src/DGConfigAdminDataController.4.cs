@@ -1,9 +1,5 @@
 using Syrinex.EvvaDex;
-using Syrinex.Direct.DepositGateway.Configuration.Helper;
-using Syrinex.Direct.DepositGateway.DB;
-using Syrinex.Direct.Model;
 using Syrinex.Direct.Utility;
-using Syrinex.Imaging.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System;

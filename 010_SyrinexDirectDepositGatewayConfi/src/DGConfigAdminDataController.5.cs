@@ -4,14 +4,11 @@ using System.Xml.Serialization;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data.Common;
-using Syrinex.Direct.DepositGateway.Common;
 using System.Data.Sql;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
-using Syrinex.Direct.DepositGateway.Common.TransactionRules;
 using System.Xml.Linq;
-using Syrinex.Direct.DepositGateway.Common.CaptureAndDisplay;
 
 namespace Syrinex.Direct.DepositGateway.Configuration
 {

@@ -284,7 +284,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 
                 // Save amount limits
                 result |= SaveAmountLimits(merchantGroup.MerchantGroupId, 1, merchantGroup.InheritableOptions, transaction);
-                result |= SaveClientExportTemplates(merchantGroup.ExportTemplates, merchantGroup.MerchantGroupId,  transaction);
+                result |= SaveClientExportTemplates(merchantGroup.ExportTemplates, merchantGroup.MerchantGroupId,  transaction, merchantGroup.MerchantGroupId);
 
                 if (!string.Equals(merchantGroup.PreviousName, merchantGroup.Name, StringComparison.InvariantCultureIgnoreCase))
                 {

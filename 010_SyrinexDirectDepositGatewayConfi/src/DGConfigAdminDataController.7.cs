@@ -1,7 +1,5 @@
 namespace Syrinex.Direct.DepositGateway.Configuration
 {
-    using Syrinex.Direct.Database;
-    using Syrinex.Direct.DepositGateway.Configuration.Network;
     using Syrinex.Direct.Utility;
     using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
     using System;

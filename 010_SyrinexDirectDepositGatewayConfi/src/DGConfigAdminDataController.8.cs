@@ -7,8 +7,6 @@ using System.Xml.Serialization;
 
 using Syrinex.Direct.DepositGateway;
 using Syrinex.Direct.Common;
-using Syrinex.Imaging.Common;
-using Syrinex.Direct.Common.Licensing;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 
 namespace Syrinex.Direct.DepositGateway.Configuration

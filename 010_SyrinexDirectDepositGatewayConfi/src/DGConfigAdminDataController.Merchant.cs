@@ -10,7 +10,6 @@ using System.Transactions;
 using System.Xml.Serialization;
 using Syrinex.Direct.Utility;
 using Syrinex.Membership.Common;
-using ExportTemplate = Syrinex.Direct.ExportTemplate;
 
 namespace Syrinex.Direct.DepositGateway.Configuration
 {

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using Syrinex.Direct.DepositGateway.Configuration;
-using Syrinex.Direct.Exceptions;
 
 namespace Syrinex.Direct.DepositGateway.Configuration
 {

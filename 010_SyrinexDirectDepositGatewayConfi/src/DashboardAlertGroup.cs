@@ -1,5 +1,4 @@
 using System;
-using Syrinex.Direct.Exceptions;
 using Syrinex.Direct.Utility;
 using System.Xml.Serialization;
 

@@ -1,5 +1,4 @@
 using System;
-using Syrinex.Direct.Exceptions;
 using System.Xml.Serialization;
 
 namespace Syrinex.Direct.DepositGateway.Configuration

@@ -10,6 +10,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         /// </summary>
         None = 0,
         Enabled,
-        Disabled
+        Disabled,
+        NotSet = None, Inherited = None, Inherit = None, DontCare = None,
+        Yes = Enabled, True = Enabled, No = Disabled, False = Disabled
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
-using Syrinex.Direct.Auditing;
 using Syrinex.Direct.Utility;
 using Syrinex.Direct;
 

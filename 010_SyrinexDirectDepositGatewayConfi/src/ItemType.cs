@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using Syrinex.Direct;
-using Syrinex.Direct.Auditing;
 using Syrinex.Direct.Utility;
 using Syrinex.Imaging;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using Syrinex.Direct.DepositGateway.Common;
 
 namespace Syrinex.Direct.DepositGateway.Configuration
 {

@@ -189,6 +189,8 @@ namespace Syrinex.Direct.HttpModules
             else
             {
                 // Uses current in-server cache object.
+                // Removed first: Mono's cache fails to replace an existing NotRemovable item in place.
+                HttpContext.Current.Cache.Remove(key);
                 HttpContext.Current.Cache.Insert(key, value, null, Cache.NoAbsoluteExpiration, timeOut, CacheItemPriority.NotRemovable, null);
             }
         }

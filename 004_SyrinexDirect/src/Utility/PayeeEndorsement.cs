@@ -240,7 +240,8 @@ namespace Syrinex.Direct.Utility
             // The bitmap is rotated 90 degrees so the text can be laid out along the long edge,
             // then rotated a further 90 degrees at the end. That makes 180 degrees in total, so
             // the final image has the same width and height as refImage.
-            Bitmap endorsement = new Bitmap(refImage.Width, refImage.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            // ARGB: libgdiplus (Mono) crashes rotating an RGB bitmap that has been drawn on.
+            Bitmap endorsement = new Bitmap(refImage.Width, refImage.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             endorsement.RotateFlip(RotateFlipType.Rotate90FlipNone);
 
             using (Graphics gh = Graphics.FromImage(endorsement))

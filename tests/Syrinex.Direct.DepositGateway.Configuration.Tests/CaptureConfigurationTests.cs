@@ -1,0 +1,58 @@
+using System;
+using System.Linq;
+using Syrinex.Direct;
+using Xunit;
+
+namespace Syrinex.Direct.DepositGateway.Configuration.Tests
+{
+    public class CaptureConfigurationTests
+    {
+        public CaptureConfigurationTests() { Database.Use(); }
+
+        [Fact]
+        public void IqaItemTypeDeviceDisplayAndScannerConfigurationsAreRead()
+        {
+            var iqa = new IqaConfiguration { IqaConfigurationId = Guid.NewGuid(), Name = "Strict IQA", Description = "tight" };
+            Assert.True(DGConfigAdminDataController.AddIqaConfiguration(iqa, "admin"));
+            Assert.Equal("tight", DGConfigAdminDataController.GetIqaConfiguration(iqa.IqaConfigurationId).Description);
+
+            var itemTypes = new ItemTypeConfiguration { ItemTypeConfigurationId = Guid.NewGuid() };
+            itemTypes.ItemTypeConfig.ItemTypes.Add(new CaptureItemType("Check"));
+            Assert.True(DGConfigAdminDataController.AddItemTypeConfiguration(itemTypes, null));
+            Assert.True(DGConfigAdminDataController.GetItemTypeConfiguration(itemTypes.ItemTypeConfigurationId).ItemTypeConfig.ItemTypeExists("Check"));
+
+            var device = new DeviceConfiguration { DeviceConfigId = Guid.NewGuid(), Name = "Teller scanners", Description = "desk", EndorsementEnabled = true, EndorsementLine1 = "FOR DEPOSIT ONLY", DuplicateHistorySize = 500 };
+            Assert.True(DGConfigAdminDataController.AddDeviceConfiguration(device, "admin"));
+            DeviceConfiguration storedDevice = DGConfigAdminDataController.GetDeviceConfiguration(device.DeviceConfigId);
+            Assert.Equal("FOR DEPOSIT ONLY", storedDevice.EndorsementLine1);
+            Assert.Equal(500, storedDevice.DuplicateHistorySize);
+
+            var display = new DisplayConfiguration { DisplayConfigurationId = Guid.NewGuid(), Name = "Merchant grid", Description = "columns", DepositSchemaName = "Merchant" };
+            display.DisplayConfig = new DisplayConfig { MainFieldGroup = new System.Collections.Generic.List<CaptureField> { new CaptureField { Name = "Amount", DisplayName = "Amount", Visible = true } } };
+            Assert.True(DGConfigAdminDataController.AddDisplayConfiguration(display, "admin"));
+            Assert.Equal("Amount", DGConfigAdminDataController.GetDisplayConfiguration(display.DisplayConfigurationId).DisplayConfig.MainFieldGroup.Single().DisplayName);
+
+            Assert.Equal(Database.Scanner, DGConfigAdminDataController.GetScanners(true).Single().Id);
+            Assert.Equal("acmescan", DGConfigAdminDataController.GetScanner(Database.Scanner).DeviceLibrary);
+        }
+
+        [Fact]
+        public void MerchantGroupsSaveTheirExportTemplates()
+        {
+            Guid institution = InstitutionTests.AddInstitution("Exporting").InstitutionId;
+            var added = new MerchantGroup { MerchantGroupId = Guid.NewGuid(), Name = "Exporters", Description = "csv", InstitutionId = institution };
+            Assert.True(DGConfigAdminDataController.AddMerchantGroup(added, "admin"));
+
+            MerchantGroup group = DGConfigAdminDataController.GetMerchantGroup(added.MerchantGroupId);
+            group.ExportTemplates.Add(new ClientExportTemplate(ClientExportOptionsType.CSV) { Id = Guid.NewGuid(), Name = "Daily CSV", EntityId = group.MerchantGroupId, State = ObjectState.Add });
+            group.Name = "Exporters West";
+            Assert.Equal(CRUDOperationStatus.Success, DGConfigAdminDataController.UpdateMerchantGroup(group, "admin"));
+
+            group = DGConfigAdminDataController.GetMerchantGroup(added.MerchantGroupId);
+            Assert.Equal("Exporters West", group.Name);
+            ClientExportTemplate template = group.ExportTemplates.Single();
+            Assert.Equal("Daily CSV", template.Name);
+            Assert.Equal(ClientExportOptionsType.CSV, template.ExportOptionsType);
+        }
+    }
+}

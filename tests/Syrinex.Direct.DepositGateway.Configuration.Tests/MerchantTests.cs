@@ -1,0 +1,31 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Syrinex.Direct.DepositGateway.Configuration.Tests
+{
+    public class MerchantTests
+    {
+        public MerchantTests() { Database.Use(); }
+
+        [Fact]
+        public void MerchantGroupsMerchantsAndLocationsFormATree()
+        {
+            Guid institution = InstitutionTests.AddInstitution("Merchant bank").InstitutionId;
+            var group = new MerchantGroup { MerchantGroupId = Guid.NewGuid(), Name = "Retail", Description = "shops", InstitutionId = institution };
+            Assert.True(DGConfigAdminDataController.AddMerchantGroup(group, "admin"));
+            Assert.Equal(institution, DGConfigAdminDataController.GetMerchantGroup(group.MerchantGroupId).InstitutionId);
+
+            var merchant = new Merchant { MerchantId = Guid.NewGuid(), Name = "corner-shop", DisplayName = "Corner Shop", TaxId = string.Empty, Description = "groceries", MerchantGroupId = group.MerchantGroupId };
+            DGConfigAdminDataController.AddMerchant(merchant, "admin");
+            Merchant stored = DGConfigAdminDataController.GetMerchant(merchant.MerchantId);
+            Assert.Equal("Corner Shop", stored.DisplayName);
+            Assert.Equal(group.MerchantGroupId, stored.MerchantGroupId);
+            Assert.Contains(DGConfigAdminDataController.GetMerchantsByMerchantGroup(group.MerchantGroupId), m => m.Id == merchant.MerchantId);
+
+            var location = new MerchantLocation(Guid.NewGuid(), "Front counter", merchant.MerchantId, null, new CustomerAddress { CustomerAddressId = Guid.NewGuid(), City = "Springfield" }) { Name = "Front" };
+            Assert.True(DGConfigAdminDataController.AddMerchantLocation(location, "admin"));
+            Assert.Equal("Springfield", DGConfigAdminDataController.GetMerchantLocation(location.MerchantLocationId).PrimaryAddress.City);
+        }
+    }
+}
