@@ -124,6 +124,41 @@ namespace Syrinex.Direct.Client
 		public abstract UserInfo Initialize(string username, string pwd);
 		public abstract PasswordChangeInfo ChangeUserPassword(string userName, string oldPwd, string newPwd);
 
+		/// <summary>
+		/// Checks the credentials without initializing the manager (the Scan application signs in
+		/// first and calls InitializeManager afterwards). A failed status throws the same
+		/// ApplicationException text that Initialize uses.
+		/// </summary>
+		public virtual UserInfo GetUserInfo(string username, string pwd)
+		{
+			UserInfo userInfo = GateKeeper.ValidateCredentials(username, pwd);
+			if (userInfo.Status != UserStatus.Successful)
+				throw new ApplicationException(GetUserStatusExceptionText(userInfo.Status));
+			return userInfo;
+		}
+
+		public virtual void InitializeManager(string username, string pwd)
+		{
+			Initialize(username, pwd);
+		}
+
+		/// <summary>
+		/// The e-mail address kept for the user on the server; a manager without a server connection
+		/// has none.
+		/// </summary>
+		public virtual string GetEmail(string username)
+		{
+			return string.Empty;
+		}
+
+		/// <summary>
+		/// Asks the server to notify the user's address of a password change; a manager without a
+		/// server connection has nobody to ask.
+		/// </summary>
+		public virtual void AddEmailNotificationForResetAndChangePword(string username, string newPassword, string email)
+		{
+		}
+
 		public virtual Guid MerchantId
 		{
 			get { return this._merchantId; }
@@ -2017,9 +2052,9 @@ namespace Syrinex.Direct.Client
 				ImageFileProviderBase rescanProvider = (ImageFileProviderBase)rescanItem.ImageProvider;
 				ImageFileProviderBase origProvider = (ImageFileProviderBase)origItem.ImageProvider;
 				origProvider.AttachImageFile(
-					ImageType.FrontGray,
+					ImageType.FrontGrayscale,
 					origItem,
-					Path.Combine(LocalDataCachePath, rescanProvider.GetFileName(ImageType.FrontGray, rescanItem)));
+					Path.Combine(LocalDataCachePath, rescanProvider.GetFileName(ImageType.FrontGrayscale, rescanItem)));
 				origProvider.AttachImageFile(
 					ImageType.FrontBitonal,
 					origItem,
@@ -2030,9 +2065,9 @@ namespace Syrinex.Direct.Client
 					try
 					{
 					origProvider.AttachImageFile(
-						ImageType.BackGray,
+						ImageType.BackGrayscale,
 						origItem,
-						Path.Combine(LocalDataCachePath, rescanProvider.GetFileName(ImageType.BackGray, rescanItem)));
+						Path.Combine(LocalDataCachePath, rescanProvider.GetFileName(ImageType.BackGrayscale, rescanItem)));
 					origProvider.AttachImageFile(
 						ImageType.BackBitonal,
 						origItem,
@@ -2049,13 +2084,13 @@ namespace Syrinex.Direct.Client
 					try
 					{
 						File.Delete(Path.Combine(LocalDataCachePath,
-							rescanProvider.GetFileName(ImageType.FrontGray, rescanItem)));
+							rescanProvider.GetFileName(ImageType.FrontGrayscale, rescanItem)));
 						File.Delete(Path.Combine(LocalDataCachePath,
-							rescanProvider.GetFileName(ImageType.FrontGray, rescanItem)));
+							rescanProvider.GetFileName(ImageType.FrontGrayscale, rescanItem)));
 						File.Delete(Path.Combine(LocalDataCachePath,
-							rescanProvider.GetFileName(ImageType.FrontGray, rescanItem)));
+							rescanProvider.GetFileName(ImageType.FrontGrayscale, rescanItem)));
 						File.Delete(Path.Combine(LocalDataCachePath,
-							rescanProvider.GetFileName(ImageType.FrontGray, rescanItem)));
+							rescanProvider.GetFileName(ImageType.FrontGrayscale, rescanItem)));
 					}
 					catch (Exception ex)
 					{
@@ -2200,7 +2235,7 @@ namespace Syrinex.Direct.Client
 								using (stampedImage = VirtualTellerStamp.ApplyStamp(bmp))
 								{
 									stampedImage.Save(bmpTempFile, ImageFormat.Bmp);
-									ImageUtility.BitmapToBitonal(bmpTempFile, grayFile);
+									Syrinex.Imaging.ImageUtility.BitmapToBitonal(bmpTempFile, grayFile);
 								}
 							}
 						}
@@ -2257,7 +2292,7 @@ namespace Syrinex.Direct.Client
 					}
 
 					stampedImage.Save(bmpTempFile, ImageFormat.Bmp);
-					ImageUtility.BitmapToBitonal(bmpTempFile, grayFile);
+					Syrinex.Imaging.ImageUtility.BitmapToBitonal(bmpTempFile, grayFile);
 
 					using (Image sourceImage = Image.FromFile(grayTempFile))
 					{

@@ -40,8 +40,8 @@ namespace Syrinex.Direct.Client
                 }
             }
 
-            directConfig.ImageTemplates = new Imaging.ImageTemplateCollection();
-            foreach (Imaging.ImageTemplate template in institution.ItemTypeConfiguration.ItemTypeConfig.ImageTemplates)
+            directConfig.ImageTemplates = new Syrinex.Imaging.ImageTemplateCollection();
+            foreach (Syrinex.Imaging.ImageTemplate template in institution.ItemTypeConfiguration.ItemTypeConfig.ImageTemplates)
             {
                 if (!directConfig.ImageTemplates.Contains(template)) directConfig.ImageTemplates.Add(template);
             }

@@ -1,10 +1,11 @@
 using System;
 using Syrinex.Direct.DepositGateway.Configuration;
 using SolneRo;
-using ImageType = Syrinex.Direct.DepositGateway.Configuration.ImageType;
 
 namespace Syrinex.Direct.Client
 {
+    using ImageType = Syrinex.Direct.DepositGateway.Configuration.ImageType;
+
     public static class ConfigurationExtensions
     {
         /// <summary>
@@ -17,10 +18,10 @@ namespace Syrinex.Direct.Client
             {
                 case ImageType.Bitonal:
                     return ItemColorDepth.Bitonal;
-                case ImageType.Grayscale:
+                case ImageType.GrayScale:
                     return ItemColorDepth.Grayscale;
-                case ImageType.Color:
-                    return ItemColorDepth.Color;
+                case ImageType.Both:
+                    return ItemColorDepth.Bitonal | ItemColorDepth.Grayscale;
                 default:
                     throw new ArgumentException("Unknown type " + imageType);
             }

@@ -55,7 +55,7 @@ namespace Syrinex.Direct.Client {
 				}
 
 				if (itemType != null) {
-					validTests = itemType.ValidTests;
+					validTests = itemType.GetValidTests();
 				}
 				
 				// Clears a duplicate flag raised for an item type that does not run duplicate

@@ -99,7 +99,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         {
             None = 0,
             Merchant = 1,
-            ATM = 2
+            ATM = 2,
+            [XmlIgnore] Icl = Merchant,
+            [XmlIgnore] Atm = ATM
         }
 
         [Serializable]

@@ -19,6 +19,11 @@ public class CaptureField : XmlExtendable, ICloneable
     public Guid CaptureFieldId { get; set; } = Guid.Empty;
 
     /// <summary>
+    /// The key of the field that holds the name of the user who captured the item.
+    /// </summary>
+    public const string UserName = "UserName";
+
+    /// <summary>
     /// Gets or sets the name.
     /// </summary>
     /// <value>The name.</value>

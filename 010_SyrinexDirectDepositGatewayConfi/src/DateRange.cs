@@ -11,6 +11,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         Daily,
         Weekly,
         Biweekly,
-        Monthly
+        Monthly,
+        [XmlIgnore] BiWeekly = Biweekly
     }
 }

@@ -14,6 +14,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         [XmlEnum("0")]None,
         [XmlEnum("1")]Connectware,
         [XmlEnum("2")]Horizon,
-        [XmlEnum("3")]XyzProvider
+        [XmlEnum("3")]XyzProvider,
+        [XmlIgnore] CONNECTWARE = Connectware,
+        [XmlIgnore] HORIZON = Horizon
     }
 }

@@ -4,6 +4,7 @@ using System.Xml.XPath;
 
 using Syrinex.Direct.DepositGateway.Configuration;
 using Syrinex.Direct.DepositGateway.Services.DGMessaging;
+using Syrinex.Direct.DepositGateway.Common;
 using Syrinex.Direct.Messaging;
 
 namespace Syrinex.Direct.DepositGateway.Services.BranchProxy
@@ -158,7 +159,7 @@ namespace Syrinex.Direct.DepositGateway.Services.BranchProxy
             int deviceIdLen = -1;
 
             nsmgr = new XmlNamespaceManager(doc.NameTable);
-            nsmgr.AddNamespace("dir", "http://schemas.solnero.com/direct");
+            nsmgr.AddNamespace("dir", Syrinex.Direct.DirectNamespace.Direct);
 
            
             var importantNode = doc.SelectSingleNode("/DepositTransmission/dir:Deposit/dir:SourceName", nsmgr);

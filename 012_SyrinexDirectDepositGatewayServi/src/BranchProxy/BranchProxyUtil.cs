@@ -3,6 +3,7 @@ using System.Xml;
 
 using Syrinex.Direct.DepositGateway.Services.Clients;
 using Syrinex.Direct.DepositGateway.Services.DGMessaging;
+using Syrinex.Direct.DepositGateway.Common;
 
 namespace Syrinex.Direct.DepositGateway.Services.BranchProxy
 {

@@ -42,12 +42,12 @@ namespace Syrinex.Direct.DepositGateway.Services.Clients
             return svc;
         }
 
-        private CredentialCache GetCredentialCacheFromConfig(string url)
+        private ICredentials GetCredentialCacheFromConfig(string url)
         {
-            return new CredentialCache()
-            {
-                {new Uri(url),"Negotiate", CredentialCache.DefaultNetworkCredentials }
-            };
+            // The default credentials, for the Url only; Mono's CredentialCache refuses to hold them
+            // for any scheme, so they are given as they are.
+            new Uri(url);
+            return CredentialCache.DefaultNetworkCredentials;
         }
     }
 }

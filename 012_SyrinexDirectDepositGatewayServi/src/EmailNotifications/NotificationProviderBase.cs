@@ -10,7 +10,6 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Xsl;
 using Syrinex.EvvaDex.PerformanceCounters;
-using Syrinex.Direct.DepositGateway.Configuration.Utility;
 using Syrinex.Direct.DepositGateway.Services.EmailNotifications.Configuration;
 using Syrinex.Direct.DepositGateway.Services.Utility;
 using Syrinex.Direct.Utility;
@@ -488,8 +487,9 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
                     smtpServer = new SmtpClient(serverName);
                 }
 
-                // Every cached client uses the process's default credentials.
-                smtpServer.UseDefaultCredentials = true;
+                // Every cached client uses the process's default credentials (given as such, since Mono's
+                // UseDefaultCredentials refuses true).
+                smtpServer.Credentials = System.Net.CredentialCache.DefaultNetworkCredentials;
                 
                 _smtpServerMap.Add(serverName, smtpServer);
             }

@@ -6,7 +6,6 @@ using System.Text;
 using System.Configuration;
 using System.Xml;
 using System.Xml.Linq;
-using Syrinex.Direct.DepositGateway.Core.Utility;
 
 namespace Syrinex.Direct.DepositGateway.Services.MemoPost
 {

@@ -23,7 +23,12 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
             /// <summary>
             /// unsuccessfull memopost
             /// </summary>
-            Failed
+            Failed,
+            /// <summary>
+            /// The item was posted: the same as Success
+            /// </summary>
+            [XmlIgnore]
+            Posted = Success
         };
 
         /// <summary>

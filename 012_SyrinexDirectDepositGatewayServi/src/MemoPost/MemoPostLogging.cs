@@ -10,7 +10,6 @@ using System.Net.Sockets;
 using System.Collections;
 using System.Xml.Serialization;
 using Syrinex.Direct.Utility;
-using Syrinex.Direct.DepositGateway.Core.External.Ach;
 
 namespace Syrinex.Direct.DepositGateway.Services.MemoPost
 {
@@ -48,6 +47,11 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                     : EventLogEntryType.Error, ex);
         }
         
+        public static void LogStatus(string strLogMsg, EventLogEntryType et)
+        {
+            LogStatus(strLogMsg, et, null);
+        }
+
         /// <summary>
         /// Log a message with status, type and exception
         /// </summary>

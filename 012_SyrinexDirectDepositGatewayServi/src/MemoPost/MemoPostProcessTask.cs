@@ -5,6 +5,7 @@ using System.Threading;
 using System.Collections.Generic;
 using Syrinex.Direct.DepositGateway.Configuration;
 using Syrinex.Direct.DepositGateway.Core;
+using StatusType = Syrinex.Direct.DepositGateway.Services.MemoPost.MemoPostJob.MemoPostStatus;
 
 namespace Syrinex.Direct.DepositGateway.Services.MemoPost
 {

@@ -1,5 +1,4 @@
 using Syrinex.EvvaDex.Extensions;
-using Syrinex.Direct.DepositGateway.Core.Utility.Encryption;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System;
 using System.Collections.Generic;
