@@ -1,8 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
+using Syrinex.Tests.Shared;
 using Xunit;
 
 namespace Syrinex.Direct.Tests
@@ -12,9 +11,9 @@ namespace Syrinex.Direct.Tests
     /// </summary>
     public class ConcurrentLoginModuleTests
     {
-        private static HttpWebResponse Get(int port, string path, CookieContainer cookies)
+        private static HttpWebResponse Get(Xsp4Site server, string path, CookieContainer cookies)
         {
-            var request = (HttpWebRequest)WebRequest.Create($"http://127.0.0.1:{port}/{path}");
+            var request = (HttpWebRequest)WebRequest.Create(server.Url(path));
             request.Proxy = null;
             request.CookieContainer = cookies;
             request.AllowAutoRedirect = false;
@@ -33,42 +32,24 @@ namespace Syrinex.Direct.Tests
                 "<%@ Page Language=\"C#\" %><% System.Web.Security.FormsAuthentication.SetAuthCookie(Request[\"u\"], false); %>in");
             File.WriteAllText(Path.Combine(site, "Page.aspx"), "<%@ Page Language=\"C#\" EnableSessionState=\"True\" %>ok");
 
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            var server = Process.Start(new ProcessStartInfo("mono",
-                $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xsp4-standin.exe")}\" --root \"{site}\" --port {port}")
-            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
-            try
+            using (var server = new Xsp4Site(site))
             {
-                string line;
-                while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("Listening on port")) { }
-                Assert.NotNull(line);
-
                 CookieContainer first = new CookieContainer(), second = new CookieContainer();
-                Get(port, "Login.aspx?u=bob", first).Close();
-                using (var page = Get(port, "Page.aspx", first))
+                Get(server, "Login.aspx?u=bob", first).Close();
+                using (var page = Get(server, "Page.aspx", first))
                     Assert.Equal(HttpStatusCode.OK, page.StatusCode);
 
-                Get(port, "Login.aspx?u=bob", second).Close();
-                using (var page = Get(port, "Page.aspx", second))
+                Get(server, "Login.aspx?u=bob", second).Close();
+                using (var page = Get(server, "Page.aspx", second))
                     Assert.Equal(HttpStatusCode.OK, page.StatusCode);
 
-                using (var page = Get(port, "Page.aspx", first))
+                using (var page = Get(server, "Page.aspx", first))
                 {
                     Assert.Equal(HttpStatusCode.Found, page.StatusCode);
                     Assert.EndsWith("/AlreadyLoggedIn.aspx", page.Headers["Location"]);
                 }
-                using (var page = Get(port, "Page.aspx", second))
+                using (var page = Get(server, "Page.aspx", second))
                     Assert.Equal(HttpStatusCode.OK, page.StatusCode);
-            }
-            finally
-            {
-                server.StandardInput.WriteLine();
-                if (!server.WaitForExit(10000))
-                    server.Kill();
-                Directory.Delete(site, true);
             }
         }
     }

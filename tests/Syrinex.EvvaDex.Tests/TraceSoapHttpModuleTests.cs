@@ -1,9 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
+using Syrinex.Tests.Shared;
 using System.Xml.Linq;
 using Xunit;
 
@@ -37,22 +36,12 @@ namespace Syrinex.EvvaDex.Tests
             config.Descendants("add").First(e => (string)e.Attribute("key") == "TraceSoapFolder").SetAttributeValue("value", traceFolder);
             config.Save(Path.Combine(site, "web.config"));
 
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            var server = Process.Start(new ProcessStartInfo("mono",
-                $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xsp4-standin.exe")}\" --root \"{site}\" --port {port}")
-            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
-            try
+            using (var server = new Xsp4Site(site))
             {
-                string line;
-                while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("Listening on port")) { }
-                Assert.NotNull(line);
                 var client = new WebClient { Proxy = null };
                 client.Headers["Content-Type"] = "text/xml";
                 client.Headers["SOAPAction"] = "\"urn:test/GetThing\"";
-                string response = client.UploadString($"http://127.0.0.1:{port}/Echo.ashx", "<soap>ping</soap>");
+                string response = client.UploadString(server.Url("Echo.ashx"), "<soap>ping</soap>");
                 Assert.Equal("<echo><soap>ping</soap></echo>", response);
 
                 string requestFile = Directory.GetFiles(traceFolder, "*.Echo.ashx.GetThing.Request.xml").Single();
@@ -61,15 +50,8 @@ namespace Syrinex.EvvaDex.Tests
                 Assert.Equal(response, File.ReadAllText(responseFile));
 
                 // A request without SOAPAction is not traced.
-                new WebClient { Proxy = null }.UploadString($"http://127.0.0.1:{port}/Echo.ashx", "<plain/>");
+                new WebClient { Proxy = null }.UploadString(server.Url("Echo.ashx"), "<plain/>");
                 Assert.Equal(2, Directory.GetFiles(traceFolder).Length);
-            }
-            finally
-            {
-                server.StandardInput.WriteLine();
-                if (!server.WaitForExit(10000))
-                    server.Kill();
-                Directory.Delete(site, true);
             }
         }
     }
