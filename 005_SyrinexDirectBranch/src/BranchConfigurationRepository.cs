@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using Syrinex.EvvaDex.Exceptions;
 using Syrinex.EvvaDex.Extensions;
 using Syrinex.Direct.Client;
 using Syrinex.Direct.Configuration;
@@ -190,7 +189,7 @@ namespace Syrinex.Direct.Branch
           
             // Each user gets a separate cache folder, for example ConfigurationPath\USER\jsmith
             // for a user named jsmith.
-            ConfigurationDirectory = Path.Combine(InstalledSettings.ConfigurationPath, "USER\\" + Adapter.Username);
+            ConfigurationDirectory = Path.Combine(InstalledSettings.ConfigurationPath, "USER", Adapter.Username);
             if (!Directory.Exists(ConfigurationDirectory))
             {
                 Directory.CreateDirectory(ConfigurationDirectory);

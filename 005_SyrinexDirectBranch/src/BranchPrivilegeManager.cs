@@ -10,7 +10,6 @@ using System.Web.Services;
 using Syrinex.Direct.Gui;
 using Syrinex.Direct.Messaging;
 using System.ServiceModel;
-using Syrinex.Direct.Client.SSR;
 
 namespace Syrinex.Direct.Branch
 {

@@ -12,16 +12,13 @@ namespace Syrinex.Direct.Branch
 	using System.Linq;
 	using Syrinex.Direct.Branch.Properties;
 	using Syrinex.Direct.Branch.Extract;
-	using Syrinex.Direct.Branch.Responses;
 	using Syrinex.Direct.Utility;
 	using Syrinex.Direct.Client;
 	using Syrinex.Direct.Collections;
-	using Syrinex.Direct.Gui.Utility;
 	using Syrinex.Direct.Gui.Controls;
 	using Syrinex.Direct.Gui.Forms;
 	using Syrinex.Direct.DepositGateway.Configuration;
 	using Syrinex.Direct.Client.Device;
-	using Syrinex.Direct.Client.Reference;
 	using Syrinex.Direct.Configuration;
 	using Syrinex.Direct.DepositGateway;
 
@@ -29,6 +26,7 @@ namespace Syrinex.Direct.Branch
 
 	using Syrinex.Gui.Forms;
 	using Syrinex.Capture;
+	using CaptureGroupConstraint = Syrinex.Direct.CaptureGroupConstraint;
 
 	/// <summary>
 	/// A static class to provide a basic UI for a Branch/CaptureClient.

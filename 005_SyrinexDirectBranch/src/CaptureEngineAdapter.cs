@@ -70,7 +70,7 @@ namespace Syrinex.Direct.Branch
                 // The channel is created with the adapter's Timeout when each client is made. A
                 // later change to Timeout therefore affects later calls, not clients already
                 // created.
-                return new CaptureEngineAdapter(AbstractFactory.Create((CaptureEngineAdapter a) => new CEClient(serviceFactory.CreateChannel(a.Timeout))));
+                return new CaptureEngineAdapter(AbstractFactory.Create((CaptureEngineAdapter a) => (IBranchCaptureServiceClient)new CEClient(serviceFactory.CreateChannel(a.Timeout))));
             }
             else
             {
@@ -82,7 +82,7 @@ namespace Syrinex.Direct.Branch
                         Properties.Settings.Default.Syrinex_Direct_Branch_CaptureEngineSoap_CaptureEngine;
                 }
                 return new CaptureEngineAdapter(AbstractFactory.Create((CaptureEngineAdapter a) => 
-                    new CaptureEngineSoapClient { Url = settings.CaptureEngineService.Url, Timeout = (int)a.Timeout.TotalMilliseconds }));
+                    (IBranchCaptureServiceClient)new CaptureEngineSoapClient { Url = settings.CaptureEngineService.Url, Timeout = (int)a.Timeout.TotalMilliseconds }));
             }
         }
 
@@ -741,7 +741,7 @@ namespace Syrinex.Direct.Branch
 
             // Builds one wrapper for each ImageType value and skips types for which
             // NewImageWrapper returns null. The run argument is not used.
-            foreach (ImageType t in Enum.GetValues(typeof(ImageType)))
+            foreach (ImageType t in FrameworkHelpers.Enum.GetTypes<ImageType>())
             {
                 newImage = ImageWrapper.NewImageWrapper(item, t);
                 if (newImage != null)

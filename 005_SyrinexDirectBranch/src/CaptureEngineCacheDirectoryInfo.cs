@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Syrinex.Direct.Core.Data;
 using Syrinex.Direct.Imaging;
 
 namespace Syrinex.Direct.Branch

@@ -11,6 +11,7 @@ using Syrinex.Direct.Client;
 using Syrinex.Direct.Configuration;
 using Syrinex.Direct.DepositGateway.Configuration;
 using System.ServiceModel.Configuration;
+using DeviceConfiguration = Syrinex.Direct.DepositGateway.Configuration.DeviceConfiguration;
 
 namespace Syrinex.Direct.Branch
 {

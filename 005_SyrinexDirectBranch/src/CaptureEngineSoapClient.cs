@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using Syrinex.Direct.CaptureServer.Contract;
 
 namespace Syrinex.Direct.Branch {
   /// <summary>

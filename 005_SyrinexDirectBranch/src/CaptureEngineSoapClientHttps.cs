@@ -1,6 +1,5 @@
 using System;
 using Syrinex.Direct.CaptureServer.Contract;
-using Syrinex.Direct.CaptureServer.Contract.Exceptions;
 
 namespace Syrinex.Direct.Branch {
   /// <summary>

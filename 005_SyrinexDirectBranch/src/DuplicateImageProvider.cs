@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Collections;
-using Syrinex.Direct.Core.Data;
 using Syrinex.Direct.Imaging;
-using FrameworkHelpers;
 
 namespace Syrinex.Direct.Branch
 {

@@ -9,11 +9,8 @@ using Syrinex.Direct.Gui;
 using Syrinex.Direct.Gui.Controls;
 using Syrinex.Direct.Gui.Views;
 using Syrinex.Direct.Imaging;
-using Syrinex.Direct.Injection;
 using Syrinex.Direct.Utility;
 using Syrinex.Gui.Forms;
-using Syrinex.Direct.Metrics;
-using ImageType = Syrinex.Direct.Imaging.ImageType;
 using Syrinex.Direct.DepositGateway.Configuration;
 
 namespace Syrinex.Direct.Branch
@@ -96,7 +93,7 @@ namespace Syrinex.Direct.Branch
                     View.Text = Properties.Resources.TitleDuplicateReviewForm;
                     View.GuiConfig = Manager.Configs.BranchConfig.BranchProfile.BranchClientSettings.GuiConfig;
                     View.DeviceConfig = Manager.Device.Configuration;
-                    if (Manager.Configs.BranchConfig.BranchProfile.BranchClientSettings.DefaultImageFormat == Direct.DepositGateway.Configuration.ImageType.Grayscale)
+                    if (Manager.Configs.BranchConfig.BranchProfile.BranchClientSettings.DefaultImageFormat == Direct.DepositGateway.Configuration.ImageType.GrayScale)
                         View.DefaultImageFormat = global::Syrinex.Direct.Gui.Controls.ImageFormat.Grayscale;
                     else
                         View.DefaultImageFormat = global::Syrinex.Direct.Gui.Controls.ImageFormat.Bitonal;
@@ -372,10 +369,10 @@ namespace Syrinex.Direct.Branch
                             {
                                 run = Manager.Adapter.GetCaptureRun(runID);
                                 item = run.Items[itemID] as PhysicalItem;
-                                item.GetImageBytes(DepositGateway.Configuration.ImageType.Bitonal);
-                                item.GetImageBytes(DepositGateway.Configuration.ImageType.Grayscale);
-                                item.GetImageBytes(DepositGateway.Configuration.ImageType.BackBitonal);
-                                item.GetImageBytes(DepositGateway.Configuration.ImageType.BackGrayscale);
+                                item.GetImageBytes(ImageType.Bitonal);
+                                item.GetImageBytes(ImageType.Grayscale);
+                                item.GetImageBytes(ImageType.BackBitonal);
+                                item.GetImageBytes(ImageType.BackGrayscale);
                             }
                             else
                             {

@@ -1,6 +1,5 @@
 using Syrinex.Direct.Configuration;
 using Syrinex.Direct.DepositGateway.Configuration;
-using Syrinex.Direct.Injection;
 using Syrinex.Direct.Utility;
 using System;
 using System.Collections;
@@ -8,8 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Syrinex.Direct.Common;
-using Syrinex.Direct.Metrics;
-using Syrinex.Direct.DataAccess.Dynamic;
 using Syrinex.Direct.Imaging;
 using System.ServiceModel.Description;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.WCF;
@@ -150,7 +147,7 @@ namespace Syrinex.Direct.Branch
         /// </summary>
         public static bool IsRequired(this DepositGateway.Configuration.ImageType t)
         {
-            return t == ImageType.Bitonal || t == ImageType.BackBitonal;
+            return t == DepositGateway.Configuration.ImageType.Bitonal || t == DepositGateway.Configuration.ImageType.BackBitonal;
         }
 
         #region [FrameworkHelpers.NetCF.Collections.Specialized.NameValueCollection backporting]
@@ -287,6 +284,32 @@ namespace Syrinex.Direct.Branch
             }
 
             return imageWrapper;
+        }
+
+        /// <summary>True when the text contains any of the values.</summary>
+        public static bool Contains(this string text, params string[] values)
+        {
+            return values.Any(text.Contains);
+        }
+
+        public static bool IsNullOrEmpty<T>(this T[] array)
+        {
+            return FrameworkHelpers.Array.IsNullOrEmpty(array);
+        }
+
+        public static List<T> FromXmlNodes<T>(this System.Xml.XmlNode[] xml)
+        {
+            return XmlFactory.FromXmlNodes<T>(xml);
+        }
+
+        public static T FromXmlNode<T>(this System.Xml.XmlNode xml)
+        {
+            return XmlFactory.FromXmlNode<T>(xml);
+        }
+
+        public static void FromXmlNode(this System.Xml.XmlNode xml, out CaptureRun run)
+        {
+            XmlFactory.FromXmlNode(xml, out run);
         }
     }
 }

@@ -6,6 +6,7 @@ using Syrinex.EvvaDex.Extensions;
 using Syrinex.Direct.Client;
 using System.IO;
 using Syrinex.Direct.Configuration;
+using DeviceConfiguration = Syrinex.Direct.Configuration.DeviceConfiguration;
 
 namespace Syrinex.Direct.Branch
 {

@@ -6,6 +6,8 @@ using Syrinex.Direct.Collections;
 using Syrinex.Direct.Configuration;
 using Syrinex.Direct.Utility;
 using Syrinex.Direct.DepositGateway.Configuration;
+using Syrinex.Gui.Forms;
+using DeviceConfiguration = Syrinex.Direct.Configuration.DeviceConfiguration;
 
 namespace Syrinex.Direct.Branch
 {
@@ -53,7 +55,7 @@ namespace Syrinex.Direct.Branch
             ReviewControl.CaptureRunControlConfig = manager.Configs.CaptureRunControlConfiguration;
             // Only ImageType.Generated maps to BestFit; every other configured type shows the
             // original format.
-            ReviewControl.DefaultImageFormat = manager.Configs.BranchConfig.BranchProfile.BranchClientSettings.DefaultImageFormat == ImageType.Generated ? ImageFormat.BestFit : ImageFormat.OriginalFormat;
+            ReviewControl.DefaultImageFormat = manager.Configs.BranchConfig.BranchProfile.BranchClientSettings.DefaultImageFormat == DepositGateway.Configuration.ImageType.Generated ? ImageFormat.BestFit : ImageFormat.OriginalFormat;
         }
         #endregion Constructor
 

@@ -125,7 +125,7 @@ namespace Syrinex.Direct.Branch
         /// <param name="itemId"></param>
         /// <param name="type"></param>
         /// <returns></returns>
-        byte[] GetImageBytes(Guid itemId, ImageType type);
+        byte[] GetImageBytes(Guid itemId, Syrinex.Direct.ImageType type);
         /// <summary>
         /// Gets a CaptureItemAnalysis from the engine.
         /// </summary>

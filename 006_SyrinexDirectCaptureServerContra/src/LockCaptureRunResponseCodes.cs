@@ -18,6 +18,11 @@ namespace Syrinex.Direct.CaptureServer.Contract
         /// <summary>
         /// This response code is indicated for the Lock Capture Run response when the request owner has been given a lock over the specified run
         /// </summary>
-        Success = 1
+        Success = 1,
+        /// <summary>
+        /// The run has already been released to the Gateway and can no longer be modified.
+        /// </summary>
+        AlreadyReleased = 2,
+        [System.Xml.Serialization.XmlIgnore] NoMatchFound = NotFound
     }
 }

@@ -16,6 +16,7 @@ namespace Syrinex.Direct.CaptureServer.Contract
         /// This respone code is indicated when TransmitRunRequest is used and indicates the Server successfully locked that run
         /// for the client.
         /// </summary>
-        Success = 1
+        Success = 1,
+        [System.Xml.Serialization.XmlIgnore] Transmitted = Success
     }
 }

@@ -12,6 +12,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         /// </summary>
         Bitonal,
         GrayScale,
-        Both
+        Both,
+        BackBitonal,
+        Generated
     }
 }

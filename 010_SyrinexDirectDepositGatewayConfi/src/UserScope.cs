@@ -17,6 +17,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         Merchant,
         Branch,
         Dashboard,
-        ServiceUser
+        ServiceUser,
+        [System.Xml.Serialization.XmlIgnore] SvcManaged = ServiceUser
     }
 }

@@ -44,9 +44,8 @@ namespace Syrinex.Direct.Messaging
                 {
                     // Tries every ImageType for each item and keeps only the wrappers that are not
                     // null.
-                    foreach (string name in Enum.GetNames(typeof(ImageType)))
+                    foreach (ImageType type in FrameworkHelpers.Enum.GetTypes<ImageType>())
                     {
-                        ImageType type = (ImageType)Enum.Parse(typeof(ImageType), name);
                         ImageWrapper imageWrapper = ImageWrapper.NewImageWrapper(item, type);
                         if (imageWrapper != null)
                         {

@@ -50,7 +50,7 @@ namespace Syrinex.Direct.Branch.Extract {
                     try {
                         // An ArgumentException here, such as from an existing entry name, becomes
                         // DuplicateZipEntryException.
-                        zip.AddEntry(GetFileName(run), "", ms);
+                        zip.AddEntry(GetFileName(run), ms);
                     } catch (ArgumentException x) {
                         throw new DuplicateZipEntryException(x);
                     }

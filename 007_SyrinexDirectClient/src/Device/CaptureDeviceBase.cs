@@ -124,6 +124,22 @@ namespace Syrinex.Direct.Client.Device {
         public abstract void SubmitCalled();
 
         /// <summary>
+        /// Asks the device for its state; a disconnected device answers with its error.
+        /// </summary>
+        public virtual XCaptureStatus EnumerateDevice(Syrinex.Direct.DepositGateway.Configuration.Scanner scanner) {
+            return GetDeviceStatus();
+        }
+
+        /// <summary>
+        /// Closes the device and opens it again; true when it is initialized afterwards.
+        /// </summary>
+        public virtual bool InitializeDevice(Syrinex.Direct.DepositGateway.Configuration.Scanner scanner) {
+            Deinitialize();
+            Initialize();
+            return Initialized;
+        }
+
+        /// <summary>
         /// This is the delegate user to capture a single item from the device in the capture event loop attached to the
         /// Scanning Thread. It should use 100% of the device resources, and block during continual access of the device
         /// required to get a full item (or bad item).
