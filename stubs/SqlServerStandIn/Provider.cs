@@ -128,7 +128,7 @@ namespace SqlServerStandIn
             // The reader holds its rows itself, so a connection it should close is closed now.
             if ((behavior & CommandBehavior.CloseConnection) != 0)
                 Connection.Close();
-            return new DataTableReader(result);
+            return new StandInReader(result);
         }
 
         private int Execute(out DataTable result)
@@ -193,4 +193,62 @@ namespace SqlServerStandIn
     }
 
     public sealed class StandInDataAdapter : DbDataAdapter { }
+
+    /// <summary>A DataTableReader that finds a column under a name the result lacks as Store.cs says, else throws as
+    /// SqlDataReader does.</summary>
+    public sealed class StandInReader : DbDataReader
+    {
+        private readonly DataTable _table;
+        private readonly DataTableReader _rows;
+
+        internal StandInReader(DataTable table) { _table = table; _rows = new DataTableReader(table); }
+
+        public override object this[int ordinal] => _rows[ordinal];
+        public override object this[string name] => _rows[GetOrdinal(name)];
+        public override int Depth => _rows.Depth;
+        public override int FieldCount => _rows.FieldCount;
+        public override bool HasRows => _rows.HasRows;
+        public override bool IsClosed => _rows.IsClosed;
+        public override int RecordsAffected => _rows.RecordsAffected;
+        public override void Close() { _rows.Close(); }
+        public override bool GetBoolean(int ordinal) => _rows.GetBoolean(ordinal);
+        public override byte GetByte(int ordinal) => _rows.GetByte(ordinal);
+        public override long GetBytes(int ordinal, long offset, byte[] buffer, int index, int length) => _rows.GetBytes(ordinal, offset, buffer, index, length);
+        public override char GetChar(int ordinal) => _rows.GetChar(ordinal);
+        public override long GetChars(int ordinal, long offset, char[] buffer, int index, int length) => _rows.GetChars(ordinal, offset, buffer, index, length);
+        public override string GetDataTypeName(int ordinal) => _rows.GetDataTypeName(ordinal);
+        public override DateTime GetDateTime(int ordinal) => _rows.GetDateTime(ordinal);
+        public override decimal GetDecimal(int ordinal) => _rows.GetDecimal(ordinal);
+        public override double GetDouble(int ordinal) => _rows.GetDouble(ordinal);
+        public override IEnumerator GetEnumerator() => _rows.GetEnumerator();
+        public override Type GetFieldType(int ordinal) => _rows.GetFieldType(ordinal);
+        public override float GetFloat(int ordinal) => _rows.GetFloat(ordinal);
+        public override Guid GetGuid(int ordinal) => _rows.GetGuid(ordinal);
+        public override short GetInt16(int ordinal) => _rows.GetInt16(ordinal);
+        public override int GetInt32(int ordinal) => _rows.GetInt32(ordinal);
+        public override long GetInt64(int ordinal) => _rows.GetInt64(ordinal);
+        public override string GetName(int ordinal) => _rows.GetName(ordinal);
+        public override DataTable GetSchemaTable() => _rows.GetSchemaTable();
+        public override string GetString(int ordinal) => _rows.GetString(ordinal);
+        public override object GetValue(int ordinal) => _rows.GetValue(ordinal);
+        public override int GetValues(object[] values) => _rows.GetValues(values);
+        public override bool IsDBNull(int ordinal) => _rows.IsDBNull(ordinal);
+        public override bool NextResult() => _rows.NextResult();
+        public override bool Read() => _rows.Read();
+
+        public override int GetOrdinal(string name)
+        {
+            if (_table.Columns.Contains(name))
+                return _table.Columns[name].Ordinal;
+            List<DataColumn> near = _table.Columns.Cast<DataColumn>().Where(c => Near(c.ColumnName, name) || Near(name, c.ColumnName)).ToList();
+            if (near.Count != 1)
+                throw new IndexOutOfRangeException(name);
+            return near[0].Ordinal;
+        }
+
+        private static bool Near(string longer, string shorter)
+        {
+            return longer.Length > shorter.Length && (longer.StartsWith(shorter, StringComparison.OrdinalIgnoreCase) || longer.EndsWith(shorter, StringComparison.OrdinalIgnoreCase));
+        }
+    }
 }

@@ -1,15 +1,28 @@
 // Stand-in for SQL Server's databases and the stored procedures this tree calls, none of which is here: tables kept
 // per data source, and every procedure run by its name alone, with no code of its own. The name is a verb and an
 // entity ("InsertAchOptOutAccount", "GetAchOptOutAccountsByEntityId"); the entity, cut before By/For/From, of a
-// trailing List and of a leading All or Update ("InsertUpdate..."), and made singular, names the table, whose
-// columns are the parameter names without "@".
+// trailing List and of a leading All, Update or OrUpdate ("AddOrUpdate...", an update), and made singular, names the
+// table, whose columns are the parameter names without "@". Where no table has that name yet:
+// - Set/Update/Mark of an existing table and one of its parameters' names ("SetScannerAvailable" @Available,
+//   "UpdateBranchDeploymentGroup" @DeploymentGroupId) set that column in the rows that match the other parameters
+//   (when none does, the procedure upserts as below);
+// - a first parameter <X>Id whose X ends in the entity's last word ("AddNotificationProfiles" @NotifyProfileId)
+//   names the table X;
+// - else a read takes the longest existing table that ends the entity ("GetAllLevelCustomFields": CustomField).
 // - Add/Insert/Create/Register/Record, Save/Update/Set/Mark upsert one row. Its key: the <Entity>Id parameter when
-//   given; else all parameters for the inserting verbs; else the parameters whose names end in Id.
+//   given; else all parameters for the inserting verbs; else the parameters whose names end in Id (with none, in
+//   Name).
 // - Remove/Delete/Clear/Unregister remove the rows that match; any other verb (Get/Search/Find/List/Check/Select/
 //   Retrieve...) returns them. A row matches when each parameter naming a column (and not null) equals it, strings
-//   without regard to case; a parameter named as a column's plural ("@EntityIds") holds a comma-separated list.
+//   without regard to case; a parameter named as a column's plural ("@EntityIds") holds a comma-separated list; an
+//   <X>Id naming no column matches an owner column EntityId.
 // - An entity ending in Id ("GetRoutingNumberIdByMerchant") returns that column of its table only.
 // - Output and return-value parameters take the first result row's column of their name, else 0.
+// - Values are kept as their parameter's type sends them: an enum in a text parameter as its name, a DbType.Time as
+//   the time of day, XML without its declaration.
+// - The reader finds a column it is asked for under a name that the result lacks in the one column whose name
+//   begins or ends it, or begins or ends with it ("FileHeaderR01": FileHeader); else, as SqlDataReader, it throws
+//   IndexOutOfRangeException.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -64,7 +77,7 @@ namespace SqlServerStandIn
             Match name = ProcedureName.Match(procedure);
             if (!name.Success)
                 throw new NotSupportedException("SqlServerStandIn cannot read the procedure name " + procedure + ".");
-            string verb = name.Groups["verb"].Value, entity = Regex.Replace(name.Groups["entity"].Value, "^(?:All|Update)(?=[A-Z])|List$", ""), column = null;
+            string verb = name.Groups["entity"].Value.StartsWith("OrUpdate") ? "Update" : name.Groups["verb"].Value, entity = Regex.Replace(name.Groups["entity"].Value, "^(?:All|(?:Or)?Update)(?=[A-Z])|List$", ""), column = null;
             if (entity.EndsWith("Id") || entity.EndsWith("Ids"))
             {
                 column = entity.EndsWith("s") ? entity.Substring(0, entity.Length - 1) : entity;
@@ -76,21 +89,48 @@ namespace SqlServerStandIn
             lock (this)
             {
                 DataTable table = Data.Tables[tableName];
-                if (Inserts.Contains(verb) || Updates.Contains(verb))
+                string set = null, first = inputs.Select(Column).FirstOrDefault(), word = Regex.Match(tableName, "[A-Z][a-z0-9]*$").Value;
+                if (table == null && Updates.Contains(verb))
+                    set = inputs.Select(Column).FirstOrDefault(c => Owner(tableName, c) != null);
+                List<DataRow> owned = set == null ? null : Matching(Data.Tables[Owner(tableName, set)], inputs.Where(p => Column(p) != set).ToList(), true);
+                if (owned?.Count > 0)
+                    table = Data.Tables[tableName = Owner(tableName, set)];
+                else if (set != null)
+                    set = null;
+                else if (table == null && first != null && first.EndsWith(word + "Id") && first != word + "Id")
+                    table = Data.Tables[tableName = first.Substring(0, first.Length - 2)];
+                else if (table == null && !Inserts.Contains(verb) && !Updates.Contains(verb) && !Removes.Contains(verb))
+                    table = Data.Tables.Cast<DataTable>().Where(t => tableName.EndsWith(t.TableName)).OrderByDescending(t => t.TableName.Length).FirstOrDefault();
+                tableName = table?.TableName ?? tableName;
+                if (set != null)
+                {
+                    List<DataRow> rows = owned;
+                    DbParameter value = inputs.First(p => Column(p) == set);
+                    if (!table.Columns.Contains(set))
+                        table.Columns.Add(set, ClrType(value.DbType));
+                    foreach (DataRow row in rows)
+                        row[set] = Coerce(Value(value), table.Columns[set].DataType);
+                    result = table.Clone();
+                    rows.ForEach(result.ImportRow);
+                    count = rows.Count;
+                }
+                else if (Inserts.Contains(verb) || Updates.Contains(verb))
                 {
                     table = table ?? Data.Tables.Add(tableName);
                     List<DbParameter> key = inputs.Where(p => Column(p) == tableName + "Id").ToList();
                     if (key.Count == 0 && !Inserts.Contains(verb))
                         key = inputs.Where(p => Column(p).EndsWith("Id")).ToList();
+                    if (key.Count == 0 && !Inserts.Contains(verb))
+                        key = inputs.Where(p => Column(p).EndsWith("Name")).ToList();
                     if (key.Count == 0)
                         key = inputs;
                     foreach (DbParameter p in inputs.Where(p => !table.Columns.Contains(Column(p))))
                         table.Columns.Add(Column(p), ClrType(p.DbType));
-                    DataRow row = table.Rows.Cast<DataRow>().FirstOrDefault(r => key.All(p => Equal(r, Column(p), p.Value)));
+                    DataRow row = table.Rows.Cast<DataRow>().FirstOrDefault(r => key.All(p => Equal(r, Column(p), Value(p))));
                     if (row == null)
                         table.Rows.Add(row = table.NewRow());
                     foreach (DbParameter p in inputs)
-                        row[Column(p)] = Coerce(p.Value, table.Columns[Column(p)].DataType);
+                        row[Column(p)] = Coerce(Value(p), table.Columns[Column(p)].DataType);
                     result = table.Clone();
                     result.ImportRow(row);
                     count = 1;
@@ -125,14 +165,34 @@ namespace SqlServerStandIn
             foreach (DbParameter p in inputs.Where(p => p.Value != null && p.Value != DBNull.Value))
             {
                 string name = Column(p), single = Singular(name);
+                object value = Value(p);
                 if (table.Columns.Contains(name))
-                    filters.Add(r => Equal(r, name, p.Value));
-                else if (single != name && table.Columns.Contains(single) && p.Value is string list)
+                    filters.Add(r => Equal(r, name, value));
+                else if (single != name && table.Columns.Contains(single) && value is string list)
                     filters.Add(r => list.Split(',', ';').Any(v => Equal(r, single, v.Trim())));
+                else if (name.EndsWith("Id") && table.Columns.Contains("EntityId"))
+                    filters.Add(r => Equal(r, "EntityId", value));
             }
             if (removing && filters.Count == 0 && inputs.Count > 0)
                 return new List<DataRow>();
             return table.Rows.Cast<DataRow>().Where(r => filters.All(f => f(r))).ToList();
+        }
+
+        /// <summary>The table that an entity names before the given column ("ScannerAvailable", "Available": Scanner), if it exists.</summary>
+        private string Owner(string entity, string column)
+        {
+            string name = column.EndsWith("Id") && !entity.EndsWith("Id") ? column.Substring(0, column.Length - 2) : column;
+            return entity.Length > name.Length && entity.EndsWith(name) && Data.Tables.Contains(entity.Substring(0, entity.Length - name.Length))
+                ? entity.Substring(0, entity.Length - name.Length) : null;
+        }
+
+        private static object Value(DbParameter p)
+        {
+            if (p.Value is Enum && (p.DbType == DbType.String || p.DbType == DbType.AnsiString || p.DbType == DbType.StringFixedLength || p.DbType == DbType.AnsiStringFixedLength))
+                return p.Value.ToString();
+            if (p.DbType == DbType.Xml && p.Value is string xml)
+                return Regex.Replace(xml, @"^\s*<\?xml[^>]*\?>\s*", "");
+            return p.DbType == DbType.Time ? Coerce(p.Value, typeof(TimeSpan)) : p.Value;
         }
 
         private static bool Equal(DataRow row, string column, object value)
@@ -151,6 +211,8 @@ namespace SqlServerStandIn
                 return value.ToString();
             if (type == typeof(Guid))
                 return new Guid(value.ToString());
+            if (type == typeof(TimeSpan))
+                return value is DateTime time ? time.TimeOfDay : TimeSpan.Parse(value.ToString(), CultureInfo.InvariantCulture);
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 
@@ -183,6 +245,7 @@ namespace SqlServerStandIn
                 case DbType.Single: return typeof(float);
                 case DbType.Date: case DbType.DateTime: case DbType.DateTime2: return typeof(DateTime);
                 case DbType.DateTimeOffset: return typeof(DateTimeOffset);
+                case DbType.Time: return typeof(TimeSpan);
                 case DbType.Binary: return typeof(byte[]);
                 default: return typeof(string);
             }

@@ -34,10 +34,13 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
 
             Assert.Equal(Database.Scanner, DGConfigAdminDataController.GetScanners(true).Single().Id);
             Assert.Equal("acmescan", DGConfigAdminDataController.GetScanner(Database.Scanner).DeviceLibrary);
+            DGConfigAdminDataController.SetScannerAvailable(Database.Scanner, false);
+            Assert.False(DGConfigAdminDataController.GetScanner(Database.Scanner).IsAvailable);
+            DGConfigAdminDataController.SetScannerAvailable(Database.Scanner, true);
         }
 
         [Fact]
-        public void MerchantGroupsSaveTheirExportTemplates()
+        public void MerchantGroupsSaveTheirExportTemplatesAndCustomFields()
         {
             Guid institution = InstitutionTests.AddInstitution("Exporting").InstitutionId;
             var added = new MerchantGroup { MerchantGroupId = Guid.NewGuid(), Name = "Exporters", Description = "csv", InstitutionId = institution };
@@ -46,6 +49,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             MerchantGroup group = DGConfigAdminDataController.GetMerchantGroup(added.MerchantGroupId);
             group.ExportTemplates.Add(new ClientExportTemplate(ClientExportOptionsType.CSV) { Id = Guid.NewGuid(), Name = "Daily CSV", EntityId = group.MerchantGroupId, State = ObjectState.Add });
             group.Name = "Exporters West";
+            group.DepositCustomFieldGroupId = Guid.NewGuid();
+            group.AllLevelCustomFields.DepositFields.Add(new CustomField { CustomFieldId = Guid.NewGuid(), CustomFieldGroupId = group.DepositCustomFieldGroupId, Name = "Invoice", DisplayName = "Invoice no.", FieldType = "Date", Length = 12, DepositSchemaName = "Merchant", State = ObjectState.New });
             Assert.Equal(CRUDOperationStatus.Success, DGConfigAdminDataController.UpdateMerchantGroup(group, "admin"));
 
             group = DGConfigAdminDataController.GetMerchantGroup(added.MerchantGroupId);
@@ -53,6 +58,10 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             ClientExportTemplate template = group.ExportTemplates.Single();
             Assert.Equal("Daily CSV", template.Name);
             Assert.Equal(ClientExportOptionsType.CSV, template.ExportOptionsType);
+            CustomField field = group.DepositCustomFields.Single();
+            Assert.Equal("Invoice no.", field.DisplayName);
+            Assert.Equal("Date", field.FieldType);
+            Assert.Empty(DGConfigAdminDataController.GetAllLevelCustomFieldGroup(Guid.NewGuid(), "Group").DepositFields);
         }
     }
 }

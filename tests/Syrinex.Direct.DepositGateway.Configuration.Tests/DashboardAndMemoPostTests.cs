@@ -26,6 +26,14 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
         }
 
         [Fact]
+        public void NotificationProfilesAreAddedAndListed()
+        {
+            var profile = new NotifyProfile { NotifyProfileId = Guid.NewGuid(), Name = "Deposits", Description = "deposit mail" };
+            Assert.True(DGConfigAdminDataController.AddNotificationProfile(profile, "admin"));
+            Assert.Equal("deposit mail", DGConfigAdminDataController.GetNotifyProfileList().Single(p => p.NotifyProfileId == profile.NotifyProfileId).Description);
+        }
+
+        [Fact]
         public void MemoPostConfigurationIsSavedAndReadBackPerInstitution()
         {
             var institution = Guid.NewGuid();

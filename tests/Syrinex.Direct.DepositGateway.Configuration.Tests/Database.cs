@@ -76,6 +76,10 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             // The notification templates the database ships.
             Table("DefaultNotificationTemplate", "TemplateName", "DisplayName").Rows.Add("DepositRejected", "Deposit rejected");
             Table("DashboardAlertMessage", "LastModifiedDate");
+            // What the custom-field procedures work out (inheritance, account defaults, label), and the int columns that
+            // the preference procedure's smallint parameters are stored in.
+            Table("CustomField", "Inherited", "AccountDefaults", "LabelId");
+            Table("UserReportEmailPreference", "ReportEmailFrequency=0", "ReportType=0");
             data.WriteXml("DepositGatewayTests.xml", XmlWriteMode.WriteSchema);
             return data;
         }

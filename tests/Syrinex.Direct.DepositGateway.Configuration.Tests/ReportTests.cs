@@ -44,6 +44,17 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
         }
 
         [Fact]
+        public void UserReportEmailPreferencesAreSavedOncePerUserAndMerchant()
+        {
+            var prefs = new UserReportEmailPreferences { Username = "bob", MerchantName = "Main St", UserEmail = "bob@example.com", SendTime = new DateTime(2024, 5, 1, 7, 30, 0), EmailFrequency = ReportEmailFrequency.None };
+            Assert.True(DGConfigAdminDataController.UpdateUserReportEmailPreferences(prefs));
+            prefs.SendTime = new DateTime(2024, 5, 2, 18, 15, 0);
+            Assert.True(DGConfigAdminDataController.UpdateUserReportEmailPreferences(prefs));
+            var stored = DGConfigAdminDataController.GetUserReportEmailPreferences("bob");
+            Assert.Equal(new TimeSpan(18, 15, 0), stored.SendTime.TimeOfDay);
+        }
+
+        [Fact]
         public void UserReportGroupsReplaceTheUsersGroups()
         {
             Guid first = Guid.NewGuid(), second = Guid.NewGuid();

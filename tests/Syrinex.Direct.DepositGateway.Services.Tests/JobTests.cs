@@ -1,10 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Authentication;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml;
+using System.Xml.Linq;
 using Syrinex.Direct.DepositGateway.Common;
 using Syrinex.Direct.DepositGateway.Configuration;
 using Syrinex.Direct.DepositGateway.Services.Approval;
@@ -13,6 +22,7 @@ using Syrinex.Direct.DepositGateway.Services.Clients;
 using Syrinex.Direct.DepositGateway.Services.MemoPost;
 using Syrinex.Direct.Utility;
 using Xunit;
+using MemoPostSchedule = Syrinex.Direct.DepositGateway.Core.MemoPostSchedule;
 
 namespace Syrinex.Direct.DepositGateway.Services.Tests
 {
@@ -161,6 +171,137 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
                     Assert.Equal(account == "1111" ? MemoPostJob.MemoPostStatus.Success : MemoPostJob.MemoPostStatus.Failed, job.Status);
                 }
             }
+        }
+
+        [Fact]
+        public void ConnectwarePasswordIsRotatedWhenExpiredAndStored()
+        {
+            // App.config with PasswordChangeTimeOfDay a minute ago, so the ten-minute change window is open.
+            string file = Path.GetFullPath("rotation.config");
+            XDocument doc = XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+            doc.Root.Element("ConnectwarePasswordConfiguration").Element("PasswordChangeTimeOfDay").SetAttributeValue("value", DateTime.Now.AddMinutes(-1).ToString("s"));
+            doc.Save(file);
+            GatewayClientTests.Isolated(() =>
+            {
+                var config = new MemoPostConfigConnectware { ProviderId = Guid.NewGuid(), InstitutionId = Guid.NewGuid(), Active = true, UserId = "user", Password = "old",
+                    BankNumber = "7", VendorId = "v", LastPasswordChangedDate = DateTime.Now.AddDays(-61) };
+                var bodies = new List<string>();
+                using (var listener = new HttpListener())
+                {
+                    listener.Prefixes.Add("http://127.0.0.1:18092/");
+                    listener.Start();
+                    var host = new Thread(() =>
+                    {
+                        try
+                        {
+                            foreach (string code in new[] { "5", "0" })
+                            {
+                                HttpListenerContext context = listener.GetContext();
+                                bodies.Add(new StreamReader(context.Request.InputStream).ReadToEnd());
+                                byte[] reply = Encoding.UTF8.GetBytes("<CWSvcRes xmlns='mtvnCWSvcRes'><MsgUUID>" + Guid.NewGuid() + "</MsgUUID><Res xmlns='mtvnCWSZChgPwdResData'><ErrCde>" + code + "</ErrCde></Res></CWSvcRes>");
+                                context.Response.ContentLength64 = reply.Length;
+                                context.Response.OutputStream.Write(reply, 0, reply.Length);
+                                context.Response.Close();
+                            }
+                        }
+                        catch (Exception) { }
+                    });
+                    host.Start();
+                    typeof(MemoPostDataController).GetMethod("TryChangePassword", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { config });
+                    Assert.True(host.Join(10000));
+                }
+
+                // The first attempt is refused, the second, with a fresh password, accepted.
+                Assert.Equal(2, bodies.Count);
+                Assert.All(bodies, b => Assert.Contains("<Pwd>old</Pwd>", b));
+                string[] sent = bodies.Select(b => Regex.Match(b, "<E300205>(.*)</E300205>").Groups[1].Value).ToArray();
+                Assert.NotEqual(sent[0], sent[1]);
+                Assert.Equal(sent[1], config.Password);
+                Assert.Equal(12, sent[1].Length);
+                Assert.True(sent[1].Count(char.IsDigit) >= 2 && sent[1].Count(c => "!#$%".IndexOf(c) >= 0) >= 1, sent[1]);
+                Assert.True(config.LastPasswordChangedDate > DateTime.Now.AddMinutes(-1));
+                var stored = MemoPostHelper.GetMemoPostConnectwareConfig(Assert.Single(DGConfigAdminDataController.GetMemoPostConfigs(config.InstitutionId)));
+                Assert.Equal(sent[1], stored.Password);
+            }, file);
+        }
+
+        [Fact]
+        public void HorizonSignsOnAndPostsTheMemoOverTls()
+        {
+            GatewayClientTests.Isolated(() =>
+            {
+                // The Horizon host: a TLS listener on 127.0.0.1 whose certificate, made here, is trusted like an installed root.
+                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "horizon-" + Guid.NewGuid().ToString("N"))).FullName;
+                foreach (string args in new[] { "req -x509 -newkey rsa:2048 -nodes -keyout k.pem -out c.pem -days 1 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1",
+                    "pkcs12 -export -in c.pem -inkey k.pem -out c.pfx -passout pass:x -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1" })
+                    Process.Start(new ProcessStartInfo("openssl", args) { WorkingDirectory = dir, UseShellExecute = false }).WaitForExit();
+                var certificate = new X509Certificate2(Path.Combine(dir, "c.pfx"), "x");
+                Directory.Delete(dir, true);
+                object settings = Type.GetType("Mono.Security.Interface.MonoTlsSettings, Mono.Security").GetProperty("DefaultSettings").GetValue(null);
+                settings.GetType().GetProperty("TrustAnchors").SetValue(settings, new X509CertificateCollection { new X509Certificate(certificate.RawData) });
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                var received = new List<string>();
+                var host = new Thread(() =>
+                {
+                    try
+                    {
+                        using (TcpClient client = listener.AcceptTcpClient())
+                        using (var ssl = new SslStream(client.GetStream()))
+                        {
+                            ssl.AuthenticateAsServer(certificate, false, SslProtocols.Tls12, false);
+                            var reader = new StreamReader(ssl, Encoding.ASCII);
+                            foreach (string reply in new[] { "<SignonRs><ResponseData><JobNbr>42</JobNbr></ResponseData></SignonRs>",
+                                "<TrnsAddMemoRs><MESSAGE><MESSAGETEXT>posted</MESSAGETEXT></MESSAGE></TrnsAddMemoRs>" })
+                            {
+                                received.Add(reader.ReadLine());
+                                byte[] bytes = Encoding.ASCII.GetBytes(reply + "\r\n");
+                                ssl.Write(bytes, 0, bytes.Length);
+                            }
+                        }
+                    }
+                    catch (Exception) { }
+                });
+                host.Start();
+                var job = new MemoPostJob { ItemId = Guid.NewGuid(), Account = "123456", Amount = 250.00m, TranCode = "SV37" };
+                object item = job, config = new MemoPostConfigHorizon { ServerName = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port,
+                    UserName = "teller", Password = "pw", TransactionCode = 37, AvailableAmount = 40 };
+                Assert.Equal(0, new MemoPostHorizon().Post(ref item, ref config));
+                host.Join(10000);
+                listener.Stop();
+
+                Assert.True(job.Status == MemoPostJob.MemoPostStatus.Success, job.ErrorMessage);
+                Assert.Equal(2, received.Count);
+                Assert.Contains("<SEQUENCE>" + job.ItemId.ToString().Substring(0, 8) + "</SEQUENCE><USERID>teller</USERID><PASSWORD>pw</PASSWORD>", received[0]);
+                Assert.Contains("<APPLCD>SV</APPLCD><ACTNBR>123456</ACTNBR><TRANCD>0000</TRANCD><TRANAMT>250.00</TRANAMT>", received[1]);
+                Assert.Contains("<AVAILAMT>100", received[1]);
+            });
+        }
+
+        [Fact]
+        public void ScheduleInItsWindowRunsATaskUntilTheWindowCloses()
+        {
+            var manager = new MemoPostProcessManager();
+            manager.Start();
+            for (int i = 0; i < 200 && manager.TaskScheduler == null; i++) Thread.Sleep(50);
+            // The scheduler reads active schedules through LINQ to SQL, which reaches only a real SQL Server: here its
+            // read fails and these two stand in the list it keeps.
+            DateTime now = DateTime.Now;
+            var open = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddMinutes(-1), EndTime = now.AddSeconds(4) };
+            var closed = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddHours(-2), EndTime = now.AddHours(-1) };
+            manager.TaskScheduler.Schedules.AddRange(new[] { open, closed });
+
+            MemoPostProcessTask task = null;
+            for (int i = 0; i < 100 && task == null; i++) { Thread.Sleep(50); task = manager.ProcessingTasks.FirstOrDefault(); }
+            Assert.NotNull(task);
+            Assert.Equal(open.ScheduleId, task.ScheduleId);
+            Assert.True(task.IsRunning && open.IsRunning);
+
+            for (int i = 0; i < 200 && manager.CompletedTasks.Count == 0; i++) Thread.Sleep(50);
+            manager.Stop();
+            Assert.Same(task, Assert.Single(manager.CompletedTasks));
+            Assert.Empty(manager.ProcessingTasks);
+            Assert.False(task.IsRunning || open.IsRunning || closed.IsRunning);
         }
     }
 }

@@ -188,9 +188,11 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
             }
         }
 
-        public static void Isolated(Action body)
+        public static void Isolated(Action body, string configurationFile = null)
         {
-            AppDomain domain = AppDomain.CreateDomain("gateway", null, AppDomain.CurrentDomain.SetupInformation);
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            if (configurationFile != null) setup.ConfigurationFile = configurationFile;
+            AppDomain domain = AppDomain.CreateDomain("gateway", null, setup);
             try
             {
                 var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
