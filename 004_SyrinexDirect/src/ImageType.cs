@@ -14,12 +14,13 @@ namespace Syrinex.Direct
         BackBitonal     = 0x02,
         BackGrayscale   = 0x03,
 
-        // Other names the branch client uses for the four images; each value is listed once by
+        // Other names the branch client and the upload service use for the four images; each value is listed once by
         // FrameworkHelpers.Enum.GetTypes.
         [XmlIgnore] Front = FrontBitonal, [XmlIgnore] Frontbitonal = FrontBitonal, [XmlIgnore] Bitonal = FrontBitonal,
         [XmlIgnore] FrontBlack = FrontBitonal,
         [XmlIgnore] FrontHighValue = FrontGrayscale, [XmlIgnore] Grayscale = FrontGrayscale, [XmlIgnore] FrontColor = FrontGrayscale,
         [XmlIgnore] Back = BackBitonal, [XmlIgnore] Backbitonal = BackBitonal, [XmlIgnore] BackBlack = BackBitonal,
-        [XmlIgnore] BackHighValue = BackGrayscale, [XmlIgnore] BackColor = BackGrayscale
+        [XmlIgnore] BackHighValue = BackGrayscale, [XmlIgnore] BackColor = BackGrayscale,
+        [XmlIgnore] FrontDef = FrontBitonal, [XmlIgnore] DocToEdit = BackBitonal
     }
 }

@@ -23,6 +23,7 @@ using System.Threading;
 using System.Configuration;
 using System.Reflection;
 using Syrinex.Direct.CaptureServer.Contract;
+using CaptureGroupConstraint = Syrinex.Direct.CaptureGroupConstraint;
 
 namespace CaptureServerUploadService
 {
@@ -49,8 +50,8 @@ namespace CaptureServerUploadService
 
 		private string PasswordEncryptString = "PASSWORD_ENCRYPT_KEY_PLACEHOLDER";
 
-        private string BranchProxyPath = String.Format("{0}\\{1}",
-            new Uri(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase)).LocalPath,
+        private string BranchProxyPath = Path.Combine(
+            Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath),
              "branchProxy.config");
 
         private string CaptureServerUploadServiceConfigPath = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.Linq;
 using Syrinex.Direct;
 using Syrinex.Direct.Configuration;
@@ -9,6 +10,23 @@ namespace CaptureServerUploadService
 {
     public static class CEUSExtensions
     {
+        /// <summary>
+        /// string.Format with this string as the format.
+        /// </summary>
+        public static string FormatString(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+
+        /// <summary>
+        /// The setting under key as a number, or defaultValue when it is missing or not a number.
+        /// </summary>
+        public static int TryParse(this NameValueCollection settings, string key, int defaultValue)
+        {
+            int value;
+            return int.TryParse(settings[key], out value) ? value : defaultValue;
+        }
+
         /// <summary>
         /// Extension method to change the time for a timer.
         /// The timer is set for single use...so there is a change both

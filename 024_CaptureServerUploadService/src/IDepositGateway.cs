@@ -4,7 +4,7 @@ using System.ServiceModel;
 using Syrinex.Direct.Common;
 using Syrinex.Direct.Configuration;
 using Syrinex.Direct.DepositGateway.Configuration;
-using ExceptionEventArgs = Syrinex.Direct.DepositGateway.Common.ExceptionEventArgs;
+using ExceptionEventArgs = CaptureServerUploadService.ExceptionEventArgs;
 using Syrinex.Direct.DepositGateway.Common;
 using Syrinex.Direct.Security;
 using Syrinex.Direct.CaptureServer.Contract;

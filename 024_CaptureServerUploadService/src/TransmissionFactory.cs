@@ -10,7 +10,6 @@ using Syrinex.Direct.Common;
 using Syrinex.Direct.DepositGateway.Services.Clients;
 using Syrinex.Direct.DepositGateway.Services;
 using System.Linq;
-using Syrinex.Direct.DepositGateway.Services.Deposit;
 namespace CaptureServerUploadService
 {
     /// <summary>
@@ -28,7 +27,9 @@ namespace CaptureServerUploadService
         {
             None,
             Bitonal,
-            Grayscale
+            Grayscale,
+            // Every roll's images; Grayscale is masked in only when the configuration asks for it.
+            All = 4
 
         }
         public string SourceLocation { get; set; }

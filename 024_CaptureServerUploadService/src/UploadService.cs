@@ -13,6 +13,7 @@ using System.Xml;
 using System.IO;
 using System.Linq;
 using System.Data.SqlClient;
+using System.Data.Common;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Reflection;
@@ -35,6 +36,7 @@ using Syrinex.Direct.Security.Access;
 using Syrinex.Direct.Utility;
 using System.Windows.Forms;
 using Message = Syrinex.Direct.Messaging.Message;
+using ImageType = Syrinex.Direct.ImageType;
 
 namespace CaptureServerUploadService
 {
@@ -604,9 +606,10 @@ namespace CaptureServerUploadService
                     // this will cancel any pending timer actions
                     Trace("Stopping Timers...");
                     // UploadTimer and MessageTimer stay null until configuration is first
-                    // downloaded, so GetTimers can yield null entries.
+                    // downloaded, so GetTimers can yield null entries; those are skipped.
                     foreach (var timer in this.GetTimers())
-                        timer.Dispose();
+                        if (timer != null)
+                            timer.Dispose();
 
                     if (this.CEServiceHost != null)
                     {
@@ -1509,7 +1512,7 @@ namespace CaptureServerUploadService
             // connection.
             if (transmissionTimes.Count > 0)
             {
-                using (SqlConnection connection = new SqlConnection(this.InstallSettings.DatabaseConnectionString))
+                using (DbConnection connection = CaptureServerDataLayer.CreateConnection(this.InstallSettings.DatabaseConnectionString))
                 {
                     connection.Open();
                     foreach (object o in transmissionTimes.Keys)
@@ -1563,7 +1566,7 @@ namespace CaptureServerUploadService
 
         public void RecordTransmission(object o, DateTime time)
         {
-            using (SqlConnection connection = new SqlConnection(this.InstallSettings.DatabaseConnectionString))
+            using (DbConnection connection = CaptureServerDataLayer.CreateConnection(this.InstallSettings.DatabaseConnectionString))
             {
                 connection.Open();
                 if (o is CaptureRun)

@@ -107,7 +107,7 @@ namespace GatewayServer
                 else
                 {
                     XElement call = XDocument.Load(context.Request.InputStream).Root.Element(Soap + "Body").Elements().First();
-                    body = new XDocument(new XElement(Soap + "Envelope", new XElement(Soap + "Body", Run(call)))).ToString();
+                    body = new XDocument(new XElement(Soap + "Envelope", new XElement(Soap + "Body", Run(call)))).ToString(SaveOptions.DisableFormatting);
                 }
             }
             catch (Exception ex)
