@@ -720,7 +720,7 @@ namespace Syrinex.Direct
 		{
 			// Every image type is tried and types with no wrapper are skipped, so the sequence may
 			// be empty.
-			foreach (ImageType type in FrameworkHelpers.Enum.GetTypes<ImageType>())
+			foreach (ImageType type in Enum.GetValues(typeof(ImageType)))
 			{
 				ImageWrapper imageWrapper = ImageWrapper.NewImageWrapper(this, type);
 				if (imageWrapper != null)

@@ -936,7 +936,7 @@ namespace Syrinex.Direct.Branch
 
             // Wrappers follow the ImageType enum order. Types without bytes are skipped, so the
             // result may be empty.
-            foreach (ImageType imagetype in FrameworkHelpers.Enum.GetTypes<ImageType>())
+            foreach (ImageType imagetype in Enum.GetValues(typeof(ImageType)))
             {
                 wrapper = GetNewImageWrapper(imagetype, item);
                 if (wrapper != null)

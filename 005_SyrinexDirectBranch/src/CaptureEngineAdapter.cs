@@ -741,7 +741,7 @@ namespace Syrinex.Direct.Branch
 
             // Builds one wrapper for each ImageType value and skips types for which
             // NewImageWrapper returns null. The run argument is not used.
-            foreach (ImageType t in FrameworkHelpers.Enum.GetTypes<ImageType>())
+            foreach (ImageType t in Enum.GetValues(typeof(ImageType)))
             {
                 newImage = ImageWrapper.NewImageWrapper(item, t);
                 if (newImage != null)

@@ -40,7 +40,7 @@ namespace Syrinex.Direct.Branch
 				throw new ApplicationException(
 						"ImageFileProviderBase.DefaultDirectory must be set to use ServerRunInfo.");
 
-			string imagePath = _imageProvider.GetPath(ImageType.Backbitonal, new PhysicalItem());
+			string imagePath = _imageProvider.GetPath(ImageType.BackBitonal, new PhysicalItem());
 
 			return Path.GetDirectoryName(imagePath);
 		}

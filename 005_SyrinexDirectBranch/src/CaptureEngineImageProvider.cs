@@ -53,10 +53,10 @@ namespace Syrinex.Direct.Branch {
     /// name.
     /// </summary>
     protected static void InitFileAppendTable(Hashtable table) {
-      table[ImageType.BackBlack] = "b_cs";
-      table[ImageType.BackColor] = "b_cs";
-      table[ImageType.FrontBlack] = "f_cs";
-      table[ImageType.FrontColor] = "f_cs";
+      table[ImageType.BackBitonal] = "b_cs";
+      table[ImageType.BackGrayscale] = "b_cs";
+      table[ImageType.FrontBitonal] = "f_cs";
+      table[ImageType.FrontGrayscale] = "f_cs";
     }
     /// <summary>
     /// Serves from the local cache when present; otherwise fetches from the engine and writes the

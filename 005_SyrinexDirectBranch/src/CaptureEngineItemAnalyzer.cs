@@ -219,7 +219,7 @@ namespace Syrinex.Direct.Branch
 
 			protected virtual CarLarResults GetCarlarResults()
 			{
-				return ItemAnalyzer.GetCarLarResults(Item.CaptureSequence.ToString(), Item.GetImageBytes(ImageType.Front),
+				return ItemAnalyzer.GetCarLarResults(Item.CaptureSequence.ToString(), Item.GetImageBytes(ImageType.FrontBitonal),
 					Parent.CarFactory.Create(), ItemAnalyzer.GetCarLarMicr(Item, Parent.Config.DeviceConfig.CARConfig), Parent.Config.DeviceConfig.CARConfig);
 			}
 		}
@@ -239,7 +239,7 @@ namespace Syrinex.Direct.Branch
 				try
 				{
 					InitCarAggregationServiceConnection();
-					byte[] imageByte = Item.GetImageBytes(ImageType.Front);
+					byte[] imageByte = Item.GetImageBytes(ImageType.FrontBitonal);
 
 					var raihonRequest = new EltalinRequestBase
 					{

@@ -27,16 +27,16 @@ namespace Syrinex.Direct.Branch
 
 		public void SaveImagesIfNotExist( CaptureItemBase item )
 		{
-			if ( File.Exists( this.GetPath( ImageType.Backbitonal, item ) ) == false
+			if ( File.Exists( this.GetPath( ImageType.BackBitonal, item ) ) == false
 			     && FrameworkHelpers.Array.IsNullOrEmpty( item.BackBitonalBytes ) == false )
 			{
-				this.WriteImageFile( item.BackBitonalBytes, item, ImageType.Backbitonal );
+				this.WriteImageFile( item.BackBitonalBytes, item, ImageType.BackBitonal );
 			}
 
-			if ( File.Exists( this.GetPath( ImageType.Frontbitonal, item ) ) == false
+			if ( File.Exists( this.GetPath( ImageType.FrontBitonal, item ) ) == false
 			     && FrameworkHelpers.Array.IsNullOrEmpty( item.FrontBitonalBytes ) == false )
 			{
-				this.WriteImageFile( item.FrontBitonalBytes, item, ImageType.Frontbitonal );
+				this.WriteImageFile( item.FrontBitonalBytes, item, ImageType.FrontBitonal );
 			}
 
 			if ( File.Exists( this.GetPath( ImageType.BackGrayscale, item ) ) == false
@@ -69,9 +69,9 @@ namespace Syrinex.Direct.Branch
 		/// </summary>
 		protected static void InitFileAppendTable( Hashtable table )
 		{
-			table[ImageType.Backbitonal] = "b_dup";
+			table[ImageType.BackBitonal] = "b_dup";
 			table[ImageType.BackGrayscale] = "b_dup";
-			table[ImageType.Frontbitonal] = "f_dup";
+			table[ImageType.FrontBitonal] = "f_dup";
 			table[ImageType.FrontGrayscale] = "f_dup";
 		}
 

@@ -369,8 +369,8 @@ namespace Syrinex.Direct.Branch
                             {
                                 run = Manager.Adapter.GetCaptureRun(runID);
                                 item = run.Items[itemID] as PhysicalItem;
-                                item.GetImageBytes(ImageType.Bitonal);
-                                item.GetImageBytes(ImageType.Grayscale);
+                                item.GetImageBytes(ImageType.FrontBitonal);
+                                item.GetImageBytes(ImageType.FrontGrayscale);
                                 item.GetImageBytes(ImageType.BackBitonal);
                                 item.GetImageBytes(ImageType.BackGrayscale);
                             }

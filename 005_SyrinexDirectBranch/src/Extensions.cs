@@ -127,11 +127,11 @@ namespace Syrinex.Direct.Branch
                     img = source.BackGrayscaleBytes;
                     break;
 
-                case ImageType.Bitonal:
+                case ImageType.FrontBitonal:
                     img = source.FrontBitonalBytes;
                     break;
 
-                case ImageType.Grayscale:
+                case ImageType.FrontGrayscale:
                     img = source.FrontGrayscaleBytes;
                     break;
 
@@ -246,7 +246,7 @@ namespace Syrinex.Direct.Branch
             try
             {
                 if (!uploadGrayScale)
-                    return imageWrappers.Where(i => i.ImageType == ImageType.Bitonal || i.ImageType == ImageType.BackBitonal).ToArray();
+                    return imageWrappers.Where(i => i.ImageType == ImageType.FrontBitonal || i.ImageType == ImageType.BackBitonal).ToArray();
             }
             catch (Exception ex)
             {
@@ -270,7 +270,7 @@ namespace Syrinex.Direct.Branch
             {
                 if (!uploadGrayScale)
                 {
-                    ImageWrapper[] bitonalImages = imageWrapper.Images.Where(i => i.ImageType == ImageType.Bitonal || i.ImageType == ImageType.BackBitonal).ToArray();
+                    ImageWrapper[] bitonalImages = imageWrapper.Images.Where(i => i.ImageType == ImageType.FrontBitonal || i.ImageType == ImageType.BackBitonal).ToArray();
                     imageWrapper.Images = bitonalImages;
                 }
             }

@@ -193,15 +193,15 @@ namespace Syrinex.Direct.Branch
             if (RunControl.ImageFormat == Gui.Controls.ImageFormat.Traditional)
             {
                 if (RunControl.ShowBackImage)
-                    return ImageType.Back;
+                    return ImageType.BackBitonal;
                 else
-                    return ImageType.Front;
+                    return ImageType.FrontBitonal;
             }
 
             if (RunControl.ShowBackImage)
-                return ImageType.BackHighValue;
+                return ImageType.BackGrayscale;
 
-            return ImageType.FrontHighValue;
+            return ImageType.FrontGrayscale;
         }
 
         private bool HasCurrentImageFile(CaptureItemBase item)

@@ -1074,7 +1074,7 @@ namespace Syrinex.Direct.Client
 				LocalFileImageProvider imageProvider = (LocalFileImageProvider)retVal.ImageProvider;
 				MerchantDataProtection merchDataProtection = new MerchantDataProtection(retVal.DataProtectionEntropy);
 
-				foreach (ImageType imgType in FrameworkHelpers.Enum.GetTypes<ImageType>())
+				foreach (ImageType imgType in Enum.GetValues(typeof(ImageType)))
 				{
 					filePath = imageProvider.GetPath(imgType, retVal);
 					if (!string.IsNullOrEmpty(filePath) && File.Exists(filePath))

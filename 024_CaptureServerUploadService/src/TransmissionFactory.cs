@@ -197,16 +197,16 @@ namespace CaptureServerUploadService
         {
             ImageWrapper wrap = null;
 
-            // Document and front images are always added; grayscale and bitonal only when the
-            // Grayscale flag is set.
-            wrap = GetNewImageWrapper(ImageType.DocToEdit, item);
+            // The back and front bitonal images are always added; the two grayscale images only when
+            // the Grayscale flag is set.
+            wrap = GetNewImageWrapper(ImageType.BackBitonal, item);
             if (wrap != null)
             {
                 yield return wrap;
             }
 
 
-            wrap = GetNewImageWrapper(ImageType.FrontDef, item);
+            wrap = GetNewImageWrapper(ImageType.FrontBitonal, item);
             if (wrap != null)
             {
                 yield return wrap;
@@ -215,13 +215,13 @@ namespace CaptureServerUploadService
 
             if ((ImageOptions & ImageUploadOptions.Grayscale) == ImageUploadOptions.Grayscale)
             {
-                wrap = GetNewImageWrapper(ImageType.Grayscale, item);
+                wrap = GetNewImageWrapper(ImageType.FrontGrayscale, item);
                 if (wrap != null)
                 {
                     yield return wrap;
                 }
 
-                wrap = GetNewImageWrapper(ImageType.Bitonal, item);
+                wrap = GetNewImageWrapper(ImageType.BackGrayscale, item);
                 if (wrap != null)
                 {
                     yield return wrap;

@@ -44,8 +44,9 @@ namespace Syrinex.Direct.Messaging
                 {
                     // Tries every ImageType for each item and keeps only the wrappers that are not
                     // null.
-                    foreach (ImageType type in FrameworkHelpers.Enum.GetTypes<ImageType>())
+                    foreach (string name in Enum.GetNames(typeof(ImageType)))
                     {
+                        ImageType type = (ImageType)Enum.Parse(typeof(ImageType), name);
                         ImageWrapper imageWrapper = ImageWrapper.NewImageWrapper(item, type);
                         if (imageWrapper != null)
                         {
