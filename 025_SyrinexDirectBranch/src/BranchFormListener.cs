@@ -5,32 +5,13 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Threading;
 
-using Syrinex.Configuration;
-using Syrinex.Schema;
-using Syrinex.Branch;
 using Syrinex.Direct;
-using Syrinex.Consumer;
-using Syrinex.MapData;
-using Syrinex.RestoreState;
-using Syrinex.Direct.Index;
-using Syrinex.Direct.Statistics;
-using Syrinex.Direct.Sip;
-using Syrinex.Direct.EIDIService;
 using Syrinex.Direct.Utility;
 using Syrinex.Direct.Client;
-using Syrinex.Direct.Client.Print;
-using Syrinex.Direct.Schema;
 using Syrinex.Direct.Client.Device;
-using Syrinex.Direct.Client.DeviceIntegration;
-using Syrinex.Direct.Branch.Configuration;
-using Depositary.Configuration;
 
 using Syrinex.Direct.Gui;
 using Syrinex.Direct.Gui.Forms;
-using Syrinex.Direct.Gui.AnalysisDisplay;
-using Syrinex.Direct.Gui.Dialog;
-using Syrinex.Direct.Gui.EventHandler;
-using Syrinex.Direct.Gui.ItemDetail;
 using Syrinex.Direct.Gui.Controls;
 
 
@@ -226,14 +207,14 @@ namespace Syrinex.Direct.Branch
 
 			// After a cut, only paste is offered. A paste or a cancel returns the buttons to the
 			// state where cut is offered.
-			if (e.Type == CaptureItemCutPasteEventType.Cut)
+			if (e.Type == CaptureItemCutPasteEventType.CutPerformed)
 			{
 				
 				CaptureControl.ViewController.Enable(MenuItem.Cut, false);
 				CaptureControl.ViewController.Enable(MenuItem.Paste, true);
 			}
-			else if (e.Type == CaptureItemCutPasteEventType.Paste
-				|| e.Type == CaptureItemCutPasteEventType.Cancel)
+			else if (e.Type == CaptureItemCutPasteEventType.PasteCompleted
+				|| e.Type == CaptureItemCutPasteEventType.CutCancelled)
 			{
 				CaptureControl.ViewController.Enable(MenuItem.Cut, true);
 				CaptureControl.ViewController.Enable(MenuItem.Paste, false);
@@ -408,7 +389,7 @@ namespace Syrinex.Direct.Branch
 						// Duplicate review also requires the item's type to run the duplicate
 						// test. If that type cannot be found, the review stays disabled.
 						CaptureItemType cit = CaptureItemType.AvailableItemTypes[pi.ItemTypeName];
-						if (cit != null && (cit.GetValidTests() & CaptureItemType.ValidTests.Duplicate) != 0)
+						if (cit != null && (cit.GetValidTests() & AnalysisTests.DuplicateCheck) != 0)
 							enableDupReview = true;
 					}
 				}

@@ -60,5 +60,26 @@ namespace Syrinex.Direct.Branch.UI
         {
             Parent.InvokeIfRequired(action);
         }
+
+        /// <summary>
+        /// Runs the work on the UI thread and hands any exception to workCompleted, which gets
+        /// null on success; with no workCompleted the exception is rethrown.
+        /// </summary>
+        public void Invoke(Action work, Action<Exception> workCompleted)
+        {
+            Exception error = null;
+            try
+            {
+                Parent.InvokeIfRequired(work);
+            }
+            catch (Exception e)
+            {
+                if (workCompleted == null)
+                    throw;
+                error = e;
+            }
+            if (workCompleted != null)
+                workCompleted(error);
+        }
     }
 }
