@@ -44,10 +44,21 @@ namespace Infragistics.Win.UltraWinToolbars
 		public string CustomizerCaption { get; set; }
 		public ToolDisplayStyle DisplayStyle { get; set; }
 		public Shortcut Shortcut { get; set; }
-		public string Caption { get { return _caption; } set { _caption = value; foreach (var i in Items) i.Text = value; } }
-		public string ToolTipText { get { return _toolTip; } set { _toolTip = value; foreach (var i in Items) i.ToolTipText = value; } }
-		public bool Enabled { get { return _enabled; } set { _enabled = value; foreach (var i in Items) i.Enabled = value; } }
-		public bool Visible { get { return _visible; } set { _visible = value; foreach (var i in Items) i.Available = value; } }
+		public string Caption { get { return _caption; } set { _caption = value; Apply(Items, i => i.Text = value); } }
+		public string ToolTipText { get { return _toolTip; } set { _toolTip = value; Apply(Items, i => i.ToolTipText = value); } }
+		public bool Enabled { get { return _enabled; } set { _enabled = value; Apply(Items, i => i.Enabled = value); } }
+		public bool Visible { get { return _visible; } set { _visible = value; Apply(Items, i => i.Available = value); } }
+
+		/// <summary>Tools are not controls and may be set from any thread: the shown items change on their strip's thread.</summary>
+		internal static void Apply(List<ToolStripItem> items, Action<ToolStripItem> change)
+		{
+			foreach (ToolStripItem item in items.ToArray())
+			{
+				ToolStrip strip = item.Owner ?? item.GetCurrentParent();
+				if (strip != null && strip.IsHandleCreated && strip.InvokeRequired) strip.BeginInvoke(change, item);
+				else change(item);
+			}
+		}
 	}
 
 	public class InstanceProps
@@ -148,22 +159,33 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return _checked; }
 			set
 			{
-				_checked = value;
-				foreach (ToolStripItem item in Items)
+				bool changed = _checked != value;
+				// The tools of one key show one state.
+				var same = new List<StateButtonTool> { this };
+				if (Manager != null) foreach (StateButtonTool tool in Manager.AllTools<StateButtonTool>()) if (tool.Key == Key && tool != this) same.Add(tool);
+				foreach (StateButtonTool tool in same)
 				{
-					if (item is ToolStripButton) ((ToolStripButton)item).Checked = value;
-					else ((ToolStripMenuItem)item).Checked = value;
+					tool._checked = value;
+					SharedProps.Apply(tool.Items, item => Check(item, value));
 				}
 				OptionSet set = Manager != null && !string.IsNullOrEmpty(OptionSetKey) && Manager.OptionSets.Exists(OptionSetKey) ? Manager.OptionSets[OptionSetKey] : null;
-				if (value && set != null && set.SelectedTool != this) set.SelectedTool = this;
+				if (value && set != null && set.SelectedTool?.Key != Key) set.SelectedTool = this;
+				// A change of state, in code or by a click, is a click of the tool.
+				if (changed) base.OnClick();
 			}
+		}
+
+		private static void Check(ToolStripItem item, bool value)
+		{
+			if (item is ToolStripButton) ((ToolStripButton)item).Checked = value;
+			else ((ToolStripMenuItem)item).Checked = value;
 		}
 
 		internal override ToolStripItem CreateItem(bool inMenu)
 		{
 			ToolStripItem item = base.CreateItem(inMenu);
 			Items.Add(item);
-			Checked = _checked;
+			Check(item, _checked);
 			return item;
 		}
 
@@ -171,7 +193,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			OptionSet set = Manager != null && !string.IsNullOrEmpty(OptionSetKey) && Manager.OptionSets.Exists(OptionSetKey) ? Manager.OptionSets[OptionSetKey] : null;
 			if (!_checked || set == null || set.AllowAllUp) Checked = !_checked;
-			base.OnClick();
+			else base.OnClick();
 		}
 	}
 

@@ -146,7 +146,7 @@ namespace Syrinex.Direct.Branch.App.Tests
             File.WriteAllBytes(Path.Combine(ServerFolder, "Client.zip"), ZipFileManager.Zip(new Hashtable { { "Reports/Daily.rdlc", new byte[] { 3 } } }, false));
         }
 
-        public static void WaitFor(Func<bool> done, int seconds = 60)
+        public static void WaitFor(Func<bool> done, int seconds = 60, Func<string> what = null)
         {
             var clock = Stopwatch.StartNew();
             while (!done())
@@ -155,7 +155,7 @@ namespace Syrinex.Direct.Branch.App.Tests
                 {
                     string open = "";
                     try { open = string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + "(" + f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + ")" + (f.Visible ? "" : " hidden"))); } catch (Exception) { }
-                    Assert.True(false, "timed out; open: " + open);
+                    Assert.True(false, "timed out; open: " + open + (what == null ? "" : " " + what()));
                 }
                 Thread.Sleep(100);
             }
@@ -241,15 +241,17 @@ namespace Syrinex.Direct.Branch.App.Tests
             });
         }
 
-        /// <summary>Shows the capture pane; an unregistered client is registered with the stand-in scanner.</summary>
+        /// <summary>Shows the capture pane; an unregistered client, asked on its first showing, is registered with the stand-in scanner.</summary>
         public static void Register(BranchForm form)
         {
+            if (RegistrationManager.ClientRegistration == null)
+            {
+                var reg = Form<Syrinex.Direct.Branch.UI.RegistrationForm>();
+                Ui(reg, () => { reg.DeviceId = 42; reg.DialogResult = DialogResult.OK; });
+                WaitFor(() => RegistrationManager.ClientRegistration != null && form.CaptureControl.Enabled);
+            }
             Click(form, "ActivateCapture");
-            if (RegistrationManager.ClientRegistration != null)
-                return;
-            var reg = Form<Syrinex.Direct.Branch.UI.RegistrationForm>();
-            Ui(reg, () => { reg.DeviceId = 42; reg.DialogResult = DialogResult.OK; });
-            WaitFor(() => RegistrationManager.ClientRegistration != null && form.CaptureControl.Enabled);
+            WaitFor(() => form.ActiveControlPane == form.CaptureControl && form.CaptureControl.Visible);
         }
 
         public static void LogOut(BranchForm form)

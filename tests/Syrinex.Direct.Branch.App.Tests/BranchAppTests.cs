@@ -231,9 +231,9 @@ namespace Syrinex.Direct.Branch.App.Tests
                     new Syrinex.Direct.Messaging.MessageTransmission(new Syrinex.Direct.Messaging.Message { BranchName = CaptureRun.DefaultBranchName }));
             Ui(form, () => form.SetEngineStatus(true));
             Click(form, "ActivateMessages");
-            WaitFor(() => form.ActiveControlPane is ImageRescanRequestControl);
+            WaitFor(() => form.ActiveControlPane is ImageRescanRequestControl, 20, () => "pane " + form.ActiveControlPane);
             var messages = (ImageRescanRequestControl)form.ActiveControlPane;
-            WaitFor(() => messages.Grid.Rows.Count == 1);
+            WaitFor(() => messages.Grid.Rows.Count == 1, 20, () => "rows " + messages.Grid.Rows.Count);
             File.Delete(message);
 
             Click(form, "ActivateReports");
