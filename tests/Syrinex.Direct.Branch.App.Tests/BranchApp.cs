@@ -132,7 +132,8 @@ namespace Syrinex.Direct.Branch.App.Tests
                 DirectConfig = direct,
                 DeviceConfiguration = new DeviceConfiguration(),
                 IqaConfiguration = new IqaConfiguration(),
-                DisplayConfiguration = new DisplayConfiguration { DisplayConfig = new DisplayConfig() },
+                DisplayConfiguration = new DisplayConfiguration { DisplayConfig = new DisplayConfig { CaptureFieldGroup = new[] { "AnalysisStatus", "Serial", "ItemTypeName", "Amount" }
+                    .Select(f => new CaptureField { Name = f, DisplayName = f, Visible = true }).ToList() } },
                 DefaultBranchName = "Main",
                 DefaultBranchGroupName = "North",
                 SupportLinkURL = "http://127.0.0.1/support[user]",
@@ -279,7 +280,10 @@ namespace Syrinex.Direct.Branch.App.Tests
                 using (var b = new Bitmap(120, 50))
                 {
                     using (var g = Graphics.FromImage(b))
+                    {
                         g.Clear(Color.White);
+                        g.DrawString(line.Split('\t')[0], SystemFonts.DefaultFont, Brushes.Black, 5, 30);
+                    }
                     b.Save(Path.Combine(Hopper, n.ToString("000") + ".tif"), ImageFormat.Tiff);
                     b.Save(Path.Combine(Hopper, (n + 1).ToString("000") + ".tif"), ImageFormat.Tiff);
                 }
@@ -292,9 +296,12 @@ namespace Syrinex.Direct.Branch.App.Tests
             Directory.CreateDirectory(Screenshots);
             Ui(control, () =>
             {
+                // As the screen shows it (Mono's DrawToBitmap leaves out the child controls).
+                control.Refresh();
                 using (var b = new Bitmap(control.Width, control.Height))
                 {
-                    control.DrawToBitmap(b, new Rectangle(Point.Empty, control.Size));
+                    using (var g = Graphics.FromImage(b))
+                        g.CopyFromScreen(control.RectangleToScreen(control.ClientRectangle).Location, Point.Empty, control.Size);
                     b.Save(Path.Combine(Screenshots, name + ".png"), ImageFormat.Png);
                 }
             });

@@ -203,10 +203,14 @@ namespace Syrinex.Direct.Branch.App.Tests
             BranchForm form = MainWindow();
             string inbox = Directory.CreateDirectory(Path.Combine(ServerFolder, "Messages", "ToBranch", CaptureRun.DefaultBranchName)).FullName;
             File.WriteAllText(Path.Combine(inbox, Guid.NewGuid() + ".xml"), "<MessageTransmission />");
-            Ui(form, () => form.SetEngineStatus(form.Manager.IsConnectionAvailable()));
-            Assert.True(form.StatusBar.EngineAvailable);
             var messages = Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools["ActivateMessages"].SharedProps;
-            Assert.Equal("&Messages (1)", messages.Caption);
+            // As the engine poll does it (the poll's own timer may have counted just before the message came).
+            WaitFor(() =>
+            {
+                Ui(form, () => form.SetEngineStatus(form.Manager.IsConnectionAvailable()));
+                return messages.Caption == "&Messages (1)";
+            }, 20, () => messages.Caption);
+            Assert.True(form.StatusBar.EngineAvailable);
             var support = Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools["Support"].SharedProps;
             Assert.True(support.Enabled);
             Assert.Equal("Help desk", support.Caption);
