@@ -185,5 +185,12 @@ namespace Syrinex.Direct.Branch
             }
             PasteCompleted?.Invoke(this, done);
         }
+
+        /// <summary>Also stops the analyzer this manager started, so no result of its run reaches a closed window.</summary>
+        public override void Dispose()
+        {
+            base.Dispose();
+            (ItemAnalyzer as IDisposable)?.Dispose();
+        }
     }
 }

@@ -975,6 +975,24 @@ namespace Syrinex.Direct.Branch
                 }
                 return base.BeforeInvokeImpl(method, name);
             }
+
+            /// <summary>
+            /// Calls run without the caller's synchronization context: Mono's web client resumes
+            /// on it, and a call made on the UI thread would wait for itself until it timed out.
+            /// </summary>
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                var context = System.Threading.SynchronizationContext.Current;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                try
+                {
+                    return base.Invoke(msg);
+                }
+                finally
+                {
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                }
+            }
         }
         
 

@@ -6,7 +6,8 @@
  * its lines are the items and no images come with them (the virtual device). StartFeed copies each item's
  * images into DataDirectory as <DocId>f.tif/b.tif (or .jpg), asks OnDuplicateCheck about its MICR, writes
  * <DocId>.xml there (the XML that XCaptureItem reads) and calls OnNewItem. A duplicate suspends the feed
- * until ApproveSuspendedItem. Status values are XCaptureStatus codes. */
+ * until ApproveSuspendedItem. A hopper emptied and filled again holds new paper. Status values are
+ * XCaptureStatus codes. */
 #include <dirent.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -48,10 +49,16 @@ typedef struct {
     CallbackTable cb; CaptureConfig cfg;
     int configured, started, feeding, suspended, autoSequence, adminRescan, fed, nsym;
     double sequence;
+    struct stat firstImage; /* the hopper's first image when fed counted from it */
     char rescanMicr[256], symKey[MAXSYM][128], symValue[MAXSYM][256];
 } Device;
 
 typedef struct { int nlines, nimages; char **lines, **images; } Hopper;
+
+/* The kind (DBCR) each MICR was given when fed, for all devices of the process. */
+#define MAXKIND 1024
+static char kindMicr[MAXKIND][256], kindOf[MAXKIND][16];
+static int nkinds;
 
 static void trace(Device *d, const char *msg) { if (d->cb.OnDeviceTrace) d->cb.OnDeviceTrace(msg); }
 
@@ -142,6 +149,13 @@ static int write_item(Device *d, const char *xmlPath, const char *imageDir, cons
         if (!strcasecmp(fields[i].Key, "DBCR") && fields[i].Value) snprintf(dbcr, sizeof dbcr, "%s", fields[i].Value);
     const char *p = extra ? strstr(extra, "DBCR=") : NULL;
     if (p) snprintf(dbcr, sizeof dbcr, "%.*s", (int)strcspn(p + 5, "\t\r\n"), p + 5);
+    /* As a MICR parse would, a MICR gives the same kind again (the low-speed parse after an edit). */
+    int k = 0;
+    while (micr && *micr && k < nkinds && strcmp(kindMicr[k], micr)) k++;
+    if (micr && *micr && strcmp(dbcr, "Unknown") && k < MAXKIND) {
+        if (k == nkinds) nkinds++;
+        snprintf(kindMicr[k], sizeof kindMicr[k], "%s", micr); snprintf(kindOf[k], sizeof kindOf[k], "%s", dbcr);
+    } else if (micr && *micr && k < nkinds) snprintf(dbcr, sizeof dbcr, "%s", kindOf[k]);
     fprintf(f, "<?xml version=\"1.0\"?>\n<XCaptureItem>\n  <DocId>%s</DocId>\n  <Virtual>%s</Virtual>\n", guid, isVirtual ? "true" : "false");
     write_image(f, "FrontImage1", imageDir, guid, "f.tif"); write_image(f, "BackImage1", imageDir, guid, "b.tif");
     write_image(f, "FrontImage2", imageDir, guid, "f.jpg"); write_image(f, "BackImage2", imageDir, guid, "b.jpg");
@@ -194,6 +208,11 @@ static void read_hopper(Device *d, Hopper *h)
         }
         if (dir) closedir(dir);
         qsort(h->images, h->nimages, sizeof(char *), by_name);
+        /* Another first image than the one fed counted from is a refilled hopper: its paper is new. */
+        if (h->nimages && stat(h->images[0], &st) == 0 && (st.st_ino != d->firstImage.st_ino
+                || st.st_mtim.tv_sec != d->firstImage.st_mtim.tv_sec || st.st_mtim.tv_nsec != d->firstImage.st_mtim.tv_nsec)) {
+            d->fed = 0; d->firstImage = st;
+        }
         join(path, src, "micr.txt");
     } else snprintf(path, sizeof path, "%s", src);
     FILE *f = fopen(path, "r");

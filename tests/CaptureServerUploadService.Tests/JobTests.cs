@@ -1,7 +1,9 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.ServiceModel.Configuration;
 using System.Text;
 using System.Xml.Linq;
 using Syrinex.Direct;
@@ -17,7 +19,9 @@ namespace CaptureServerUploadService.Tests
     /// <summary>One run in PublicGateway mode: the gateway holds branch Main, its profile and configuration zip.</summary>
     public class PublicGatewayRun : IDisposable
     {
-        public readonly ServiceRun Service = new ServiceRun(BranchApplicationMode.PublicGateway);
+        // Hosted where the branch application's client endpoint (App.config) points.
+        public readonly ServiceRun Service = new ServiceRun(BranchApplicationMode.PublicGateway,
+            ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints[0].Address.ToString());
         public readonly Guid OldRun = Guid.NewGuid();
         public readonly RunRetransmitRequest Request = new RunRetransmitRequest { RunId = Guid.NewGuid(), RunType = RequestedRunType.DelayedDeposit, BranchName = "Main" };
 
@@ -45,7 +49,7 @@ namespace CaptureServerUploadService.Tests
         }
     }
 
-    public class PublicGatewayJobs : IClassFixture<PublicGatewayRun>
+    public partial class PublicGatewayJobs : IClassFixture<PublicGatewayRun>
     {
         private readonly PublicGatewayRun _run;
         private ServiceRun Service { get { return _run.Service; } }

@@ -30,7 +30,7 @@ namespace CaptureServerUploadService.Tests
     {
         public const string Teller = "teller", Password = "Secret-1", ServiceUser = "captureserver";
         public readonly string Root = Path.Combine(Path.GetTempPath(), "uploadservice" + Guid.NewGuid().ToString("N"));
-        public readonly string GatewayUrl = "http://127.0.0.1:" + FreePort() + "/", ServiceUrl = "http://127.0.0.1:" + FreePort() + "/CaptureEngine";
+        public readonly string GatewayUrl = "http://127.0.0.1:" + FreePort() + "/", ServiceUrl;
         public readonly GatewayServer.GatewayServer Gateway;
         public readonly XDocument ExeConfig;
         private readonly StringBuilder _output = new StringBuilder();
@@ -40,8 +40,10 @@ namespace CaptureServerUploadService.Tests
         public string Config { get { return Path.Combine(Root, "Config"); } }
         public string ExeConfigPath { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CaptureServerUploadService.exe.config"); } }
 
-        public ServiceRun(BranchApplicationMode mode)
+        /// <param name="serviceUrl">Where the service hosts the capture engine (a free port when not given).</param>
+        public ServiceRun(BranchApplicationMode mode, string serviceUrl = null)
         {
+            ServiceUrl = serviceUrl ?? "http://127.0.0.1:" + FreePort() + "/CaptureEngine";
             Gateway = new GatewayServer.GatewayServer(GatewayUrl);
             Gateway.Start();
             Directory.CreateDirectory(Config);

@@ -120,6 +120,14 @@ namespace Syrinex.Direct.Branch.App.Tests
             profile.BranchClientSettings.ZipFileBytes = ZipFileManager.Zip(new Hashtable { { "Reports/Daily.rdlc", new byte[] { 3 } } }, false);
             var direct = new DirectConfiguration();
             direct.ItemTypes.Add(new CaptureItemType("Check"));
+            // A virtual item type with the template of its front, and VDP, the backs' template.
+            direct.ItemTypes.Add(new CaptureItemType("Deposit") { IsVirtual = true });
+            foreach (string template in new[] { "Deposit", "VDP" })
+            {
+                var t = new Syrinex.Imaging.ImageTemplate { Name = template, Size = new Size(300, 120) };
+                t.Elements.Add(new Syrinex.Imaging.DynamicTextElement { Key = "DBCR", FontName = "DejaVu Sans", EmSize = 10, Location = new Point(5, 5), Size = new Size(200, 30) });
+                direct.ImageTemplates.Add(t);
+            }
             var north = new LightWeightBranchGroupObject { Name = "North" };
             north.Branches.Add(new LightWeightBranchObject { Name = "Main" });
             north.Branches.Add(new LightWeightBranchObject { Name = "East" });
@@ -252,7 +260,7 @@ namespace Syrinex.Direct.Branch.App.Tests
                 WaitFor(() => RegistrationManager.ClientRegistration != null && form.CaptureControl.Enabled);
             }
             Click(form, "ActivateCapture");
-            WaitFor(() => form.ActiveControlPane == form.CaptureControl && form.CaptureControl.Visible);
+            WaitFor(() => form.ActiveControlPane == form.CaptureControl && form.CaptureControl.Visible, 60, () => "pane " + form.ActiveControlPane + " visible " + form.CaptureControl.Visible + " registered " + (RegistrationManager.ClientRegistration != null));
         }
 
         public static void LogOut(BranchForm form)
@@ -298,10 +306,12 @@ namespace Syrinex.Direct.Branch.App.Tests
             {
                 // As the screen shows it (Mono's DrawToBitmap leaves out the child controls).
                 control.Refresh();
-                using (var b = new Bitmap(control.Width, control.Height))
+                Application.DoEvents();
+                Rectangle shown = Rectangle.Intersect(control.RectangleToScreen(control.ClientRectangle), Screen.FromControl(control).Bounds);
+                using (var b = new Bitmap(shown.Width, shown.Height))
                 {
                     using (var g = Graphics.FromImage(b))
-                        g.CopyFromScreen(control.RectangleToScreen(control.ClientRectangle).Location, Point.Empty, control.Size);
+                        g.CopyFromScreen(shown.Location, Point.Empty, shown.Size);
                     b.Save(Path.Combine(Screenshots, name + ".png"), ImageFormat.Png);
                 }
             });

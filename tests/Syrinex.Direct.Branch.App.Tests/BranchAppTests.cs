@@ -30,7 +30,7 @@ namespace Syrinex.Direct.Branch.App.Tests
             return Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools[key].SharedProps.Visible;
         }
 
-        [Fact(Skip = "Passes alone; after the capture test the login window does not come back after logout (open in issue 16).")]
+        [Fact]
         public void LogInRefusesAWrongPasswordShowsToolsByPrivilegeAndLogsOutAndIn()
         {
             app.Run(LogInRefusesAWrongPasswordShowsToolsByPrivilegeAndLogsOutAndInSteps);
@@ -47,6 +47,7 @@ namespace Syrinex.Direct.Branch.App.Tests
             Ui(refusal, refusal.Close);
 
             BranchForm clerk = LogIn(Clerk);
+            Register(clerk);
             Assert.Equal(Clerk, clerk.GetStatusPanel(StatusPanel.User).Text);
             Assert.True(ToolVisible(clerk, "ActivateCapture"));
             Assert.False(ToolVisible(clerk, "ActivateExtract"), "extract");
@@ -81,20 +82,74 @@ namespace Syrinex.Direct.Branch.App.Tests
             Assert.Equal(had + 2, capture.RunControl.Items.Count);
             Assert.Contains("Scanner", Find<Label>(capture, "lblDeviceState").Text);
 
-            // The second item's amount is corrected, as an edit in the grid does; the transaction summary shows the new balance.
-            CaptureItemBase second = form.Manager.Run.Items[had + 1];
-            string before = form.Manager.Run.Groups[0].GetBalance().ToString();
+            // The transaction summary shows the scanned debit and credit; correcting the credit's amount to the
+            // debit's, as an edit in the grid does, balances the group there.
+            CaptureItemBase credit = form.Manager.Run.Items[had + 1];
+            Func<object[]> shown = () => capture.GroupSummaryControl.Rows.Cast<DataGridViewRow>()
+                .Single(r => (int)r.Tag == form.Manager.Run.Groups.IndexOf(credit.ParentGroup)).Cells.Cast<DataGridViewCell>().Skip(1).Select(c => c.Value).ToArray();
+            Assert.Equal(new object[] { "$4.00", "$5.00", "($1.00)" }, shown());
             Ui(form, () => typeof(CaptureItemCollectionControl).GetMethod("SetUserValue", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(capture.RunControl, new object[] { second, CaptureItemBase.FormattedAmountFieldName, "7.25" }));
-            Assert.True(second.UserEditedAmount, "edited");
-            string after = form.Manager.Run.Groups[0].GetBalance().ToString();
-            Assert.NotEqual(before, after);
-            Assert.Equal(after, capture.GroupSummaryControl.Rows[0].Cells["Balance"].Value);
+                .Invoke(capture.RunControl, new object[] { credit, CaptureItemBase.FormattedAmountFieldName, "5.00" }));
+            Assert.True(credit.UserEditedAmount, "edited");
+            Assert.Equal(new object[] { "$5.00", "$5.00", "$0.00" }, shown());
 
             Screenshot(form, "main-after-capture");
 
-            // The run stays loaded: submitting it to the stand-in is refused (see the README).
+            // Submitted as the user does it: the server keeps the run with its items, the app no longer holds it.
+            Guid runId = form.Manager.Run.Id;
             WaitFor(() => Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools["Submit"].SharedProps.Enabled);
+            Click(form, "Submit");
+            WaitFor(() => form.Manager.Run == null && capture.RunControl.Run == null);
+            using (var s = File.OpenRead(Path.Combine(ServerFolder, "Runs", runId + ".xml")))
+                Assert.Equal(had + 2, ((CaptureRun)new XmlSerializer(typeof(CaptureRun)).Deserialize(s)).GetAllItems().Count());
+        }
+
+        [Fact]
+        public void AVirtualItemIsAddedToTheCapturedRun()
+        {
+            app.Run(AVirtualItemIsAddedToTheCapturedRunSteps);
+        }
+
+        private static void AVirtualItemIsAddedToTheCapturedRunSteps()
+        {
+            BranchForm form = MainWindow();
+            BranchCaptureControl capture = form.CaptureControl;
+            int had = form.Manager.Run == null ? 0 : form.Manager.Run.Items.Count;
+            Load(">555>\tDBCR=Debit\tAmount=250");
+            Click(form, "Capture");
+            WaitFor(() => form.Manager.Run != null && form.Manager.Run.Items.Count == had + 1);
+            Click(form, "Capture");
+            WaitFor(() => !capture.ViewController.CaptureModeActive);
+
+            // Once the scanner has stopped, the user answers the virtual-item window: a credit Deposit slip, appended to the run.
+            WaitFor(() => Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools["VirtualItem"].SharedProps.Enabled && !form.Manager.Device.Capturing);
+            Click(form, "VirtualItem");
+            var ask = Form<VirtualItemForm>();
+            Ui(ask, () =>
+            {
+                Field<ComboBox>(ask, "itemTypeComboBox").SelectedItem = "Deposit";
+                Field<DataGridView>(ask, "fieldsGrid").Rows[0].Cells[1].Value = "Credit";
+                Field<TextBox>(ask, "amountTextBox").Text = "250.00";
+                Field<RadioButton>(ask, "appendRadioButton").Checked = true;
+                Field<Button>(ask, "okButton").PerformClick();
+            });
+            WaitFor(() => form.Manager.Run.Items.Count == had + 2);
+            var added = Assert.IsType<VirtualItem>(form.Manager.Run.Items[had + 1]);
+            Assert.Equal("Deposit", added.ItemTypeName);
+            Assert.Equal(AmountType.Credit, added.AmountType);
+            var grid = Field<DataGridView>(Field<object>(capture.RunControl, "gridControl"), "Grid");
+            WaitFor(() =>
+            {
+                bool shown = false;
+                Ui(form, () => shown = grid.Rows.Count == had + 2 && grid.Rows[had + 1].Tag == added);
+                return shown;
+            });
+            Assert.Empty(Application.OpenForms.OfType<Syrinex.Gui.Forms.GenericMessageBoxForm>().Where(f => f.Visible));
+
+            // The slip balances the cheque: the run is submitted and the app holds none.
+            WaitFor(() => Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools["Submit"].SharedProps.Enabled);
+            Click(form, "Submit");
+            WaitFor(() => form.Manager.Run == null);
         }
 
         [Fact]
@@ -113,7 +168,7 @@ namespace Syrinex.Direct.Branch.App.Tests
             string zip = Path.Combine(Root, "extract.zip");
 
             Click(form, "ActivateExtract");
-            WaitFor(() => form.ActiveControlPane is UI.ExtractControl);
+            WaitFor(() => form.ActiveControlPane is UI.ExtractControl, 60, () => "pane " + form.ActiveControlPane);
             Click(form, "ExtractNew");
             var ask = Form<CreateProtectedFileForm>();
             Ui(ask, () =>
@@ -123,11 +178,11 @@ namespace Syrinex.Direct.Branch.App.Tests
                 Field<Button>(ask, "okButton").PerformClick();
             });
             var controller = Field<ExtractionController>(Field<object>(form, "_extractControl"), "Controller");
-            WaitFor(() => controller.Source.Any(r => r.Id == run.Id && r.State.Current == RunStates.Ready));
+            WaitFor(() => controller.Source.Any(r => r.Id == run.Id && r.State.Current == RunStates.Ready), 60, () => "source " + string.Join(",", controller.Source.Select(r => r.Id + ":" + r.State.Current)) + " dest " + controller.Destination.Count + " zip " + (Field<object>(controller, "Zip") != null) + " file " + File.Exists(zip) + " run " + run.Id + " ids " + string.Join(",", form.Manager.Adapter.GetAvailableRunIds()));
             Click(form, "ExtractExtract");
-            WaitFor(() => controller.Destination.Any(r => r.Id == run.Id && r.State.Current == RunStates.Completed));
+            WaitFor(() => controller.Destination.Any(r => r.Id == run.Id && r.State.Current == RunStates.Completed), 60, () => "dest " + string.Join(",", controller.Destination.Select(r => r.Id + ":" + r.State.Current)));
             Click(form, "ExtractClose");
-            WaitFor(() => controller.Destination.Count == 0);
+            WaitFor(() => controller.Destination.Count == 0, 60, () => "dest left " + controller.Destination.Count);
             using (var file = new CaptureRunZipFile(zip, "pw"))
                 Assert.Equal(run.Id, file.GetRun(run.Id).Instance.Id);
         }
