@@ -276,6 +276,14 @@ namespace Syrinex.Direct.Branch.App.Tests
             });
         }
 
+        /// <summary>Submits the loaded run as the user does, once the app allows it; the app then holds no run.</summary>
+        public static void Submit(BranchForm form)
+        {
+            WaitFor(() => Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools["Submit"].SharedProps.Enabled);
+            Click(form, "Submit");
+            WaitFor(() => form.Manager.Run == null);
+        }
+
         /// <summary>Puts cheques in the scanner stand-in's emptied hopper: front and back TIFFs and the MICR line of each.</summary>
         public static void Load(params string[] micrLines)
         {

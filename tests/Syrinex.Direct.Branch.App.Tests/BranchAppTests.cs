@@ -97,9 +97,8 @@ namespace Syrinex.Direct.Branch.App.Tests
 
             // Submitted as the user does it: the server keeps the run with its items, the app no longer holds it.
             Guid runId = form.Manager.Run.Id;
-            WaitFor(() => Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools["Submit"].SharedProps.Enabled);
-            Click(form, "Submit");
-            WaitFor(() => form.Manager.Run == null && capture.RunControl.Run == null);
+            Submit(form);
+            Assert.Null(capture.RunControl.Run);
             using (var s = File.OpenRead(Path.Combine(ServerFolder, "Runs", runId + ".xml")))
                 Assert.Equal(had + 2, ((CaptureRun)new XmlSerializer(typeof(CaptureRun)).Deserialize(s)).GetAllItems().Count());
         }
@@ -146,10 +145,8 @@ namespace Syrinex.Direct.Branch.App.Tests
             });
             Assert.Empty(Application.OpenForms.OfType<Syrinex.Gui.Forms.GenericMessageBoxForm>().Where(f => f.Visible));
 
-            // The slip balances the cheque: the run is submitted and the app holds none.
-            WaitFor(() => Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools["Submit"].SharedProps.Enabled);
-            Click(form, "Submit");
-            WaitFor(() => form.Manager.Run == null);
+            // The slip balances the cheque.
+            Submit(form);
         }
 
         [Fact]
@@ -181,6 +178,8 @@ namespace Syrinex.Direct.Branch.App.Tests
             WaitFor(() => controller.Source.Any(r => r.Id == run.Id && r.State.Current == RunStates.Ready), 60, () => "source " + string.Join(",", controller.Source.Select(r => r.Id + ":" + r.State.Current)) + " dest " + controller.Destination.Count + " zip " + (Field<object>(controller, "Zip") != null) + " file " + File.Exists(zip) + " run " + run.Id + " ids " + string.Join(",", form.Manager.Adapter.GetAvailableRunIds()));
             Click(form, "ExtractExtract");
             WaitFor(() => controller.Destination.Any(r => r.Id == run.Id && r.State.Current == RunStates.Completed), 60, () => "dest " + string.Join(",", controller.Destination.Select(r => r.Id + ":" + r.State.Current)));
+            // The working box closes when every ready run is extracted; then the user closes the file.
+            WaitFor(() => !Application.OpenForms.OfType<UI.WorkerOpForm>().Any());
             Click(form, "ExtractClose");
             WaitFor(() => controller.Destination.Count == 0, 60, () => "dest left " + controller.Destination.Count);
             using (var file = new CaptureRunZipFile(zip, "pw"))
@@ -305,7 +304,7 @@ namespace Syrinex.Direct.Branch.App.Tests
             WaitFor(() => form.ActiveControlPane == form.CaptureControl);
         }
 
-        [Fact(Skip = "The idle auto-submit warning does not appear yet (open in issue 16).")]
+        [Fact]
         public void AnIdleRunGetsTheAutoSubmitWarning()
         {
             app.Run(AnIdleRunGetsTheAutoSubmitWarningSteps);
@@ -332,13 +331,16 @@ namespace Syrinex.Direct.Branch.App.Tests
             try
             {
                 var warning = Form<UI.AutoSubmitWarningForm>();
-                Ui(warning, warning.Close);
+                // Cancel, with the next tick's warning turned off in the same step.
+                Ui(warning, () => { settings.AutoSubmitEnabled = false; Field<Button>(warning, "btnCancel").PerformClick(); });
+                WaitFor(() => warning.IsDisposed || !warning.Visible);
                 Assert.Equal(runId, form.Manager.Run.Id);
             }
             finally
             {
                 Ui(form, () => settings.AutoSubmitEnabled = false);
             }
+            Submit(form);
         }
     }
 }

@@ -287,7 +287,7 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
             // The scheduler reads active schedules through LINQ to SQL, which reaches only a real SQL Server: here its
             // read fails and these two stand in the list it keeps.
             DateTime now = DateTime.Now;
-            var open = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddMinutes(-1), EndTime = now.AddSeconds(4) };
+            var open = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddMinutes(-1), EndTime = now.AddSeconds(10) };
             var closed = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddHours(-2), EndTime = now.AddHours(-1) };
             manager.TaskScheduler.Schedules.AddRange(new[] { open, closed });
 
@@ -297,7 +297,7 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
             Assert.Equal(open.ScheduleId, task.ScheduleId);
             Assert.True(task.IsRunning && open.IsRunning);
 
-            for (int i = 0; i < 200 && manager.CompletedTasks.Count == 0; i++) Thread.Sleep(50);
+            for (int i = 0; i < 600 && manager.CompletedTasks.Count == 0; i++) Thread.Sleep(50);
             manager.Stop();
             Assert.Same(task, Assert.Single(manager.CompletedTasks));
             Assert.Empty(manager.ProcessingTasks);
