@@ -40,7 +40,7 @@ namespace Syrinex.Direct.Gui
                 return;
             }
             panel.Image = image;
-            panel.ToolTipText = text;
+            panel.Text = panel.ToolTipText = text;
         }
     }
 }
