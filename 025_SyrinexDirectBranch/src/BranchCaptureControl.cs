@@ -33,8 +33,7 @@ namespace Syrinex.Direct.Branch
         private Label lblDeviceState;
         private readonly DeviceStateResource _deviceStates = new DeviceStateResource(
             Enum.GetValues(typeof(CaptureDeviceState)).Cast<CaptureDeviceState>().ToDictionary(s => s, s => (Image)new Bitmap(16, 16)));
-        private readonly Timer _idleTimer = new Timer { Interval = 5000 };
-        private DateTime _lastActivity = DateTime.Now;
+        private readonly Syrinex.Direct.Utility.ApplicationIdleTime _idle;
         private AutoSubmitWarningForm _autoSubmitWarning;
         private bool _updating;
 
@@ -52,9 +51,14 @@ namespace Syrinex.Direct.Branch
             ViewController.UpdateItemByFormAction(FormAction.ApplyMenuConfig);
             UpdateCaptureRun();
             UpdateDeviceState();
-            _idleTimer.Tick += (s, e) => CheckAutoSubmit();
-            _idleTimer.Start();
-            RunControl.UserEdit += (s, e) => _lastActivity = DateTime.Now;
+            // Keyboard and mouse input, scanning and edits restart the idle time; it counts within the configured hours.
+            var settings = mgr.Configs.BranchConfig.BranchProfile.BranchClientSettings;
+            _idle = new Syrinex.Direct.Utility.ApplicationIdleTime(TimeSpan.FromSeconds(5), TimeSpan.FromMinutes(settings.AutoSubmitIdleMinutes),
+                settings.AutoSubmitStartTime, settings.AutoSubmitEndTime);
+            _idle.IdleTimeReached += (s, e) => CheckAutoSubmit();
+            if (settings.AutoSubmitEnabled)
+                _idle.Start();
+            RunControl.UserEdit += (s, e) => _idle.Reset();
         }
 
         public Image SplashImage { get; set; }
@@ -101,7 +105,7 @@ namespace Syrinex.Direct.Branch
 
         public void OnToolClick(object sender, ToolClickEventArgs e)
         {
-            _lastActivity = DateTime.Now;
+            _idle.Reset();
             try
             {
                 switch (e.Tool.Key)
@@ -257,7 +261,7 @@ namespace Syrinex.Direct.Branch
         /// </summary>
         public void OnItemCaptured(bool pending)
         {
-            _lastActivity = DateTime.Now;
+            _idle.Reset();
             if (pending)
                 ViewController.SetItemPending();
             if (Manager.Run != null && Manager.Run.Items.Count > 0)
@@ -304,7 +308,7 @@ namespace Syrinex.Direct.Branch
                 e.Cancel = true;
                 return;
             }
-            _idleTimer.Stop();
+            _idle.Stop();
             if (Manager.Capturing)
                 Manager.EndCapture();
             Listener.Listen(false);
@@ -318,21 +322,21 @@ namespace Syrinex.Direct.Branch
         private void CheckAutoSubmit()
         {
             var settings = Manager.Configs.BranchConfig.BranchProfile.BranchClientSettings;
-            TimeSpan now = DateTime.Now.TimeOfDay;
-            if (!settings.AutoSubmitEnabled || _autoSubmitWarning != null || Manager.Run == null || Manager.Run.Items.Count == 0
-                || now < settings.AutoSubmitStartTime || now > settings.AutoSubmitEndTime
-                || DateTime.Now - _lastActivity < TimeSpan.FromMinutes(settings.AutoSubmitIdleMinutes))
+            if (!settings.AutoSubmitEnabled || _autoSubmitWarning != null || Manager.Run == null || Manager.Run.Items.Count == 0)
                 return;
             _autoSubmitWarning = new AutoSubmitWarningForm(settings.AutoSubmitWarningSeconds, TimeSpan.FromMinutes(settings.AutoSubmitIdleMinutes));
             _autoSubmitWarning.TimedOut += (s, e) => SubmitRun();
-            _autoSubmitWarning.FormClosed += (s, e) => { _autoSubmitWarning = null; _lastActivity = DateTime.Now; };
+            _autoSubmitWarning.FormClosed += (s, e) => { _autoSubmitWarning = null; _idle.Reset(); };
             _autoSubmitWarning.Show(this);
         }
 
         protected override void Dispose(bool disposing)
         {
             if (disposing)
-                _idleTimer.Dispose();
+            {
+                _idle.Stop();
+                _idle.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -312,33 +312,44 @@ namespace Syrinex.Direct.Branch.App.Tests
 
         private static void AnIdleRunGetsTheAutoSubmitWarningSteps()
         {
-            BranchForm form = MainWindow();
-            int had = form.Manager.Run == null ? 0 : form.Manager.Run.Items.Count;
-            Load(">333>\tDBCR=Debit\tAmount=100", ">444>\tDBCR=Credit\tAmount=100");
-            Click(form, "Capture");
-            WaitFor(() => form.Manager.Run != null && form.Manager.Run.Items.Count == had + 2);
-            Click(form, "Capture");
-            Guid runId = form.Manager.Run.Id;
-            var settings = form.Manager.Configs.BranchConfig.BranchProfile.BranchClientSettings;
-            Ui(form, () =>
+            // Auto-submit all day after no idle minutes, as the engine's configuration gives it at the next login.
+            WriteConfiguration(c =>
             {
+                var settings = c.BranchProfile.BranchClientSettings;
+                settings.AutoSubmitEnabled = true;
                 settings.AutoSubmitIdleMinutes = 0;
                 settings.AutoSubmitWarningSeconds = 30;
                 settings.AutoSubmitStartTime = TimeSpan.Zero;
                 settings.AutoSubmitEndTime = new TimeSpan(23, 59, 59);
-                settings.AutoSubmitEnabled = true;
             });
+            BranchForm form;
             try
             {
+                LogOut(MainWindow());
+                form = LogIn(Teller);
+            }
+            finally
+            {
+                WriteConfiguration(c => { });
+            }
+            Register(form);
+            var autoSubmit = form.Manager.Configs.BranchConfig.BranchProfile.BranchClientSettings;
+            try
+            {
+                Load(">333>\tDBCR=Debit\tAmount=100", ">444>\tDBCR=Credit\tAmount=100");
+                Click(form, "Capture");
+                WaitFor(() => form.Manager.Run != null && form.Manager.Run.Items.Count == 2);
+                Click(form, "Capture");
+                Guid runId = form.Manager.Run.Id;
                 var warning = Form<UI.AutoSubmitWarningForm>();
                 // Cancel, with the next tick's warning turned off in the same step.
-                Ui(warning, () => { settings.AutoSubmitEnabled = false; Field<Button>(warning, "btnCancel").PerformClick(); });
+                Ui(warning, () => { autoSubmit.AutoSubmitEnabled = false; Field<Button>(warning, "btnCancel").PerformClick(); });
                 WaitFor(() => warning.IsDisposed || !warning.Visible);
                 Assert.Equal(runId, form.Manager.Run.Id);
             }
             finally
             {
-                Ui(form, () => settings.AutoSubmitEnabled = false);
+                Ui(form, () => autoSubmit.AutoSubmitEnabled = false);
             }
             Submit(form);
         }
