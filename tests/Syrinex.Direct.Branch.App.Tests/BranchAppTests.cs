@@ -298,8 +298,15 @@ namespace Syrinex.Direct.Branch.App.Tests
             WaitFor(() => form.ActiveControlPane is ReportsControl);
             WaitFor(() => Field<ComboBox>(form.ActiveControlPane, "reportComboBox").Items.Contains("Daily"));
 
+            // A run the engine holds for today and this branch is found by the review pane's search.
+            var held = new CaptureRun { BranchName = CaptureRun.DefaultBranchName, ProcessingDate = DateTime.Today };
+            using (var s = File.Create(Path.Combine(Directory.CreateDirectory(Path.Combine(ServerFolder, "Runs")).FullName, held.Id + ".xml")))
+                new XmlSerializer(typeof(CaptureRun)).Serialize(s, held);
             Click(form, "ActivateReview");
             WaitFor(() => form.ActiveControlPane is CaptureRunCollectionReviewControl);
+            var review = (CaptureRunCollectionReviewControl)form.ActiveControlPane;
+            UiAsync(form, () => Field<Button>(review, "searchButton").PerformClick());
+            WaitFor(() => review.Runs != null && review.Runs.Any(r => r.Id == held.Id));
             Click(form, "ActivateCapture");
             WaitFor(() => form.ActiveControlPane == form.CaptureControl);
         }
