@@ -238,7 +238,28 @@ namespace Infragistics.Win.UltraWinStatusBar
 		public int MinWidth { get; set; }
 		public new Size Padding { get { return _padding; } set { _padding = value; base.Padding = new Padding(value.Width, value.Height, value.Width, value.Height); } }
 		public PanelSizingMode SizingMode { get { return Spring ? PanelSizingMode.Spring : PanelSizingMode.Automatic; } set { Spring = value == PanelSizingMode.Spring; } }
-		public PanelStyle Style { get { return _style; } set { _style = value; if (value == PanelStyle.Time) Text = DateTime.Now.ToShortTimeString(); } }
+		private Timer _clock;
+
+		/// <summary>A Time panel shows the time of day, kept current.</summary>
+		public PanelStyle Style
+		{
+			get { return _style; }
+			set
+			{
+				_style = value;
+				if (value != PanelStyle.Time || _clock != null) return;
+				Text = DateTime.Now.ToShortTimeString();
+				_clock = new Timer { Interval = 1000 };
+				_clock.Tick += (s, e) => Text = DateTime.Now.ToShortTimeString();
+				_clock.Start();
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing) _clock?.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 
 	public class UltraStatusBar : StatusStrip
