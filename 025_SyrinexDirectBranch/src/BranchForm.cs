@@ -548,6 +548,8 @@ namespace Syrinex.Direct.Branch
                 Target.GuiConfig = form.Manager.Configs.BranchConfig.BranchProfile.BranchClientSettings.GuiConfig;
                 Controller = new RescanMessageController(Target, form.Manager);
                 RescanMessageController.SplashImage = form.CaptureControl.SplashImage;
+                // The Message action menu's tools answer the selected message.
+                form.ultraToolbarsManager1.ToolClick += (s, e) => Controller.OnToolClick(e.Tool.Key);
             }
             public override void Activate()
             {

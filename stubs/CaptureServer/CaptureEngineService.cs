@@ -636,6 +636,15 @@ namespace Syrinex.Direct.CaptureServer
             var doc = new XmlDocument();
             doc.AppendChild(doc.ImportNode(request.Message, true));
             doc.Save(PathOf("Messages", Guid.NewGuid() + ".xml"));
+            // An answer to a message routed to the branch takes that message out of the branch's messages.
+            var answer = FromXml<MessageTransmission>(request.Message).Content as UpdateMessage;
+            if (answer != null)
+                foreach (string file in BranchMessages(answer.BranchName))
+                {
+                    var held = Read<MessageTransmission>(file);
+                    if (held != null && held.Content != null && held.Content.Id == answer.UpdateId)
+                        File.Delete(file);
+                }
             return new SubmitMessageResponse { Value = MessageSubmissionStatus.Success };
         }
 

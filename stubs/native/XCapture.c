@@ -4,8 +4,8 @@
  * (front, back), and its micr.txt gives one line per item: the MICR line, then optional tab-separated
  * KEY=VALUE fields (DBCR=Debit|Credit|Both sets the item's kind). When VirtualInputFilePath names a file,
  * its lines are the items and no images come with them (the virtual device). StartFeed copies each item's
- * images into DataDirectory as <DocId>f.tif/b.tif (or .jpg), asks OnDuplicateCheck about its MICR, writes
- * <DocId>.xml there (the XML that XCaptureItem reads) and calls OnNewItem. A duplicate suspends the feed
+ * images into DataDirectory as <DocId>f.tif/b.tif and, unless BitonalOnly, f.jpg/b.jpg, asks OnDuplicateCheck
+ * about its MICR, writes <DocId>.xml there (the XML that XCaptureItem reads) and calls OnNewItem. A duplicate suspends the feed
  * until ApproveSuspendedItem. A hopper emptied and filled again holds new paper. Status values are
  * XCaptureStatus codes. */
 #include <dirent.h>
@@ -232,16 +232,21 @@ static void free_hopper(Hopper *h)
     free(h->lines); free(h->images);
 }
 
-static int copy_image(const char *from, const char *dataDir, const char *guid, char side)
+/* Unless the scanner is bitonal only, a side comes as a bitonal .tif and a grayscale .jpg, as a real scanner gives
+ * both; here both hold the hopper's picture. */
+static int copy_image(const char *from, const char *dataDir, const char *guid, char side, int bitonalOnly)
 {
     const char *x = strrchr(from, '.'); char name[128], to[1024], buf[65536]; size_t n; int ok = 1;
-    snprintf(name, sizeof name, "%s%c.%s", guid, side, strncasecmp(x, ".tif", 4) ? "jpg" : "tif");
-    join(to, dataDir, name);
-    FILE *in = fopen(from, "rb"), *out = in ? fopen(to, "wb") : NULL;
-    if (!out) ok = 0;
-    while (ok && (n = fread(buf, 1, sizeof buf, in)) > 0) ok = fwrite(buf, 1, n, out) == n;
-    if (in) fclose(in);
-    if (out) fclose(out);
+    const char *own = strncasecmp(x, ".tif", 4) ? "jpg" : "tif", *exts[] = { own, *own == 't' ? "jpg" : "tif" };
+    for (int e = 0; ok && e < (bitonalOnly ? 1 : 2); e++) {
+        snprintf(name, sizeof name, "%s%c.%s", guid, side, exts[e]);
+        join(to, dataDir, name);
+        FILE *in = fopen(from, "rb"), *out = in ? fopen(to, "wb") : NULL;
+        if (!out) ok = 0;
+        while (ok && (n = fread(buf, 1, sizeof buf, in)) > 0) ok = fwrite(buf, 1, n, out) == n;
+        if (in) fclose(in);
+        if (out) fclose(out);
+    }
     return ok;
 }
 
@@ -259,7 +264,7 @@ static int feed(Device *d)
             snprintf(micr, sizeof micr, "%s", h.lines[i]);
             if ((tab = strchr(micr, '\t'))) { *tab = 0; extra = h.lines[i] + (tab - micr) + 1; }
         }
-        if (h.nimages && (!copy_image(h.images[2 * i], d->cfg.DataDirectory, guid, 'f') || !copy_image(h.images[2 * i + 1], d->cfg.DataDirectory, guid, 'b'))) {
+        if (h.nimages && (!copy_image(h.images[2 * i], d->cfg.DataDirectory, guid, 'f', d->cfg.BitonalOnly) || !copy_image(h.images[2 * i + 1], d->cfg.DataDirectory, guid, 'b', d->cfg.BitonalOnly))) {
             if (d->cb.OnException) d->cb.OnException(ReadFailure);
             continue;
         }

@@ -120,6 +120,8 @@ namespace Syrinex.Direct.Branch.App.Tests
             profile.BranchClientSettings.ZipFileBytes = ZipFileManager.Zip(new Hashtable { { "Reports/Daily.rdlc", new byte[] { 3 } } }, false);
             var direct = new DirectConfiguration();
             direct.ItemTypes.Add(new CaptureItemType("Check"));
+            // The user-name field, which captured items and the answers to messages carry.
+            direct.CaptureKeys.Add(new CaptureKey { Name = "UserName" });
             // A virtual item type with the template of its front, and VDP, the backs' template.
             direct.ItemTypes.Add(new CaptureItemType("Deposit") { IsVirtual = true });
             foreach (string template in new[] { "Deposit", "VDP" })

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -309,6 +311,62 @@ namespace Syrinex.Direct.Branch.App.Tests
             WaitFor(() => review.Runs != null && review.Runs.Any(r => r.Id == held.Id));
             Click(form, "ActivateCapture");
             WaitFor(() => form.ActiveControlPane == form.CaptureControl);
+        }
+
+        [Fact]
+        public void RescanningAnItemFromAMessageReplacesItsImagesAndAnswersTheRequest()
+        {
+            app.Run(RescanningAnItemFromAMessageReplacesItsImagesAndAnswersTheRequestSteps);
+        }
+
+        private static void RescanningAnItemFromAMessageReplacesItsImagesAndAnswersTheRequestSteps()
+        {
+            BranchForm form = MainWindow();
+            // A run the engine holds, with a 60 pixel wide image of its item, and the request to rescan that item.
+            var item = new PhysicalItem { RawMicr = ">555>", CaptureSequence = 5 };
+            var run = new CaptureRun { BranchName = CaptureRun.DefaultBranchName };
+            run.Groups.Add(new Transaction());
+            run.Groups[0].Items.Add(item);
+            using (var s = File.Create(Path.Combine(Directory.CreateDirectory(Path.Combine(ServerFolder, "Runs")).FullName, run.Id + ".xml")))
+                new XmlSerializer(typeof(CaptureRun)).Serialize(s, run);
+            using (var b = new Bitmap(60, 30))
+                b.Save(Path.Combine(Directory.CreateDirectory(Path.Combine(ServerFolder, "Images")).FullName, item.Id + ".FrontGrayscale"), System.Drawing.Imaging.ImageFormat.Tiff);
+            var request = new Syrinex.Direct.Messaging.RescanRequest { Item = item, BranchName = CaptureRun.DefaultBranchName };
+            string inbox = Directory.CreateDirectory(Path.Combine(ServerFolder, "Messages", "ToBranch", CaptureRun.DefaultBranchName)).FullName;
+            using (var s = File.Create(Path.Combine(inbox, Guid.NewGuid() + ".xml")))
+                new XmlSerializer(typeof(Syrinex.Direct.Messaging.MessageTransmission)).Serialize(s, new Syrinex.Direct.Messaging.MessageTransmission(request));
+
+            Ui(form, () => form.SetEngineStatus(true));
+            Click(form, "ActivateMessages");
+            WaitFor(() => form.ActiveControlPane is ImageRescanRequestControl);
+            var messages = (ImageRescanRequestControl)form.ActiveControlPane;
+            WaitFor(() => messages.Grid.Rows.Count == 1);
+            Ui(messages, () => messages.Grid.CurrentCell = messages.Grid.Rows[0].Cells[0]);
+            Load(">555>");
+            ClickMenu(form, "&Scan");
+            WaitFor(() => form.Manager.Run != null && form.Manager.Run.Id == run.Id && form.Manager.Run.Items[item.Id].ReplaceImage);
+            ClickMenu(form, "&Complete");
+            WaitFor(() => messages.Grid.Rows.Count == 0);
+
+            // The answer sent to the engine carries the rescanned cheque's image (120 pixels wide), not the one it held.
+            var answer = Directory.GetFiles(Path.Combine(ServerFolder, "Messages"), "*.xml")
+                .Select(f => { using (var s = File.OpenRead(f)) return (Syrinex.Direct.Messaging.MessageTransmission)new XmlSerializer(typeof(Syrinex.Direct.Messaging.MessageTransmission)).Deserialize(s); })
+                .Select(t => t.Content).OfType<Syrinex.Direct.Messaging.RescanRequestCompleteMessage>().Single(m => m.UpdateId == request.Id);
+            var front = answer.RescanMessage.Images.First(i => i.ItemGuid == item.Id && i.ImageType == ImageType.FrontGrayscale);
+            using (var image = Image.FromStream(new MemoryStream(front.ImageData)))
+                Assert.Equal(120, image.Width);
+
+            Click(form, "ActivateCapture");
+            WaitFor(() => form.ActiveControlPane == form.CaptureControl && form.Manager.Run == null);
+        }
+
+        /// <summary>Clicks the shown menu entry with this caption, as the user does.</summary>
+        private static void ClickMenu(Form form, string caption)
+        {
+            Func<ToolStripItemCollection, IEnumerable<ToolStripItem>> all = null;
+            all = items => items.Cast<ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem ? all(((ToolStripDropDownItem)i).DropDownItems) : Enumerable.Empty<ToolStripItem>()));
+            UiAsync(form, () => form.Controls.OfType<UltraToolbarsDockArea>().SelectMany(a => a.Controls.OfType<ToolStrip>())
+                .SelectMany(t => all(t.Items)).First(i => i.Text == caption && i.Available).PerformClick());
         }
 
         [Fact]

@@ -144,19 +144,6 @@ namespace Syrinex.Direct.Client.Tests
             };
         }
 
-        /// <summary>
-        /// The scanner stand-in gives one image set per cheque; a scanner gives the bitonal and the
-        /// grayscale set, which a rescan replaces together.
-        /// </summary>
-        static void AddGrayscaleImages(object sender, Syrinex.Capture.XCaptureItemEventArgs e)
-        {
-            string data = ((Syrinex.Direct.Client.Device.CaptureDevice)sender).DataDirectory;
-            e.Item.FrontImage2.FileName = e.Item.DocId + "f.jpg";
-            e.Item.BackImage2.FileName = e.Item.DocId + "b.jpg";
-            File.Copy(Path.Combine(data, e.Item.FrontImage1.FileName), Path.Combine(data, e.Item.FrontImage2.FileName));
-            File.Copy(Path.Combine(data, e.Item.BackImage1.FileName), Path.Combine(data, e.Item.BackImage2.FileName));
-        }
-
         [Fact]
         public void CaptureSessionScansAnalysesRescansInsertsAndSubmitsABalancedRun()
         {
@@ -166,7 +153,6 @@ namespace Syrinex.Direct.Client.Tests
                 mgr.ItemCompleted += (s, e) => Interlocked.Increment(ref completed);
                 mgr.ItemRescanned += (s, e) => Interlocked.Increment(ref rescanned);
                 mgr.ItemInserted += (s, e) => Interlocked.Increment(ref inserted);
-                mgr.Device.OnNewXitem += AddGrayscaleImages;
                 Load(">111>\tDBCR=Debit\tAmount=500", ">222>\tDBCR=Credit\tAmount=300");
                 mgr.AddTransaction();
                 mgr.BeginCapture();
