@@ -167,6 +167,10 @@ namespace Syrinex.Direct.Branch
                                       .Executes(_importControl.Target.OnClearRequested);
             FormItemController.Add(new InfragisticsToolBaseMenuItem(this.ultraToolbarsManager1.Tools[MenuItem.ImportImport.ToString()]))
                                       .Executes(_importControl.Target.OnProcessRequested);
+            // The Message action menu's tools answer the selected message.
+            foreach (string key in new[] { "MessageScan", "MessageComplete", "MessageReject" })
+                FormItemController.Add(new InfragisticsToolBaseMenuItem(this.ultraToolbarsManager1.Tools[key]))
+                                      .Executes(() => _messagesContainer.Controller.OnToolClick(key));
 
 
             // Each activate button shows only its own action menu or toolbar and hides those of
@@ -548,8 +552,6 @@ namespace Syrinex.Direct.Branch
                 Target.GuiConfig = form.Manager.Configs.BranchConfig.BranchProfile.BranchClientSettings.GuiConfig;
                 Controller = new RescanMessageController(Target, form.Manager);
                 RescanMessageController.SplashImage = form.CaptureControl.SplashImage;
-                // The Message action menu's tools answer the selected message.
-                form.ultraToolbarsManager1.ToolClick += (s, e) => Controller.OnToolClick(e.Tool.Key);
             }
             public override void Activate()
             {
