@@ -5,9 +5,9 @@
  * KEY=VALUE fields (DBCR=Debit|Credit|Both sets the item's kind). When VirtualInputFilePath names a file,
  * its lines are the items and no images come with them (the virtual device). StartFeed copies each item's
  * images into DataDirectory as <DocId>f.tif/b.tif and, unless BitonalOnly, f.jpg/b.jpg, asks OnDuplicateCheck
- * about its MICR, writes <DocId>.xml there (the XML that XCaptureItem reads) and calls OnNewItem. A duplicate suspends the feed
- * until ApproveSuspendedItem. A hopper emptied and filled again holds new paper. Status values are
- * XCaptureStatus codes. */
+ * about its MICR, writes <DocId>.xml there (the XML that XCaptureItem reads) and calls OnNewItem. A duplicate
+ * suspends the feed until ApproveSuspendedItem. A hopper emptied and filled again holds new paper. Status values
+ * are XCaptureStatus codes. */
 #include <dirent.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -150,12 +150,14 @@ static int write_item(Device *d, const char *xmlPath, const char *imageDir, cons
     const char *p = extra ? strstr(extra, "DBCR=") : NULL;
     if (p) snprintf(dbcr, sizeof dbcr, "%.*s", (int)strcspn(p + 5, "\t\r\n"), p + 5);
     /* As a MICR parse would, a MICR gives the same kind again (the low-speed parse after an edit). */
-    int k = 0;
-    while (micr && *micr && k < nkinds && strcmp(kindMicr[k], micr)) k++;
-    if (micr && *micr && strcmp(dbcr, "Unknown") && k < MAXKIND) {
-        if (k == nkinds) nkinds++;
-        snprintf(kindMicr[k], sizeof kindMicr[k], "%s", micr); snprintf(kindOf[k], sizeof kindOf[k], "%s", dbcr);
-    } else if (micr && *micr && k < nkinds) snprintf(dbcr, sizeof dbcr, "%s", kindOf[k]);
+    if (micr && *micr) {
+        int k = 0;
+        while (k < nkinds && strcmp(kindMicr[k], micr)) k++;
+        if (strcmp(dbcr, "Unknown") && k < MAXKIND) {
+            if (k == nkinds) nkinds++;
+            snprintf(kindMicr[k], sizeof kindMicr[k], "%s", micr); snprintf(kindOf[k], sizeof kindOf[k], "%s", dbcr);
+        } else if (k < nkinds) snprintf(dbcr, sizeof dbcr, "%s", kindOf[k]);
+    }
     fprintf(f, "<?xml version=\"1.0\"?>\n<XCaptureItem>\n  <DocId>%s</DocId>\n  <Virtual>%s</Virtual>\n", guid, isVirtual ? "true" : "false");
     write_image(f, "FrontImage1", imageDir, guid, "f.tif"); write_image(f, "BackImage1", imageDir, guid, "b.tif");
     write_image(f, "FrontImage2", imageDir, guid, "f.jpg"); write_image(f, "BackImage2", imageDir, guid, "b.jpg");
