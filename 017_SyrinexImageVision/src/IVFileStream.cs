@@ -139,6 +139,10 @@ namespace Syrinex.ImageVision
 			// Length is cached here and refreshed only by Flush, so writes past the end leave
 			// Length stale until Flush is called.
 			_length = GetLength();
+			if (mode == FileMode.Append)
+			{
+				SeekCore(0, SeekOrigin.End);
+			}
 		}
 
 		public override bool CanRead

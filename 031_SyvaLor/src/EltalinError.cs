@@ -6,11 +6,10 @@ namespace SyvaLor
     {
         public static string GetErrorMessage(int rc)
         {
-            var message = new StringBuilder();
-            // Fills the builder with 128 characters so the native call has a buffer of that size
-            // to write into.
-            message.Length = 128;
-            Orbocapi.OrbocarPerror(rc, message, message.Length);
+            // A builder of 128 characters' capacity gives the native call a buffer of that size to
+            // write into.
+            var message = new StringBuilder(128);
+            Orbocapi.OrbocarPerror(rc, message, message.Capacity);
             return message.ToString();
         }
     }

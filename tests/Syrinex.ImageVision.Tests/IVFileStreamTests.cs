@@ -49,6 +49,19 @@ namespace Syrinex.ImageVision.Tests
         }
 
         [Fact]
+        public void AppendWritesAfterTheEnd()
+        {
+            File.WriteAllText(Path.Combine(root, "item.log"), "head ");
+            using (var stream = new IVFileStream(@"\item.log", FileMode.Append))
+            {
+                Assert.Equal(5, stream.Position);
+                var data = Encoding.ASCII.GetBytes("tail");
+                stream.Write(data, 0, data.Length);
+            }
+            Assert.Equal("head tail", File.ReadAllText(Path.Combine(root, "item.log")));
+        }
+
+        [Fact]
         public void StoreErrorComesBackAsIOExceptionWithItsMessage()
         {
             Environment.SetEnvironmentVariable("IVIO_ROOT", Path.Combine(root, "missing"));

@@ -41,14 +41,14 @@ namespace SyvaLor.Tests
         }
 
         [Theory]
-        [InlineData("localhost", "port", 3)]
-        [InlineData("localhost", "70000", 3)]
-        [InlineData("no-such-host.invalid", "6000", 2)]
-        public void WrongServerOrPortGivesTheEngineError(string server, string port, int code)
+        [InlineData("localhost", "port", 3, "bad port")]
+        [InlineData("localhost", "70000", 3, "bad port")]
+        [InlineData("no-such-host.invalid", "6000", 2, "unknown server")]
+        public void WrongServerOrPortGivesTheEngineError(string server, string port, int code, string text)
         {
             var ex = Assert.Throws<EltalinCarException>(() => Open(server, port));
             Assert.Equal(code, ex.GetErrorCode());
-            Assert.Contains(EltalinError.GetErrorMessage(code), ex.Message);
+            Assert.Contains("orbocar error " + code + ": " + text, ex.Message);
         }
 
         [Fact]
