@@ -201,6 +201,8 @@ namespace Syrinex.Direct.Branch
             else
                 MainForm.UpdateStatusBar(StatusPanel.Message, "Run submitted: " + result);
             UpdateCaptureRun();
+            // Raised again now that the run is gone, so the panes that wait for no run are enabled.
+            ViewController.CaptureModeActive = false;
             return result;
         }
 

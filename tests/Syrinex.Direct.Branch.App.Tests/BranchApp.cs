@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
@@ -115,21 +114,12 @@ namespace Syrinex.Direct.Branch.App.Tests
         /// <summary>The configuration the server hands out, after change has set what a test needs.</summary>
         public static void WriteConfiguration(Action<BranchConfiguration> change)
         {
+            // The example configuration's item types, capture keys, templates and zip directives, and its Client.zip.
+            BranchConfiguration example;
+            using (var s = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example", "BranchConfiguration.xml")))
+                example = (BranchConfiguration)new XmlSerializer(typeof(BranchConfiguration)).Deserialize(s);
             var profile = new BranchProfile();
-            profile.BranchClientSettings.ZipFileDirectives.Add(new ZipDirective { Name = "Reports" });
-            profile.BranchClientSettings.ZipFileBytes = ZipFileManager.Zip(new Hashtable { { "Reports/Daily.rdlc", new byte[] { 3 } } }, false);
-            var direct = new DirectConfiguration();
-            direct.ItemTypes.Add(new CaptureItemType("Check"));
-            // The user-name field, which captured items and the answers to messages carry.
-            direct.CaptureKeys.Add(new CaptureKey { Name = "UserName" });
-            // A virtual item type with the template of its front, and VDP, the backs' template.
-            direct.ItemTypes.Add(new CaptureItemType("Deposit") { IsVirtual = true });
-            foreach (string template in new[] { "Deposit", "VDP" })
-            {
-                var t = new Syrinex.Imaging.ImageTemplate { Name = template, Size = new Size(300, 120) };
-                t.Elements.Add(new Syrinex.Imaging.DynamicTextElement { Key = "DBCR", FontName = "DejaVu Sans", EmSize = 10, Location = new Point(5, 5), Size = new Size(200, 30) });
-                direct.ImageTemplates.Add(t);
-            }
+            profile.BranchClientSettings.ZipFileDirectives = example.BranchProfile.BranchClientSettings.ZipFileDirectives;
             var north = new LightWeightBranchGroupObject { Name = "North" };
             north.Branches.Add(new LightWeightBranchObject { Name = "Main" });
             north.Branches.Add(new LightWeightBranchObject { Name = "East" });
@@ -139,7 +129,7 @@ namespace Syrinex.Direct.Branch.App.Tests
             {
                 BranchProfile = profile,
                 Institution = institution,
-                DirectConfig = direct,
+                DirectConfig = example.DirectConfig,
                 DeviceConfiguration = new DeviceConfiguration(),
                 IqaConfiguration = new IqaConfiguration(),
                 DisplayConfiguration = new DisplayConfiguration { DisplayConfig = new DisplayConfig { CaptureFieldGroup = new[] { "AnalysisStatus", "Serial", "ItemTypeName", "Amount" }
@@ -154,7 +144,7 @@ namespace Syrinex.Direct.Branch.App.Tests
             change(config);
             using (var s = File.Create(Path.Combine(ServerFolder, "BranchConfiguration.xml")))
                 new XmlSerializer(typeof(BranchConfiguration)).Serialize(s, config);
-            File.WriteAllBytes(Path.Combine(ServerFolder, "Client.zip"), ZipFileManager.Zip(new Hashtable { { "Reports/Daily.rdlc", new byte[] { 3 } } }, false));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example", "Client.zip"), Path.Combine(ServerFolder, "Client.zip"), true);
         }
 
         public static void WaitFor(Func<bool> done, int seconds = 60, Func<string> what = null)

@@ -101,6 +101,9 @@ namespace Syrinex.Direct.Branch.App.Tests
             Guid runId = form.Manager.Run.Id;
             Submit(form);
             Assert.Null(capture.RunControl.Run);
+            // With no run loaded, the panes that wait for none open again.
+            var tools = Field<UltraToolbarsManager>(form, "ultraToolbarsManager1").Tools;
+            Ui(form, () => Assert.All(new[] { "ActivateReview", "ActivateReports", "ActivateExtract", "ActivateImport" }, key => Assert.True(tools[key].SharedProps.Enabled, key)));
             using (var s = File.OpenRead(Path.Combine(ServerFolder, "Runs", runId + ".xml")))
                 Assert.Equal(had + 2, ((CaptureRun)new XmlSerializer(typeof(CaptureRun)).Deserialize(s)).GetAllItems().Count());
         }

@@ -124,9 +124,12 @@ namespace Syrinex.Direct.Gui.Tests
 		{
 			var template = new Syrinex.Imaging.ImageTemplate { Name = "VirtualDebit", Size = new System.Drawing.Size(300, 120) };
 			template.Elements.Add(new Syrinex.Imaging.DynamicTextElement { Key = "Memo", FontName = "DejaVu Sans", EmSize = 10, Location = new System.Drawing.Point(5, 5), Size = new System.Drawing.Size(200, 30) });
+			// The backs' template is offered as no item type: only the virtual item type's template is.
+			CaptureItemType.AvailableItemTypes = new Syrinex.Direct.Collections.CaptureItemTypeCollection { new CaptureItemType("VirtualDebit") { IsVirtual = true } };
 			using (var form = new VirtualItemForm { DefaultPlacement = VirtualItemForm.ItemPlacement.Insert })
 			{
-				form.ImageTemplates = new Syrinex.Imaging.ImageTemplateCollection { template };
+				form.ImageTemplates = new Syrinex.Imaging.ImageTemplateCollection { new Syrinex.Imaging.ImageTemplate { Name = "VDP" }, template };
+				Assert.Equal(new object[] { "VirtualDebit" }, Find<ComboBox>(form, "itemTypeComboBox").Items.Cast<object>());
 				form.Reset();
 				form.EnableRadioButtons(VirtualItemForm.ItemPlacement.TopOfFront | VirtualItemForm.ItemPlacement.Append);
 				Assert.False(Find<RadioButton>(form, "insertRadioButton").Enabled);

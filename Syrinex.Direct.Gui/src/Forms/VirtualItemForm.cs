@@ -68,7 +68,8 @@ namespace Syrinex.Direct.Gui.Forms
 				_templates = value;
 				itemTypeComboBox.Items.Clear();
 				if (value != null)
-					foreach (ImageTemplate template in value) itemTypeComboBox.Items.Add(template.Name);
+					// Only a virtual item type's template is an item type; the backs' template (VDP) is not.
+					foreach (ImageTemplate template in value.Where(t => CaptureItemType.AvailableItemTypes?[t.Name]?.IsVirtual == true)) itemTypeComboBox.Items.Add(template.Name);
 			}
 		}
 
