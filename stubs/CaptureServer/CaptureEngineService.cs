@@ -3,7 +3,9 @@
 // (BranchConfiguration.xml), the configuration zip (Client.zip), the server version (Version.txt)
 // and an offered update (Update.txt) are files in the data folder its settings name
 // (appSetting CaptureServerDataFolder); registered clients, runs, items, images, locks, messages
-// and end-of-day marks are written to that folder. Analysis and reports answer from what it holds.
+// and end-of-day marks are written to that folder, images where the capture server's image provider
+// reads them (yyyyMMdd/<run>/<item>f.tif, as 004's LocalFileImageProvider). Analysis and reports
+// answer from what it holds.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -16,6 +18,7 @@ using System.Xml.Serialization;
 using Syrinex.Direct.CaptureServer.Contract;
 using Syrinex.Direct.Common;
 using Syrinex.Direct.DepositGateway.Configuration;
+using Syrinex.Direct.Imaging;
 using Syrinex.Direct.Messaging;
 using Syrinex.Direct.Utility;
 
@@ -307,9 +310,11 @@ namespace Syrinex.Direct.CaptureServer
 
         public void Clear()
         {
-            foreach (string dir in new[] { "Runs", "Registered", "Items", "Images", "Locks", "Messages", "EndOfDay" })
+            foreach (string dir in new[] { "Runs", "Registered", "Items", "Locks", "Messages", "EndOfDay" })
                 if (Directory.Exists(Path.Combine(_folder, dir)))
                     Directory.Delete(Path.Combine(_folder, dir), true);
+            foreach (string day in Directory.GetDirectories(_folder, "20??????"))
+                Directory.Delete(day, true);
         }
 
         public void StartCarProcess()
@@ -468,8 +473,13 @@ namespace Syrinex.Direct.CaptureServer
         public GetItemRunIdResponse GetItemRunId(GetItemRunIdRequest request)
         {
             Authenticate(request);
-            CaptureRun run = Runs().Concat(Runs("Registered")).FirstOrDefault(r => r.GetAllItems().Any(i => i.Id == request.ItemId));
+            CaptureRun run = RunOf(request.ItemId);
             return new GetItemRunIdResponse { Value = run == null ? Guid.Empty : run.Id };
+        }
+
+        private CaptureRun RunOf(Guid itemId)
+        {
+            return Runs().Concat(Runs("Registered")).FirstOrDefault(r => r.GetAllItems().Any(i => i.Id == itemId));
         }
 
         public GetGroupRunIdResponse GetGroupRunId(GetGroupRunIdRequest request)
@@ -543,18 +553,29 @@ namespace Syrinex.Direct.CaptureServer
             return new RegisterImagesResponse();
         }
 
+        /// <summary>Where the capture server's image provider (024's uploads read through it) keeps an image: yyyyMMdd/&lt;run&gt;/&lt;item&gt;f.tif and so on.</summary>
+        private LocalFileImageProvider Images(Guid runId, DateTime processingDate)
+        {
+            return new LocalFileImageProvider(runId, processingDate) { BaseDirectory = _folder };
+        }
+
         private void SaveImages(TransmitImageWrapper[] wrappers)
         {
             foreach (TransmitImageWrapper w in wrappers ?? new TransmitImageWrapper[0])
                 foreach (ImageWrapper image in w.Images ?? new ImageWrapper[0])
-                    File.WriteAllBytes(PathOf("Images", image.ItemGuid + "." + image.ImageType), image.ImageData);
+                {
+                    string path = Images(w.CaptureRunGuid, w.CaptureRunDate).GetPath(image.ImageType, new PhysicalItem { Id = image.ItemGuid });
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.WriteAllBytes(path, image.ImageData);
+                }
         }
 
+        /// <summary>The image of an item of a run it holds.</summary>
         public GetImageBytesResponse GetImageBytes(GetImageBytesRequest request)
         {
             Authenticate(request);
-            string path = PathOf("Images", request.ItemId + "." + request.ImgType);
-            return new GetImageBytesResponse { Value = File.Exists(path) ? File.ReadAllBytes(path) : null };
+            CaptureRun run = RunOf(request.ItemId);
+            return new GetImageBytesResponse { Value = run == null ? null : Images(run.Id, run.ProcessingDate).GetImageBytes(request.ImgType, request.ItemId) };
         }
 
         /// <summary>The earlier item held with the same MICR line, if any.</summary>

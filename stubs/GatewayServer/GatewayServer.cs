@@ -9,7 +9,10 @@
 //   plural entity reads its singular and answers an array). An entry matches when each leaf parameter that names one
 //   of its elements equals it, without regard to case. One entry answers with its elements, an array with the entries
 //   themselves; none answers nothing (null). Members of a request object's type answer in its namespace. "...Ids" answers the <Entity>Id values of the matching entries as guids,
-//   and GetBranchMessage answers the matching message as its Message.
+//   and GetBranchMessage answers the matching message as its Message. An entry holding one element of its own name is an
+//   XML document that the service hands out as it stands, whatever the parameters (BranchProxy's GetBranchConfiguration).
+// - A message that answers another (its UpdateId names that message's Id) goes to the gateway, and the message it answers
+//   is done: no read serves either of them, so a branch is not handed its own answer or the request it answered.
 // Data: `GatewayServer.exe <prefix> [data.xml]` (e.g. http://127.0.0.1:8091/) loads kept entries from the children
 // of data.xml's root (each element an entity, in the form the services' XML serializer writes) and saves them back
 // there; GET <prefix>kept/<Entity> lists what is kept.
@@ -174,6 +177,8 @@ namespace GatewayServer
             }
             else if (found.Count > 0 && operation == "GetBranchMessage")
                 response.Add(new XElement(result, new XElement(members + "Message", found[0].Elements().First())));
+            else if (found.Count > 0 && IsDocument(found[0]))
+                response.Add(new XElement(result, found[0].Elements().Single()));
             else if (many)
                 response.Add(new XElement(result, found.Select(f => Renamed(f, ns + f.Name.LocalName))));
             else if (found.Count > 0)
@@ -189,11 +194,22 @@ namespace GatewayServer
 
         private List<XElement> Matching(string entity, Dictionary<string, string> filters)
         {
-            return Kept(entity).Where(e => filters.All(f =>
+            HashSet<string> answered;
+            lock (_kept)
+                answered = new HashSet<string>(_kept.SelectMany(e => e.Descendants()).Where(d => d.Name.LocalName == "UpdateId"
+                    && d.Value != Guid.Empty.ToString()).Select(d => d.Value), StringComparer.OrdinalIgnoreCase);
+            return Kept(entity).Where(e => !e.Descendants().Any(d => d.Name.LocalName == "UpdateId" || d.Name.LocalName == "Id" && answered.Contains(d.Value)))
+                .Where(e => IsDocument(e) || filters.All(f =>
             {
                 List<XElement> named = e.Descendants().Where(d => d.Name.LocalName.ToLowerInvariant() == f.Key && !d.HasElements).ToList();
                 return named.Count == 0 || named.Any(d => string.Equals(d.Value, f.Value, StringComparison.OrdinalIgnoreCase));
             })).ToList();
+        }
+
+        /// <summary>An entry holding one element of its own name: an XML document, which no parameter selects.</summary>
+        private static bool IsDocument(XElement entry)
+        {
+            return entry.Elements().Count() == 1 && entry.Elements().Single().Name.LocalName == entry.Name.LocalName;
         }
 
         /// <summary>The entry under the given name, its unqualified elements moved into the response's namespace.</summary>

@@ -25,33 +25,42 @@ namespace CaptureServerUploadService.Tests
         [Fact]
         public void BranchApplicationLogsInAndItsCapturedRunIsUploaded()
         {
-            string common = Directory.CreateDirectory(Path.Combine(Service.Root, "branch")).FullName;
+            WriteBranchConfiguration();
+            Load(">111>\tDBCR=Debit\tAmount=500", ">222>\tDBCR=Credit\tAmount=500");
+            Guid runId;
+            Guid[] items = CaptureAndSubmit(Service, out runId);
+
+            Service.WaitFor(() => File.Exists(Path.Combine(Service.Data, "Uploaded", runId + ".txt")), 60, "the run's upload record");
+            string deposit = Service.Gateway.Kept("Deposit").Single(d => d.ToString().Contains(runId.ToString())).ToString();
+            Assert.All(items, id => Assert.Contains(id.ToString(), deposit));
+        }
+
+        /// <summary>
+        /// As 025 does: the branch application's own client (005's BranchManager, built from BranchSettings.xml) logs in
+        /// to the hosted engine, captures the cheques in the hopper and submits the run; returns the ids of its items.
+        /// </summary>
+        internal static Guid[] CaptureAndSubmit(ServiceRun service, out Guid runId)
+        {
+            string common = Directory.CreateDirectory(Path.Combine(service.Root, "branch")).FullName;
             File.WriteAllText(Path.Combine(common, "BranchSettings.xml"), File.ReadAllText("BranchSettings.xml").Replace("/var/tmp/SyrinexBranch", common));
             ClientDirectories.Default.CommonApplicationDataLong = common;
             BranchClientInstallSettings install = BranchConfigurationRepository.ReadInstallSettings();
             foreach (DirectoryInfo d in install.GetDirectories())
                 d.Create();
-            WriteBranchConfiguration();
-            Load(">111>\tDBCR=Debit\tAmount=500", ">222>\tDBCR=Credit\tAmount=500");
-
-            Guid runId;
-            Guid[] items;
             using (var manager = new BranchManager { InstallSettings = install, AutoParseTransactions = true })
             {
                 Assert.Equal(UserStatus.Valid, manager.Initialize(ServiceRun.Teller, ServiceRun.Password).Status);
                 // As 025's capture pane starts a capture.
                 manager.AddTransaction();
                 manager.BeginCapture(true, true);
-                Service.WaitFor(() => manager.Run != null && manager.Run.Items.Count == 2
+                int count = File.ReadAllLines(Path.Combine("hopper", "micr.txt")).Length;
+                service.WaitFor(() => manager.Run != null && manager.Run.Items.Count == count
                     && manager.Run.Items.OfType<PhysicalItem>().All(i => i.Analysis != null && i.Analysis.Status != Syrinex.Direct.Utility.AnalysisStatus.Pending), 60, "the captured items");
                 runId = manager.Run.Id;
-                items = manager.Run.Items.OfType<PhysicalItem>().Select(i => i.Id).ToArray();
+                Guid[] items = manager.Run.Items.OfType<PhysicalItem>().Select(i => i.Id).ToArray();
                 Assert.Equal(SubmissionResult.Success, manager.Submit());
+                return items;
             }
-
-            Service.WaitFor(() => File.Exists(Path.Combine(Service.Data, "Uploaded", runId + ".txt")), 60, "the run's upload record");
-            string deposit = Service.Gateway.Kept("Deposit").Single(d => d.ToString().Contains(runId.ToString())).ToString();
-            Assert.All(items, id => Assert.Contains(id.ToString(), deposit));
         }
 
         /// <summary>The configuration the engine hands its branch applications (its data folder's BranchConfiguration.xml).</summary>
@@ -74,7 +83,7 @@ namespace CaptureServerUploadService.Tests
         }
 
         /// <summary>Puts cheques in the scanner stand-in's emptied hopper: front and back TIFFs and the MICR line of each.</summary>
-        private static void Load(params string[] micrLines)
+        internal static void Load(params string[] micrLines)
         {
             string hopper = Path.GetFullPath("hopper");
             if (Directory.Exists(hopper))

@@ -41,6 +41,36 @@ namespace CaptureServerUploadService.Tests
         }
 
         /// <summary>
+        /// Central mode on the example gateway data (GatewayData.xml): the engine takes the branch configuration the branch
+        /// proxy hands out, the branch application captures two cheques and submits them, and the run's items and each
+        /// one's four images (bitonal and grayscale, front and back) go up through the branch proxy.
+        /// </summary>
+        [Fact]
+        public void CentralModeOnTheExampleDataUploadsTheBranchAppRunWithItsImages()
+        {
+            using (var service = new ServiceRun(BranchApplicationMode.Central, ServiceRun.BranchEndpoint))
+            {
+                foreach (XElement entry in XDocument.Load("GatewayData.xml").Root.Elements())
+                    service.Gateway.Keep(entry);
+                service.Start();
+                service.WaitFor("Update saved.");
+                PublicGatewayJobs.Load(">111>\tDBCR=Debit\tAmount=500", ">222>\tDBCR=Credit\tAmount=500");
+                Guid runId;
+                Guid[] items = PublicGatewayJobs.CaptureAndSubmit(service, out runId);
+
+                service.WaitFor(() => File.Exists(Path.Combine(service.Data, "Uploaded", runId + ".txt")), 90, "the run's upload record");
+                string deposits = string.Concat(service.Gateway.Kept("DepositWithDeviceId"));
+                var images = service.Gateway.Kept("ImagesInfo").SelectMany(e => e.Descendants().Where(d => d.Name.LocalName == "ImageWrapper")).ToList();
+                foreach (Guid id in items)
+                {
+                    Assert.Contains(id.ToString(), deposits);
+                    Assert.Equal(4, images.Count(w => w.Elements().Any(d => d.Name.LocalName == "ItemGuid" && d.Value == id.ToString())
+                        && w.Elements().Any(d => d.Name.LocalName == "ImageData" && d.Value.Length > 0)));
+                }
+            }
+        }
+
+        /// <summary>
         /// Central mode through the branch proxy: the branch app logs in, the configuration the gateway does not
         /// give backs the download off, and the password the gateway rotates is written, protected again, into
         /// branchProxyConfig and the engine's user store.

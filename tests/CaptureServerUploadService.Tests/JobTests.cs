@@ -1,9 +1,7 @@
 using System;
-using System.Configuration;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.ServiceModel.Configuration;
 using System.Text;
 using System.Xml.Linq;
 using Syrinex.Direct;
@@ -20,8 +18,7 @@ namespace CaptureServerUploadService.Tests
     public class PublicGatewayRun : IDisposable
     {
         // Hosted where the branch application's client endpoint (App.config) points.
-        public readonly ServiceRun Service = new ServiceRun(BranchApplicationMode.PublicGateway,
-            ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints[0].Address.ToString());
+        public readonly ServiceRun Service = new ServiceRun(BranchApplicationMode.PublicGateway, ServiceRun.BranchEndpoint);
         public readonly Guid OldRun = Guid.NewGuid();
         public readonly RunRetransmitRequest Request = new RunRetransmitRequest { RunId = Guid.NewGuid(), RunType = RequestedRunType.DelayedDeposit, BranchName = "Main" };
 

@@ -1,12 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.ServiceModel.Configuration;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
@@ -127,6 +129,12 @@ namespace CaptureServerUploadService.Tests
                 Assert.True(clock.Elapsed < TimeSpan.FromSeconds(seconds), "timed out waiting for " + what + "\n" + Output);
                 Thread.Sleep(200);
             }
+        }
+
+        /// <summary>Where the branch application's client endpoint (App.config) points.</summary>
+        public static string BranchEndpoint
+        {
+            get { return ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints[0].Address.ToString(); }
         }
 
         /// <summary>The branch application's client of the hosted capture engine.</summary>
