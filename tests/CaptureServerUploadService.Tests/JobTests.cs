@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Syrinex.Direct;
 using Syrinex.Direct.CaptureServer.Contract;
@@ -119,8 +120,37 @@ namespace CaptureServerUploadService.Tests
             var note = new Message { BranchName = "Main", ConversationId = Guid.NewGuid() };
             Service.Branch().SubmitMessage(new SubmitMessageRequest(new MessageTransmission(note).ToXmlElement(), ServiceRun.TellerCredentials));
             Service.WaitFor(() => Service.Gateway.Kept("Message").Any(m => m.ToString().Contains(note.ConversationId.ToString())), 60, "the branch message");
-            string toBranch = Path.Combine(Service.Data, "Messages", "ToBranch", "Main");
-            Service.WaitFor(() => Directory.Exists(toBranch) && Directory.GetFiles(toBranch).Any(f => File.ReadAllText(f).Contains(note.ConversationId.ToString())), 60, "the message for the branch");
+            var forBranch = new Message { BranchName = "Main", ConversationId = Guid.NewGuid() };
+            Service.Gateway.Keep(new XElement("Message", XElement.Parse(new MessageTransmission(forBranch).ToXmlElement().OuterXml), new XElement("MessageId", Guid.NewGuid())));
+            Service.WaitFor(() => Inbox().Any(m => m.Contains(forBranch.ConversationId.ToString())), 60, "the message for the branch");
+        }
+
+        /// <summary>The messages the engine holds for branch Main, as the branch application asks for them.</summary>
+        private string[] Inbox()
+        {
+            return Service.Branch().GetMessages(new GetMessagesRequest("Main", ServiceRun.TellerCredentials)).Value.Select(m => m.OuterXml).ToArray();
+        }
+
+        /// <summary>
+        /// A rescan request the gateway holds for branch Main reaches the branch's inbox; once the branch answers it, the
+        /// answer goes up to the gateway, and neither it nor the request comes back to the inbox.
+        /// </summary>
+        [Fact]
+        public void AnsweredRescanRequestDoesNotComeBack()
+        {
+            var request = new RescanRequest { BranchName = "Main", ConversationId = Guid.NewGuid() };
+            Service.Gateway.Keep(new XElement("Message", XElement.Parse(new MessageTransmission(request).ToXmlElement().OuterXml), new XElement("MessageId", Guid.NewGuid())));
+            Service.WaitFor(() => Inbox().Any(m => m.Contains(request.Id.ToString())), 60, "the request in the inbox");
+
+            var answer = new RescanRequestRejectMessage { RejectReason = "Cheque returned to the customer", NewValue = MessageStatus.Rejected };
+            answer.Associate(request);
+            Service.Branch().SubmitMessage(new SubmitMessageRequest(new MessageTransmission(answer).ToXmlElement(), ServiceRun.TellerCredentials));
+            Service.WaitFor(() => Service.Gateway.Kept("Message").Any(m => m.ToString().Contains(answer.RejectReason)), 60, "the answer at the gateway");
+            // Two more rounds of the message timer (each sends, then fetches the gateway's messages).
+            Func<int> rounds = () => Regex.Matches(Service.Output, "<<<<<<<<<<<<< Message <<<").Count;
+            int seen = rounds();
+            Service.WaitFor(() => rounds() >= seen + 2, 30, "two message rounds");
+            Assert.DoesNotContain(Inbox(), m => m.Contains(request.ConversationId.ToString()));
         }
 
         [Fact]
