@@ -88,13 +88,13 @@ namespace DLLWrapperTest.Tests
 
             var logs = new[] { Path.Combine(_dir, "results_0.txt"), Path.Combine(_dir, "results_1.txt") };
             var deadline = DateTime.Now.AddSeconds(60);
-            while (DateTime.Now < deadline && !(logs.All(File.Exists) && Control<TextBox>("textBoxImgDir").Enabled && Form1.bOnlineActiveSession && StatusSays("Close succeeded")))
+            while (DateTime.Now < deadline && !(logs.All(l => Shared(l).Contains("20.00")) && Control<TextBox>("textBoxImgDir").Enabled && Form1.bOnlineActiveSession && StatusSays("Close succeeded")))
                 Thread.Sleep(500);
             Thread.Sleep(1000);
 
             foreach (var log in logs)
             {
-                var text = File.ReadAllText(log);
+                var text = Shared(log);
                 Assert.Contains("chk0.tif", text);
                 Assert.Contains("T123456789T 12345U 1001", text);
                 Assert.Contains("20.00", text);
@@ -102,6 +102,15 @@ namespace DLLWrapperTest.Tests
             Assert.Equal(3, Directory.GetFiles(xml, "*.xml").Length);
             Assert.StartsWith("Got result for image chk", Text("textBoxResults"));
             Assert.Contains("sent: 3 items", Text("textBoxStatus"));
+        }
+
+        // A thread's log is complete once it is closed; the other thread may still be writing when the first says so.
+        private static string Shared(string path)
+        {
+            if (!File.Exists(path))
+                return "";
+            using (var reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
         }
 
         private bool StatusSays(string s)

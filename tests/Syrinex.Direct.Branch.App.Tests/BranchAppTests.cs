@@ -333,7 +333,11 @@ namespace Syrinex.Direct.Branch.App.Tests
             using (var s = File.Create(Path.Combine(Directory.CreateDirectory(Path.Combine(ServerFolder, "Runs")).FullName, run.Id + ".xml")))
                 new XmlSerializer(typeof(CaptureRun)).Serialize(s, run);
             using (var b = new Bitmap(60, 30))
-                b.Save(Path.Combine(Directory.CreateDirectory(Path.Combine(ServerFolder, "Images")).FullName, item.Id + ".FrontGrayscale"), System.Drawing.Imaging.ImageFormat.Tiff);
+            {
+                string held = new Syrinex.Direct.Imaging.LocalFileImageProvider(run.Id, run.ProcessingDate) { BaseDirectory = ServerFolder }.GetPath(ImageType.FrontGrayscale, item);
+                Directory.CreateDirectory(Path.GetDirectoryName(held));
+                b.Save(held, System.Drawing.Imaging.ImageFormat.Tiff);
+            }
             var request = new Syrinex.Direct.Messaging.RescanRequest { Item = item, BranchName = CaptureRun.DefaultBranchName };
             string inbox = Directory.CreateDirectory(Path.Combine(ServerFolder, "Messages", "ToBranch", CaptureRun.DefaultBranchName)).FullName;
             using (var s = File.Create(Path.Combine(inbox, Guid.NewGuid() + ".xml")))
