@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace SqlServerStandIn
 {
@@ -99,6 +100,7 @@ namespace SqlServerStandIn
 
     public sealed class StandInCommand : DbCommand
     {
+        private static readonly Regex Call = new Regex(@"^\s*EXEC(?:UTE)?\s+(?:@(?<return>\w+)\s*=\s*)?(?<name>[\w\[\].]+)(?:\s+@(?<parameter>\w+)\s*=\s*@(?<argument>\w+)(?:\s+OUT(?:PUT)?)?\s*,?)*\s*;?\s*$", RegexOptions.IgnoreCase);
         private readonly StandInParameterCollection _parameters = new StandInParameterCollection();
 
         public override string CommandText { get; set; }
@@ -136,9 +138,29 @@ namespace SqlServerStandIn
             StandInConnection connection = Connection as StandInConnection;
             if (connection == null || connection.State != ConnectionState.Open)
                 throw new InvalidOperationException("The command needs an open SqlServerStandIn connection.");
-            if (CommandType != CommandType.StoredProcedure)
-                throw new NotSupportedException("SqlServerStandIn runs stored procedures only: " + CommandText);
-            return connection.Store.Run(CommandText, _parameters.Items, Transaction != null, out result);
+            if (CommandType == CommandType.StoredProcedure)
+                return connection.Store.Run(CommandText, _parameters.Items, Transaction != null, out result);
+            // Text that calls a procedure, as LINQ to SQL sends it ("EXEC @RETURN_VALUE = [dbo].[Name] @A = @p0, @B = @p1"),
+            // runs as that call: each argument under the procedure's parameter name, the return value as the return value.
+            Match call = Call.Match(CommandText ?? string.Empty);
+            if (!call.Success)
+                throw new NotSupportedException("SqlServerStandIn runs stored procedures, or text that calls one: " + CommandText);
+            var arguments = new List<DbParameter>();
+            foreach (DbParameter p in _parameters.Items)
+            {
+                int i = call.Groups["argument"].Captures.Cast<Capture>().ToList().FindIndex(c => string.Equals(c.Value, p.ParameterName.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
+                if (i >= 0)
+                    arguments.Add(new StandInParameter { ParameterName = "@" + call.Groups["parameter"].Captures[i].Value, DbType = p.DbType, Direction = p.Direction, Value = p.Value });
+                else if (string.Equals(p.ParameterName.TrimStart('@'), call.Groups["return"].Value, StringComparison.OrdinalIgnoreCase))
+                    arguments.Add(new StandInParameter { ParameterName = p.ParameterName, DbType = p.DbType, Direction = ParameterDirection.ReturnValue });
+                else
+                    continue;
+                arguments[arguments.Count - 1].SourceColumn = p.ParameterName;
+            }
+            int count = connection.Store.Run(call.Groups["name"].Value, arguments, Transaction != null, out result);
+            foreach (DbParameter a in arguments.Where(a => a.Direction != ParameterDirection.Input))
+                _parameters.Items.First(p => p.ParameterName == a.SourceColumn).Value = a.Value;
+            return count;
         }
     }
 

@@ -1,8 +1,13 @@
 // Stand-in for SQL Server's databases and the stored procedures this tree calls, none of which is here: tables kept
 // per data source, and every procedure run by its name alone, with no code of its own. The name is a verb and an
 // entity ("InsertAchOptOutAccount", "GetAchOptOutAccountsByEntityId"); the entity, cut before By/For/From, of a
-// trailing List and of a leading All, Update or OrUpdate ("AddOrUpdate...", an update), and made singular, names the
-// table, whose columns are the parameter names without "@". Where no table has that name yet:
+// trailing List, of a leading Update or OrUpdate ("AddOrUpdate...", an update) and of an All word ("GetMemoPostAllConfigs":
+// MemoPostConfig), and made singular, names the table, whose columns are the parameter names without "@". Text that
+// calls a procedure ("EXEC @RETURN_VALUE = [dbo].[Name] @A = @p0", as LINQ to SQL sends it) runs as that call.
+// - Mark of an existing table ("MarkMerchantItemsForMemoPost") marks every row whose column for each given parameter is
+//   empty or equals it: it writes the parameters into those rows and returns them all. A parameter naming no column
+//   stands for the longest column that ends its name ("@MemoPostJobId": JobId), else adds its column.
+// Where no table has that name yet:
 // - Set/Update/Mark of an existing table and one of its parameters' names ("SetScannerAvailable" @Available,
 //   "UpdateBranchDeploymentGroup" @DeploymentGroupId) set that column in the rows that match the other parameters
 //   (when none does, the procedure upserts as below);
@@ -77,7 +82,7 @@ namespace SqlServerStandIn
             Match name = ProcedureName.Match(procedure);
             if (!name.Success)
                 throw new NotSupportedException("SqlServerStandIn cannot read the procedure name " + procedure + ".");
-            string verb = name.Groups["entity"].Value.StartsWith("OrUpdate") ? "Update" : name.Groups["verb"].Value, entity = Regex.Replace(name.Groups["entity"].Value, "^(?:All|(?:Or)?Update)(?=[A-Z])|List$", ""), column = null;
+            string verb = name.Groups["entity"].Value.StartsWith("OrUpdate") ? "Update" : name.Groups["verb"].Value, entity = Regex.Replace(name.Groups["entity"].Value, "^(?:All|(?:Or)?Update)(?=[A-Z])|(?<=[a-z0-9])All(?=[A-Z])|List$", ""), column = null;
             if (entity.EndsWith("Id") || entity.EndsWith("Ids"))
             {
                 column = entity.EndsWith("s") ? entity.Substring(0, entity.Length - 1) : entity;
@@ -110,6 +115,23 @@ namespace SqlServerStandIn
                         table.Columns.Add(set, ClrType(value.DbType));
                     foreach (DataRow row in rows)
                         row[set] = Coerce(Value(value), table.Columns[set].DataType);
+                    result = table.Clone();
+                    rows.ForEach(result.ImportRow);
+                    count = rows.Count;
+                }
+                else if (verb == "Mark" && table != null)
+                {
+                    var given = new Dictionary<string, object>();
+                    foreach (DbParameter p in inputs.Where(p => p.Value != null && p.Value != DBNull.Value))
+                    {
+                        string named = Column(p), target = table.Columns.Contains(named) ? named : table.Columns.Cast<DataColumn>()
+                            .Select(c => c.ColumnName).Where(named.EndsWith).OrderByDescending(c => c.Length).FirstOrDefault();
+                        given[target ?? table.Columns.Add(named, ClrType(p.DbType)).ColumnName] = Value(p);
+                    }
+                    List<DataRow> rows = table.Rows.Cast<DataRow>().Where(r => given.All(g => r.IsNull(g.Key) || Equal(r, g.Key, g.Value))).ToList();
+                    foreach (DataRow row in rows)
+                        foreach (var g in given)
+                            row[g.Key] = Coerce(g.Value, table.Columns[g.Key].DataType);
                     result = table.Clone();
                     rows.ForEach(result.ImportRow);
                     count = rows.Count;

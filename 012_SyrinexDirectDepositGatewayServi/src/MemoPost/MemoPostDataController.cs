@@ -115,10 +115,20 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                 // shows up as an error when the first query runs.
                 memoPostDataContext = new MemoPostDataClassesDataContext(memoPostConnection);
             }
-            // using the connection string
+            // using the connection string; one that names another provider than SqlClient gets its connection
+            // from that provider's factory
             else
             {
-                memoPostDataContext = new MemoPostDataClassesDataContext(memoPostConnection);
+                ConnectionStringSettings entry = ConfigurationManager.ConnectionStrings.Cast<ConnectionStringSettings>()
+                    .FirstOrDefault(c => c.ConnectionString == memoPostConnection && !string.IsNullOrEmpty(c.ProviderName));
+                if (entry != null && entry.ProviderName != "System.Data.SqlClient")
+                {
+                    DbConnection connection = DbProviderFactories.GetFactory(entry.ProviderName).CreateConnection();
+                    connection.ConnectionString = memoPostConnection;
+                    memoPostDataContext = new MemoPostDataClassesDataContext(connection);
+                }
+                else
+                    memoPostDataContext = new MemoPostDataClassesDataContext(memoPostConnection);
             }
 
             if (memoPostDataContext != null)
