@@ -279,13 +279,50 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
         }
 
         [Fact]
+        public void ScheduledItemsArePostedToConnectwareAndTheirResultsRecorded()
+        {
+            // The database holds a schedule whose window is now, a Connectware configuration and two items for it.
+            Guid schedule = Guid.NewGuid(), provider = Guid.NewGuid();
+            TestData.Run("AddMemoPostSchedule", "@ScheduleId", schedule, "@Description", "now", "@Enabled", true, "@Interval", 1,
+                "@StartTime", DateTime.Now.AddMinutes(-1), "@EndTime", DateTime.Now.AddHours(1), "@ExportConfigId", Guid.NewGuid());
+            var config = new MemoPostConfigConnectware { ProviderId = provider, InstitutionId = Guid.NewGuid(), Active = true, UserId = "user", Password = "secret",
+                BankNumber = "7", VendorId = "v", FloatValue = "0", DepositCategory = "C", TransactionCode = 1, LastPasswordChangedDate = DateTime.Now };
+            DGConfigAdminDataController.UpdateMemoPostConfig(config, "test", null);
+            var items = new Dictionary<Guid, string> { { Guid.NewGuid(), "1111" }, { Guid.NewGuid(), "2222" } };
+            foreach (var item in items)
+                TestData.Run("AddMerchantItem", "@MemoPostId", item.Key, "@MerchantId", Guid.NewGuid(), "@MerchantName", "Corner Shop", "@DepositId", Guid.NewGuid(),
+                    "@ItemId", Guid.NewGuid(), "@Account", item.Value, "@Amount", 1250m, "@ProviderId", provider);
+
+            using (var connectware = new Connectware.ConnectwareServer("http://127.0.0.1:18092/"))
+            {
+                connectware.Start();
+                var manager = new MemoPostProcessManager();
+                manager.Start();
+                for (int i = 0; i < 200 && manager.TotalItemsPosted < 2; i++) Thread.Sleep(100);
+                manager.Stop();
+                TestData.Run("DeleteMemoPostSchedule", "@ScheduleId", schedule);
+
+                MemoPostStatusManager status = manager.GetStatusManager();
+                status.Update();
+                Assert.Equal(2, status.TotalItemsSucceeded);
+                foreach (var item in items)
+                {
+                    var recorded = Assert.Single(TestData.Read("GetMemoPostJob", "@MemoPostId", item.Key));
+                    Assert.Equal((int)MemoPostJob.MemoPostStatus.Success, Convert.ToInt32(recorded["Status"]));
+                    Assert.Equal("0", recorded["ErrorCode"]);
+                }
+                Assert.Equal(items.Values.OrderBy(a => a), status.GetCompletedTasks().SelectMany(t => t.Jobs).Select(j => j.Account).OrderBy(a => a));
+            }
+        }
+
+        [Fact]
         public void ScheduleInItsWindowRunsATaskUntilTheWindowCloses()
         {
+            TestData.UseDatabase();
             var manager = new MemoPostProcessManager();
             manager.Start();
             for (int i = 0; i < 200 && manager.TaskScheduler == null; i++) Thread.Sleep(50);
-            // The scheduler reads active schedules through LINQ to SQL, which reaches only a real SQL Server: here its
-            // read fails and these two stand in the list it keeps.
+            // The scheduler reads the active schedules from the database, which holds none: these two join the list it keeps.
             DateTime now = DateTime.Now;
             var open = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddMinutes(-1), EndTime = now.AddSeconds(10) };
             var closed = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddHours(-2), EndTime = now.AddHours(-1) };

@@ -22,10 +22,25 @@ using Xunit;
 
 namespace Syrinex.Direct.DepositGateway.Services.Tests
 {
-    // App.config points the databases at the SqlServerStandIn ("ServicesTests"), SMTP at 127.0.0.1:2525 and the
+    // App.config points the databases at the SqlServerStandIn ("ServicesTests.xml"), SMTP at 127.0.0.1:2525 and the
     // duplicate server at 127.0.0.1.
     public static class TestData
     {
+        private static readonly bool Started = StartDatabase();
+
+        /// <summary>The gateway database of the tests: started afresh from the one 012's Host ships.</summary>
+        private static bool StartDatabase()
+        {
+            File.Copy("depositgateway.xml", "ServicesTests.xml", true);
+            return true;
+        }
+
+        /// <summary>Starts the database before a test's first use of it (the stand-in keeps it once opened).</summary>
+        public static void UseDatabase()
+        {
+            _ = Started;
+        }
+
         public static XElement ToXElement(this XmlNode node)
         {
             return XElement.Parse(node.OuterXml);
@@ -36,7 +51,8 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
             DbProviderFactory factory = DbProviderFactories.GetFactory("SqlServerStandIn");
             using (DbConnection connection = factory.CreateConnection())
             {
-                connection.ConnectionString = "Data Source=ServicesTests";
+                UseDatabase();
+                connection.ConnectionString = "Data Source=ServicesTests.xml";
                 connection.Open();
                 DbCommand command = connection.CreateCommand();
                 command.CommandType = CommandType.StoredProcedure;
@@ -58,7 +74,8 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
             var rows = new List<Dictionary<string, object>>();
             using (DbConnection connection = factory.CreateConnection())
             {
-                connection.ConnectionString = "Data Source=ServicesTests";
+                UseDatabase();
+                connection.ConnectionString = "Data Source=ServicesTests.xml";
                 connection.Open();
                 DbCommand command = connection.CreateCommand();
                 command.CommandType = CommandType.StoredProcedure;
