@@ -145,21 +145,19 @@ namespace SqlServerStandIn
             Match call = Call.Match(CommandText ?? string.Empty);
             if (!call.Success)
                 throw new NotSupportedException("SqlServerStandIn runs stored procedures, or text that calls one: " + CommandText);
-            var arguments = new List<DbParameter>();
+            List<string> names = call.Groups["argument"].Captures.Cast<Capture>().Select(c => c.Value).ToList();
+            var arguments = new Dictionary<DbParameter, DbParameter>();
             foreach (DbParameter p in _parameters.Items)
             {
-                int i = call.Groups["argument"].Captures.Cast<Capture>().ToList().FindIndex(c => string.Equals(c.Value, p.ParameterName.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
+                int i = names.FindIndex(n => string.Equals(n, p.ParameterName.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
                 if (i >= 0)
-                    arguments.Add(new StandInParameter { ParameterName = "@" + call.Groups["parameter"].Captures[i].Value, DbType = p.DbType, Direction = p.Direction, Value = p.Value });
+                    arguments[new StandInParameter { ParameterName = "@" + call.Groups["parameter"].Captures[i].Value, DbType = p.DbType, Direction = p.Direction, Value = p.Value }] = p;
                 else if (string.Equals(p.ParameterName.TrimStart('@'), call.Groups["return"].Value, StringComparison.OrdinalIgnoreCase))
-                    arguments.Add(new StandInParameter { ParameterName = p.ParameterName, DbType = p.DbType, Direction = ParameterDirection.ReturnValue });
-                else
-                    continue;
-                arguments[arguments.Count - 1].SourceColumn = p.ParameterName;
+                    arguments[new StandInParameter { ParameterName = p.ParameterName, DbType = p.DbType, Direction = ParameterDirection.ReturnValue }] = p;
             }
-            int count = connection.Store.Run(call.Groups["name"].Value, arguments, Transaction != null, out result);
-            foreach (DbParameter a in arguments.Where(a => a.Direction != ParameterDirection.Input))
-                _parameters.Items.First(p => p.ParameterName == a.SourceColumn).Value = a.Value;
+            int count = connection.Store.Run(call.Groups["name"].Value, arguments.Keys.ToList(), Transaction != null, out result);
+            foreach (var a in arguments.Where(a => a.Key.Direction != ParameterDirection.Input))
+                a.Value.Value = a.Key.Value;
             return count;
         }
     }
