@@ -719,7 +719,7 @@ namespace Syrinex.Direct.CaptureServer
         {
             Authenticate(request);
             var table = new DataTable(request.ReportName);
-            table.Columns.Add("RunId", typeof(Guid));
+            table.Columns.Add("Id", typeof(Guid));
             table.Columns.Add("BranchName");
             table.Columns.Add("ProcessingDate", typeof(DateTime));
             table.Columns.Add("Items", typeof(int));

@@ -17,6 +17,10 @@
 // - Add/Insert/Create/Register/Record, Save/Update/Set/Mark upsert one row. Its key: the <Entity>Id parameter when
 //   given; else all parameters for the inserting verbs; else the parameters whose names end in Id (with none, in
 //   Name).
+// - Remove/Delete/Clear of <Owner>Queued<Subject> with no table of that name ("RemoveMemoPostQueuedJobs") gives back
+//   what a Mark queued and nothing recorded: the rows of any table with a <Subject>Id column (JobId) that is set and
+//   whose Id columns shared with the table <Owner><Subject> (MemoPostJob: MemoPostId) match none of its rows lose
+//   that mark and are returned as they were.
 // - Remove/Delete/Clear/Unregister remove the rows that match; any other verb (Get/Search/Find/List/Check/Select/
 //   Retrieve...) returns them. A row matches when each parameter naming a column (and not null) equals it, strings
 //   without regard to case; a parameter named as a column's plural ("@EntityIds") holds a comma-separated list; an
@@ -135,6 +139,24 @@ namespace SqlServerStandIn
                     result = table.Clone();
                     rows.ForEach(result.ImportRow);
                     count = rows.Count;
+                }
+                else if (table == null && Removes.Contains(verb) && Regex.Match(tableName, "^([A-Z]\\w*?)Queued([A-Z]\\w*)$") is Match queued && queued.Success)
+                {
+                    string mark = queued.Groups[2].Value + "Id";
+                    DataTable done = Data.Tables[queued.Groups[1].Value + queued.Groups[2].Value];
+                    result = new DataTable(tableName);
+                    count = 0;
+                    foreach (DataTable marked in Data.Tables.Cast<DataTable>().Where(t => t != done && t.Columns.Contains(mark)).ToList())
+                    {
+                        string[] keys = done == null ? new string[0] : marked.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(c => c.EndsWith("Id") && done.Columns.Contains(c)).ToArray();
+                        List<DataRow> rows = marked.Rows.Cast<DataRow>().Where(r => !r.IsNull(mark)
+                            && (done == null || !done.Rows.Cast<DataRow>().Any(d => keys.Length > 0 && keys.All(k => Equal(d, k, r[k]))))).ToList();
+                        DataTable taken = marked.Clone();
+                        rows.ForEach(taken.ImportRow);
+                        result.Merge(taken, false, MissingSchemaAction.Add);
+                        rows.ForEach(r => r[mark] = DBNull.Value);
+                        count += rows.Count;
+                    }
                 }
                 else if (Inserts.Contains(verb) || Updates.Contains(verb))
                 {

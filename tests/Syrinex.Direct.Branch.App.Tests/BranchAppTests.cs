@@ -299,14 +299,24 @@ namespace Syrinex.Direct.Branch.App.Tests
             WaitFor(() => messages.Grid.Rows.Count == 1, 20, () => "rows " + messages.Grid.Rows.Count);
             File.Delete(message);
 
-            Click(form, "ActivateReports");
-            WaitFor(() => form.ActiveControlPane is ReportsControl);
-            WaitFor(() => Field<ComboBox>(form.ActiveControlPane, "reportComboBox").Items.Contains("Daily"));
-
-            // A run the engine holds for today and this branch is found by the review pane's search.
+            // A run the engine holds for today and this branch: the example's Daily report lists it, its row opens the
+            // report's sub-report of its items, and the review pane's search finds it.
             var held = new CaptureRun { BranchName = CaptureRun.DefaultBranchName, ProcessingDate = DateTime.Today };
+            held.Groups.Add(new Transaction());
+            held.Groups[0].Items.Add(new PhysicalItem { RawMicr = ">777>", CaptureSequence = 7 });
             using (var s = File.Create(Path.Combine(Directory.CreateDirectory(Path.Combine(ServerFolder, "Runs")).FullName, held.Id + ".xml")))
                 new XmlSerializer(typeof(CaptureRun)).Serialize(s, held);
+            Click(form, "ActivateReports");
+            WaitFor(() => form.ActiveControlPane is ReportsControl);
+            var reports = (ReportsControl)form.ActiveControlPane;
+            WaitFor(() => Field<ComboBox>(reports, "reportComboBox").Items.Contains("Daily"));
+            UiAsync(form, () => Field<Button>(reports, "generateButton").PerformClick());
+            var runs = Field<DataGridView>(reports, "reportGrid");
+            WaitFor(() => runs.DataSource is System.Data.DataTable t && t.Rows.Cast<System.Data.DataRow>().Any(r => held.Id.Equals(r["Id"])));
+            int row = ((System.Data.DataTable)runs.DataSource).DefaultView.Cast<System.Data.DataRowView>().ToList().FindIndex(r => held.Id.Equals(r["Id"]));
+            UiAsync(form, () => typeof(ReportsControl).GetMethod("reportGrid_CellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(reports, new object[] { runs, new DataGridViewCellEventArgs(0, row) }));
+            WaitFor(() => Field<DataGridView>(reports, "subReportGrid").DataSource is System.Data.DataTable t && t.Rows.Count == 1 && (string)t.Rows[0]["RawMicr"] == ">777>");
             Click(form, "ActivateReview");
             WaitFor(() => form.ActiveControlPane is CaptureRunCollectionReviewControl);
             var review = (CaptureRunCollectionReviewControl)form.ActiveControlPane;

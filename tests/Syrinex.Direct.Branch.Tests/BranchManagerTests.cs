@@ -198,7 +198,7 @@ namespace Syrinex.Direct.Branch.Tests
             Assert.Equal(SubmissionResult.Success, mgr.Submit());
 
             DataSet report = mgr.Adapter.ExecuteReport("Daily", DateTime.Today, DateTime.Today, "Main", "First Bank");
-            Assert.Equal(id, report.Tables[0].Rows[0]["RunId"]);
+            Assert.Equal(id, report.Tables[0].Rows[0]["Id"]);
             Assert.Equal(2, mgr.Adapter.ExecuteSubReport("Items", id, DateTime.Today, DateTime.Today, "Main").Tables[0].Rows.Count);
 
             Directory.CreateDirectory(Path.Combine(site.ServerFolder, "Messages", "ToBranch", "Main"));

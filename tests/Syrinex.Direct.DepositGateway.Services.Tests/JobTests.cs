@@ -281,7 +281,7 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
         [Fact]
         public void ScheduledItemsArePostedToConnectwareAndTheirResultsRecorded()
         {
-            // The database holds a schedule whose window is now, a Connectware configuration and two items for it.
+            // The database holds a schedule whose window is now, a Connectware configuration and items for it.
             Guid schedule = Guid.NewGuid(), provider = Guid.NewGuid();
             TestData.Run("AddMemoPostSchedule", "@ScheduleId", schedule, "@Description", "now", "@Enabled", true, "@Interval", 1,
                 "@StartTime", DateTime.Now.AddMinutes(-1), "@EndTime", DateTime.Now.AddHours(1), "@ExportConfigId", Guid.NewGuid());
@@ -292,19 +292,24 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
             foreach (var item in items)
                 TestData.Run("AddMerchantItem", "@MemoPostId", item.Key, "@MerchantId", Guid.NewGuid(), "@MerchantName", "Corner Shop", "@DepositId", Guid.NewGuid(),
                     "@ItemId", Guid.NewGuid(), "@Account", item.Value, "@Amount", 1250m, "@ProviderId", provider);
+            // A third item was marked for the schedule by a session that stopped before posting it: it is given back and posted.
+            Guid left = Guid.NewGuid();
+            items.Add(left, "3333");
+            TestData.Run("AddMerchantItem", "@MemoPostId", left, "@MerchantId", Guid.NewGuid(), "@MerchantName", "Corner Shop", "@DepositId", Guid.NewGuid(),
+                "@ItemId", Guid.NewGuid(), "@Account", "3333", "@Amount", 700m, "@ProviderId", provider, "@ScheduleId", schedule, "@JobId", Guid.NewGuid());
 
             using (var connectware = new Connectware.ConnectwareServer("http://127.0.0.1:18092/"))
             {
                 connectware.Start();
                 var manager = new MemoPostProcessManager();
                 manager.Start();
-                for (int i = 0; i < 200 && manager.TotalItemsPosted < 2; i++) Thread.Sleep(100);
+                for (int i = 0; i < 200 && manager.TotalItemsPosted < 3; i++) Thread.Sleep(100);
                 manager.Stop();
                 TestData.Run("DeleteMemoPostSchedule", "@ScheduleId", schedule);
 
                 MemoPostStatusManager status = manager.GetStatusManager();
                 status.Update();
-                Assert.Equal(2, status.TotalItemsSucceeded);
+                Assert.Equal(3, status.TotalItemsSucceeded);
                 foreach (var item in items)
                 {
                     var recorded = Assert.Single(TestData.Read("GetMemoPostJob", "@MemoPostId", item.Key));
@@ -312,6 +317,9 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
                     Assert.Equal("0", recorded["ErrorCode"]);
                 }
                 Assert.Equal(items.Values.OrderBy(a => a), status.GetCompletedTasks().SelectMany(t => t.Jobs).Select(j => j.Account).OrderBy(a => a));
+                // Items whose results are recorded are not given back at the next start.
+                var leftOver = (List<MemoPostJob>)typeof(MemoPostDataController).GetMethod("RemoveMemoPostQueuedJobs", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                Assert.DoesNotContain(schedule, leftOver.Select(j => j.ScheduleId));
             }
         }
 
