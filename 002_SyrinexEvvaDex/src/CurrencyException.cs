@@ -106,6 +106,8 @@ namespace Syrinex.EvvaDex
         /// <returns><see cref="String"></see> representing this instance.</returns>
         public string ToString(string format, IFormatProvider formatProvider)
         {
+            if (string.IsNullOrEmpty(format) || format.IndexOf('{') < 0)
+                format = @"The value {0:C} is over the maximum allowed value of {1:C} ({2} digits).";
             return string.Format(formatProvider, format, Value, MaximumValue, Precision);
         }
         #endregion
