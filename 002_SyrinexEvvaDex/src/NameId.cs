@@ -105,7 +105,7 @@ namespace Syrinex.EvvaDex
 
         public override int GetHashCode()
         {
-            return this._name.GetHashCode() ^ this._id.GetHashCode();
+            return this._name.GetHashCode();
         }
 
         #region IComparable Members
