@@ -111,9 +111,10 @@ namespace Syrinex.EvvaDex
             byte[] unpackedArray = new byte[sourceLength];
             for (int i = 0; i < sourceLength; i++)
             {
-                // Only the low four bits of each character are kept, so '0' to '9' map to 0 to 9
-                // and letters are not turned into their hex values.
-                int c = Convert.ToInt32(unpacked[i] & 0x0F);
+                // The low four bits of each character are kept, so '0' to '9' map to 0 to 9,
+                // and hex letters 'A' to 'F' (either case) are raised by 9 to their hex values.
+                int c = Convert.ToInt32(unpacked[i] & 0x0F)
+                    + (Uri.IsHexDigit(unpacked[i]) && unpacked[i] > '9' ? 9 : 0);
                 unpackedArray[i] = Convert.ToByte(c);
             }
             return Pack(unpackedArray);
