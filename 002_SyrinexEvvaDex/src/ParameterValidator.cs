@@ -294,7 +294,7 @@ namespace Syrinex.EvvaDex
                         case (AsciiCodes.Exclamation):
                             if ((((allowedCharList & AsciiCharGroup.Exclamation) == AsciiCharGroup.Exclamation)))
                             {
-                                inChar = '.';
+                                inChar = '!';
                             }
                             else
                             {
