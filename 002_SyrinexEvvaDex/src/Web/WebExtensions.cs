@@ -53,13 +53,24 @@ namespace Syrinex.EvvaDex.Web {
 				.Replace("size=\\\"", string.Format("size={0}", quote))
 				.Replace("href=\\\"", string.Format("href={0}", quote))
 				.Replace("target=\\\"", string.Format("target={0}", quote));
-			foreach(Match match in Regex.Matches(unescaped.ToString(), "<(font|strong|a)(.*?)>", RegexOptions.Singleline))
-				unescaped.Replace(match.Value,
-					new StringBuilder(match.Value)
+			foreach(Match match in Regex.Matches(unescaped.ToString(), "<(font|strong|a)(.*?)(>|$)", RegexOptions.Singleline))
+			{
+				string tag = new StringBuilder(match.Value)
 						.Replace("\\\"\\u003e", quote)
 						.Replace("\\\" ", quote + " ")
-						.ToString());
+						.ToString();
+				unescaped.Replace(match.Value, IsSafeTag(tag, quote) ? tag : match.Value.Replace("<", "\\u003c"));
+			}
 			return unescaped.ToString();
+		}
+
+		private static bool IsSafeTag(string tag, string quote)
+		{
+			string q = Regex.Escape(quote);
+			const string value = @"[^""'\\<>\s]*";
+			string pattern = "^<(?:strong|font(?:\\s+(?:color|size)=" + q + value + q + ")*|a(?:\\s+(?:target=" + q + value + q
+				+ "|href=" + q + @"(?:(?:https?://|mailto:)(?:[^""'\\<>\s]|\\u0026)*|[^:""'\\<>\s]*)" + q + "))*)\\s*>\\z";
+			return Regex.IsMatch(tag, pattern);
 		}
 
 		public static String UnescapeSafeTags(this String encodedHTML, bool escapeQuotes)
