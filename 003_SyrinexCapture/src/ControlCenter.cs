@@ -218,12 +218,12 @@ namespace Syrinex.Capture
 			double deviceId = (Config.DeviceId != String.Empty ? Convert.ToDouble(Config.DeviceId) : 0);
 			// The device id fills the digits above the sequence. With SequenceLength 10 and
 			// DeviceId "1234567", the base is 1234567 * 10^10 = 12345670000000000.
-			double diviceIdDigitsBase = deviceId * Math.Pow(10, length);
+			decimal diviceIdDigitsBase = (decimal)deviceId * (decimal)Math.Pow(10, length);
 			string sequence = xi.CaptureItemData.GetValue("SEQUENCE");
 			if (sequence == String.Empty)
 				sequence = "0";
 			//Every lane/device can process 999999999 item, it implies the 1000000000 item of the lane/device will start with count 1.
-			double captureSequenceDigits = diviceIdDigitsBase + (Convert.ToDouble(sequence) % Math.Pow(10, length - 1));
+			decimal captureSequenceDigits = diviceIdDigitsBase + (decimal)(Convert.ToDouble(sequence) % Math.Pow(10, length - 1));
 			symbols["CaptureSequence"] = captureSequenceDigits.ToString();
 
 			symbols["CaptureDate"] = xi.CaptureItemData.GetValue("TIME2");
@@ -642,9 +642,8 @@ namespace Syrinex.Capture
 
 		public XCaptureItem DeviceGetVirtualItem(StringDictionary itemDictionary, string frontTemplateName, string backTemplateName, Boolean autoSequence, StringDictionary templateDictionary)
 		{
-			// This overload ignores its autoSequence argument and always passes true, with server
-			// naming off.
-			return DeviceGetVirtualItem(itemDictionary, frontTemplateName, backTemplateName, true, templateDictionary, false);
+			// This overload passes its autoSequence argument on, with server naming off.
+			return DeviceGetVirtualItem(itemDictionary, frontTemplateName, backTemplateName, autoSequence, templateDictionary, false);
 		}
 
 		public XCaptureItem DeviceGetVirtualItem(
