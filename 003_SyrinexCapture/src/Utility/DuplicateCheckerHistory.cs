@@ -44,7 +44,7 @@ namespace Syrinex.Capture.Utility
         /// </summary>
 		public void InitializeFiles()
 		{
-			if (!Directory.Exists(_historyPath))
+			if (!string.IsNullOrEmpty(_historyPath) && !Directory.Exists(_historyPath))
 			{
                 Directory.CreateDirectory(_historyPath);
 			}
@@ -170,7 +170,7 @@ namespace Syrinex.Capture.Utility
 
 					DupTrace.TraceStop("GetString()");
 
-					if (rd.Read() != -1)
+					if (_historyFiles[fileID].Position < _historyFiles[fileID].Length)
 					{
 						returnString = rd.ReadString();
 					}
