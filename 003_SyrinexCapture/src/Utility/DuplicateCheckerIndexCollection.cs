@@ -31,9 +31,9 @@ namespace Syrinex.Capture.Utility
 
 		public virtual int Add(DuplicateCheckerIndex index)
 		{
-			if(List.IndexOf(index) == -1)
+			if(List.IndexOf(index) != -1)
 			{
-				throw new ArgumentException("Index not in collection");
+				throw new ArgumentException("Index already in collection");
 			}
 			return List.Add(index);
 		}
