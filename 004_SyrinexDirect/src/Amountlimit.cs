@@ -95,8 +95,8 @@ namespace Syrinex.Direct
 
         public object Clone()
         {
-            // Throws if Hard or Soft is null, even though a limit may hold nulls.
-            AmountLimit clone = new AmountLimit((Currency)Hard.Clone(), (Currency)Soft.Clone());
+            // Hard or Soft may be null; a null value stays null in the clone.
+            AmountLimit clone = new AmountLimit(Hard != null ? (Currency)Hard.Clone() : null, Soft != null ? (Currency)Soft.Clone() : null);
             return clone;
         }
     }
