@@ -293,6 +293,14 @@ namespace Syrinex.Direct
                 valueConverted = (float)Double.Parse(value);
             else if (prop.PropertyType == typeof(double))
                 valueConverted = (double)Double.Parse(value);
+            else if (prop.PropertyType == typeof(bool))
+                valueConverted = Boolean.Parse(value);
+            else if (prop.PropertyType == typeof(decimal))
+                valueConverted = Decimal.Parse(value);
+            else if (prop.PropertyType == typeof(Guid))
+                valueConverted = new Guid(value);
+            else if (prop.PropertyType.IsEnum)
+                valueConverted = Enum.Parse(prop.PropertyType, value);
 
             prop.SetValue(this, valueConverted, null);
         }
