@@ -74,9 +74,9 @@ namespace Syrinex.Direct
 			// field as InnerGroups.
 			_groups = new CaptureLevelGroupCollection(CaptureLevel.TransactionLevel);
 
-			// Subscribed once here against the initial collections. Replacing InnerItems or
-			// InnerGroups later, as CaptureGroup's constructor does, leaves these handlers on the
-			// old collections, so the new ones raise no ItemAdded or GroupAdded events.
+			// Subscribed once here against the initial collections. A derived class that replaces
+			// InnerItems or InnerGroups, as CaptureGroup's and CaptureRun's constructors do,
+			// subscribes to the new ones itself.
 			this.InnerItems.ListChanged += InnerItems_ListChanged;
 			this.Groups.ListChanged += Groups_ListChanged;
 
@@ -294,12 +294,12 @@ namespace Syrinex.Direct
 		//iterate of physical items
 		foreach (CaptureItemBase item in this.InnerItems)
 		{
-			if (item is PhysicalItem)
+			if (item is PhysicalItem && !item.Cancelled)
 			{
 				PhysicalItem physicalItem = (PhysicalItem)item;
 
 				// A missing analysis counts as needing correction, the same as a failed or pending
-				// one. Cancelled items are not skipped here, despite the summary.
+				// one. Cancelled items are skipped.
 				if (physicalItem.Analysis == null || physicalItem.Analysis.Status == AnalysisStatus.Failed || physicalItem.Analysis.Status == AnalysisStatus.Pending)
 				{
 					return true;

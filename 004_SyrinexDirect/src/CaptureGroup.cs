@@ -33,13 +33,15 @@ namespace Syrinex.Direct
 		/// </summary>
 		public CaptureGroup()
         {
-            // Replaces the base collections with group-specific ones. The base constructor's
-            // ListChanged handlers stay on the discarded collections.
+            // Replaces the base collections with group-specific ones and subscribes to them, as
+            // the base constructor did to the discarded ones.
             this.InnerItems = new TypedCaptureItemCollection(this);
             // The parent run starts null. ParentRun's setter later pushes the run into this
             // collection.
             this.InnerGroups = new CaptureRunGroupCollection(null, CaptureLevel.TransactionLevel);
             _parentRun = null;
+            this.InnerItems.ListChanged += InnerItems_ListChanged;
+            this.Groups.ListChanged += Groups_ListChanged;
         }
 
 		public bool IsValidTransaction
