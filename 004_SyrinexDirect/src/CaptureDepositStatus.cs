@@ -357,11 +357,11 @@ namespace Syrinex.Direct
 			DateTime minSqlDateTime = (DateTime)SqlDateTime.MinValue;
 			
 			// DateTime.MinValue, the default for any unset date, falls below the SQL minimum, so
-			// it is replaced by the SQL minimum converted to UTC.
+			// it is replaced by the SQL minimum.
 			if (dt < minSqlDateTime)
 			{
 				dt = minSqlDateTime;
-				result = new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second).ToUniversalTime();
+				result = new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
 			}
 			else
 			{
