@@ -430,9 +430,8 @@ namespace Syrinex.Direct
 			}
 			foreach (CaptureGroup group in this.Groups)
 			{
-				// Subgroups are shared by reference, not cloned, so both trees point to the same
-				// child groups.
-				result.Groups.Add((CaptureGroup)group);
+				// Subgroups are deep-cloned, so each tree has its own child groups.
+				result.Groups.Add((CaptureGroup)group.Clone());
 			}
 
 			return result;
@@ -601,7 +600,7 @@ namespace Syrinex.Direct
 				
 				// If we have a parent run, add the item to the
 				// run's collection of items
-				int itemInsertIndex = _group.ParentRun != null ? _group.ParentRun.InnerItems.IndexOf(this[index]) : -1;
+				int itemInsertIndex = _group.ParentRun == null ? -1 : (index < this.Count ? _group.ParentRun.InnerItems.IndexOf(this[index]) : _group.ParentRun.InnerItems.Count);
 				base.Insert(index, item);
 				if (_group.ParentRun != null)
 				{
