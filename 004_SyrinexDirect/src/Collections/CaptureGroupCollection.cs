@@ -160,8 +160,9 @@ namespace Syrinex.Direct.Collections
 			Auditor.LogMessage(String.Format("Syrinex.Direct.Collections.CaptureGroupCollection.RemoveAt - Removing group at index {0} with id {1}", index, this[index].Id.ToString()));
 
 			InnerList.RemoveAt(index);
-			// For a deletion, the old index carries the position and the new index is -1.
-			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, -1, index));
+			// For a deletion, both indexes carry the position: bound lists read the new index,
+			// CaptureManagerBase's Run_GroupRemoved reads the old one.
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index, index));
 		}
 
 		/// <summary>
@@ -201,6 +202,7 @@ namespace Syrinex.Direct.Collections
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index, -1));
 		}
 
+		[field: NonSerialized]
 		public event ListChangedEventHandler ListChanged;
 		protected void OnListChanged(ListChangedEventArgs args)
 		{
