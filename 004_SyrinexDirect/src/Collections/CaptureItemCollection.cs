@@ -30,7 +30,13 @@ namespace Syrinex.Direct.Collections
       {
         lock (SyncRoot)
         {
+          CaptureItemBase oldItem = (CaptureItemBase)List[index];
           List[index] = value;
+          if (oldItem != value)
+          {
+            oldItem.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
+            value.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
+          }
         }
       }
     }
@@ -226,10 +232,10 @@ namespace Syrinex.Direct.Collections
 
     protected override void OnSetComplete(int index, object oldValue, object newValue)
     {
-      // Reference comparison. A change is reported as ItemAdded, not ItemChanged.
+      // Reference comparison. A change is reported as ItemChanged.
       if (oldValue != newValue)
       {
-        OnListChanged(ListChangedType.ItemAdded, index, (CaptureItemBase)newValue);
+        OnListChanged(ListChangedType.ItemChanged, index, (CaptureItemBase)newValue);
       }
 
       base.OnSetComplete(index, oldValue, newValue);
