@@ -56,6 +56,12 @@ namespace Syrinex.Direct.Collections
 
         public virtual CaptureItemBase this[int index] { get { return this.InnerCollection[index]; } }
 
+        object IList.this[int index]
+        {
+            get { return this[index]; }
+            set { ThrowNotSupporttedException("set_Item"); }
+        }
+
         #endregion
 
         #region IBindingList Members
