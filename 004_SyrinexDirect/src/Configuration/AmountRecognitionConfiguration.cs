@@ -266,8 +266,7 @@ namespace Syrinex.Direct.Configuration
 		public override object Clone()
 		{
 			// The clone copies server, port, credentials, version, enabled, failure threshold,
-			// RunAt, MICR fields and thresholds; ProfileName, ReviewThreshold and TimeOut keep
-			// their constructor defaults on the clone.
+			// profile name, review threshold, timeout, RunAt, MICR fields and thresholds.
 			AmountRecognitionConfiguration clone = new AmountRecognitionConfiguration();
 
 			clone._engine = _engine;
@@ -277,6 +276,9 @@ namespace Syrinex.Direct.Configuration
 			clone._version = _version;
 			clone._enabled = _enabled;
 			clone._failureThreshold = _failureThreshold;
+			clone._profileName = _profileName;
+			clone.ReviewThreshold = ReviewThreshold;
+			clone._timeout = _timeout;
 			clone.RunAt = RunAt;
             // A fresh collection is built so adding fields to the clone does not change the
             // original's list.
@@ -288,11 +290,12 @@ namespace Syrinex.Direct.Configuration
 
             foreach (AmountRecognitionTheshold theshold in _thresholds)
 		    {
-                // Each threshold is copied into a new object, but only Name and Threshold are
-                // carried over; ReviewThreshold on the copy stays 0.
+                // Each threshold is copied into a new object with its Name, Threshold and
+                // ReviewThreshold.
                 AmountRecognitionTheshold cloneThreshold = new AmountRecognitionTheshold();
                 cloneThreshold.Name = theshold.Name;
                 cloneThreshold.Threshold = theshold.Threshold;
+                cloneThreshold.ReviewThreshold = theshold.ReviewThreshold;
                 clone.Thresholds.Add(cloneThreshold);
 		    }
 			return clone;
