@@ -387,11 +387,16 @@ namespace Syrinex.Direct.Configuration
             // nodes will match.
             XmlNodeList nodesToDelete = doc.SelectNodes("//cfg:State", nsMgr);
             if(nodesToDelete!=null)
+            {
+                List<XmlNode> nodeList = new List<XmlNode>();
                 foreach (XmlNode node in nodesToDelete)
+                    nodeList.Add(node);
+                foreach (XmlNode node in nodeList)
                 {
                     if(node.ParentNode!=null)
                         node.ParentNode.RemoveChild(node);
                 }
+            }
 
             return doc.OuterXml;
         }
