@@ -91,8 +91,9 @@ namespace Syrinex.Direct.Configuration
 
 		public override object Clone()
 		{
-			// UpdateTriggerItemCount is not copied, so the clone keeps the default of 1.
+			// UpdateTriggerItemCount is copied to the clone.
 			CaptureRunControlConfiguration clone = new CaptureRunControlConfiguration();
+			clone._updateTriggerItemCount = _updateTriggerItemCount;
 
 			if (_displayFields != null)
 			{
