@@ -264,9 +264,21 @@ namespace Syrinex.Direct.Configuration
 			server._sercureProxyPassword = _sercureProxyPassword;
 			server._sercureProxyUrl = _sercureProxyUrl;
 			server._sercureProxyUploadInterval = _sercureProxyUploadInterval;
+			server._sercureProxyRunUploadDelay = _sercureProxyRunUploadDelay;
 			server._secureProxyDownloadInterval = _secureProxyDownloadInterval;
+			server._secureProxyTimeout = _secureProxyTimeout;
+			if (_directives != null)
+			{
+				server._directives = new ArrayList(_directives);
+			}
+			else
+			{
+				server._directives = null;
+			}
 			server._CaptureServerName = _CaptureServerName;
 			server._uploadItemCount = _uploadItemCount;
+			server._cacheLife = _cacheLife;
+			server._uploadGrayscale = _uploadGrayscale;
 
 			return server;
 
