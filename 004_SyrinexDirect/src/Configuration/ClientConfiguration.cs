@@ -262,6 +262,10 @@ namespace Syrinex.Direct.Configuration
 			client._allowZeroAmountOverride = _allowZeroAmountOverride;
 			client._allowOfflineRunSubmit = _allowOfflineRunSubmit;
 			client._enableRemovalReason = _enableRemovalReason;
+			client._maxConnections = _maxConnections;
+			client._dataCachePath = _dataCachePath;
+			client._configurationPath = _configurationPath;
+			client._useVirtualConnection = _useVirtualConnection;
 		
 			if (_recoConfig != null)
 			{
