@@ -189,6 +189,10 @@ namespace Syrinex.Direct.Configuration
 			{
 				ClientZip = Parent.ClientZip;
 			}
+			if (UseDefaultDirectConfiguration)
+			{
+				DirectConfiguration = Parent.DirectConfiguration;
+			}
 			//subscribe for Parent changes.
 			Parent.AggregationWebServiceConfigurationChanged += 
 				new EventHandler(Parent_AggregationWebServiceConfigurationChanged);
