@@ -695,7 +695,7 @@ namespace Syrinex.Direct.Configuration
             }
         }
         /// <summary>
-        /// Auto-properties default to false and are not copied by Clone.
+        /// Auto-properties default to false.
         /// </summary>
         public bool EnterpriseDuplicateItemCriticalError { get; set; }
         public bool EnterpriseDuplicateCheckingEnabled { get; set; }
@@ -716,10 +716,8 @@ namespace Syrinex.Direct.Configuration
         public ItemColorDepth CaptureType { get; set; }
 
         /// <summary>
-        /// SequenceConfiguration is deep-copied and throws NullReferenceException when it is null;
-        /// IqaConfiguration and Zip are shared by reference. Iqa1CriticalError, Iqa2CriticalError,
-        /// DupChecking criticality, RecognitionCriticalError, IsRiskReviewEnabled and the
-        /// Enterprise duplicate flags are not copied and take their defaults.
+        /// SequenceConfiguration is deep-copied when present and stays null otherwise;
+        /// IqaConfiguration and Zip are shared by reference.
         /// </summary>
         public override object Clone()
         {
@@ -737,8 +735,15 @@ namespace Syrinex.Direct.Configuration
             configuration.InlineDream = this.InlineDream;
             configuration.Institution = this.Institution;
             configuration.Iqa = this.Iqa;
+            configuration.Iqa1CriticalError = this.Iqa1CriticalError;
+            configuration.Iqa2CriticalError = this.Iqa2CriticalError;
+            configuration.DuplicateItemCriticalError = this.DuplicateItemCriticalError;
+            configuration.RecognitionCriticalError = this.RecognitionCriticalError;
+            configuration.IsRiskReviewEnabled = this.IsRiskReviewEnabled;
+            configuration.EnterpriseDuplicateItemCriticalError = this.EnterpriseDuplicateItemCriticalError;
+            configuration.EnterpriseDuplicateCheckingEnabled = this.EnterpriseDuplicateCheckingEnabled;
             configuration.RearEndorsement = this.RearEndorsement;
-            configuration.SequenceConfiguration = (CaptureSequenceConfiguration)this.SequenceConfiguration.Clone();
+            configuration.SequenceConfiguration = this.SequenceConfiguration == null ? null : (CaptureSequenceConfiguration)this.SequenceConfiguration.Clone();
             configuration.SortPatternId = this.SortPatternId;
             configuration.Version = this.Version;
             configuration.Zip = this.Zip;
