@@ -147,12 +147,11 @@ public class FileDirective : NameBase, ICloneable
     }
     
     /// <summary>
-    /// This hashes the exact name while Equals ignores case, so "A.dll" and "a.dll" compare equal
-    /// yet can hash differently and may both be kept in a hash set. A null Name throws here.
+    /// This hashes the name ignoring case, in the same way Equals compares it. A null Name throws here.
     /// </summary>
     public override int GetHashCode()
     {
-        return Name.GetHashCode();
+        return StringComparer.CurrentCultureIgnoreCase.GetHashCode(Name);
     }
     
     /// <summary>
