@@ -85,6 +85,8 @@ namespace Syrinex.Direct.Configuration {
 			copy._ignoreIqa2 = _ignoreIqa2;
 			copy._failureThreshold1 = this._failureThreshold1;
 			copy._failureThreshold2 = this._failureThreshold2;
+			foreach (IqaThreshold threshold in this._iqaThresholds)
+				copy._iqaThresholds.Add(threshold);
 			// ArrayList.Clone is shallow, so the weight objects themselves are shared with the
 			// original.
 			copy.IqaWeights = (ArrayList)this.IqaWeights.Clone();
