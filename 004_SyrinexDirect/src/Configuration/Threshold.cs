@@ -21,6 +21,7 @@ namespace Syrinex.Direct.Configuration {
             // Maximum is set before Minimum so that a new minimum is checked against the new
             // maximum.
             Maximum = max;
+            Value = value;
             Minimum = min;
         }
         [XmlAttribute("minimum")]
