@@ -32,14 +32,18 @@ namespace Syrinex.Direct.Configuration {
 
 
         public ArrayList GetContent(string zipfile) {
-            // This ZipFile is not disposed, so the archive file stays open until it is finalized.
+            // The ZipFile is closed once the entries are listed, so the archive file is released.
             ZipFile zf = new ZipFile(zipfile);
             ArrayList al = new ArrayList();
             
-            System.Collections.IEnumerator e = zf.GetEnumerator();
-            while(e.MoveNext()) {
-                object item = e.Current;
-                al.Add(item);
+            try {
+                System.Collections.IEnumerator e = zf.GetEnumerator();
+                while(e.MoveNext()) {
+                    object item = e.Current;
+                    al.Add(item);
+                }
+            } finally {
+                zf.Close();
             }
             return al;
         }
