@@ -40,7 +40,7 @@ namespace Syrinex.Direct
 
         public override bool Equals(object obj)
         {
-            var otherLimit = obj as AmountLimit;
+            var otherLimit = obj as CountLimit;
             return otherLimit != null && Hard == otherLimit.Hard && Soft == otherLimit.Soft;
         }
 
