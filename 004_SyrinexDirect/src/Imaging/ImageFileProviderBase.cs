@@ -100,6 +100,7 @@ namespace Syrinex.Direct.Imaging
             using (MemoryStream ms = new MemoryStream())
             {
                 ms.Write(item.GetImageBytes(type), 0, item.GetImageBytes(type).Length);
+                ms.Position = 0;
                 
                 // The stream stays open while the Bitmap is alive, because GDI+ needs its source
                 // stream.
@@ -121,6 +122,12 @@ namespace Syrinex.Direct.Imaging
                         {
                             File.Delete(tempPath);
                         }
+                    }
+
+                    if (item.EnableDataProtection)
+                    {
+                        MerchantDataProtection protection = new MerchantDataProtection(item.DataProtectionEntropy);
+                        protection.EncryptFile(GetPath(type, item));
                     }
                 }
             }
@@ -290,8 +297,7 @@ namespace Syrinex.Direct.Imaging
         }
 
         /// <summary>
-        /// Writes under DefaultDirectory, not BaseDirectory, so a per-instance base directory has
-        /// no effect here. Null data writes nothing.
+        /// Writes under BaseDirectory, the same location that reads use. Null data writes nothing.
         /// </summary>
         protected void WriteImageFile(byte[] imageData, CaptureItemBase item, ImageType type)
         {
@@ -300,7 +306,7 @@ namespace Syrinex.Direct.Imaging
                 return;
             }
            
-            string fileName = Path.Combine(DefaultDirectory, GetFileName(type, item));
+            string fileName = Path.Combine(BaseDirectory, GetFileName(type, item));
 
             string directory = Path.GetDirectoryName(fileName);
 
