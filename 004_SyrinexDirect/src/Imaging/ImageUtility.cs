@@ -153,14 +153,13 @@ namespace Syrinex.Direct.Imaging
 
             using (Graphics g = Graphics.FromImage(rotBitmap))
             {
-                g.FillRectangle(Brushes.Blue, 0, 0, rotBitmap.Width, rotBitmap.Height);
                 using (Matrix m = new Matrix())
                 {
-                    m.RotateAt(degrees, new Point((rotBitmap.Width / 2), (rotBitmap.Height / 2)));
+                    m.Translate(offSet.X, offSet.Y);
+                    m.Rotate(degrees);
                     g.Transform = m;
                 }
-                g.DrawImage(image, 0, 0, xOffset, yOffset);
-                g.FillRectangle(Brushes.Red, 0, 0, 5, 5);
+                g.DrawImage(image, 0, 0, image.Width, image.Height);
             }
             return rotBitmap;
 
@@ -214,13 +213,13 @@ namespace Syrinex.Direct.Imaging
         }
 
         /// <summary>
-        /// Assumes 3 bytes per pixel, which gives nOffset = stride - width×3. Each byte is replaced
-        /// by the mean of itself and the next two bytes.
+        /// Locks the bitmap as 24bpp, which gives nOffset = stride - width×3. Each pixel's three
+        /// bytes are replaced by their mean.
         /// </summary>
         public static unsafe bool ToBitonalUnsafe(Bitmap b)
         {
             // GDI+ still lies to us - the return format is BGR, NOT RGB.
-            BitmapData bmData = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadWrite, b.PixelFormat);
+            BitmapData bmData = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
 
             int stride = bmData.Stride;
             IntPtr Scan0 = bmData.Scan0;
@@ -234,11 +233,11 @@ namespace Syrinex.Direct.Imaging
 
                 for (int y = 0; y < b.Height; ++y)
                 {
-                    for (int x = 0; x < nWidth; ++x)
+                    for (int x = 0; x < nWidth; x += 3)
                     {
-                        p[0] = (byte)((p[0] + p[1] + p[2]) / 3);
+                        p[0] = p[1] = p[2] = (byte)((p[0] + p[1] + p[2]) / 3);
 
-                        ++p;
+                        p += 3;
                     }
                     p += nOffset;
                 }
