@@ -152,6 +152,7 @@ namespace Syrinex.Direct.Imaging
             
             item.ImageStage = ProcessingStage.Client;
             RunId = item.ParentGroup.ParentRun.Id;
+            Date = item.ParentGroup.ParentRun.ProcessingDate;
         }
     }
 }
