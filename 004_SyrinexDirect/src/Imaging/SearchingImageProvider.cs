@@ -74,6 +74,8 @@ namespace Syrinex.Direct.Imaging
         private bool ContainsImages(string runDir, Guid itemId)
         {
             // Any file whose name starts with the item id counts as an image.
+            if (!Directory.Exists(runDir))
+                return false;
             string[] files = Directory.GetFiles(runDir, itemId + ItemImageMask);
             if (files != null && files.Length > 0)
                 return true;
