@@ -102,10 +102,15 @@ namespace Syrinex.Direct.Messaging
                 UpdateMessage update = (UpdateMessage)transmission.Content;
 
                 // An update without a conversation takes it from the message it updates; that
-                // message must already be stored, or orig is null and this throws.
+                // message must already be stored, or the update fails.
                 if (update.ConversationId == Guid.Empty)
                 {
                     MessageTransmission orig = this.GetMessage(update.UpdateId);
+
+                    if (orig == null)
+                    {
+                        return MessageSubmissionStatus.Failed;
+                    }
 
                     update.ConversationId = orig.Content.ConversationId;
                 }
@@ -179,8 +184,12 @@ namespace Syrinex.Direct.Messaging
                     if (transmission.Content is UpdateMessage)
                     {
                         // The target is looked up only inside this conversation; an UpdateId
-                        // pointing elsewhere leaves it null and the next step throws.
+                        // pointing elsewhere is refused as invalid.
                         originalMessage = converstaion.GetMessage(((UpdateMessage)transmission.Content).UpdateId);
+                        if (originalMessage == null)
+                        {
+                            return MessageSubmissionStatus.Failed | MessageSubmissionStatus.Invalid;
+                        }
                         transmission.Content.Destination = ProcessingStage.Gateway;
 
                         if (transmission.Content is UpdateMessage<ProcessingStage>)
