@@ -160,7 +160,8 @@ namespace Syrinex.Direct.Security
         public virtual void ClearCredentialCache()
         {
             string fileName = Path.Combine(CacheDirectory, CacheFileName);
-            // Removes the file but leaves the in-memory list, which the next save writes back.
+            // Removes the file and empties the in-memory list.
+            _credentialList.Clear();
             File.Delete(fileName);
         }
 
