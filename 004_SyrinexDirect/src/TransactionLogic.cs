@@ -188,6 +188,8 @@ namespace Syrinex.Direct
                                 "Debug");
 
                             var i= 0;
+                            thisGroup = null;
+                            priorItem = TransactionDelimiter;
                             // i advances only while no new group is open; once one is, each item
                             // is taken from position i and appended to the newest group.
                             while(i < group.Items.Count)
@@ -215,8 +217,8 @@ namespace Syrinex.Direct
                                     i++;
                                 }
                             
-                                // Carried across groups, so a delimiter run spanning a group
-                                // boundary is not split.
+                                // Carried across the items of this group, so a delimiter run
+                                // within the group is not split.
                                 priorItem = item.AmountType;
                             }
                         }
