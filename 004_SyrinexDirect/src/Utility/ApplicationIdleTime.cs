@@ -83,10 +83,14 @@ namespace Syrinex.Direct.Utility
 		/// </summary>
 		protected override void _timer_Tick(object sender, EventArgs e)
 		{
-			// The window is StartTime to EndTime on the same day; if StartTime is later than
-			// EndTime, every time of day falls before the start or after the end and the base tick
-			// never runs.
-			if (DateTime.Now.TimeOfDay < _startTime)
+			// The window is StartTime to EndTime; if StartTime is later than EndTime the window
+			// runs overnight, from StartTime to EndTime on the next day.
+			if (_startTime > _endTime && (DateTime.Now.TimeOfDay >= _startTime || DateTime.Now.TimeOfDay <= _endTime))
+			{
+				//Within overnight restrictions
+				base._timer_Tick(sender, e);
+			}
+			else if (DateTime.Now.TimeOfDay < _startTime)
 			{
 				// If before StartTime
 				base.Stop(); //Stop timer
@@ -131,7 +135,12 @@ namespace Syrinex.Direct.Utility
 		public override void Start()
 		{
 			// Start IdleTime if it is within the time restrictions
-			if (DateTime.Now.TimeOfDay < _startTime)
+			if (_startTime > _endTime && (DateTime.Now.TimeOfDay >= _startTime || DateTime.Now.TimeOfDay <= _endTime))
+			{
+				//Within overnight restrictions
+				base.Start();
+			}
+			else if (DateTime.Now.TimeOfDay < _startTime)
 			{
 				// If before StartTime
 				_waitTimer.Interval = (int)Math.Ceiling((_startTime.Subtract(DateTime.Now.TimeOfDay)).TotalMilliseconds);
