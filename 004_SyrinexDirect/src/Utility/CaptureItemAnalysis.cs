@@ -142,9 +142,9 @@ namespace Syrinex.Direct.Utility
 			if (IqaResults == null || !IqaResults.Passed2)
 				failures |= AnalysisTests.Iqa2;
 
-			// A null EnterpriseDuplicate counts as a duplicate failure, unlike
+			// A null EnterpriseDuplicate is not a duplicate failure, matching
 			// IsEnterpriseDuplicate, which treats null as not a duplicate.
-			if (IsDuplicate || EnterpriseDuplicate == null || EnterpriseDuplicate.IsDuplicate)
+			if (IsDuplicate || IsEnterpriseDuplicate())
 				failures |= AnalysisTests.Duplicate;
 
 			return failures;
