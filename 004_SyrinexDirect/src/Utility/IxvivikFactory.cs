@@ -51,13 +51,13 @@ namespace Syrinex.Direct.Utility
         {
             lock (IxvivikLock)
             {
-                // The session is opened once, under the lock. If Open throws, Session is left
-                // assigned but unopened, and later calls return it without retrying.
+                // The session is opened once, under the lock. If Open throws, Session stays
+                // null, and a later call tries again.
                 if (Session == null)
                 {
-                    Session = _FactoryMethod();
+                    var session = _FactoryMethod();
 
-                    Session.Open
+                    session.Open
                     (
                         Config.ServerName,
                         Config.Port.ToString(),
@@ -65,6 +65,7 @@ namespace Syrinex.Direct.Utility
                         Config.Password,
                         Config.IxvivikVersion
                     );
+                    Session = session;
                 }
                 return Session;
             }
