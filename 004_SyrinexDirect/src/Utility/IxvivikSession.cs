@@ -398,10 +398,20 @@ namespace Syrinex.Direct.Utility
                     _running = false;
                     _requestEvent.Set();
 
-                    // Wait for thread to complete or close the session
-                    lock (_done)
+                    // Wait for thread to complete or close the session. Waiting on _start releases
+                    // it so that a worker reconnecting through Open can finish.
+                    while (!Monitor.TryEnter(_done))
+                    {
+                        Monitor.Wait(_start);
+                    }
+
+                    try
                     {
                         _thread = null;
+                    }
+                    finally
+                    {
+                        Monitor.Exit(_done);
                     }
                 }
 
@@ -931,13 +941,19 @@ namespace Syrinex.Direct.Utility
                         }
                     }
                 }
+
+                // Cancelling runs before _done is released, so it finishes before Close returns.
+                _running = false;
+
+                // Clear any outstanding requests so that we don't leave another thread waiting on a result.
+                CancelPendingRequests();
             }
 
-            // Cancelling runs after _done is released, so Close may already have returned.
-            _running = false;
-
-            // Clear any outstanding requests so that we don't leave another thread waiting on a result.
-            CancelPendingRequests();
+            // Wake a Close that released _start while waiting for this thread.
+            lock (_start)
+            {
+                Monitor.PulseAll(_start);
+            }
         }
 
         private void SubmitPendingRequests(int watermark)
