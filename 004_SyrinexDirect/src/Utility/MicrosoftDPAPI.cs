@@ -20,12 +20,12 @@ namespace Syrinex.Direct.Utility
         public byte[] EncryptData(byte[] userData, byte[] optionalEntropy, DPScope dataProtectionScope)
         {
             //Specify a DataProtectionScope value.
-            DataProtectionScope dpScope = DataProtectionScope.LocalMachine;
+            DataProtectionScope dpScope = DataProtectionScope.CurrentUser;
             //checks if the data protection scope is local machine
             if (dataProtectionScope == DPScope.LocalMachine)
             {
-                // Every DPScope value gives LocalMachine scope, so data encrypted here can be
-                // decrypted by any account on the same machine and by no other machine.
+                // LocalMachine scope: data encrypted here can be decrypted by any account on
+                // the same machine and by no other machine.
                 dpScope = DataProtectionScope.LocalMachine;
             }
             //Encrypt the data.
@@ -46,7 +46,7 @@ namespace Syrinex.Direct.Utility
         public byte[] DecryptData(byte[] encryptedData, byte[] optionalEntropy, DPScope dataProtectionScope)
         {
             //Specify a DataProtectionScope value.
-            DataProtectionScope dpScope = DataProtectionScope.LocalMachine;
+            DataProtectionScope dpScope = DataProtectionScope.CurrentUser;
             //checks if the data protection scope is local machine
             if (dataProtectionScope == DPScope.LocalMachine)
             {
