@@ -61,7 +61,7 @@ namespace Syrinex.Direct.Utility
         #region NameBase overrides
         /// <summary>
         /// Equality ignores case and also matches plain strings, but any other argument type,
-        /// including null, throws ArgumentException; GetHashCode is not overridden, so equal names
+        /// including null, is not equal; GetHashCode is not overridden, so equal names
         /// can hash differently in hashed collections.
         /// </summary>
         public override bool Equals(object obj)
@@ -76,7 +76,7 @@ namespace Syrinex.Direct.Utility
                 return (string.Compare(this.Name, (string)obj, true) == 0);
             }
             else
-                throw new ArgumentException("Argument must be NameBase or string.","obj");
+                return false;
         }
         #endregion
     }
