@@ -211,8 +211,8 @@ namespace Syrinex.Direct.Utility
         private static Bitmap ApplyEndorsement(System.Drawing.Image sourceImage)
         {
             // The source is first copied into a new bitmap of the same size, and the endorsement
-            // is then drawn over it. The endorsement has an opaque white background, so it covers
-            // the copy completely.
+            // is then drawn over it. The endorsement's white background is made transparent, so
+            // only its text covers the copy.
             Bitmap merged = new Bitmap(sourceImage.Width, sourceImage.Height);
             using (Graphics g = Graphics.FromImage(merged))
             {
@@ -224,6 +224,7 @@ namespace Syrinex.Direct.Utility
                 // The cast throws if sourceImage is an Image that is not a Bitmap.
                 using (Bitmap endorse = CreateEndorsementImage((Bitmap)sourceImage))
                 {
+                    endorse.MakeTransparent(Color.White);
                     g.DrawImage
                     (
                         endorse,
