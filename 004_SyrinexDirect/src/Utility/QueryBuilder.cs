@@ -160,6 +160,7 @@ namespace Syrinex.Direct.Utility
             Dictionary<string, List<QueryField>> fieldDict = new Dictionary<string, List<QueryField>>();
             foreach (var field in queryFields)
             {
+                if (!IsValidValueForType(field)) continue;
                 string fieldName = field.FieldName.ToLower();
                 if (!fieldDict.ContainsKey(fieldName))
                 {
@@ -375,13 +376,13 @@ namespace Syrinex.Direct.Utility
                 case QueryField.FieldTypes.DateTime:
                     DateTime convertedFieldDate = DateTime.Parse(qryField.FieldValue);
                     dynamicQuery.Append("'");
-                    dynamicQuery.Append(convertedFieldDate.ToString());
+                    dynamicQuery.Append(convertedFieldDate.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture));
                     dynamicQuery.Append("'");
                     break;
                 case QueryField.FieldTypes.Date:
                     convertedFieldDate = DateTime.Parse(qryField.FieldValue);
                     dynamicQuery.Append("'");
-                    dynamicQuery.Append(convertedFieldDate.ToShortDateString());
+                    dynamicQuery.Append(convertedFieldDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
                     dynamicQuery.Append("'");
                     break;
                 case QueryField.FieldTypes.Numeric:
