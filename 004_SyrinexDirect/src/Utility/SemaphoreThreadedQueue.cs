@@ -58,8 +58,14 @@ namespace Syrinex.Direct.Utility
                             T item = (T)_items.Dequeue();
                             Task worker = new Task(() =>
                             {
-                                _callbackMethod(item);
-                                _limiter.Release();
+                                try
+                                {
+                                    _callbackMethod(item);
+                                }
+                                finally
+                                {
+                                    _limiter.Release();
+                                }
                                 if (ProcessingComplete != null && _items.Count == 0 && _limiter.CurrentCount == _semaLimit)
                                 {
                                     ProcessingComplete(this, null);
