@@ -15,6 +15,8 @@ namespace Syrinex.Direct.Utility
 
         private const string FontName = "Arial";
         private const int FontSize = 10;
+
+        private static readonly object StampLock = new object();
     
         /// <summary>
         /// Stamp size is given in inches and multiplied by the image DPI. At 200 dpi the block is
@@ -54,15 +56,18 @@ namespace Syrinex.Direct.Utility
         /// </summary>
         public static Bitmap ApplyStamp(Image sourceImage, string paidAmount, string institutionName, string institutionCity, string institutionState, string institutionTR, string dateofPayment, string cashDrawerNumber)
         {
-            PaidAmount = paidAmount;
-            InstitutionName = institutionName;
-            InstitutionCity = institutionCity;
-            InstitutionState = institutionState;
-            InstitutionTR = institutionTR;
-            DateOfPayment = dateofPayment;
-            CashDrawerNumber = cashDrawerNumber;
+            lock (StampLock)
+            {
+                PaidAmount = paidAmount;
+                InstitutionName = institutionName;
+                InstitutionCity = institutionCity;
+                InstitutionState = institutionState;
+                InstitutionTR = institutionTR;
+                DateOfPayment = dateofPayment;
+                CashDrawerNumber = cashDrawerNumber;
 
-            return ApplyStamp(sourceImage);
+                return ApplyStamp(sourceImage);
+            }
         }
 
         /// <summary>
