@@ -185,8 +185,12 @@ namespace Syrinex.Direct.Utility
         public object this[object key]
         {
             get { return Cache[(string)key]; }
-            // Setting through the indexer goes through Add, so it has the same add-only behaviour.
-            set { Add(key, value); }
+            // Setting through the indexer uses Insert, so it replaces any value already cached.
+            set
+            {
+                Cache.Insert((string)key, value, null, DateTime.Now.Add(Duration), Cache.NoSlidingExpiration, Priority, OnCacheItemRemoved);
+                OnInsertComplete((string)key, value);
+            }
         }
         #endregion
 
