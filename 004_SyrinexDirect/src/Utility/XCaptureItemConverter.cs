@@ -297,11 +297,12 @@ namespace Syrinex.Direct.Utility
                 if (backRotation == DreamRotation.Rotate180)
                     backBmp.RotateFlip(System.Drawing.RotateFlipType.Rotate180FlipNone);
 
-                // After a swap, each image is written to the other side's path. Each file is
-                // written only if its own side's rotation is not NoRotation.
+                // After a swap, each image is written to the other side's path. The front file is
+                // written only if the front rotation is not NoRotation. The back file is written
+                // if the back rotation is not NoRotation or the front rotation is a swap.
                 if (frontRotation != DreamRotation.NoRotation)
                     SaveImage(frontBmp, frontPath, g4);
-                if (backRotation != DreamRotation.NoRotation)
+                if (backRotation != DreamRotation.NoRotation || frontRotation == DreamRotation.SwitchFrontBack || frontRotation == DreamRotation.Rotate180AndSwitchFrontBack)
                     SaveImage(backBmp, backPath, g4);
             }
             finally
