@@ -15,8 +15,8 @@ namespace Syrinex.Direct.Utility
     public abstract class XmlBase
     {
         /// <summary>
-        /// Writes indented UTF-8. Exceptions are caught here, so a failed write can leave the
-        /// stream partial or empty without telling the caller.
+        /// Writes indented UTF-8. Exceptions are passed on to the caller; a failed write can leave
+        /// the stream partial or empty.
         /// </summary>
         public virtual void WriteXml(Stream stream)
         {
@@ -33,6 +33,7 @@ namespace Syrinex.Direct.Utility
             catch (System.Exception ex)
             {
                 string message = ex.Message;
+                throw;
             }
         }
 
@@ -50,9 +51,9 @@ namespace Syrinex.Direct.Utility
             {
                 this.WriteXml(stream);
                 byte[] bytes = stream.ToArray();
-                // Bytes are decoded with the system default code page even though they were
-                // written as UTF-8.
-                string returnString = System.Text.Encoding.Default.GetString(bytes, 0, bytes.Length);
+                // Bytes are decoded as UTF-8, matching how they were written; the byte-order mark
+                // is skipped.
+                string returnString = new StreamReader(new MemoryStream(bytes), Encoding.UTF8).ReadToEnd();
                 return returnString;
             }
         }
