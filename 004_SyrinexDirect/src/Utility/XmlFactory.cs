@@ -329,11 +329,11 @@ namespace Syrinex.Direct.Utility
         {
             using(StringReader stringReader = new StringReader(xmlString))
             {
-                using(XmlReader xmlReader = new XmlTextReader(stringReader))
+                using(XmlReader xmlReader = new XmlTextReader(stringReader) { XmlResolver = null })
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(T));
-                    // XmlTextReader is used as is, so DTD handling follows its defaults rather
-                    // than the XmlResolver = null set elsewhere.
+                    // XmlTextReader is given XmlResolver = null, so external resources are
+                    // not resolved.
                     return (T)serializer.Deserialize(xmlReader);
                 }
             }
