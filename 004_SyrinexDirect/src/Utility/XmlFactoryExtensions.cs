@@ -61,7 +61,9 @@ namespace Syrinex.Direct.Utility
                 return null;
             // localName is inserted unescaped, so it must be a valid XML name; the node's own
             // namespaces come along in OuterXml.
-            string xml = string.Format("<{0}>{1}</{0}>", localName, node.OuterXml);
+            XmlDocument nodeDoc = node as XmlDocument;
+            string inner = nodeDoc != null && nodeDoc.DocumentElement != null ? nodeDoc.DocumentElement.OuterXml : node.OuterXml;
+            string xml = string.Format("<{0}>{1}</{0}>", localName, inner);
             XmlDocument wrapped = new XmlDocument();
             //Mitigate checkmarx vulnerability
             wrapped.XmlResolver = null;
