@@ -28,11 +28,15 @@ namespace Syrinex.Direct.Utility
                 foreach (var kv in _Hashtable.OfType<DictionaryEntry>().Select(XmlKeyValue.From))
                 {
                     // Only keys not already present are added, so repeated reads do not duplicate
-                    // items; a changed value in the hashtable is not refreshed in an existing
-                    // item.
-                    if (_ItemsXml.Any(i => i.Key == kv.Key) == false)
+                    // items; an existing item takes the current value from the hashtable.
+                    var existing = _ItemsXml.FirstOrDefault(i => i.Key == kv.Key);
+                    if (existing == null)
                     {
                         _ItemsXml.Add(kv);
+                    }
+                    else
+                    {
+                        existing.Value = kv.Value;
                     }
                 }
                 // Resubscribe so items the XmlSerializer adds while deserializing flow into the
@@ -55,8 +59,8 @@ namespace Syrinex.Direct.Utility
 
             public static XmlKeyValue From(DictionaryEntry kv)
             {
-                // A null value throws here on ToString.
-                return new XmlKeyValue() { Key = kv.Key.ToString(), Value = kv.Value.ToString() };
+                // A null value is kept as null.
+                return new XmlKeyValue() { Key = kv.Key.ToString(), Value = kv.Value == null ? null : kv.Value.ToString() };
             }
         }
 
