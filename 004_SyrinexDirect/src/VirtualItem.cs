@@ -205,9 +205,8 @@ namespace Syrinex.Direct
 				if (ge is DynamicTextElement)
 				{
 					var dte = (DynamicTextElement) ge;
-					// Indexing throws KeyNotFoundException when a template key has no field and no
-					// amount entry.
-					if (dte.DefaultValue != String.Empty && renderValue[dte.Key] == String.Empty)
+					// A template key with no field and no amount entry takes the default value.
+					if (dte.DefaultValue != String.Empty && (!renderValue.ContainsKey(dte.Key) || renderValue[dte.Key] == String.Empty))
 					{
 						renderValue[dte.Key] = dte.DefaultValue;
 					}
