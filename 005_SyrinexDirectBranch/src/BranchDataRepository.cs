@@ -525,9 +525,11 @@ namespace Syrinex.Direct.Branch
                 if (!CachingEnabled)
                     throw;
                 Auditor.LogEvent(ex.ToString(), EventLogEntryType.Warning);
-                // Offline, the cancel is recorded on the cached run and reported as Success. This
-                // path assumes the run is cached.
+                // Offline, the cancel is recorded on the cached run and reported as Success. A run
+                // that is not cached rethrows the error.
                 CaptureRun cachedRun = Cache.RetrieveCachedRun(id);
+                if (cachedRun == null)
+                    throw;
                 cachedRun.Cancelled = true;
                 Cache.RegisterRun(cachedRun);
 
@@ -539,6 +541,8 @@ namespace Syrinex.Direct.Branch
                     throw;
                 Auditor.LogEvent(ex.ToString(), EventLogEntryType.Warning);
                 CaptureRun cachedRun = Cache.RetrieveCachedRun(id);
+                if (cachedRun == null)
+                    throw;
                 cachedRun.Cancelled = true;
                 Cache.RegisterRun(cachedRun);
 
@@ -1040,7 +1044,7 @@ namespace Syrinex.Direct.Branch
                 {
                     CaptureRun run = Cache.GetCaptureRun(path);
 
-                    if (run.Stage == ProcessingStage.Ready || run.Stage == ProcessingStage.Scanned || run.Stage == ProcessingStage.Batching || run.Stage == ProcessingStage.Scanning)
+                    if (run != null && (run.Stage == ProcessingStage.Ready || run.Stage == ProcessingStage.Scanned || run.Stage == ProcessingStage.Batching || run.Stage == ProcessingStage.Scanning))
                     {
 
                         // Guards against files whose run id is no longer in the queue.
