@@ -772,14 +772,17 @@ namespace Syrinex.Direct.Branch
 			//set the CaptureSequence to this location for scanning
 			capMgr.Device.CurrentSequence = targetSeq;
 
-			//capture
-			var retVal = CaptureCore(capMgr, false, showEntireRun);
-
-			//rest values to what they were before capture
-			capMgr.Device.Configuration.SequenceConfiguration.Increment = priorInc;
-			capMgr.Device.CurrentSequence = priorSeq;
-
-			return retVal;
+			try
+			{
+				//capture
+				return CaptureCore(capMgr, false, showEntireRun);
+			}
+			finally
+			{
+				//rest values to what they were before capture
+				capMgr.Device.Configuration.SequenceConfiguration.Increment = priorInc;
+				capMgr.Device.CurrentSequence = priorSeq;
+			}
 		}
 
 		/// <summary>
@@ -843,30 +846,39 @@ namespace Syrinex.Direct.Branch
 			//lock the selected run (acquire an exclusive lock)
 			capMgr.DataRepository.LockCaptureRun(run.Id);
 
-			// The run is attached without registering it, unlike assigning to Run.
-			capMgr.SetRunNoRegister(run);
-			
-			//continue as a typical append
-			AddTransaction(capMgr);
-
-			// use existing capture and append method
-			// Note that dialog result is not cancel (cancelled), the branchManager.Run and Transaction references
-			// are replaced inside the capture method during the process (CaptureCore(...)).
-			var result = CaptureAppend(capMgr, showEntireRun);
-			if(result == DialogResult.Cancel)
+			try
 			{
-				capMgr.Run = null;
+				// The run is attached without registering it, unlike assigning to Run.
+				capMgr.SetRunNoRegister(run);
+
+				//continue as a typical append
+				if (AddTransaction(capMgr) != DialogResult.OK)
+				{
+					capMgr.Run = null;
+					return DialogResult.Cancel;
+				}
+
+				// use existing capture and append method
+				// Note that dialog result is not cancel (cancelled), the branchManager.Run and Transaction references
+				// are replaced inside the capture method during the process (CaptureCore(...)).
+				var result = CaptureAppend(capMgr, showEntireRun);
+				if(result == DialogResult.Cancel)
+				{
+					capMgr.Run = null;
+				}
+				else
+				{
+					//set the modified run back against the server
+					capMgr.DataRepository.Submit(capMgr.Run);
+				}
+
+				return result;
 			}
-			else
+			finally
 			{
-				//set the modified run back against the server
-				capMgr.DataRepository.Submit(capMgr.Run);
+				//unlock when wrapped up
+				capMgr.DataRepository.UnlockCaptureRun(run.Id);
 			}
-
-			//unlock when wrapped up
-			capMgr.DataRepository.UnlockCaptureRun(run.Id);
-
-			return result;
 		}
 		#endregion
 
@@ -1543,14 +1555,14 @@ namespace Syrinex.Direct.Branch
 							{
 							}
 
-							// The retry state is shown right away. It stays visible if the
-							// reinitialise below fails.
+							// The processing state is kept while the device is reinitialised
+							// below.
 							popup.InvokeIfRequired(new Action(() =>
 									{
-										popup.AnimationVisible = false;
-										popup.CancelButtonEnabled = true;
-										popup.AcceptButtonEnabled = true;
-										popup.MessageText = Resources.MessageErrorRepairingDeviceTryAgain;
+										popup.AnimationVisible = true;
+										popup.CancelButtonEnabled = false;
+										popup.AcceptButtonEnabled = false;
+										popup.MessageText = Resources.MessageDisconnecting;
 									}));
 
 							//wait
