@@ -60,7 +60,8 @@ namespace Syrinex.Direct.Branch {
     }
     /// <summary>
     /// Serves from the local cache when present; otherwise fetches from the engine and writes the
-    /// cache. Any failure is logged as a warning and returns null.
+    /// cache. A failed fetch is logged as a warning and returns null; a failed cache write is
+    /// logged as a warning and the fetched bytes are returned.
     /// </summary>
     public override byte[] GetImageBytes(ImageType type, CaptureItemBase item) {
       if(File.Exists(GetPath(type, item))) {
@@ -69,11 +70,15 @@ namespace Syrinex.Direct.Branch {
       byte[] data = null;
       try {
         data = Engine.GetImageBytes(item.Id, type);
-        WriteImageFile(data, item, type);
       } catch (Exception ex) {
         const EventLogEntryType type2 = EventLogEntryType.Warning;
         Auditor.LogEvent(ex.ToString(), type2);
         return null;
+      }
+      try {
+        WriteImageFile(data, item, type);
+      } catch (Exception ex) {
+        Auditor.LogEvent(ex.ToString(), EventLogEntryType.Warning);
       }
       return data;
     }
