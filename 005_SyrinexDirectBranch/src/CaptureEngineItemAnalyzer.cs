@@ -267,8 +267,8 @@ namespace Syrinex.Direct.Branch
 					Auditor.LogError(ex);
 					// Dropping the shared channel makes the next request build a new one.
 					_service = null;
+					throw;
 				}
-				return null;
 			}
 
 			private void InitCarAggregationServiceConnection()
@@ -505,7 +505,12 @@ namespace Syrinex.Direct.Branch
 		private void FinalizeCompletedRequests()
 		{
 			// ToList takes a snapshot because the list is changed inside the loop.
-			foreach (var request in PendingRequests.Where(r => r.HasAllResults()).ToList())
+			List<ItemAnalysisRequest> completedRequests;
+			lock (_sync)
+			{
+				completedRequests = PendingRequests.Where(r => r.HasAllResults()).ToList();
+			}
+			foreach (var request in completedRequests)
 			{
 				request.Complete();
 				lock (_sync)
@@ -607,8 +612,8 @@ namespace Syrinex.Direct.Branch
 			private void TimerCallback(object state)
 			{
 				// Stopping the timer before the callback keeps polling passes from overlapping
-				// when one pass takes longer than the interval. Start runs in a finally block so
-				// polling resumes even if the callback throws.
+				// when one pass takes longer than the interval. Polling is restarted in a finally
+				// block so it resumes even if the callback throws.
 				Stop();
 				try
 				{
@@ -616,7 +621,17 @@ namespace Syrinex.Direct.Branch
 				}
 				finally
 				{
-					Start();
+					var timer = Timer;
+					if (timer != null)
+					{
+						try
+						{
+							timer.Change((int)PollingInterval.TotalMilliseconds, (int)PollingInterval.TotalMilliseconds);
+						}
+						catch (ObjectDisposedException)
+						{
+						}
+					}
 				}
 			}
 
