@@ -89,6 +89,7 @@ namespace Syrinex.Direct.Branch
             catch (Exception e)
             {
                 Auditor.LogEvent("Cannot read cached run from disk, server will be used instead. " + e.Message, System.Diagnostics.EventLogEntryType.Warning);
+                run = null;
             }
 
             // Also reached when the file exists but deserializing it threw.
