@@ -230,9 +230,10 @@ namespace Syrinex.Direct.Branch.ClientService
             // is no longer Expire or Warning, so this does not rotate again.
             Validate();
           }
-          catch (Exception)
+          catch (Exception ex)
           {
             Trace(String.Format("Change password failed for user {0}", Adapter.Username));
+            Auditor.LogError(ex);
           } 
           break;
       }
