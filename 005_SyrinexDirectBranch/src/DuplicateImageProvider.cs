@@ -98,7 +98,7 @@ namespace Syrinex.Direct.Branch
 
 			// otherwise, build the image from its bytes
 			var imageBytes = GetImageBytes( type, item );
-			return imageBytes == null
+			return imageBytes == null || imageBytes.Length < 2
 				? null
 				: System.Drawing.Image.FromStream( new MemoryStream( imageBytes ) );
 		}
