@@ -98,7 +98,13 @@ namespace Syrinex.Direct.Branch.Extract {
         public SerializedInstance<CaptureRun> GetRun(Guid id) {
             using (var zip = ZipFile.Read(FileName)) {
                 zip.Password = Password;
-                return GetRun(zip[GetFileName(id)]);
+                var entry = zip[GetFileName(id)];
+                if (entry == null)
+                    return new SerializedInstance<CaptureRun> {
+                        Name = GetFileName(id),
+                        Error = new ZipFileException("Run not found.", null) { FileName = GetFileName(id) }
+                    };
+                return GetRun(entry);
             }
         }
 
