@@ -62,6 +62,10 @@ namespace Syrinex.Direct.Client
                     // The error is logged and the outer loop goes on, so one failing item does not
                     // stop the worker.
                     Auditor.LogError(ex);
+                    if (_items.Count > 0)
+                    {
+                        _resetEvent.Set();
+                    }
                 }
             }
         }
