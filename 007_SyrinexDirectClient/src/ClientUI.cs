@@ -231,10 +231,9 @@ namespace Syrinex.Direct.Client
                                                     {
                                                         try
                                                         {
-                                                            // Unlike the pending-expiration path, this call
-                                                            // passes the bare Username rather than the combined
-                                                            // company-and-user name.
-                                                            PasswordChangeInfo pci = mgr.ChangeUserPassword(loginForm.Username, loginForm.Password, loginForm.NewPassword);
+                                                            // As in the pending-expiration path, this call
+                                                            // passes the combined company-and-user name.
+                                                            PasswordChangeInfo pci = mgr.ChangeUserPassword(userName, loginForm.Password, loginForm.NewPassword);
 
                                                             if (pci.PasswordChangeState == PasswordChangeState.Success)
                                                             {
