@@ -170,6 +170,7 @@ namespace Syrinex.Direct.DepositGateway
         public XmlAttribute[] ExtendedAttributes
         {
             get { return _extendedAttributes; }
+            set { _extendedAttributes = value; }
         }
 
         /// <summary>
@@ -179,6 +180,7 @@ namespace Syrinex.Direct.DepositGateway
         public XmlElement[] ExtendedElements
         {
             get { return _extendedElements; }
+            set { _extendedElements = value; }
         }
 
         /// <summary>
