@@ -51,6 +51,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             // _name is a base-class field and is copied directly.
             this._name = copy._name;
             this._approvalProfileId = copy._approvalProfileId;
+            this._captureProfileName = copy._captureProfileName;
             this.properties = new ATMProfileProperties(copy.properties);
         }
 
