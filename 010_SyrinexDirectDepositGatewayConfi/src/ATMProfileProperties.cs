@@ -219,6 +219,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         public object Clone()
         {
             ATMProfileProperties cloned = this.MemberwiseClone() as ATMProfileProperties;
+            cloned.vendorProperties = new ATMVendor();
             cloned.vendorProperties.ClearAll();
             cloned.vendorProperties = this.Vendor.Clone() as ATMVendor;
             return (cloned);
