@@ -52,8 +52,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         List<string> savedValues;
 
         /// <summary>
-        /// Next insert position for AddVendorValuePair; only Insert advances it and ClearAll does
-        /// not reset it.
+        /// Next insert position for AddVendorValuePair; only Insert advances it and ClearAll
+        /// resets it.
         /// </summary>
         int currentIndex = 0;
 
@@ -100,7 +100,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         {
             string ret = string.Empty;
             int tagIndex = tags.IndexOf(tag);
-            if (tagIndex > -1)
+            if (tagIndex > -1 && tagIndex < values.Count)
             {
                 ret = values[tagIndex];
             }
@@ -116,7 +116,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         {
             try
             {
-                // If currentIndex has drifted past Count (after ClearAll), Insert throws
+                // If currentIndex has drifted past Count, Insert throws
                 // ArgumentOutOfRangeException, which the ArgumentException catch wraps.
                 tags.Insert(currentIndex, tag);
                 values.Insert(currentIndex, value);
@@ -136,6 +136,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             {
                 // Handles a saved list one shorter than tags by appending instead of indexing past
                 // its end.
+                while (savedValues.Count < tagIndex) savedValues.Add(string.Empty);
                 if (tagIndex == savedValues.Count)
                 {
                     savedValues.Add(value);
@@ -152,6 +153,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             int tagIndex = tags.IndexOf(tag);
             if (tagIndex > -1)
             {
+                while (values.Count < tagIndex) values.Add(string.Empty);
                 if(tagIndex == values.Count)
                 {
                     values.Add(value);
@@ -235,6 +237,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             tags.Clear();
             values.Clear();
             savedValues.Clear();
+            currentIndex = 0;
         }
 
         /// <summary>
