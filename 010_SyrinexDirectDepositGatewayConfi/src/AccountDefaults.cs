@@ -171,6 +171,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             }
             set
             {
+                _lookUp.Remove(((AccountDefault)InnerList[index]).AccountId);
                 InnerList[index] = value;
 
                 // Adds or overwrites the lookup entry for the new value's AccountId.
