@@ -69,9 +69,9 @@ public class ClientExportOptionsCSV : ClientExportOptions
     /// <returns></returns>
     public override Object Clone()
     {
-        // Only IncludeFieldNames and Delimiter are copied. DateFormat is left out, so the clone
-        // goes back to the default format.
-        var clone = new ClientExportOptionsCSV { IncludeFieldNames = IncludeFieldNames, Delimiter = Delimiter };
+        // IncludeFieldNames, Delimiter and DateFormat are copied, so the clone keeps the
+        // same date format.
+        var clone = new ClientExportOptionsCSV { IncludeFieldNames = IncludeFieldNames, Delimiter = Delimiter, DateFormat = DateFormat };
         return clone;
     }
 }
