@@ -14,9 +14,9 @@ public class ClientExportOptionsFlatFile : ClientExportOptions
     private bool _includeFieldNames;
     /// <summary>
     /// In .NET format strings "mm" means minutes and "MM" means month, so this default prints
-    /// day/minute/year.
+    /// day/month/year.
     /// </summary>
-    private string _dateFormat = @"dd/mm/yy";
+    private string _dateFormat = @"dd/MM/yy";
 
     /// <summary>
     /// Fixing the type to FlatFile here makes FileExtension "flatfile" for every instance of this
@@ -55,9 +55,8 @@ public class ClientExportOptionsFlatFile : ClientExportOptions
     /// <returns></returns>
     public override Object Clone()
     {
-        // Only IncludeFieldNames is copied, so the clone's DateFormat reverts to the "dd/mm/yy"
-        // default.
-        var clone = new ClientExportOptionsFlatFile { IncludeFieldNames = IncludeFieldNames};
+        // IncludeFieldNames and DateFormat are copied to the clone.
+        var clone = new ClientExportOptionsFlatFile { IncludeFieldNames = IncludeFieldNames, DateFormat = DateFormat };
         return clone;
     }
 }
