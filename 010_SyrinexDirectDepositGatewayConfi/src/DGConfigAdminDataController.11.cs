@@ -441,6 +441,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
             // (inheritedOnly false), although only the id and name are copied into the returned
             // object.
             var branch = GetBranchByName(branchName, true, false);
+            if (branch == null) {
+                return null;
+            }
             var branchConfigInfo = new LightWeightConfigObject() {
                 Id = branch.BranchId,
                 Name = branchName,
@@ -592,7 +595,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
                 if (branch.PrimaryAddress != null) {
                     // Same rule as for the contact: the address insert must affect exactly one
                     // row, or everything added so far in this transaction is rolled back.
-                    success |= (AddCustomerAddress(branch.PrimaryAddress, trans) == 1);
+                    success = (AddCustomerAddress(branch.PrimaryAddress, trans) == 1);
 
                     if (!success) {
                         trans.Rollback();
@@ -604,12 +607,12 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
                 // The branch row is inserted only after the contact and address rows, because the
                 // parameters above refer to their ids. Running this insert first would point the
                 // branch at rows that do not yet exist in this transaction.
-                success |= (db.ExecuteNonQuery(cmd, trans) == 1);
+                success = (db.ExecuteNonQuery(cmd, trans) == 1);
 
                 // The change-log entry is written inside the same transaction, so a rollback also
                 // discards the log entry for this add.
                 ConfigurationChangeLogEntry changeLog = new ConfigurationChangeLogEntry(userName, ConfigObjectType.Branch, branch.BranchId, branch.Name, OperationType.Add, String.Empty, changeOrigin);
-                success |= AddConfigurationChangeLog(changeLog, trans);
+                success &= AddConfigurationChangeLog(changeLog, trans);
 
                 if (success) {
                     trans.Commit();
