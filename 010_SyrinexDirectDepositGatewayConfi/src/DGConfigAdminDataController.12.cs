@@ -176,9 +176,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     }
                     else if (branch.PrimaryContact.ObjectState == ObjectState.ToBeRemoved)
                     {
-                        // This removal is given no transaction argument, unlike the add and update
-                        // calls above.
-                        RemoveCustomerContact(branch.PrimaryContact.CustomerContactId);
+                        // The contact row is removed only after the branch row that references it
+                        // has been committed, see below.
                     }
                 }
 
@@ -206,7 +205,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     }
                     else if (branch.PrimaryAddress.ObjectState == ObjectState.ToBeRemoved)
                     {
-                        RemoveCustomerAddress(branch.PrimaryAddress.CustomerAddressId);
+                        // The address row is removed only after the branch row has been committed.
                     }
                 }
 
@@ -246,6 +245,15 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             finally
             {
                 connection.Close();
+            }
+
+            if (branch.PrimaryContact != null && branch.PrimaryContact.ObjectState == ObjectState.ToBeRemoved)
+            {
+                RemoveCustomerContact(branch.PrimaryContact.CustomerContactId);
+            }
+            if (branch.PrimaryAddress != null && branch.PrimaryAddress.ObjectState == ObjectState.ToBeRemoved)
+            {
+                RemoveCustomerAddress(branch.PrimaryAddress.CustomerAddressId);
             }
 
             return CRUDOperationStatus.Success;
