@@ -106,14 +106,14 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             System.Data.Common.DbTransaction trx = dbCon.BeginTransaction();
             try
             {
-                // The result flags are OR-ed, so the commit happens when the insert affected
-                // exactly one row or the change-log write reported success; both must be false to
-                // roll back and return false.
-                success |= (database.ExecuteNonQuery(dbCommand, trx) == 1);
+                // The result flags are AND-ed, so the commit happens only when the insert affected
+                // exactly one row and the change-log write reported success; otherwise roll back
+                // and return false.
+                success = (database.ExecuteNonQuery(dbCommand, trx) == 1);
                 Syrinex.Direct.DepositGateway.Configuration.ConfigurationChangeLogEntry logEntry = new Syrinex.Direct.DepositGateway.Configuration.ConfigurationChangeLogEntry(userName, ConfigObjectType.DeviceConfiguration, deviceConfiguration.DeviceConfigId, deviceConfiguration.Name, OperationType.Add, string.Empty);
                 // The audit entry is written on the same transaction as the insert, so a rollback
                 // discards both together.
-                success |= AddConfigurationChangeLog(logEntry, trx);
+                success &= AddConfigurationChangeLog(logEntry, trx);
                 if (success)
                     trx.Commit();
                 else
@@ -371,7 +371,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             {
                 // The update and its optional audit entry share one transaction, so neither is
                 // kept unless Commit is reached.
-                success |= (database.ExecuteNonQuery(dbCommand, trx) == 1);
+                success = (database.ExecuteNonQuery(dbCommand, trx) == 1);
                 // Edits to the "General Information", "Capture Errors" and "CAR Settings" sections
                 // (trimmed, case-insensitive) are saved without an audit entry; any other
                 // ModifiedData text is logged as a Modify entry. ModifiedData must be non-null,
@@ -382,11 +382,11 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     )
                 {
                     Syrinex.Direct.DepositGateway.Configuration.ConfigurationChangeLogEntry logEntry = new Syrinex.Direct.DepositGateway.Configuration.ConfigurationChangeLogEntry(userName, ConfigObjectType.DeviceConfiguration, deviceConfiguration.DeviceConfigId, deviceConfiguration.Name, OperationType.Modify, deviceConfiguration.ModifiedData);
-                    success |= AddConfigurationChangeLog(logEntry, trx);
+                    success &= AddConfigurationChangeLog(logEntry, trx);
                 }
-                // Because the flags are OR-ed, the commit happens when the update affected exactly
-                // one row or the log write reported success; if no log entry was written, only the
-                // row count decides.
+                // Because the flags are AND-ed, the commit happens only when the update affected
+                // exactly one row and the log write reported success; if no log entry was written,
+                // only the row count decides.
                 if (success)
                     trx.Commit();
                 else
@@ -426,11 +426,11 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             System.Data.Common.DbTransaction trx = dbCon.BeginTransaction();
             try
             {
-                // Delete and audit entry share one transaction; as with add, the OR-ed flags
-                // commit when either step reports success.
-                success |= (database.ExecuteNonQuery(dbCommand, trx) == 1);
+                // Delete and audit entry share one transaction; as with add, the AND-ed flags
+                // commit only when both steps report success.
+                success = (database.ExecuteNonQuery(dbCommand, trx) == 1);
                 Syrinex.Direct.DepositGateway.Configuration.ConfigurationChangeLogEntry logEntry = new Syrinex.Direct.DepositGateway.Configuration.ConfigurationChangeLogEntry(userName, ConfigObjectType.DeviceConfiguration, deviceConfiguration.DeviceConfigId, deviceConfiguration.Name, OperationType.Remove, string.Empty);
-                success |= AddConfigurationChangeLog(logEntry, trx);
+                success &= AddConfigurationChangeLog(logEntry, trx);
                 if (success)
                     trx.Commit();
                 else
