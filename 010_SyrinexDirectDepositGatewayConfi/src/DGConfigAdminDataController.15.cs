@@ -170,7 +170,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             cnx.Open();
             DbTransaction trans = cnx.BeginTransaction();
 
-            // Any exception is rolled back and swallowed, so the caller is not told the update
+            // Any exception is rolled back and rethrown, so the caller is told the update
             // failed. The user's old account links are removed and the new ones added in one
             // transaction, so a failure leaves the previous set in place.
             try
@@ -201,6 +201,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             {
                 // Something went wrong, rollback the transaction
                 trans.Rollback();
+                throw;
             }
             finally
             {
@@ -256,9 +257,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     NotifyProfile notifyProfile = new NotifyProfile();
                     notifyProfile.NotifyProfileId = (Guid)reader["NotifyProfileId"];
                     notifyProfile.Name = (string)reader["Name"];
-                    // Description is cast without a DBNull check, so a null Description in this
-                    // list throws. The by-id loader tolerates null.
-                    notifyProfile.Description = (string)reader["Description"];
+                    // A null Description in this list is read as null. The by-id loader also
+                    // tolerates null.
+                    notifyProfile.Description = reader["Description"] as string;
 
                     notifyProfileList.Add(notifyProfile);
                 }
