@@ -80,11 +80,11 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
             DbTransaction transaction = sqlConnection.BeginTransaction();
 
             try {
-                success |= db.ExecuteNonQuery(dbCommand, transaction) == 1;
+                success = db.ExecuteNonQuery(dbCommand, transaction) == 1;
 
                 if (branchProfile.CaptureEngineConfiguration.FileDirectives != null && branchProfile.CaptureEngineConfiguration.FileDirectives.Count > 0) {
                     foreach (var fileDirective in branchProfile.CaptureEngineConfiguration.FileDirectives) {
-                        success |= AddBranchProfileFileBytes(branchProfile.BranchProfileId, fileDirective, transaction) == 1;
+                        success &= AddBranchProfileFileBytes(branchProfile.BranchProfileId, fileDirective, transaction) == 1;
 
                         if (!success) {
                             transaction.Rollback();
@@ -96,7 +96,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
 
                 var entry = new ConfigurationChangeLogEntry(userName, ConfigObjectType.BranchProfile, branchProfile.BranchProfileId, branchProfile.Name, OperationType.Add, string.Empty);
 
-                success |= AddConfigurationChangeLog(entry, transaction);
+                success &= AddConfigurationChangeLog(entry, transaction);
 
                 if (success) {
                     transaction.Commit();
@@ -141,7 +141,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
                 // New directives are stored before modified ones, and all file changes come before
                 // the profile row itself, all inside the one transaction.
                 foreach (var fileDirective in GetNewFileDirectives(branchProfile.CaptureEngineConfiguration.FileDirectives)) {
-                    success |= AddBranchProfileFileBytes(branchProfile.BranchProfileId, fileDirective, transaction) == 1;
+                    success = AddBranchProfileFileBytes(branchProfile.BranchProfileId, fileDirective, transaction) == 1;
 
                     if (!success) {
                         transaction.Rollback();
@@ -151,7 +151,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
                 }
 
                 foreach (var fileDirective in GetModifiedFileDirectives(branchProfile.CaptureEngineConfiguration.FileDirectives)) {
-                    success |= UpdateBranchProfileFileBytes(fileDirective, transaction) == 1;
+                    success = UpdateBranchProfileFileBytes(fileDirective, transaction) == 1;
 
                     if (!success) {
                         transaction.Rollback();
@@ -168,7 +168,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
                 db.AddInParameter(dbUpdateCommand, "@BranchClientSettings", SqlDbType.Xml, branchProfile.BranchClientSettings.WriteConfigToXML());
                 db.AddInParameter(dbUpdateCommand, "@CaptureEngineConfiguration", SqlDbType.Xml, branchProfile.CaptureEngineConfiguration.WriteConfigToXML());
 
-                success |= db.ExecuteNonQuery(dbUpdateCommand, transaction) == 1;
+                success = db.ExecuteNonQuery(dbUpdateCommand, transaction) == 1;
 
                 // No change-log entry is written when ModifiedData, trimmed and compared without
                 // regard to case, is exactly "General Information", "Client" or "Capture Engine".
@@ -179,7 +179,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
                     var entry = new ConfigurationChangeLogEntry(userName, ConfigObjectType.BranchProfile, branchProfile.BranchProfileId, branchProfile.Name,
                                                                     OperationType.Modify, branchProfile.ModifiedData);
 
-                    success |= AddConfigurationChangeLog(entry, transaction);
+                    success &= AddConfigurationChangeLog(entry, transaction);
                 }
 
                 if (success) {
@@ -369,7 +369,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
                 var entry = new ConfigurationChangeLogEntry(userName, ConfigObjectType.ATMProfile, profile.ATMProfileID, profile.Name,
                                                                         OperationType.Add, string.Empty);
 
-                if (success | AddConfigurationChangeLog(entry, dbTransaction)) {
+                if (success && AddConfigurationChangeLog(entry, dbTransaction)) {
                     status = CRUDOperationStatus.Success;
                 } else {
                     dbTransaction.Rollback();
@@ -420,7 +420,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration {
                 var entry = new ConfigurationChangeLogEntry(userName, ConfigObjectType.ATMProfile, profile.ATMProfileID, profile.Name,
                                                                         OperationType.Modify, string.Empty);
 
-                if (success | AddConfigurationChangeLog(entry, dbTransaction)) {
+                if (success && AddConfigurationChangeLog(entry, dbTransaction)) {
                     status = CRUDOperationStatus.Success;
                 } else {
                     dbTransaction.Rollback();
