@@ -653,7 +653,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 ConfigurationChangeLogEntry log = new ConfigurationChangeLogEntry(userName,
                     ConfigObjectType.DashboardAlertMessage, alertMessage.AlertMessageID, alertMessage.Name,
                     OperationType.Add, String.Empty);
-                result |= AddConfigurationChangeLog(log, trans);
+                result &= AddConfigurationChangeLog(log, trans);
 
                 if (result)
                     trans.Commit();
@@ -703,7 +703,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 ConfigurationChangeLogEntry log = new ConfigurationChangeLogEntry(userName,
                     ConfigObjectType.DashboardAlertGroup, alertGroup.AlertGroupID, alertGroup.Name,
                     OperationType.Add, String.Empty);
-                result |= AddConfigurationChangeLog(log, trans);
+                result &= AddConfigurationChangeLog(log, trans);
 
                 if (result)
                     trans.Commit();
@@ -752,7 +752,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 ConfigurationChangeLogEntry log = new ConfigurationChangeLogEntry(userName,
                     ConfigObjectType.DashboardNotificationGroup, notifyGroup.NotificationGroupID, notifyGroup.Name,
                     OperationType.Add, String.Empty);
-                result |= AddConfigurationChangeLog(log, trans);
+                result &= AddConfigurationChangeLog(log, trans);
 
                 if (result)
                     trans.Commit();
@@ -810,7 +810,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 ConfigurationChangeLogEntry log = new ConfigurationChangeLogEntry(userName,
                     ConfigObjectType.DashboardAlertMessage, alertMessage.AlertMessageID, alertMessage.Name,
                     OperationType.Modify, modifiedData);
-                result |= AddConfigurationChangeLog(log, trans);
+                result &= AddConfigurationChangeLog(log, trans);
 
                 if (result)
                     trans.Commit();
