@@ -35,8 +35,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 dbo.AddInParameter(command, "@Name", SqlDbType.VarChar, alertGroup.Name);
                 dbo.AddInParameter(command, "@Description", SqlDbType.VarChar, alertGroup.Description);
                 dbo.AddInParameter(command, "@DBAlertGroupProperties", SqlDbType.Xml, alertGroup.AlertGroupProperties.WriteConfigToXML());
-                // success is OR-ed, so the change log result below can make success true even when
-                // the update touched no row; the update alone needs exactly one affected row.
+                // success is AND-ed with the change log result below, so it stays false when the
+                // update touched no row; the update alone needs exactly one affected row.
                 success |= dbo.ExecuteNonQuery(command, transaction) == 1;
 
                 //---------Stock keeping section---------
@@ -45,7 +45,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                                         alertGroup.AlertGroupID, alertGroup.Name, OperationType.Modify, modifyStatus);
                 // The log entry uses the same transaction, so the update and its log row commit or
                 // roll back together.
-                success |= AddConfigurationChangeLog(newLog, transaction);
+                success &= AddConfigurationChangeLog(newLog, transaction);
                 //---------End of Stock keeping section---------
                 if (success)
                     transaction.Commit();
@@ -93,15 +93,15 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 dbo.AddInParameter(command, "@Name", SqlDbType.VarChar, notifyGroup.Name);
                 dbo.AddInParameter(command, "@Description", SqlDbType.VarChar, notifyGroup.Description);
                 dbo.AddInParameter(command, "@DBNotificationGroupProperties", SqlDbType.Xml, notifyGroup.NotificationGroupProperties.WriteConfigToXML());
-                // As in the alert group update, OR-ing lets a successful log row mask a zero-row
-                // update.
+                // As in the alert group update, the log result is AND-ed, so it cannot mask a
+                // zero-row update.
                 success |= dbo.ExecuteNonQuery(command, transaction) == 1;
 
                 //---------Stock keeping section---------
                 string modifyStatus = notifyGroup.ModifiedData + " updated";
                 ConfigurationChangeLogEntry newLog = new ConfigurationChangeLogEntry(userName, ConfigObjectType.DashboardNotificationGroup,
                                         notifyGroup.NotificationGroupID, notifyGroup.Name, OperationType.Modify, modifyStatus);
-                success |= AddConfigurationChangeLog(newLog, transaction);
+                success &= AddConfigurationChangeLog(newLog, transaction);
                 //---------End of Stock keeping section---------
                 if (success)
                     transaction.Commit();
@@ -149,7 +149,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 //---------Stock keeping section---------
                 ConfigurationChangeLogEntry newLog = new ConfigurationChangeLogEntry(userName, ConfigObjectType.DashboardAlertMessage,
                                         alertMessage.AlertMessageID, alertMessage.AlertMessageProperties.AlertMessageName, OperationType.Remove, string.Empty);
-                success |= AddConfigurationChangeLog(newLog, transaction);
+                success &= AddConfigurationChangeLog(newLog, transaction);
                 //---------End of Stock keeping section---------
 
                 if (success)
@@ -193,7 +193,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 //---------Stock keeping section---------
                 ConfigurationChangeLogEntry newLog = new ConfigurationChangeLogEntry(userName, ConfigObjectType.DashboardAlertGroup,
                                         alertGroup.AlertGroupID, alertGroup.Name, OperationType.Remove, string.Empty);
-                success |= AddConfigurationChangeLog(newLog, transaction);
+                success &= AddConfigurationChangeLog(newLog, transaction);
                 //---------End of Stock keeping section---------
 
                 if (success)
@@ -236,7 +236,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 //---------Stock keeping section---------
                 ConfigurationChangeLogEntry newLog = new ConfigurationChangeLogEntry(userName, ConfigObjectType.DashboardNotificationGroup,
                                         notifyGroup.NotificationGroupID, notifyGroup.Name, OperationType.Remove, string.Empty);
-                success |= AddConfigurationChangeLog(newLog, transaction);
+                success &= AddConfigurationChangeLog(newLog, transaction);
                 //---------End of Stock keeping section---------
 
                 if (success)
