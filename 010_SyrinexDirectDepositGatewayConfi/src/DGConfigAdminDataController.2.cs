@@ -510,8 +510,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         public static bool UpdateMemoPostConfig(MemoPostConfigBase mpcb, string strUserId, System.Data.Common.DbTransaction dbTransaction)
         {
                 // Returns true when at least one row was updated and false when none was. Any
-                // exception is traced and also reported as true, so callers cannot tell a failed
-                // save from a successful one by the result.
+                // exception is traced and also reported as false.
                 try
                 {
                     System.Data.Common.DbConnection dbConnection = null;
@@ -563,7 +562,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 catch (Exception ex)
                 {
                     System.Diagnostics.Trace.WriteLine(ex.ToString(), "Debug");
-                    return true;
+                    return false;
                 }
         }
 
@@ -588,7 +587,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                         // Reloads the stored configuration to compare against. First throws
                         // InvalidOperationException when no saved config has this provider id, for
                         // example on a first save. UpdateMemoPostConfig catches that, so the
-                        // update is skipped and true is returned.
+                        // update is skipped and false is returned.
                         var currentConfig = GetMemoPostConfigs(configConnectware.InstitutionId)
                                                 .Where(c => c.ProviderId == mpcb.ProviderId)
                                                 .First();
