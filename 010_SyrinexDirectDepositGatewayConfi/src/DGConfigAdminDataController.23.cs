@@ -29,12 +29,11 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 
                 if (isAccountNew)
                 {
-                    // Every branch below runs with isAccountNew true, so the ternaries always take
-                    // their first arm; this also means AccountContact is read unconditionally here
-                    // and must not be null for any changed account.
-                    string emailTo = isAccountNew ? GetStringFromList(merchantAccount.AccountContact.EmailTo, ";") : "";
-                    object emailCc = isAccountNew ? (object)GetStringFromList(merchantAccount.AccountContact.EmailCc, ";") : System.DBNull.Value;
-                    object emailBcc = isAccountNew ? (object)GetStringFromList(merchantAccount.AccountContact.EmailBcc, ";") : System.DBNull.Value;
+                    // Every branch below runs with isAccountNew true; the contact emails are read
+                    // only when AccountContact is present, otherwise the second arms are used.
+                    string emailTo = merchantAccount.AccountContact != null ? GetStringFromList(merchantAccount.AccountContact.EmailTo, ";") : "";
+                    object emailCc = merchantAccount.AccountContact != null ? (object)GetStringFromList(merchantAccount.AccountContact.EmailCc, ";") : System.DBNull.Value;
+                    object emailBcc = merchantAccount.AccountContact != null ? (object)GetStringFromList(merchantAccount.AccountContact.EmailBcc, ";") : System.DBNull.Value;
 
                     // Changes from the merchant web client only touch name, display order and
                     // contact emails, regardless of the account state, so deletes and inserts from
