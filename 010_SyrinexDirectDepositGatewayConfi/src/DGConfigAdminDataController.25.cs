@@ -433,7 +433,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     db.AddInParameter(sqlCommand, "@CustomFieldId", SqlDbType.UniqueIdentifier,
                                             customField.CustomFieldId);
                     db.AddInParameter(sqlCommand, "@EntityId", SqlDbType.UniqueIdentifier, entityId);
-                    db.AddInParameter(sqlCommand, "@DisplayOrder", SqlDbType.Int, customField.DisplayOrder);
+                    db.AddInParameter(sqlCommand, "@DisplayOrder", SqlDbType.Int, displayOrder);
                     db.AddInParameter(sqlCommand, "@Inherited", SqlDbType.Bit, customField.Inherited);
 
                     db.ExecuteNonQuery(sqlCommand, transaction);
