@@ -584,9 +584,10 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                             matchingRouting.RoutingNumber = refRouting.RoutingNumber;
                             matchingRouting.Description = refRouting.Description;
                             matchingRouting.ObjectState = ObjectState.Add;
-                            // The |= means retval becomes true if any write succeeded; a failed
-                            // insert does not make the method return false.
-                            retval |= (AddInstitutionRoutingNumber(matchingRouting, destInstitution.InstitutionId, dbTransaction) == 1);
+                            // A failed insert makes the method return false, leaving the open
+                            // transaction for the caller to roll back.
+                            if (AddInstitutionRoutingNumber(matchingRouting, destInstitution.InstitutionId, dbTransaction) != 1)
+                                return false;
                             destInstitution.RoutingNumbers.Add(matchingRouting);
                         }
                         // Collect the new merchant account information.
