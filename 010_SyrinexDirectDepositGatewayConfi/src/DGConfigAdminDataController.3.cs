@@ -25,8 +25,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 			Institution institution,string userName)
 		{
 			// Result is OR-accumulated across every step, so once any step reports success it
-			// stays true; the failure checks that follow each step fire only while every step so
-			// far has returned false.
+			// stays true; the failure checks that follow each step, apart from the institution
+			// insert, fire only while every step so far has returned false.
 			bool result = false;
 
 			SqlDatabase db = GetDatabase();
@@ -340,7 +340,13 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 
 
                 // The institution insert counts as success only when exactly one row is affected.
-                result |= db.ExecuteNonQuery(cmd, transaction) == 1;
+                if (db.ExecuteNonQuery(cmd, transaction) != 1)
+                {
+                    transaction.Rollback();
+                    con.Close();
+                    return false;
+                }
+                result = true;
 
                 result |= SaveInstitutionRoutingNumbers(institution, transaction);
 
