@@ -661,13 +661,20 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 #endregion
 
                 // The routing numbers are saved before the institution row itself is updated.
-                blnResult |= SaveInstitutionRoutingNumbers(institution, transaction);
+                blnResult = SaveInstitutionRoutingNumbers(institution, transaction);
 
                 // The main update counts as successful only when exactly one institution row is
                 // affected.
-                blnResult |= db.ExecuteNonQuery(comand, transaction) == 1;
+                blnResult &= db.ExecuteNonQuery(comand, transaction) == 1;
 
-                blnResult |= SaveAmountLimits(institution.InstitutionId, 2, institution.InheritableOptions, transaction);
+                blnResult &= SaveAmountLimits(institution.InstitutionId, 2, institution.InheritableOptions, transaction);
+                if (!blnResult)
+                {
+                    transaction.Rollback();
+                    connection.Close();
+
+                    return CRUDOperationStatus.Fail;
+                }
 
                 // This runs after the main update has cleared the reference, so the row being
                 // removed is no longer linked from the institution.
