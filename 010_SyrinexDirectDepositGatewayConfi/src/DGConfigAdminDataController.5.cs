@@ -54,13 +54,13 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 try
                 {
                     IsNotRemoved = IsNotRemoved | (!(RemoveInstitutionRoutingNumbers(institutionId, @dbTransaction) == 1));
-                    IsNotRemoved = IsNotRemoved | (aSqlDatabase.ExecuteNonQuery(aDbCommand, @dbTransaction) == 1);
+                    bool isRemoved = aSqlDatabase.ExecuteNonQuery(aDbCommand, @dbTransaction) == 1;
 
                     ConfigurationChangeLogEntry changeLogEntry = new ConfigurationChangeLogEntry(userName, ConfigObjectType.Institution, aInstitute.InstitutionId, aInstitute.Name, OperationType.Remove, string.Empty);
-                    IsNotRemoved = IsNotRemoved | AddConfigurationChangeLog(changeLogEntry, @dbTransaction);
-                    // The transaction is committed only while the accumulated flag is true.
-                    // Otherwise it is rolled back.
-                    if (IsNotRemoved)
+                    isRemoved = isRemoved & AddConfigurationChangeLog(changeLogEntry, @dbTransaction);
+                    // The transaction is committed only when the institution delete and the audit
+                    // entry both succeed. Otherwise it is rolled back.
+                    if (isRemoved)
                     {
                         @dbTransaction.Commit();
                     }
@@ -828,14 +828,14 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 // The group row and its amount limits are written in the same transaction, so they
                 // commit or roll back together.
                 bool isSucceeded = database.ExecuteNonQuery(dbCommand, @dbTransaction) == 1
-                    | DGConfigAdminDataController.SaveAmountLimits(merchantGroup.MerchantGroupId, 1, merchantGroup.InheritableOptions, @dbTransaction);
+                    & DGConfigAdminDataController.SaveAmountLimits(merchantGroup.MerchantGroupId, 1, merchantGroup.InheritableOptions, @dbTransaction);
 
                 // The audit entry records the change origin, so ConfigAdmin and SelfConfig
                 // additions can be told apart in the log.
                 ConfigurationChangeLogEntry changeLogEntry = new ConfigurationChangeLogEntry(userName, ConfigObjectType.MerchantGroup, merchantGroup.MerchantGroupId, merchantGroup.Name, OperationType.Add, string.Empty, changeOrigin);
                 // The entry is written inside the transaction, so it is only kept when the group
                 // is committed.
-                if (isSucceeded | DGConfigAdminDataController.AddConfigurationChangeLog(changeLogEntry, @dbTransaction))
+                if (isSucceeded & DGConfigAdminDataController.AddConfigurationChangeLog(changeLogEntry, @dbTransaction))
                 {
                     @dbTransaction.Commit();
                     return true;
