@@ -597,9 +597,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     merchantUserDevices.ClientId = dataReader["ClientId"] == DBNull.Value ? Guid.Empty : (Guid)dataReader["ClientId"];
                     merchantUserDevices.LocationId = dataReader["MerchantLocationId"] == DBNull.Value ? Guid.Empty : (Guid)dataReader["MerchantLocationId"];
                     merchantUserDevices.ScannerId = dataReader["ScannerId"] == DBNull.Value ? Guid.Empty : (Guid)dataReader["ScannerId"];
-                    // This cast has no DBNull guard, unlike the other columns, so a NULL
-                    // ScannerHost throws InvalidCastException.
-                    merchantUserDevices.ScannerHostName = (string)(dataReader["ScannerHost"]);
+                    // A NULL ScannerHost leaves the host name null.
+                    merchantUserDevices.ScannerHostName = dataReader["ScannerHost"] == DBNull.Value ? null : (string)(dataReader["ScannerHost"]);
                     merchantUserDevices.DateUpdateFlagged = (dataReader["DateUpdateFlagged"] != DBNull.Value) ? (DateTime?)dataReader["DateUpdateFlagged"] : default(DateTime?);
                     merchantUserDevices.UpgradeOverride = dataReader["UpgradeOverride"] != DBNull.Value && (bool)dataReader["UpgradeOverride"];
                     merchantUserDevices.UpgradeRequired = dataReader["UpgradeRequired"] != DBNull.Value && (bool)dataReader["UpgradeRequired"];
