@@ -178,7 +178,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     }
 
                     merchantLocation.CreatedDate = (DateTime)reader["CreatedDate"];
-                    merchantLocation.LastModifiedDate = (DateTime?)reader["LastModifiedDate"];
+                    merchantLocation.LastModifiedDate = reader["LastModifiedDate"] == DBNull.Value
+                                                            ? (DateTime?)null
+                                                            : (DateTime)reader["LastModifiedDate"];
 
                     if (merchantLocation != null)
                     {
@@ -219,7 +221,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         /// </summary>
         public static int AddMerchant(Merchant merchant, string userName, ChangeOrigin changeOrigin)
         {
-            bool success = false;
+            bool success = true;
             int merchantNumber = 0;
             SqlDatabase database = GetDatabase();
             DbCommand command = database.GetStoredProcCommand("AddMerchant");
@@ -464,7 +466,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 {
                     // The contact and address are written before the merchant row, because the row
                     // refers to them by id.
-                    success |= AddCustomerContact(merchant.PrimaryContact, transaction) == 1;
+                    success &= AddCustomerContact(merchant.PrimaryContact, transaction) == 1;
                     if (!success)
                     {
                         // The early return still closes the connection twice, once here and once
@@ -478,7 +480,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 // write customer address data
                 if (merchant.PrimaryAddress != null)
                 {
-                    success |= AddCustomerAddress(merchant.PrimaryAddress, transaction) == 1;
+                    success &= AddCustomerAddress(merchant.PrimaryAddress, transaction) == 1;
                     if (!success)
                     {
                         transaction.Rollback();
@@ -492,7 +494,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 {
                     // Subscriptions are written only when the collection is not null. An empty
                     // collection is still passed on.
-                    success |= PerformSubscriptionCRUDOperations(merchant, changeOrigin, userName, transaction);
+                    success &= PerformSubscriptionCRUDOperations(merchant, changeOrigin, userName, transaction);
                     if (!success)
                     {
                         transaction.Rollback();
@@ -545,12 +547,12 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 }
 
                 //Add the Merchant
-                success |= database.ExecuteNonQuery(command, transaction) == 1;
+                success &= database.ExecuteNonQuery(command, transaction) == 1;
                 // 0 is passed in the second argument to SaveAmountLimits, together with the
                 // merchant id.
-                success |= SaveAmountLimits(merchant.MerchantId, 0, merchant.InheritableOptions, transaction);
+                success &= SaveAmountLimits(merchant.MerchantId, 0, merchant.InheritableOptions, transaction);
 
-                success |= SaveClientExportTemplates(merchant.ExportTemplates, merchant.MerchantId, transaction, merchant.MerchantGroupId);
+                success &= SaveClientExportTemplates(merchant.ExportTemplates, merchant.MerchantId, transaction, merchant.MerchantGroupId);
 
                 // Label ids are updated only after the merchant row exists, and only for the kinds
                 // whose group id is set.
@@ -583,7 +585,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                             OperationType.Add,
                             string.Empty,
                             changeOrigin);
-                success |= AddConfigurationChangeLog(logEntry, transaction);
+                success &= AddConfigurationChangeLog(logEntry, transaction);
 
                 if (success)
                 {
