@@ -331,12 +331,6 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                             merchant.InheritableOptions.SoftItemCountLimit = (int)reader["SoftItemCountLimit"];
                         if (reader["HardItemCountLimit"] != DBNull.Value)
                             merchant.InheritableOptions.HardItemCountLimit = (int)reader["HardItemCountLimit"];
-                        // Even in this branch the multi-day values are written to
-                        // InheritedAmountLimits, not to the AmountLimits just assigned.
-                        merchant.InheritableOptions.InheritedAmountLimits.MultiDayAmountLimit.Soft = ReadLimit(reader, "SoftMultiDayLimit", AmountLimits.Max.MultiDayAmountLimit.Soft.Precision) ?? AmountLimits.Max.MultiDayAmountLimit.Soft;
-                        merchant.InheritableOptions.InheritedAmountLimits.MultiDayAmountLimit.Hard = ReadLimit(reader, "HardMultiDayLimit", AmountLimits.Max.MultiDayAmountLimit.Hard.Precision) ?? AmountLimits.Max.MultiDayAmountLimit.Hard;
-                        if (reader["DaysMultiDayLimit"] != DBNull.Value)
-                            merchant.InheritableOptions.InheritedAmountLimits.MultiDayAmountLimit.Days = (int)reader["DaysMultiDayLimit"];
 
                         for (Int32 index = 0; index < reader.FieldCount; index++)
                         {
