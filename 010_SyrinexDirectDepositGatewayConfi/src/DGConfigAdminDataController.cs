@@ -287,11 +287,11 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                             {
                                 // A name that parses as a Guid is treated as an institution id,
                                 // and the display name is swapped for the stored one. If the id is
-                                // unknown, institution is null here and the next line throws a
-                                // NullReferenceException, which the FormatException handler does
-                                // not catch.
+                                // unknown, institution stays null and the name is kept, so no log
+                                // entry is written.
                                 institution = GetInstitution(new Guid(scopeInstanceName));
-                                scopeInstanceName = institution.Name;
+                                if (institution != null)
+                                    scopeInstanceName = institution.Name;
                             }
                             catch (FormatException)
                             {
