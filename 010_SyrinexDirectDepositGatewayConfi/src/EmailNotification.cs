@@ -154,22 +154,23 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 
         public object Clone()
         {
-            // Calls Clone on each string field, so a null field throws NullReferenceException
-            // here. String.Clone returns the same instance, so the strings are shared in the end.
+            // Strings are immutable, so the string fields are shared with the copy; null fields
+            // stay null.
             return new EmailNotification
             {
+                NotifyEmailId = _notifyEmailId,
                 DepositID = _depositID,
-                TransmissionDate = _transmissionDate.Clone().ToString(),
-                NotifyFrom = _notifyFrom.Clone().ToString(),
-                EmailTo = _emailTo.Clone().ToString(),
-                EmailCc = _emailCc.Clone().ToString(),
-                EmailBcc = _emailBcc.Clone().ToString(),
-                NotifyXml = _notifyXml.Clone().ToString(),
-                NotifySubject = _notifySubject.Clone().ToString(),
-                SmtpServer = _smtpServer.Clone().ToString(),
-                NotifyTemplate = _notifyTemplate.Clone().ToString(),
-                NotificationErrorMessage = _notificationErrorMessage.Clone().ToString(),
-                Status = _status.Clone().ToString(),
+                TransmissionDate = _transmissionDate,
+                NotifyFrom = _notifyFrom,
+                EmailTo = _emailTo,
+                EmailCc = _emailCc,
+                EmailBcc = _emailBcc,
+                NotifyXml = _notifyXml,
+                NotifySubject = _notifySubject,
+                SmtpServer = _smtpServer,
+                NotifyTemplate = _notifyTemplate,
+                NotificationErrorMessage = _notificationErrorMessage,
+                Status = _status,
                 _noOfAttempts = _noOfAttempts,
                 LastModifiedDate = _lastModifiedDate
             };
