@@ -239,15 +239,15 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         }
 
         /// <summary>
-        /// Also reads the own AmountLimits, not InheritedAmountLimits, so it always returns the
-        /// same value as NonEnforceDepositOrItemLimitEnabled.
+        /// Uses the same rule as NonEnforceDepositOrItemLimitEnabled, applied to the
+        /// InheritedAmountLimits.
         /// </summary>
         public InheritableFlag InheritedNonEnforceDepositOrItemLimitEnabled
         {
             get
             {
-                if (!(AmountLimits.DepositLimit.Hard < AmountLimits.DepositLimit.Soft) &&
-                    !(AmountLimits.ItemLimit.Hard < AmountLimits.ItemLimit.Soft))
+                if (!(InheritedAmountLimits.DepositLimit.Hard < InheritedAmountLimits.DepositLimit.Soft) &&
+                    !(InheritedAmountLimits.ItemLimit.Hard < InheritedAmountLimits.ItemLimit.Soft))
                     return InheritableFlag.Enabled;
                 else
                     return InheritableFlag.Disabled;
