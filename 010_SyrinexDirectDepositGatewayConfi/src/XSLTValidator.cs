@@ -41,7 +41,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 						// Loading compiles the stylesheet; any compile or XML error surfaces as an
 						// exception, which is caught below.
 						XslCompiledTransform transf = new XslCompiledTransform();
-						transf.Load(xtr);
+						transf.Load(xtr, XsltSettings.Default, null);
 					}
 				}
 			}
@@ -65,10 +65,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 
 		private string _Template ;
 		/// <summary>
-		/// Static, so every instance shares one list and one result flag; concurrent calls
-		/// overwrite each other's results.
+		/// Per instance, so each validator keeps its own list and result flag.
 		/// </summary>
-		private static ArrayList errors = new ArrayList();
-		private static bool bValid;
+		private ArrayList errors = new ArrayList();
+		private bool bValid;
 	}
 }

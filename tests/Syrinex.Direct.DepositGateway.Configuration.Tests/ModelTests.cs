@@ -14,7 +14,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             Assert.False(broken.Validate());
             Assert.NotEmpty(broken.GetErrors());
             Assert.True(new XSLTValidator(good).Validate());
-            Assert.Empty(broken.GetErrors());
+            Assert.NotEmpty(broken.GetErrors());
         }
 
         [Fact]
