@@ -35,6 +35,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             // Never null before a load, because the field starts as an empty array. Without
             // XmlAnyElement, an element with no matching property would be dropped on load.
             get { return _extendedElements; }
+            set { _extendedElements = value; }
         }
 
         /// <summary>
@@ -51,6 +52,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             // Holds attributes with no matching property, so writing the object back out keeps
             // them instead of losing them.
             get { return _extendedAttributes; }
+            set { _extendedAttributes = value; }
         }
     }
 }
