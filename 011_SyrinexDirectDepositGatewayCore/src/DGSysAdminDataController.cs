@@ -725,11 +725,15 @@ using System;
              string cmdText = "GetExportConfiguration";
              DbCommand cmd = dg.GetStoredProcCommand(cmdText);
  
-             // The reader is handed to LoadExportConfig without a Read() call, and the id
-             // parameter is not added to the command.
+             dg.AddInParameter(cmd, "@ExportConfigId", System.Data.SqlDbType.UniqueIdentifier, exportConfigId);
+ 
+             // The reader is positioned on the first row before it is handed to LoadExportConfig.
              using (IDataReader dataReader = dg.ExecuteReader(cmd))
              {
-                 LoadExportConfig(exportConfiguration, dataReader);
+                 if (dataReader.Read())
+                 {
+                     LoadExportConfig(exportConfiguration, dataReader);
+                 }
              }
  
              return exportConfiguration;
@@ -1209,10 +1213,11 @@ using System;
                  while (dataReader.Read())
                  {
                      exportJob = new ExportJob();
+                     exportJob.ExportId = (Guid)dataReader["ExportId"];
                      exportJob.Start = (DateTime)dataReader["JobStart"];
                      // This reader casts every column directly. JobStop, ExportConfigId or
                      // ExitStatus being NULL throws InvalidCastException, so the rows this
-                     // procedure returns must have them set. ExportId is not read.
+                     // procedure returns must have them set.
                      exportJob.Stop = (DateTime)dataReader["JobStop"];
                      exportJob.Status = (string)dataReader["JobStatus"];
                      exportJob.ExportConfigId = (Guid)dataReader["ExportConfigId"];
