@@ -42,9 +42,9 @@ namespace Syrinex.Direct.DepositGateway.Services.Approval
             {
                 OnBeforeDepositTest(depositTransmission);
 
-                // When the mask includes ItemCountEqualsZero, that single deposit-level failure is
-                // returned and no other check runs.
-                if (Criteria.Mask.Has(FIApprovalCodes.ItemCountEqualsZero))
+                // When the mask includes ItemCountEqualsZero and the deposit has no items, that single
+                // deposit-level failure is returned and no other check runs.
+                if (Criteria.Mask.Has(FIApprovalCodes.ItemCountEqualsZero) && !depositTransmission.Items.Any())
                 {
                     yield return new GenericPair<Guid, FIApprovalCodes>(depositTransmission.Deposit.DepositId, FIApprovalCodes.ItemCountEqualsZero);
                     yield break;
