@@ -17,22 +17,26 @@ namespace Syrinex.Direct.DepositGateway.Services.BranchProxy
         }
 
         /// <summary>
-        /// Newest write time across all watched files and the three report and resource
-        /// directories. Max throws when either set is empty.
+        /// Newest write time across all watched files and the report, resource and institution
+        /// directories with their subfolders. Max throws when no directory is configured.
         /// </summary>
         public DateTime GetLastModified()
         {
             DateTime fileDate = this.GetAllFiles()
                 .Where(file => !String.IsNullOrEmpty(file))
                 .Select(path => new FileInfo(path))
-                .Select(fi => fi.LastWriteTime).Max();
+                .Select(fi => fi.LastWriteTime).DefaultIfEmpty(DateTime.MinValue).Max();
 
             DateTime dirDate = new string[]
             { this.Paths.BranchClientReportsDirectory
             , this.Paths.EngineReportsDirectory
-            , this.Paths.ResourceDirectory }
+            , this.Paths.ResourceDirectory
+            , this.Paths.InstitutionDirectory }
             .Where(dir => !String.IsNullOrEmpty(dir))
             .Select(dir => new DirectoryInfo(dir))
+            .SelectMany(dir => dir.Exists
+                ? new[] { dir }.Concat(dir.GetDirectories("*", SearchOption.AllDirectories))
+                : new[] { dir })
             .Select(dir => dir.LastWriteTime).Max();
 
             // Directory times are included so that deletions, which do not touch any remaining
