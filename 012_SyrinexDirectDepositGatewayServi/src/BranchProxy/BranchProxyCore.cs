@@ -275,9 +275,9 @@ namespace Syrinex.Direct.DepositGateway.Services.BranchProxy
                 {
                     // Pads the number so that device id plus number total 15 characters. With
                     // idLength 4 and sequence "123", the number becomes 00000000123 and is
-                    // prefixed with the device id. With the default idLength of -1, the pad width
-                    // becomes 16.
-                    int zeroPad = 15 - idLength;
+                    // prefixed with the device id. With the default idLength of -1, the device
+                    // id's own length is used.
+                    int zeroPad = 15 - (idLength < 0 ? deviceId.Length : idLength);
 
                     capSeqNum = capSeqNum.PadLeft(zeroPad, '0');
                     sequenceNav.SetValue(deviceId + capSeqNum);
