@@ -129,7 +129,7 @@ namespace Syrinex.Direct.DepositGateway.Services.DuplicateDetection
                 {
                     // The detector connection is closed first, then the queue itself, and the slot
                     // is left null.
-                    IVectorDuplicateDetector context = ((SynchronizedDuplicateResponder)v.Target.Responder).DuplicateContext;
+                    IVectorDuplicateDetector context = v.Target == null ? null : ((SynchronizedDuplicateResponder)v.Target.Responder).DuplicateContext;
                     if (context != null) context.Dispose();
                     if (v.Target != null)
                     {
