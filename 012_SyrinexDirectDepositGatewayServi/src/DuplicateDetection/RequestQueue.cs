@@ -61,6 +61,7 @@ namespace Syrinex.Direct.DepositGateway.Services.DuplicateDetection
                 this.IsRunning = false;
                 // Pending requests are dropped, not answered, so their callers end with a timeout.
                 Requests.Clear();
+                RequestsEvent.Set();
             }
         }
 
@@ -75,8 +76,7 @@ namespace Syrinex.Direct.DepositGateway.Services.DuplicateDetection
                 if (Requests.Count == 0)
                 {
                     Trace.WriteLine("RequestQueue.TryGetRequests: Waiting For Requests");
-                    // Stop does not signal this event, so a loop idle here stays blocked until
-                    // another Enqueue arrives.
+                    // Stop also signals this event, so a loop idle here wakes and exits.
                     RequestsEvent.WaitOne();
                 }
 
@@ -124,15 +124,23 @@ namespace Syrinex.Direct.DepositGateway.Services.DuplicateDetection
         public Request<TRequest, TResponse, TKey> Enqueue(TRequest request)
         {
             var key = this.GetRequestKey(request);
-            // The send comes before the request is added, so a send failure leaves nothing
-            // pending. A response that arrives before the Add cannot be matched yet.
-            Responder.Send(request);
+            // The request is added before the send, so an early response can be matched; a
+            // send failure removes it again, leaving nothing pending.
+            var resp = new Request<TRequest, TResponse, TKey>(request, key);
+            this.Requests.Add(resp);
+            try
+            {
+                Responder.Send(request);
+            }
+            catch
+            {
+                this.Requests.Remove(key);
+                throw;
+            }
             Trace.WriteLine(
                 string.Format(
                 "RequestQueue.Enqueue: Request {0} Sent."
                 , key.ToString()));
-            var resp = new Request<TRequest, TResponse, TKey>(request, key);
-            this.Requests.Add(resp);
             this.RequestsEvent.Set();
             return resp;
         }
