@@ -3,6 +3,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications.Configuratio
     #region Namespaces
     using System.Collections.Generic;
     using System.Linq;
+    using System.Security;
     using System.Text;
     #endregion Namespaces
 
@@ -118,15 +119,15 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications.Configuratio
         /// <returns>Xml string</returns>
         public string ToMessageBodyXml()
         {
-            // Builds the NotifyXml document that the message body template is applied to; property
-            // values are appended as they are.
+            // Builds the NotifyXml document that the message body template is applied to; text
+            // property values are XML-escaped before they are appended.
             StringBuilder messageBodyXml = new StringBuilder();
             messageBodyXml.Append("<NotifyXml>");
             messageBodyXml.Append("<MerchantDisplayName>");
-            messageBodyXml.Append(MerchantDisplayName);
+            messageBodyXml.Append(SecurityElement.Escape(MerchantDisplayName));
             messageBodyXml.Append("</MerchantDisplayName>");
             messageBodyXml.Append("<UserName>");
-            messageBodyXml.Append(UserName);
+            messageBodyXml.Append(SecurityElement.Escape(UserName));
             messageBodyXml.Append("</UserName>");
             messageBodyXml.Append("<SendDaily>");
             // Written with bool.ToString, so the text is "True" or "False".
@@ -138,7 +139,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications.Configuratio
                 // One self-closing Status element per entry, with the counts and total as
                 // attributes.
                 messageBodyXml.Append("<Status status=\"");
-                messageBodyXml.Append(depInfo.Status);
+                messageBodyXml.Append(SecurityElement.Escape(depInfo.Status));
                 messageBodyXml.Append("\" depositCount=\"");
                 messageBodyXml.Append(depInfo.DepositCount);
                 messageBodyXml.Append("\" itemCount=\"");
