@@ -214,6 +214,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
             catch (SmtpFailedRecipientsException ex)
             {
                 var errorMessage = string.Empty;
+                var otherRecipientFailed = false;
 
                 StringBuilder unavailableRecipients = new StringBuilder();
 
@@ -229,6 +230,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
                     }
                     else
                     {
+                        otherRecipientFailed = true;
                         notification.Status = NotificationStatus.Failed;
                         notification.ErrorMessage = String.Format("Failed to deliver message to {0}", ex.InnerExceptions[i].FailedRecipient);
                         LogNotificationEvents(notification, TraceSourceType.Notifications, notification.ErrorMessage, TraceEventType.Error);
@@ -242,9 +244,12 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
                 {
                     // Removes the trailing ", " that was appended after the last address.
                     errorMessage = unavailableRecipients.ToString().Substring(0, unavailableRecipients.Length - 2); //Trimming the ', ' out of the string)
-                    // Success is set here even if an earlier recipient failed in the loop, so a
-                    // mix of both error kinds is saved as Success.
-                    notification.Status = NotificationStatus.Success;
+                    // Success is set here only if no recipient failed in the loop for another
+                    // reason, so a mix of both error kinds stays Failed.
+                    if (!otherRecipientFailed)
+                    {
+                        notification.Status = NotificationStatus.Success;
+                    }
                     notification.ErrorMessage = String.Format("Mailbox unavailable for recipients {0}", errorMessage);
                     LogNotificationEvents(notification, TraceSourceType.Notifications, notification.ErrorMessage, TraceEventType.Error);
 
@@ -296,7 +301,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
             string messageText;
             // An empty BodyText means the body has not been built yet; a null BodyText does not
             // match this check and goes to the else branch.
-            if (notification.BodyText == string.Empty)
+            if (notification.BodyText == string.Empty || notification.MessageType == PasswordNotification)
             {
                 //Decrypt the Password
                 if(notification.MessageType== PasswordNotification){
