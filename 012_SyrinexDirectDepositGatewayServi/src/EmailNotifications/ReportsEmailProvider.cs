@@ -15,6 +15,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
     {
         private int _intervalInMinutes = 10;
         private System.Threading.Timer _timer;
+        private DateTime _lastRunTime;
         public ReportsEmailProvider()
             : base()
         {
@@ -31,6 +32,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
             {
                 // The timer is created only once, so calling InitializeProvider again only changes
                 // its schedule.
+                _lastRunTime = DateTime.Now;
                 _timer = new Timer(InsertNewEmails);
             }
             this._intervalInMinutes = config.RefreshRate;
@@ -43,9 +45,10 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
         {
             try
             {
-                // Uses the last _intervalInMinutes minutes as a time-of-day window, so each tick
+                // Uses the span from the end of the previous completed run up to now, so each tick
                 // covers the time since the previous tick.
-                var emailData = NotificationsDataController.GetDepositGatewayReportEmailDetails(DateTime.Now.AddMinutes(_intervalInMinutes*-1), DateTime.Now);
+                var windowEnd = DateTime.Now;
+                var emailData = NotificationsDataController.GetDepositGatewayReportEmailDetails(_lastRunTime, windowEnd);
                 // Null means no rows or a failed query; in either case nothing is queued.
                 if (emailData != null )
                 {
@@ -66,6 +69,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
                             item.SmtpServer);//string smtpServer
                     }
                 }
+                _lastRunTime = windowEnd;
             }
             catch(Exception ex)
             {
