@@ -503,7 +503,7 @@ namespace Syrinex.Direct.DepositGateway.Services.EmailNotifications
             foreach (var attach in attachments)
             {
                 sb.Append("<Attachment>");
-                sb.Append(attach.Path);
+                sb.Append(System.Security.SecurityElement.Escape(attach.Path));
                 sb.Append("</Attachment>");
             }
             sb.Append("</Attachments>");
