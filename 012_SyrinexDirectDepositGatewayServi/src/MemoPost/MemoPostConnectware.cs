@@ -545,6 +545,7 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
             catch (Exception ex)
             {
                 MemoPostLogging.LogEvent(string.Format("Error occurred while creating request xml for connectware for item {0}", _mpJobData.ItemId.ToString()), ex);
+                throw;
             }
 
             var xmlWriterSetting = new System.Xml.XmlWriterSettings() { OmitXmlDeclaration = true, Indent = true };
@@ -593,8 +594,8 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                 string msgUUID = xdoc.Descendants(ns0 + "MsgUUID").Select(xElem => xElem.Value).FirstOrDefault();
                 if (!string.IsNullOrEmpty(msgUUID))
                 {
-                    // A MsgUUID that is not a GUID throws here. The catch then leaves every field
-                    // of the returned error object unset.
+                    // A MsgUUID that is not a GUID throws here. The catch then returns an error
+                    // object with a non-zero error code, so the job is marked Failed.
                     requestMsgId = new Guid(Convert.ToString(msgUUID));
                 }
 
@@ -634,6 +635,8 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
             catch (Exception ex)
             {
                 MemoPostLogging.LogEvent(string.Format("Error occurred while parsing response xml from connectware for item {0}", _mpJobData.ItemId.ToString()), ex);
+                objConnectwareError.ErrCde = -1;
+                objConnectwareError.MsgTxt = ex.Message;
             }
 
             // Logged after parsing, so the raw response is still logged when parsing failed.
