@@ -239,12 +239,15 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
 
                             try
                             {
-                                // Only MissingMethodException is swallowed here. Any other failure
-                                // reaches the outer catch and stops the remaining configs from
-                                // loading.
+                                // A failed password change is logged and the remaining configs
+                                // still load.
                                 TryChangePassword((objConfigClass as MemoPostConfigConnectware));
                             }
                             catch (MissingMethodException) { }
+                            catch (Exception exPwd)
+                            {
+                                MemoPostLogging.LogEvent(string.Format("Failed to change password for memo post configuration {0}", objMPConfigBase.ProviderId), exPwd);
+                            }
                             break;
 
                         case MemoPostProviderType.HORIZON:
