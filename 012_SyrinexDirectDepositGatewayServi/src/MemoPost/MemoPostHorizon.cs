@@ -73,6 +73,28 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
         private static object _syncWebRequest = new object();
 
         /// <summary>
+        /// Reads into the buffer until a CR has arrived, the stream ends or the buffer is full.
+        /// </summary>
+        private static int ReadReply(Stream stream, byte[] buffer)
+        {
+            int total = 0;
+            while (total < buffer.Length)
+            {
+                int n = stream.Read(buffer, total, buffer.Length - total);
+                if (n <= 0)
+                {
+                    break;
+                }
+                total += n;
+                if (Array.IndexOf(buffer, (byte)13, 0, total) >= 0)
+                {
+                    break;
+                }
+            }
+            return total;
+        }
+
+        /// <summary>
         /// Method to initialize the connection to Horizon 
         /// </summary>
         /// <returns>1 on error, 0 on success</returns>
@@ -80,7 +102,7 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
         {
             // Signs on once to check the credentials, using the job and config from the last Post;
             // before any Post both are null and the call returns 1. Any exception returns 1. A
-            // reply without a numeric JobNbr still returns 0 but leaves _bConnected as it was.
+            // reply without a numeric JobNbr clears _bConnected and returns 1.
             _bInitialized = false;
 
             try
@@ -134,9 +156,9 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                             ssl.AuthenticateAsClient(_horizonConfig.ServerName, null, _Tls12, true);
 
                             ssl.Write(writeBuffer);
-                            // A single Read of up to 2048 bytes is taken as the whole reply; bytes
-                            // past what arrived stay zero.
-                            ssl.Read(rqbuffer, 0, rqbuffer.Length);
+                            // Reads until the CR that ends the reply arrives; bytes past what
+                            // arrived stay zero.
+                            ReadReply(ssl, rqbuffer);
                         }
 
 
@@ -147,7 +169,7 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                         using (NetworkStream ns = tClient.GetStream())
                         {
                             ns.Write(writeBuffer, 0, writeBuffer.Length);
-                            ns.Read(rqbuffer, 0, rqbuffer.Length);
+                            ReadReply(ns, rqbuffer);
                         }
                     }
                 }
@@ -164,13 +186,14 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
 
                 int iJobNo = -1;
                 // Only a numeric JobNbr counts as a successful signon.
-                if (Int32.TryParse(rs.ResponseData.JobNbr, out iJobNo))
-                {
-                    _bConnected = true;
-                }
+                _bConnected = Int32.TryParse(rs.ResponseData.JobNbr, out iJobNo);
 
                 // Logs the raw buffer rather than the cut string.
                 MemoPostLogging.LogStatus(string.Format("Horizon Authentication Result: {0}", Encoding.ASCII.GetString(rqbuffer)));
+                if (!_bConnected)
+                {
+                    return 1;
+                }
                 _bInitialized = true;
             }
             catch (Exception e)
@@ -212,8 +235,8 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
         public override int Post(ref object objDepositInfo, ref object objProvider)
         {
             // Kept in fields because CreateRequest and Initialize read them. Returns -1 only when
-            // the signon reply has no numeric JobNbr. Every other failure marks the job Failed and
-            // still returns 0, so callers must check Status rather than the return value.
+            // the signon reply has no numeric JobNbr. Every failure marks the job Failed, and all
+            // but that one still return 0, so callers must check Status rather than the return value.
             _mpJobData = objDepositInfo as MemoPostJob;
             _horizonConfig = objProvider as MemoPostConfigHorizon;
             // Allocated outside the try so the catch can log whatever part of the reply arrived.
@@ -279,7 +302,7 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
 
                         //first we sign in 
                         ssl.Write(writeBuffer);
-                        ssl.Read(rqbuffer, 0, rqbuffer.Length);
+                        ReadReply(ssl, rqbuffer);
 
                         string strResult = Encoding.ASCII.GetString(rqbuffer);
 
@@ -288,22 +311,20 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                         SignonRs rs = XmlFactory.FromXmlString<SignonRs>(strResult);
 
                         int iJobNo = -1;
-                        if (Int32.TryParse(rs.ResponseData.JobNbr, out iJobNo))
-                        {
-                            _bConnected = true;
-                        }
+                        _bConnected = Int32.TryParse(rs.ResponseData.JobNbr, out iJobNo);
 
                         // Returning here disposes the TLS stream and socket before any memo is
                         // sent.
                         if (!_bConnected)
                         {
+                            _mpJobData.Status = MemoPostJob.MemoPostStatus.Failed;
                             return -1;
                         }
 
                         //then memopost to Horizon
                         ssl.Write(memoPostWriteBuffer);
-                        // Same single-read rule as the signon reply.
-                        ssl.Read(result, 0, result.Length);
+                        // Reads until the CR that ends the reply arrives or the buffer is full.
+                        ReadReply(ssl, result);
                     }
                 }
 
@@ -316,6 +337,12 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
 
                 MemoPostLogging.LogStatus(string.Format("Horizon Memopost Response Message: {0} For ItemId: {1}",
                     rs2.Message, _mpJobData.ItemId.ToString()));
+
+                if (rs2.Error != null)
+                {
+                    _mpJobData.Status = MemoPostJob.MemoPostStatus.Failed;
+                    _mpJobData.ErrorMessage = rs2.Error.ErrorMessage;
+                }
             }
             catch(Exception exc)
             {
