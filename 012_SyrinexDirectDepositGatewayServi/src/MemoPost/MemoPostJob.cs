@@ -143,6 +143,7 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                     ErrorCode = ErrorCode,
                     ErrorMessage = ErrorMessage,
                     ItemId = ItemId,
+                    MemoPostId = MemoPostId,
                     MemoPostJobId = MemoPostJobId,
                     MerchantId = MerchantId,
                     MerchantName = MerchantName,
