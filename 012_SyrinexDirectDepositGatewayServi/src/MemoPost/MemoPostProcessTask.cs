@@ -139,7 +139,7 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                 }
 
                 //the provider id is the config guid
-                if (!this._dictMemoPostConfigs.TryGetValue(job.ProviderId, out mpcb))
+                if (this._dictMemoPostConfigs == null || !this._dictMemoPostConfigs.TryGetValue(job.ProviderId, out mpcb))
                 {
                     MemoPostLogging.LogStatus(
                         String.Format("Failed to get the memopost configuration for provider {0} for the deposit item {1}", job.ProviderId, job.ItemId), EventLogEntryType.Error);
@@ -336,10 +336,13 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                 long nItemsMarked = Interlocked.Read(ref this._nItemsMarkedForPosting);
 
                 // This count allows for a null list, but the loop below does not.
-                status.CurrentJobItemsCount = (this._lsMemoPostJobs == null ? 0 : this._lsMemoPostJobs.Count);
-                foreach (MemoPostJob job in this._lsMemoPostJobs)
+                lock (_syncJobs)
                 {
-                    status.Jobs.Add(job.Clone() as MemoPostJob);
+                    status.CurrentJobItemsCount = (this._lsMemoPostJobs == null ? 0 : this._lsMemoPostJobs.Count);
+                    foreach (MemoPostJob job in this._lsMemoPostJobs)
+                    {
+                        status.Jobs.Add(job.Clone() as MemoPostJob);
+                    }
                 }
 
                 status.ItemsFailed = this._nItemsFailed;
