@@ -292,7 +292,7 @@ namespace Syrinex.Direct.DepositGateway.Services
         {
             if (_addEmailNotificationForResetAndChangePwordForMFA == null)
             {
-                _addEmailNotificationForResetAndChangePwordForMFA = Memoizer.Memoize<string, string, Guid, bool>(Cache, ConfigProvider.AddEmailNotificationForResetAndChangePwordForMFA);
+                _addEmailNotificationForResetAndChangePwordForMFA = ConfigProvider.AddEmailNotificationForResetAndChangePwordForMFA;
             }
             return _addEmailNotificationForResetAndChangePwordForMFA(pword, emailTo, scopeInstanceId);
         }
