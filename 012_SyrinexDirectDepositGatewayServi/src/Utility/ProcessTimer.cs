@@ -101,8 +101,12 @@ namespace Syrinex.Direct.DepositGateway.Services.Utility
 
         public void Pause()
         {
-            // Throws NullReferenceException once Dispose has cleared the timer.
-            _timer.Change(Timeout.Infinite, Timeout.Infinite);
+            // Leaves the timer alone once Dispose has cleared it.
+            Timer timer = _timer;
+            if (timer != null)
+            {
+                timer.Change(Timeout.Infinite, Timeout.Infinite);
+            }
             if (TimerChanged != null)
             {
                 TimerChanged(this, new EventArgs<bool>(false));
@@ -126,7 +130,12 @@ namespace Syrinex.Direct.DepositGateway.Services.Utility
 
                 // A non-zero period is used here, but TimerEvent pauses first, so each tick
                 // effectively runs once per cycle.
-                _timer.Change(_intervalMs, _intervalMs);
+                Timer timer = _timer;
+                if (timer == null)
+                {
+                    return;
+                }
+                timer.Change(_intervalMs, _intervalMs);
 
                 if (TimerChanged != null)
                 {
@@ -189,6 +198,7 @@ namespace Syrinex.Direct.DepositGateway.Services.Utility
 
         public void Dispose()
         {
+            _enabled = false;
             if (_timer != null)
             {
                 _timer.Dispose();
