@@ -161,7 +161,7 @@ namespace Syrinex.Gui.Forms
                 checkBoxMessage);
 
             // RequestNoPrompt is read from the form after the dialog has closed.
-            DialogResult result = FormLauncher.ShowDialog(frm);
+            DialogResult result = FormLauncher.ShowDialog(frm, owner);
             _requestNoPrompt = frm.RequestNoPrompt;
 
             return result;
