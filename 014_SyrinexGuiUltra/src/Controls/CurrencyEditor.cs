@@ -290,7 +290,7 @@ namespace Syrinex.Gui.Ultra.Controls
             textAmt = textAmt.Replace(",", "");
 
             // Empty input gives zero (raising AmountChanged) when DefaultToZero is set; otherwise
-            // the amount is cleared with no event and the box text is left as it is.
+            // the amount is cleared with no event and the box is blanked.
             if (textAmt == null || textAmt.Length == 0)
             {
                 if (_defaultToZero)
@@ -299,6 +299,7 @@ namespace Syrinex.Gui.Ultra.Controls
                     return;
                 }
                 _amount = null;
+                this.UpdateTextBox();
                 return;
             }
 
@@ -331,7 +332,12 @@ namespace Syrinex.Gui.Ultra.Controls
                 try
                 {
                     if (txtSelLen > 0)
+                    {
                         txt = txt.Remove(selStart, txtSelLen);
+                        this.SetAmount(txt);
+                        _textBox.SelectionLength = 0;
+                        _textBox.SelectionStart = Math.Min(_textBox.Text.Length, Math.Max(0, (_textBox.Text.Length - selLen)));
+                    }
 
                     else if (selStart < txt.Length)
                     {
