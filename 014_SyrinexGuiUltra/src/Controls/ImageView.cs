@@ -669,6 +669,10 @@ namespace Syrinex.Gui.Ultra.Controls
 			if ((_scaleToGray) && (Image != null))
 			{
 				// Scale to gray requested - do it
+				if (_scaledImage != null && _scaledImage != Image)
+				{
+					_scaledImage.Dispose();
+				}
 				_scaledImage = new Bitmap(Image, new Size(_imageRect.Width, _imageRect.Height));
                 // The control grows to at least the holder size, or larger to fit the scaled
                 // image. This lets the host panel scroll over an image that is bigger than the
