@@ -105,6 +105,7 @@ namespace Syrinex.Gui.Ultra.Controls
 		{
 			if( disposing )
 			{
+				Infragistics.Win.XPThemes.ThemeChanged -= new EventHandler(this.LoadColors);
 				if(components != null)
 				{
 					components.Dispose();
@@ -1225,7 +1226,7 @@ namespace Syrinex.Gui.Ultra.Controls
 		/// </summary>
 		private void InternalResize()
 		{
-			if (this._image != null)
+			if (this._image != null && this._scaledImage != null)
 			{
 				Size size						= this.DrawingSize;
 
@@ -1277,7 +1278,7 @@ namespace Syrinex.Gui.Ultra.Controls
 		/// </summary>
 		private void ClipImage()
 		{
-			if (this._image != null)
+			if (this._image != null && this._scaledImage != null)
 			{
 				Size size				= this.DrawingSize;
 
@@ -1309,7 +1310,11 @@ namespace Syrinex.Gui.Ultra.Controls
 
 				this.DrawBorder(drawingTool);
 				this.DrawHighlights(drawingTool);
+				drawingTool.Dispose();
+				Image oldImage			= this._pictureBox.Image as Image;
 				this._pictureBox.Image	= img;
+				if (oldImage != null)
+					oldImage.Dispose();
 			}
 		}
 
@@ -1335,7 +1340,7 @@ namespace Syrinex.Gui.Ultra.Controls
 			// The image border and then the dock border are drawn over it, so the draw order
 			// decides which border wins.
 			this.DrawBorder(g, this.BackColor, this.ImageBorderWidth + this.DockBorderWidth, ImageViewBorderStyle.Flat, rect);
-			this.DrawBorder(g, this.ImageBorderColor, this.ImageBorderWidth, this.ImageBorderStyle, rect.X + this.ImageBorderWidth, rect.Y + this.ImageBorderWidth, rect.Width - (this.DockBorderWidth * 2), rect.Height - (this.DockBorderWidth * 2));
+			this.DrawBorder(g, this.ImageBorderColor, this.ImageBorderWidth, this.ImageBorderStyle, rect.X + this.DockBorderWidth, rect.Y + this.DockBorderWidth, rect.Width - (this.DockBorderWidth * 2), rect.Height - (this.DockBorderWidth * 2));
 			this.DrawBorder(g, this.DockBorderColor, this.DockBorderWidth, this.DockBorderStyle, rect);
 		}
 
@@ -1772,7 +1777,8 @@ namespace Syrinex.Gui.Ultra.Controls
 				this._cropWidth						= e.X - this._cropX;
 				this._cropHeight					= e.Y - this._cropY;
 
-				this._pictureBox.CreateGraphics().DrawRectangle(this._cropPen, this._cropX, this._cropY, this._cropWidth, this._cropHeight);
+				using (Graphics cropGraphics = this._pictureBox.CreateGraphics())
+					cropGraphics.DrawRectangle(this._cropPen, this._cropX, this._cropY, this._cropWidth, this._cropHeight);
 			}
 
 			if (this._isPanning && e.Button == this._panningButton)
@@ -1818,8 +1824,17 @@ namespace Syrinex.Gui.Ultra.Controls
 				// new zoom afterwards. Example: at zoom 1.0 with clip 0,0, a crop starting at
 				// 100,50 stores 100,50; at zoom 2.0 that becomes 200,100, so the crop corner lands
 				// at the top-left of the view.
-				this._clipX							= (int) ((this._clipX + this._cropX) / this.ZoomFactor);
-				this._clipY							= (int) ((this._clipY + this._cropY) / this.ZoomFactor);
+				float zoomX							= this.ZoomFactor;
+				float zoomY							= this.ZoomFactor;
+				// A zero zoom means the image is stretched, so the scale is taken per axis from the scaled image.
+				if (zoomX == 0)
+				{
+					bool turned						= (this._rotatePosition == 1 || this._rotatePosition == 3);
+					zoomX							= (float)this._scaledImage.Width / (turned ? this._image.Height : this._image.Width);
+					zoomY							= (float)this._scaledImage.Height / (turned ? this._image.Width : this._image.Height);
+				}
+				this._clipX							= (int) ((this._clipX + this._cropX) / zoomX);
+				this._clipY							= (int) ((this._clipY + this._cropY) / zoomY);
 
 				Size size							= this.DrawingSize;
 
@@ -1831,7 +1846,7 @@ namespace Syrinex.Gui.Ultra.Controls
 				float crop							= System.Math.Min(widthFactor, heightFactor);
 				// The 0.1 floor equals MINIMUM_ZOOM as a factor. The ZoomFactor setter still caps
 				// the result at MaxZoom.
-				this.ZoomFactor						= Math.Max(crop * this.ZoomFactor, 0.1F);
+				this.ZoomFactor						= Math.Max(crop * Math.Min(zoomX, zoomY), 0.1F);
 
 				// When the zoom changed, switching ImageFit to Custom rescales through the
 				// ImageFit setter. When ImageFit is already Custom that setter does nothing, so
