@@ -193,6 +193,8 @@ namespace Syrinex.Gui.Ultra.Controls
 				CropPen.DashStyle	= CropDashStyle;
 				CropX				= e.X;
 				CropY				= e.Y;
+				CropWidth			= 0;
+				CropHeight			= 0;
 			}
 			origPicitureBox.Refresh();
 		}
@@ -207,7 +209,8 @@ namespace Syrinex.Gui.Ultra.Controls
 				// Width and height go negative when the drag moves up or left of the start point.
 				CropWidth = e.X - CropX;
 				CropHeight = e.Y - CropY;			
-				origPicitureBox.CreateGraphics().DrawRectangle(CropPen, CropX, CropY, CropWidth, CropHeight);
+				using(Graphics g = origPicitureBox.CreateGraphics())
+					g.DrawRectangle(CropPen, CropX, CropY, CropWidth, CropHeight);
 			}
 		}
 
