@@ -74,8 +74,9 @@ namespace Syrinex.Gui.Ultra.Controls
 		// added child for panel
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
-			// The inner panel itself must stay a direct child, or it would be moved into itself.
-			if (e.Control == this.Panel)
+			// The inner panel itself must stay a direct child, or it would be moved into itself; the
+			// caption also stays a direct child so it remains docked above the panel.
+			if (e.Control == this.Panel || e.Control == this.title)
 				return;
 
 			// Adding to the inner panel removes the control from this control's own collection, so
