@@ -206,6 +206,13 @@ namespace SolneRo
                 tmp = stream.Seek((long)_imageDataOffset + imageOffset, SeekOrigin.Begin);
                 _originalImageBytes = new byte[_byteSize];
                 int bytesRead = stream.Read(_originalImageBytes, 0, (int)_byteSize);
+                while (bytesRead < (int)_byteSize)
+                {
+                    int chunk = stream.Read(_originalImageBytes, bytesRead, (int)_byteSize - bytesRead);
+                    if (chunk <= 0)
+                        throw new EndOfStreamException("Image data ended before the expected byte count.");
+                    bytesRead += chunk;
+                }
                 tmp = stream.Seek(originalPosition, SeekOrigin.Begin);
             }
             else if (tagType == TiffTagType.ImageDescription)
