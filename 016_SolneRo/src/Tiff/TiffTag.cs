@@ -78,7 +78,7 @@ namespace SolneRo.Tiff
 			{
 				DataValueOffset = (byte)structure.ulValueOffset;
 			}
-			else if (DataType == 0x03)
+			else if (DataType == 0x03 && DataCount <= 2)
 			{
 				// After the little-endian read, the first two bytes sit in the low 16 bits, and
 				// GetShort puts them into file byte order.
@@ -671,13 +671,13 @@ namespace SolneRo.Tiff
 			{
 				// The array is oversized, but only the first nCount elements are formatted.
 				ushort[] data16 = new ushort[data.Length];
-				// BlockCopy reinterprets the bytes in machine order, and the values are not passed
+				// BlockCopy reinterprets the bytes in machine order, and each value is then passed
 				// through GetShort.
 				Buffer.BlockCopy(data, 0, data16, 0, data.Length);
 				for (int x = 0; x < nCount; x++)
 				{
 					string tempString;
-					tempString = string.Format("{0:x4}", (int)data16[x]);
+					tempString = string.Format("{0:x4}", (int)parentFile.GetShort(data16[x]));
 					if (x > 0)
 					{
 						theString += " ";
@@ -692,7 +692,7 @@ namespace SolneRo.Tiff
 				for (int x = 0; x < nCount; x++)
 				{
 					string tempString;
-					tempString = string.Format("{0:x8}", data32[x]);
+					tempString = string.Format("{0:x8}", parentFile.GetLong(data32[x]));
 					if (x > 0)
 					{
 						theString += " ";
