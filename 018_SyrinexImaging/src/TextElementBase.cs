@@ -160,8 +160,8 @@ namespace Syrinex.Imaging
 		{
 			// The name "IDAutomationMICR" selects the first private font family, whose size uses
 			// the Font default unit of points. Every other font name is created with the size in
-			// pixels, and Unit is ignored in both cases.
-			using (Font fnt = this._fontName.Equals("IDAutomationMICR")? new Font(_privateFonts.Families[0], this._emSize, this._fontStyle) : new Font(this._fontName, this._emSize, this._fontStyle, GraphicsUnit.Pixel))
+			// pixels. A Unit other than the default World overrides the unit in both cases.
+			using (Font fnt = this._fontName.Equals("IDAutomationMICR")? new Font(_privateFonts.Families[0], this._emSize, this._fontStyle, this._unit == GraphicsUnit.World ? GraphicsUnit.Point : this._unit) : new Font(this._fontName, this._emSize, this._fontStyle, this._unit == GraphicsUnit.World ? GraphicsUnit.Pixel : this._unit))
 			using (SolidBrush brush = new SolidBrush(Color.Black))
 			{
 				// A null format means DrawString uses its default layout, which wraps text inside
