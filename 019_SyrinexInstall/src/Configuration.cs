@@ -192,24 +192,24 @@ namespace Syrinex.Install
             if (reportServerInstance != null)
                 reportServerInstance.Value = loc > -1 ? reportServerName.Substring(loc + 1, reportServerName.Length - (loc+1)) : "MSSQLSERVER";
 
-            // Dereferences reportServerInstance, so it needs an RsInstanceName parameter to exist.
-            DetectedReportServer detectedRsInstance = ReportingServicesInstaller.InstalledInstances.FirstOrDefault(i => i.InstanceName.Equals(reportServerInstance.Value, StringComparison.InvariantCultureIgnoreCase));
-            if (detectedRsInstance != null)
-                detectedRsInstance.UseForPublish = true;
+            // No instance is matched when there is no RsInstanceName parameter. Only the matched
+            // instance stays flagged, so an instance matched by an earlier call is not used.
+            DetectedReportServer detectedRsInstance = reportServerInstance == null ? null : ReportingServicesInstaller.InstalledInstances.FirstOrDefault(i => string.Equals(i.InstanceName, reportServerInstance.Value, StringComparison.InvariantCultureIgnoreCase));
+            foreach (DetectedReportServer installedInstance in ReportingServicesInstaller.InstalledInstances)
+                installedInstance.UseForPublish = installedInstance == detectedRsInstance;
 
             ConfigParameter rsInstancePath = this.ReleaseDefinition.FindParameter("RsInstancePath");
-            // Takes the first instance flagged UseForPublish, which can be an instance flagged by
-            // an earlier call rather than the one matched just now.
+            // Takes the values from the instance matched just now.
             if (rsInstancePath == null)
-                this.ReleaseDefinition.ConfigParameters.Add(new ConfigParameter() { Name = "RsInstancePath", Value = detectedRsInstance == null ? string.Empty : Path.GetDirectoryName(ReportingServicesInstaller.InstalledInstances.First(i => i.UseForPublish).ConfigFilePath) });
+                this.ReleaseDefinition.ConfigParameters.Add(new ConfigParameter() { Name = "RsInstancePath", Value = detectedRsInstance == null ? string.Empty : Path.GetDirectoryName(detectedRsInstance.ConfigFilePath) });
             else
-                rsInstancePath.Value = detectedRsInstance == null ? string.Empty : Path.GetDirectoryName(ReportingServicesInstaller.InstalledInstances.First(i => i.UseForPublish).ConfigFilePath);
+                rsInstancePath.Value = detectedRsInstance == null ? string.Empty : Path.GetDirectoryName(detectedRsInstance.ConfigFilePath);
 
             ConfigParameter reportService = this.ReleaseDefinition.FindParameter("ReportServerWebServiceUrl");
             if (reportService == null)
-                this.ReleaseDefinition.ConfigParameters.Add(new ConfigParameter() { Name = "ReportServerWebServiceUrl", Value = detectedRsInstance == null ? string.Format(@"http://{0}/ReportServer", reportServer.Value) : ReportingServicesInstaller.InstalledInstances.First(i => i.UseForPublish).ReportServerWebServiceUrl });
+                this.ReleaseDefinition.ConfigParameters.Add(new ConfigParameter() { Name = "ReportServerWebServiceUrl", Value = detectedRsInstance == null ? string.Format(@"http://{0}/ReportServer", reportServer.Value) : detectedRsInstance.ReportServerWebServiceUrl });
             else
-                reportService.Value = detectedRsInstance == null ? string.Format(@"http://{0}/ReportServer", reportServer.Value) : ReportingServicesInstaller.InstalledInstances.First(i => i.UseForPublish).ReportServerWebServiceUrl;
+                reportService.Value = detectedRsInstance == null ? string.Format(@"http://{0}/ReportServer", reportServer.Value) : detectedRsInstance.ReportServerWebServiceUrl;
 
             // Called after the parameter changes so later lookups see the added or updated values.
             this.ReleaseDefinition.RefreshParameterCache();
