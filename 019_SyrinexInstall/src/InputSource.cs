@@ -148,22 +148,24 @@ namespace Syrinex.Install
 
             try
             {
-                // The connection and command are never disposed here, so each call leaves the
-                // connection to be released by the garbage collector.
-                var conn = new SqlConnection(connectionString);
-                conn.Open();
-                var command = new SqlCommand(procedureName, conn);
-                command.CommandType = CommandType.StoredProcedure;
-                // ExecuteScalar returns null when the procedure yields no rows, and the ToString
-                // call then throws. That error is wrapped like any other failure.
-                return command.ExecuteScalar().ToString();
+                // The connection and command are disposed once the value has been read.
+                using (var conn = new SqlConnection(connectionString))
+                {
+                    conn.Open();
+                    using (var command = new SqlCommand(procedureName, conn))
+                    {
+                        command.CommandType = CommandType.StoredProcedure;
+                        // ExecuteScalar returns null when the procedure yields no rows, and the ToString
+                        // call then throws. That error is wrapped like any other failure.
+                        return command.ExecuteScalar().ToString();
+                    }
+                }
             }
             catch (Exception ex)
             {
-                // The message includes the full connection string, so any credentials it holds
-                // appear in the error text.
-                throw new Exception(String.Format("InputSource: Type=SQL, ConnectionString={0}, StoredProcedure={1}, Error={2}",
-                    connectionString, procedureName, ex.Message));
+                // The message names the stored procedure but leaves out the connection string.
+                throw new Exception(String.Format("InputSource: Type=SQL, StoredProcedure={0}, Error={1}",
+                    procedureName, ex.Message));
             }
         }
         private string GetValueFromDotNetConfig(InputType type)
@@ -407,9 +409,8 @@ namespace Syrinex.Install
                             // which surfaces as the wrapped read error.
                             int eqLoc = line.IndexOf('=');
                             // Split never returns an empty array, so this length check always
-                            // passes. A value with a leading space gives an empty first token; in
-                            // "SERVER.A= host" the name is blank.
-                            string[] serverName = line.Substring(eqLoc + 1).Split(new char[] { ' ', ':', '\t' });
+                            // passes. The value is trimmed first, so "SERVER.A= host" yields "host".
+                            string[] serverName = line.Substring(eqLoc + 1).Trim().Split(new char[] { ' ', ':', '\t' });
                             if (serverName.Length > 0)
                             {
                                 result += line.Substring(loc, eqLoc - loc).Trim() + @"=";
