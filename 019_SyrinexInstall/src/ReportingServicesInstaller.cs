@@ -140,15 +140,15 @@ namespace Syrinex.Install
                         foreach (PropertyData propertyData in managementObject.Properties)
                         {
                             if (propertyData.Name == "InstanceName") {
-                                detectedReportServer.InstanceName = propertyData.Value.ToString();
+                                detectedReportServer.InstanceName = propertyData.Value?.ToString();
                             }
 
                             if (propertyData.Name == "ReportManagerUrl") {
-                                detectedReportServer.ReportManagerUrl = propertyData.Value.ToString();
+                                detectedReportServer.ReportManagerUrl = propertyData.Value?.ToString();
                             }
 
                             if (propertyData.Name == "ReportServerUrl") {
-                                detectedReportServer.ReportServerWebServiceUrl = propertyData.Value.ToString();
+                                detectedReportServer.ReportServerWebServiceUrl = propertyData.Value?.ToString();
                             }
                         }
 
