@@ -77,13 +77,15 @@ namespace Syrinex.Install
 
         public static bool IsValid(string s, ServiceLogons logonType)
         {
+            string domainedName = s;
             // Keeps only the text after the first backslash.
             s = s.Contains("\\") ? s.Split('\\')[1] : s;
 
             // logonType must be LocalSystem or NetworkService. For any other value Find returns
             // null and the next line throws.
             Logon l = All.Find(m => m.ServiceLogon == logonType);
-            return l.MSIName.Equals(s, StringComparison.CurrentCultureIgnoreCase) || l.RunningName.Equals(s, StringComparison.CurrentCultureIgnoreCase);
+            return l.MSIName.Equals(s, StringComparison.CurrentCultureIgnoreCase) || l.RunningName.Equals(s, StringComparison.CurrentCultureIgnoreCase)
+                || l.MSIName.Equals(domainedName, StringComparison.CurrentCultureIgnoreCase) || l.RunningName.Equals(domainedName, StringComparison.CurrentCultureIgnoreCase);
         }
     }
 }
