@@ -884,10 +884,9 @@ namespace Syrinex.Install
 
                             if (Directory.Exists(moveSourcePath) && Directory.Exists(moveTargetPath))
                             {
-                                // Directory.Delete without the recursive flag throws when the
-                                // folder is not empty. That exception is caught below and the task
-                                // counts as failed.
-                                Directory.Delete(moveSourcePath);
+                                // The source folder is deleted together with its contents once
+                                // the copy is in place.
+                                Directory.Delete(moveSourcePath, true);
                             }
                         }
                         else if (File.Exists(moveSourcePath)) //File Move
@@ -957,9 +956,14 @@ namespace Syrinex.Install
                 }
                 else
                 {
-                    if (!File.Exists(targetPath))
+                    for (int i = 0; i < subFolderDirList.Length; i++)
                     {
-                        File.Copy(sourcePath, targetPath);
+                        targetPath = String.IsNullOrEmpty(fsTask.PathFromParentFolder) ? Path.Combine(subFolderDirList[i].FullName, srcFileName) : Path.Combine(Path.Combine(subFolderDirList[i].FullName, fsTask.PathFromParentFolder), srcFileName);
+
+                        if (!File.Exists(targetPath))
+                        {
+                            File.Copy(sourcePath, targetPath);
+                        }
                     }
                 }
             }
@@ -1097,8 +1101,6 @@ namespace Syrinex.Install
                                     break;
                                 }
                             }
-
-                            bPropagate = false;
 
                             break;
 
