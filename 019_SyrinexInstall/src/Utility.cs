@@ -152,7 +152,7 @@ namespace Syrinex.Install
 							}
 
 							// Give the Service some time to fully stop
-							Thread.Sleep(5000);
+							services[sIdx].WaitForStatus(ServiceControllerStatus.Stopped);
 							// Status is cached by ServiceController and stays stale until Refresh
 							// is called. Without this call the check below would see the status
 							// from before the stop.
@@ -962,13 +962,6 @@ namespace Syrinex.Install
 
 		public static bool IsRespondingToPingRequest(string url, int numberOfAttempts)
 		{
-			var request = (HttpWebRequest)WebRequest.Create(url);
-			request.Method = "GET";
-			request.ContentType = "text/xml";
-			request.Timeout = 10000;
-			request.ContentLength = 0;
-			request.Credentials = CredentialCache.DefaultCredentials;
-
 			var formatResult = 0;
 			// The loop runs numberOfAttempts + 1 times. For example, 3 attempts allow up to 4
 			// requests, each with a 10-second timeout, which is about 40 seconds in the worst
@@ -978,6 +971,12 @@ namespace Syrinex.Install
 				try
 				{
 					formatResult++;
+					var request = (HttpWebRequest)WebRequest.Create(url);
+					request.Method = "GET";
+					request.ContentType = "text/xml";
+					request.Timeout = 10000;
+					request.ContentLength = 0;
+					request.Credentials = CredentialCache.DefaultCredentials;
 					using (request.GetResponse())
 					{
 					}
