@@ -84,8 +84,8 @@ namespace Syrinex.Install.Validation.Utilities
         }
 
         /// <summary>
-        /// A rule counts only if it alone holds every requested bit: Read and Write in two separate
-        /// Allow rules do not satisfy Read|Write.
+        /// An Allow rule counts only if it alone holds every requested bit: Read and Write in two separate
+        /// Allow rules do not satisfy Read|Write. A Deny rule counts if it holds any requested bit.
         /// </summary>
         public bool HasPermission(FileSystemRights right)
         {
@@ -94,8 +94,8 @@ namespace Syrinex.Install.Validation.Utilities
             {
                 // Explicit Deny always refuses; inherited Deny refuses only when no explicit Allow
                 // exists, since explicit entries take precedence.
-                List<FileSystemAccessRule> deniedRules = applicableRules.FindAll(r => r.AccessControlType == AccessControlType.Deny && r.IsInherited == false);
-                List<FileSystemAccessRule> deniedInheritedRules = applicableRules.FindAll(r => r.AccessControlType == AccessControlType.Deny && r.IsInherited == true);
+                List<FileSystemAccessRule> deniedRules = _rules.FindAll(r => r.AccessControlType == AccessControlType.Deny && (right & r.FileSystemRights) != 0 && r.IsInherited == false);
+                List<FileSystemAccessRule> deniedInheritedRules = _rules.FindAll(r => r.AccessControlType == AccessControlType.Deny && (right & r.FileSystemRights) != 0 && r.IsInherited == true);
 
                 List<FileSystemAccessRule> allowRules = applicableRules.FindAll(r => r.AccessControlType == AccessControlType.Allow);
                 // Despite its name this holds the explicit Allow rules.
