@@ -31,12 +31,15 @@ namespace Syrinex.Install.Validation.Validators
                 request.Credentials = CredentialCache.DefaultCredentials;
 
                 //Set HTTP Web Response
-                HttpWebResponse response = (HttpWebResponse) request.GetResponse();
-
+                using (HttpWebResponse response = (HttpWebResponse) request.GetResponse())
+                {
                 //Read Response Stream
-                StreamReader reader = new StreamReader(response.GetResponseStream());
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                {
                 // Reading the whole body proves the content was delivered, not just the headers.
                 string data = reader.ReadToEnd();
+                }
+                }
             }
             catch (WebException exc)
             {
