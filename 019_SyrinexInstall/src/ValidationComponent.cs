@@ -232,7 +232,8 @@ namespace Syrinex.Install
                     {
                         // Removes the INSTALLDIR argument text (with {InstallPath} taken out) from
                         // InstallLocation. The rest is taken as the install path.
-                        decodedValue = InstallLocation.Replace(a.Value.Replace("{InstallPath}", ""), "");
+                        string installDirText = a.Value.Replace("{InstallPath}", "");
+                        decodedValue = installDirText.Length == 0 ? InstallLocation : InstallLocation.Replace(installDirText, "");
 
                         successfulDecode = true;
 
@@ -612,12 +613,12 @@ namespace Syrinex.Install
 
         void LogErrorDB(string connString, string info, Exception ex, int code)
         {
-            // Only the log copy is masked. The message below keeps the connection string as given.
+            // Both the log copy and the message below carry the masked connection string.
             string msg = string.Format("Connection String: {0}. {1}", MaskPassword(connString), FormatInfo(info, ex, true));
 
             LogError(ValidationType.DB, msg, code);
 
-            _message += string.Format("ConnectionString: {0}\n{1}\n", connString, FormatInfo(info, ex, false));
+            _message += string.Format("ConnectionString: {0}\n{1}\n", MaskPassword(connString), FormatInfo(info, ex, false));
         }
 
         /// <summary>
