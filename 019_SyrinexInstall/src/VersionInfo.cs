@@ -157,10 +157,10 @@ namespace Syrinex.Install
                 throw new ArgumentException("Object type must be a version string or VersionInfo object", "obj");
             }
 
-            // System.Version takes (major, minor, build, revision), so Build is compared before
-            // Revision. Negative parts throw ArgumentOutOfRangeException.
-            Version ThisVer = new Version(Major, Minor, Build, Revision);
-            Version ThatVer = new Version(v.Major, v.Minor, v.Build, v.Revision);
+            // System.Version takes (major, minor, build, revision), so Revision is passed third
+            // and compared before Build. Negative parts throw ArgumentOutOfRangeException.
+            Version ThisVer = new Version(Major, Minor, Revision, Build);
+            Version ThatVer = new Version(v.Major, v.Minor, v.Revision, v.Build);
 
             return ThisVer.CompareTo(ThatVer);
         }
