@@ -323,8 +323,12 @@ namespace Syrinex.Install.Gui.Handlers
         {
             // Opens the dialog at the directory and file name of the current text; on Cancel the
             // text is left unchanged.
-            fileDialog.InitialDirectory = Path.GetDirectoryName(GetInputValue());
-            fileDialog.FileName = Path.GetFileName(GetInputValue());
+            string currentValue = GetInputValue();
+            if (!string.IsNullOrEmpty(currentValue))
+            {
+                fileDialog.InitialDirectory = Path.GetDirectoryName(currentValue);
+                fileDialog.FileName = Path.GetFileName(currentValue);
+            }
 
             if (fileDialog.ShowDialog() == DialogResult.Cancel)
             {
