@@ -138,7 +138,7 @@ namespace Syrinex.Install.Gui.Pages
 
         private void ValidateInput(object sender, DoWorkEventArgs e)
         {
-            ValidateInput();
+            Invoke(new Func<bool>(ValidateInput));
         }
 
         private bool IsDataTierSelected()
