@@ -38,6 +38,7 @@ namespace Syrinex.Install.Gui.Pages
                     break;
 
                 case InstallResults.Warning:
+                case InstallResults.RebootRequired:
                     messageResource = ResourceSettings.WarningMessage;
                     break;
             }
