@@ -192,7 +192,10 @@ namespace Syrinex.Install.Gui.Pages
                 }
 
                 Controller.SaveInstallationRecovery();
-                Controller.Data.InstallResult = status.Result;
+                // InstallData keeps Success once set, so only a failure is recorded here and
+                // Success is set when all components are done.
+                if (status.Result == InstallResults.Failed)
+                    Controller.Data.InstallResult = status.Result;
             }
         }
 
@@ -200,9 +203,14 @@ namespace Syrinex.Install.Gui.Pages
         {
             if (e.Error != null)
             {
+                Controller.Data.InstallResult = InstallResults.Failed;
                 MessageBox.Show(
                     String.Format("An error occurred during installation:{0}{1}", Environment.NewLine, e.Error.Message),
                     "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            else if (Controller.Data.InstallResult != InstallResults.Failed)
+            {
+                Controller.Data.InstallResult = InstallResults.Success;
             }
 
             Controller.Navigation.SetButtonEnabled(Syrinex.Gui.Wizard.NavigationButtons.Next, true);
