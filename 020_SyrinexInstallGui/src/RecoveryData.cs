@@ -107,7 +107,7 @@ namespace Syrinex.Install.Gui
 			{
 				// GetDirectoryName of a bare file name is empty, which Directory.Exists reports as
 				// false, and CreateDirectory would then throw on the empty path.
-				if (!Directory.Exists(Path.GetDirectoryName(recoveryFile)))
+				if (!string.IsNullOrEmpty(Path.GetDirectoryName(recoveryFile)) && !Directory.Exists(Path.GetDirectoryName(recoveryFile)))
 				{
 					Directory.CreateDirectory(Path.GetDirectoryName(recoveryFile));
 				}
