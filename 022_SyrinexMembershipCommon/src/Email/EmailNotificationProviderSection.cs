@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Specialized;
 using System.Configuration;
 using System.Configuration.Provider;
 
@@ -48,14 +50,25 @@ namespace Syrinex.Membership.Common.Email
 		#endregion
 
 		/// <summary>
-		/// Looks up the value stored under the name held in DefaultProvider and casts it. An entry
-		/// of another type throws InvalidCastException.
+		/// Creates and initializes the provider configured under the name held in DefaultProvider. A
+		/// configured type of another kind throws InvalidCastException.
 		/// </summary>
 		public EmailNotificationProviderBase Provider
 		{
 			get
 			{
-				return (EmailNotificationProviderBase)base[DefaultProvider];
+				ProviderSettings settings = Providers[DefaultProvider];
+				if (settings == null)
+				{
+					return null;
+				}
+				object instance = Activator.CreateInstance(Type.GetType(settings.Type, true));
+				ProviderBase provider = instance as ProviderBase;
+				if (provider != null)
+				{
+					provider.Initialize(settings.Name, new NameValueCollection(settings.Parameters));
+				}
+				return (EmailNotificationProviderBase)instance;
 			}
 		}
 	}
