@@ -1,5 +1,6 @@
 using System.Configuration;
 using System.Configuration.Provider;
+using System.Collections.Specialized;
 using System.Security.Permissions;
 using System.Security;
 
@@ -25,7 +26,15 @@ namespace Syrinex.Membership.Common.Security
 
         public IDataAccessProvider Provider
         {
-            get { return (IDataAccessProvider)base[DefaultProvider]; }
+            get
+            {
+                ProviderSettings settings = Providers[DefaultProvider];
+                if (settings == null) return null;
+                object instance = System.Activator.CreateInstance(System.Type.GetType(settings.Type, true));
+                ProviderBase providerBase = instance as ProviderBase;
+                if (providerBase != null) providerBase.Initialize(settings.Name, new NameValueCollection(settings.Parameters));
+                return (IDataAccessProvider)instance;
+            }
         }
     }
 }
