@@ -35,7 +35,7 @@ namespace Syrinex.Membership.Common
             
             this._isReadOnly = property.IsReadOnly;
             this._name = property.Name;
-            this._typeName = property.PropertyType.ToString();
+            this._typeName = property.PropertyType.AssemblyQualifiedName;
             this._serializeAs = property.SerializeAs;
             this._throwOnErrorDeserializing = property.ThrowOnErrorDeserializing;
             this._throwOnErrorSerializing = property.ThrowOnErrorSerializing;
