@@ -405,9 +405,10 @@ namespace Syrinex.Membership.Common
                     }
 
                     //Then add any new privileges
-                    if (success)
+                    List<string> newPrivileges = role.GetPrivilegesAsStrings();
+                    if (success && newPrivileges != null && newPrivileges.Count > 0)
                     {
-                        if (this.AddPrivilegesToRole(role.GetPrivilegesAsStrings(), role.RoleName) != 0)
+                        if (this.AddPrivilegesToRole(newPrivileges, role.RoleName) != 0)
                         {
                             success = false;
                         }
@@ -520,6 +521,7 @@ namespace Syrinex.Membership.Common
                     command.Parameters.Add(outputRoleIdParam);
 
                     sqlDataReader = command.ExecuteReader();
+                    sqlDataReader.Close();
 
                     // roleId stays Guid.Empty when the insert affected no rows.
                     if (sqlDataReader.RecordsAffected != 0)
@@ -826,6 +828,7 @@ namespace Syrinex.Membership.Common
                     command.Parameters.Add(this.CreateInputParam("@RoleName", System.Data.SqlDbType.NVarChar, roleName));
                     command.Parameters.Add(this.CreateOutputParam("@ReturnValue", System.Data.SqlDbType.Int));
                     sqlDataReader = command.ExecuteReader();
+                    sqlDataReader.Close();
 
                     if (command.Parameters["@ReturnValue"] != null &&
                         command.Parameters["@ReturnValue"].Value != null &&
@@ -890,6 +893,7 @@ namespace Syrinex.Membership.Common
                     command.Parameters.Add(this.CreateInputParam("@RoleName", System.Data.SqlDbType.NVarChar, roleName));
                     command.Parameters.Add(this.CreateOutputParam("@ReturnValue", System.Data.SqlDbType.Int));
                     sqlDataReader = command.ExecuteReader();
+                    sqlDataReader.Close();
                     if (command.Parameters["@ReturnValue"] != null &&
                         command.Parameters["@ReturnValue"].Value != null &&
                         command.Parameters["@ReturnValue"].Value is int)
@@ -1002,6 +1006,7 @@ namespace Syrinex.Membership.Common
                     command.Parameters.Add(this.CreateInputParam("@PrivilegeName", System.Data.SqlDbType.NVarChar, privilegeName));
                     command.Parameters.Add(this.CreateOutputParam("@ReturnValue", System.Data.SqlDbType.Int));
                     sqlDataReader = command.ExecuteReader();
+                    sqlDataReader.Close();
                     if (command.Parameters["@ReturnValue"] != null &&
                         command.Parameters["@ReturnValue"].Value != null &&
                         command.Parameters["@ReturnValue"].Value is int)
