@@ -400,6 +400,10 @@ namespace Syrinex.Membership.Common
 				// The original is kept as InnerException.
 				throw new MembershipPasswordException(_membershipPasswordExceptionMessage, e);
 			}
+			if (!retVal)
+			{
+				return retVal;
+			}
 			// A successful change clears the force flag and its reason.
 			UpdateUserPasswordInfo(username, false, PasswordChangeReason.None);
 			CleanPasswordHistoryTable(username);
@@ -434,8 +438,8 @@ namespace Syrinex.Membership.Common
 			try
 			{
 				retVal = base.ChangePassword(username, GetDecryptedPassword(oldPword), newPword);
-				// Runs only when a password history is kept at all.
-				if (_passwrdHistoryCount != 0)
+				// Runs only after a change, and only when a password history is kept at all.
+				if (retVal && _passwrdHistoryCount != 0)
 				{
 					using (SqlConnection connect = OpenConnection())
 					{
@@ -460,6 +464,10 @@ namespace Syrinex.Membership.Common
 			catch (MembershipPasswordException e)
 			{
 				throw new MembershipPasswordException(_membershipPasswordExceptionMessage, e);
+			}
+			if (!retVal)
+			{
+				return retVal;
 			}
 			// An admin-set password makes the user change it at next login, unless forcing is
 			// limited to expiry.
@@ -1490,7 +1498,18 @@ namespace Syrinex.Membership.Common
 			// grace period is positive.
 			if (!validatedUser && _honorPreviousPasswordInDays > 0)
 			{
-				validatedUser = ValidatePreviousPassword(username, decryptedPassword);
+				MembershipUser user = null;
+				try
+				{
+					user = GetUser(username, false);
+				}
+				catch (ArgumentException)
+				{
+				}
+				if (user != null && user.IsApproved && !user.IsLockedOut)
+				{
+					validatedUser = ValidatePreviousPassword(username, decryptedPassword);
+				}
 			}
 
 			return validatedUser;
