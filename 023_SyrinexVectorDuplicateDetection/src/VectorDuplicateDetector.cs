@@ -154,13 +154,13 @@ namespace Syrinex.VectorDuplicateDetection
 				int status;
 				int jobRejected;
 
-				var epcBuilder = new StringBuilder();
-				var duplicateDateBuilder = new StringBuilder();
-				var duplicateSeqBuilder = new StringBuilder();
+				var epcBuilder = new StringBuilder { Capacity = 50 };
+				var duplicateDateBuilder = new StringBuilder { Capacity = 50 };
+				var duplicateSeqBuilder = new StringBuilder { Capacity = 50 };
 				var duplicateAltBuilder = new StringBuilder { Capacity = 50 };
-				var operatorIdAssigned = new StringBuilder();
-				var submittedDateBuilder = new StringBuilder();
-				var submittedSeqBuilder = new StringBuilder();
+				var operatorIdAssigned = new StringBuilder { Capacity = 50 };
+				var submittedDateBuilder = new StringBuilder { Capacity = 50 };
+				var submittedSeqBuilder = new StringBuilder { Capacity = 50 };
 				var submittedAltBuilder = new StringBuilder { Capacity = 50 };
 
 				VectorStatusCodes code = (VectorStatusCodes)NativeMethods.GetDupDetResults(Context, 
