@@ -259,6 +259,7 @@ namespace WELSAVO.AmountRecognition.EltalinAnywhere
                 if (exceptionFound != null)
                 {
                     requestItem.Response.Error = exceptionFound;
+                    _sentMap.Remove(requestItem.ItemId);
                     CarRequestCompleted(requestItem, exceptionFound);
                     _connected = false;
                 }
@@ -279,16 +280,27 @@ namespace WELSAVO.AmountRecognition.EltalinAnywhere
                 EltalinAnywhereRequest actualRequest = null;
                 // Only requests still in the map are completed. Entries removed by CleanUp or
                 // CancelRequest are not completed a second time.
-                if (_sentMap.TryGetValue(asyncRequest.ItemId, out actualRequest) && actualRequest != null)
+                lock (_done)
                 {
-                    _sentMap.Remove(actualRequest.ItemId);
-                    CarRequestCompleted(actualRequest, asyncRequest.Response.Results);
+                    if (_sentMap.TryGetValue(asyncRequest.ItemId, out actualRequest) && actualRequest != null)
+                    {
+                        _sentMap.Remove(actualRequest.ItemId);
+                        CarRequestCompleted(actualRequest, asyncRequest.Response.Results);
+                    }
                 }
             }
             else
             {
-                asyncRequest.Response.Error = e.Error;
-                CarRequestCompleted(asyncRequest, e.Error);
+                lock (_done)
+                {
+                    EltalinAnywhereRequest actualRequest = null;
+                    if (_sentMap.TryGetValue(asyncRequest.ItemId, out actualRequest) && actualRequest != null)
+                    {
+                        _sentMap.Remove(actualRequest.ItemId);
+                        actualRequest.Response.Error = e.Error;
+                        CarRequestCompleted(actualRequest, e.Error);
+                    }
+                }
                 Diagnostics.Trace(string.Format("Error in ValidationResponse for ItemId {0} is: {1}", asyncRequest.ItemId, e.Error.ToString()));
             }
         }
