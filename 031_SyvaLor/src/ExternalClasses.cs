@@ -165,6 +165,7 @@ namespace SyvaLor
                     iRet = _mOnlineEltalinInst.SetRunMode(RunMode.OrbocarResetRunmode);
                 int current, capacity, softLimit;
                 iRet = _mOnlineEltalinInst.GetDpm(out current, out capacity, out softLimit);
+                bool watermarkFailed = false;
                 while (BActiveSession)
                 {
                     while (BActiveSession)
@@ -173,8 +174,10 @@ namespace SyvaLor
                         // Fills the server queue until its watermark reaches 24 or the query
                         // fails; the drain loop below waits for it to fall to 16, so sending
                         // resumes only after a gap of eight.
-                        if (_mOnlineEltalinInst.GetWatermark(out watermark) != 0 || watermark >= 24)
+                        int wmRet = _mOnlineEltalinInst.GetWatermark(out watermark);
+                        if (wmRet != 0 || watermark >= 24)
                         {
+                            watermarkFailed = wmRet != 0;
                             break;
                         }
                         if (cnt < pFiles.Length)
@@ -220,8 +223,9 @@ namespace SyvaLor
                             break;
                         }
                     }
-                    // All files sent: skip draining here and let the tail loop collect the rest.
-                    if (cnt >= pFiles.Length)
+                    // All files sent, or the watermark query failed: skip draining here and let the
+                    // tail loop collect the rest.
+                    if (cnt >= pFiles.Length || watermarkFailed)
                     {
                         break;
                     }
