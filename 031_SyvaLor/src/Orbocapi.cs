@@ -100,7 +100,7 @@ namespace SyvaLor
         public static extern int orbocar_set_aiqa_configuration(IntPtr fd, [In, Out] inner_s_aiqadoc_cnfg aiqadoc, int mode);
 
         [DllImport("orbocapi.dll", EntryPoint = "orbocar_get_keyer_names")]
-        public static extern int OrbocarGetKeyerNames(IntPtr pCfd, s_advres pAdv, s_aiqa_field_res pAiqaresdoc, string[] pNameBuf, int maxKeyers, out int numKeyers);
+        public static extern int OrbocarGetKeyerNames(IntPtr pCfd, s_advres pAdv, s_aiqa_field_res pAiqaresdoc, [In, Out] string[] pNameBuf, int maxKeyers, out int numKeyers);
 
         [DllImport("orbocapi.dll", EntryPoint = "orbocar_set_dictionary")]
         public static extern int OrbocarSetDictionary(IntPtr pCfd, string pDictionary, UInt64 dictionarySize, int dictionaryType, Int64 flags);
