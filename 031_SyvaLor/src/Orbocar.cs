@@ -256,8 +256,8 @@ namespace SyvaLor
         }
 
         /// <summary>
-        /// This takes only the first parsed entry. The rc is checked only when the docname value is
-        /// null; a missing docname attribute throws instead.
+        /// This takes only the first parsed entry. The rc is checked when the docname attribute is
+        /// missing.
         /// </summary>
         public int AdvRecv(out s_advres buf, int pack, int mode)
         {
@@ -268,7 +268,7 @@ namespace SyvaLor
                 var strResults = GetXmlResults(mode, out docName, Types.MultiResultFunctions.AdvRecv);
                 XmlDocument doc = LoadXmlDocument(strResults, docName);
 
-                if ( doc.GetElementsByTagName("Image")[0].Attributes["docname"].Value != null)
+                if ( doc.GetElementsByTagName("Image")[0].Attributes["docname"] != null)
                 {
                     string[] nameBuf;
                     s_advres[] tempBuf;
@@ -821,8 +821,8 @@ namespace SyvaLor
         }
 
         /// <summary>
-        /// Carriage returns are stripped so CRLF text becomes LF-only. dictionarySize is passed
-        /// unchanged, so it can exceed the stripped length. A null pDictionary throws and is
+        /// Carriage returns are stripped so CRLF text becomes LF-only. dictionarySize is capped
+        /// at the stripped length. A null pDictionary throws and is
         /// reported as 251. Type and flags are sent as 0.
         /// </summary>
         public int OrbocarSetDictionary(string pDictionary, ulong dictionarySize, int dictionaryType,
@@ -835,7 +835,7 @@ namespace SyvaLor
                                                 select c).ToArray<Char>());
 
                 ValidateRc(Orbocapi.OrbocarSetDictionary(_cfd,dictionary,
-                                                        dictionarySize,0,0),
+                                                        Math.Min(dictionarySize, (ulong)dictionary.Length),0,0),
                     "OrbocarSetDictionary");
                 return 0;
             }
