@@ -17,7 +17,7 @@ namespace SyvaLor
         /// Indexed by detector position in ParseDcnfg's first hex field; a position past the end
         /// maps to 0. Order matters, since reordering changes which flag a position yields.
         /// </summary>
-        static readonly int[] Detector = { 1, 2, 4, 8, 16, 32, 64, (1 << 20), 256, 512, 1024, 2048, 4096, 8192, 16384, (1<<15), (1<<16), (1<<17), (1<<18), (1<<19), (1<<20), (1<<21)};
+        static readonly int[] Detector = { 1, 2, 4, 8, 16, 32, 64, 128, 256, 512, 1024, 2048, 4096, 8192, 16384, (1<<15), (1<<16), (1<<17), (1<<18), (1<<19), (1<<20), (1<<21)};
 
         /// <summary>
         /// Maps a detector bit value from an IQA result "Type" attribute to its enum; ReadIqaData
