@@ -123,6 +123,9 @@ namespace DalriDor
                         processted++;
                         RecvAll(result, mode);
                     }
+                    // A failed watermark read ends submission; jobs already sent are drained below.
+                    if (m_OnlineEltalinInst.orbocar_get_watermark(m_OnlineEltalinInst.GetFd(), out watermark) != 0)
+                        break;
                 }
 
 
