@@ -358,9 +358,8 @@ namespace DalriDor
                     doc.Save(m_xml_path + p_doc + ".xml");
                 }
 
-                // Reading Value throws if the docname attribute is missing. The engine rc is
-                // consulted only when docname is present but null.
-                if (doc.GetElementsByTagName("Image")[0].Attributes["docname"].Value != null)
+                // The engine rc is consulted when the docname attribute is missing.
+                if (doc.GetElementsByTagName("Image")[0].Attributes["docname"] != null)
                 {
 
                     Int32 ret = PopulateSingleAdv(out num_fields, doc, out p_buf, out p_name_buf);
@@ -615,7 +614,8 @@ namespace DalriDor
         public Int32 orbocar_adv_to_payee(s_advres advres, s_ppay_result presult)
         {
             Int32 rc = 0;
-            presult = new s_ppay_result();
+            if (presult == null)
+                presult = new s_ppay_result();
             try
             {
                 rc = Orbocapi.orbocar_adv_to_Payee(advres, presult);
