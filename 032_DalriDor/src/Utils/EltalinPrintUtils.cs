@@ -116,7 +116,7 @@ namespace DalriDor.Utils
         private static void CreateRcf(out string buf, s_advres adv)
         {
 
-            if (adv.rexp == "Long")
+            if (adv.rexp == null || adv.rexp == "Long")
             {
                 buf = "Long";
                 return;
@@ -714,7 +714,7 @@ namespace DalriDor.Utils
                 {
                     int k = flag2id(detector_buf[j].detector_type);
 
-                    if (k >= 0 && k <= detection_methods_num)
+                    if (k >= 0 && k < detection_methods_num)
                     {
                         // Statuses are tested in this priority order and only the first match is
                         // written. A detector with none of these bits set is left out of the line.
