@@ -38,6 +38,7 @@ namespace Syrinex.EvvaDex.Tests
             Assert.Equal(999.99, Currency.CreateMax(5).Value);
             var error = Assert.Throws<CurrencyException>(() => amount.Add(0.01));
             Assert.Equal(999.99, error.MaximumValue);
+            Assert.Equal(error.Message, string.Format("{0}", error));
             Assert.Equal(999.99, amount.Value);
             Assert.Throws<CurrencyException>(() => new Currency(1000.0, 5));
         }

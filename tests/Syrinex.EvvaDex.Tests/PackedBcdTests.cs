@@ -12,6 +12,7 @@ namespace Syrinex.EvvaDex.Tests
             Assert.Equal(new byte[] { 0x01, 0x23, 0x45 }, packed);
             Assert.Equal("012345", PackedBcd.Unpack(packed));
             Assert.Equal(new byte[] { 0x98 }, PackedBcd.Pack(new byte[] { 9, 8 }));
+            Assert.Equal(new byte[] { 0x0A, 0xBF }, PackedBcd.Pack("Abf", 4));
         }
 
         [Fact]

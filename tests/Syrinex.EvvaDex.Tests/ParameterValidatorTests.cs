@@ -9,6 +9,7 @@ namespace Syrinex.EvvaDex.Tests
         {
             Assert.Equal(@"C:\logs\a.txt", ParameterValidator.Sanitize(@"C:\logs\a*.txt", ParameterInputType.FilePath));
             Assert.Equal("/tmp/a b/c.log", ParameterValidator.Sanitize("/tmp/a b/c|\t.log", ParameterInputType.FilePath));
+            Assert.Equal("/tmp/Hi!.txt", ParameterValidator.Sanitize("/tmp/Hi!.txt", ParameterInputType.FilePath));
             Assert.Equal("*.lo?", ParameterValidator.Sanitize("*.lo?", ParameterInputType.FileMask));
             Assert.Equal("a\tb|{c}~", ParameterValidator.Sanitize("a\tb|{c}~", ParameterInputType.LogMessage));
             Assert.Equal(string.Empty, ParameterValidator.Sanitize(null, ParameterInputType.FileName));
