@@ -162,6 +162,7 @@ public class ControlCenterTests : IDisposable
             Assert.True(File.Exists(Path.Combine(Data, xi.BackImage2.FileName)));
             Assert.Equal("5.00", xi.CaptureItemData.GetValue("Amount"));
             Assert.Equal("", xi.CaptureItemData.GetValue("SEQUENCE"));
+            Assert.Equal("", cc.DeviceGetVirtualItem(fields, "Check", "Check", false, new StringDictionary()).CaptureItemData.GetValue("SEQUENCE"));
 
             XCaptureItem low = cc.DeviceGetLowSpeedItem(fields);
             Assert.False(low.Virtual);
@@ -222,6 +223,8 @@ public class ControlCenterTests : IDisposable
         Assert.Equal(120.45m.ToString(), d["FormattedAmount"]);
         Assert.Equal("00012045", d["Amount"]);
         Assert.Equal("120000000015", d["CaptureSequence"]);
+        cc.Config.DeviceId = "1234567";
+        Assert.Equal("12345670000000015", cc.GetDefaultDictionary(xi)["CaptureSequence"]);
         xi.CaptureItemData.MICR = ">123456789>";
         d = cc.GetDefaultDictionary(xi);
         Assert.Equal("0", d["FormattedAmount"]);
