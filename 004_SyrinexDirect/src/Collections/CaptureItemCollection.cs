@@ -21,6 +21,7 @@ namespace Syrinex.Direct.Collections
     /// A public field, and only some mutators take this lock. Reads and IndexOf run without it.
     /// </summary>
     public object SyncRoot = new object();
+    [field: NonSerialized]
     public event ListChangedEventHandler ListChanged;
 
     public virtual CaptureItemBase this[int index]
