@@ -61,5 +61,19 @@ namespace Syrinex.Direct.Tests
             Assert.Equal(AmountLimits.Max.ItemLimit.Hard.Value, limits.ItemLimit.Hard.Value);
             Assert.Null(limits.DailyLimit.Hard);
         }
+
+        [Fact]
+        public void GroupReportsAnAddOnceAndInsertsAtItsEnd()
+        {
+            CaptureRun run = NewRun((AmountType.Credit, 100));
+            CaptureGroup group = run.Groups[0];
+            int groupAdds = 0, runAdds = 0;
+            group.ItemAdded += (s, e) => groupAdds++;
+            run.ItemAdded += (s, e) => runAdds++;
+            group.Items.Insert(1, new PhysicalItem(AmountType.Debit) { Amount = new Currency(100.0) });
+            Assert.Equal(1, groupAdds);
+            Assert.Equal(1, runAdds);
+            Assert.Equal(2, run.Items.Count);
+        }
     }
 }

@@ -57,6 +57,16 @@ namespace Syrinex.Direct.Tests
         }
 
         [Fact]
+        public void DeviceConfigurationCloneKeepsCriticalErrorFlags()
+        {
+            var device = new DeviceConfiguration { Iqa1CriticalError = true, RecognitionCriticalError = true, IsRiskReviewEnabled = true };
+            var copy = (DeviceConfiguration)device.Clone();
+            Assert.True(copy.Iqa1CriticalError);
+            Assert.True(copy.RecognitionCriticalError);
+            Assert.True(copy.IsRiskReviewEnabled);
+        }
+
+        [Fact]
         public void InstallSettingsSaveAndLoad()
         {
             string folder = Path.GetTempPath();
