@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using Syrinex.Capture;
 using Syrinex.Direct;
@@ -43,6 +45,42 @@ namespace Syrinex.Direct.Tests
 
                 // Without the run, the searching provider finds the images by the item id.
                 Assert.Equal(back, new SearchingImageProvider().GetImageBytes(ImageType.BackBitonal, item));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void SwappedSidesAreBothKept()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string data = Path.Combine(root, "data") + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(data);
+            try
+            {
+                ImageFileProviderBase.DefaultDirectory = root;
+                foreach (var side in new[] { Tuple.Create("front.tif", Color.Black), Tuple.Create("back.tif", Color.White) })
+                    using (var bitmap = new Bitmap(40, 20))
+                    {
+                        using (Graphics g = Graphics.FromImage(bitmap))
+                            g.Clear(side.Item2);
+                        bitmap.Save(data + side.Item1, ImageFormat.Tiff);
+                    }
+                var xItem = new XCaptureItem { DocId = Guid.NewGuid() };
+                xItem.FrontImage1.FileName = "front.tif";
+                xItem.BackImage1.FileName = "back.tif";
+                xItem.FrontImage1.Rotation = (int)DreamRotation.SwitchFrontBack;
+
+                PhysicalItem item = XCaptureItemConverter.CreateNewItem(xItem, data, new CaptureRun());
+
+                using (var front = new Bitmap(new MemoryStream(item.GetImageBytes(ImageType.FrontBitonal))))
+                using (var back = new Bitmap(new MemoryStream(item.GetImageBytes(ImageType.BackBitonal))))
+                {
+                    Assert.True(front.GetPixel(20, 10).GetBrightness() > 0.5f);
+                    Assert.True(back.GetPixel(20, 10).GetBrightness() < 0.5f);
+                }
             }
             finally
             {
