@@ -63,6 +63,14 @@ namespace Syrinex.Direct.Tests
                 Assert.NotEqual(0, DarkPixels(endorsed, new Rectangle(0, 0, endorsed.Width, endorsed.Height)));
                 Assert.Equal(0, DarkPixels(back, new Rectangle(0, 0, back.Width, back.Height)));
             }
+            using (Bitmap back = Cheque(Color.White))
+            {
+                var mark = new Rectangle(20, 20, 100, 50);
+                using (Graphics g = Graphics.FromImage(back))
+                    g.FillRectangle(Brushes.Black, mark);
+                using (var endorsed = (Bitmap)PayeeEndorsement.Endorse(back))
+                    Assert.Equal(mark.Width * mark.Height, DarkPixels(endorsed, mark));
+            }
         }
 
         [Fact]
