@@ -35,6 +35,7 @@ namespace Syrinex.Direct.Tests
             Assert.Equal(MessageSubmissionStatus.Sucess, engine.TransmitMessage(new MessageTransmission(toEngine)));
             Assert.Equal(ProcessingStage.Engine, request.Stage);
             Assert.Equal(request.BranchId, toEngine.BranchId);
+            Assert.Equal(MessageSubmissionStatus.Failed, engine.TransmitMessage(new MessageTransmission(new StageUpdateMessage(Guid.NewGuid(), ProcessingStage.Engine, ProcessingStage.Client))));
             var conversation = Assert.IsType<RescanConversation>(engine.GetConversation(request.ConversationId));
             Assert.Same(toEngine, conversation.Engine);
             Assert.Equal(MessageSubmissionStatus.Failed | MessageSubmissionStatus.Invalid,
