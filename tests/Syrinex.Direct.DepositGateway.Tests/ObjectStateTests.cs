@@ -1,3 +1,6 @@
+using System.IO;
+using System.Xml.Linq;
+using System.Xml.Serialization;
 using Syrinex.Direct.DepositGateway;
 using Xunit;
 
@@ -26,6 +29,20 @@ namespace Syrinex.Direct.DepositGateway.Tests
             loaded.SetRemoved();
             loaded.Edit();
             Assert.Equal(ObjectState.Removed, loaded.ObjectState);
+        }
+
+        public class Extended : DepositGatewayObjectBase { }
+
+        [Fact]
+        public void UnknownXmlAttributesAndElementsAreKeptThroughARoundTrip()
+        {
+            var serializer = new XmlSerializer(typeof(Extended));
+            var read = (Extended)serializer.Deserialize(new StringReader("<Extended Extra=\"1\"><Note>kept</Note></Extended>"));
+            var written = new StringWriter();
+            serializer.Serialize(written, read);
+            XElement xml = XElement.Parse(written.ToString());
+            Assert.Equal("1", (string)xml.Attribute("Extra"));
+            Assert.Equal("kept", (string)xml.Element("Note"));
         }
     }
 }
