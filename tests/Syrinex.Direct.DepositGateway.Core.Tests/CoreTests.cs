@@ -88,6 +88,7 @@ namespace Syrinex.Direct.DepositGateway.Core.Tests
             Assert.Equal(5, readX937.MemoPostScheduleInfo.Interval);
             var readIv = read.Single(c => c.ExportConfigId == iv.ExportConfigId);
             Assert.Equal("RUN{Date}", Assert.IsType<ExportConfigurationDetailIV>(readIv.ExportConfigurationDetail).RunFileMask);
+            Assert.Equal("X9 merchants", DGSysAdminDataController.GetExportConfigById(x937.ExportConfigId).Name);
         }
 
         [Fact]
