@@ -263,4 +263,14 @@ namespace Syrinex.Direct.Branch.Tests
             }
         }
     }
+
+    public class DuplicateImageProviderTests
+    {
+        [Fact]
+        public void AnImageWithNoFileIsNull()
+        {
+            var provider = new DuplicateImageProvider { BaseDirectory = Path.GetTempPath() };
+            Assert.Null(provider.GetImage(ImageType.BackGrayscale, new PhysicalItem()));
+        }
+    }
 }
