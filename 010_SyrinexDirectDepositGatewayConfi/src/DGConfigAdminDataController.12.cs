@@ -185,7 +185,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 {
                     if (branch.PrimaryAddress.ObjectState == ObjectState.ToBeAdded)
                     {
-                        result |= AddCustomerAddress(branch.PrimaryAddress, transaction) == 1;
+                        result = AddCustomerAddress(branch.PrimaryAddress, transaction) == 1;
                         if (!result)
                         {
                             transaction.Rollback();
@@ -195,7 +195,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     }
                     else if (branch.PrimaryAddress.ObjectState == ObjectState.ToBeModified)
                     {
-                        result |= UpdateCustomerAddress(branch.PrimaryAddress, transaction) == 1;
+                        result = UpdateCustomerAddress(branch.PrimaryAddress, transaction) == 1;
                         if (!result)
                         {
                             transaction.Rollback();
@@ -210,7 +210,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 }
 
                 // The branch update counts only when exactly one row is affected.
-                result |= db.ExecuteNonQuery(dbCommand, transaction) == 1;
+                result = db.ExecuteNonQuery(dbCommand, transaction) == 1;
 
                 // Edits whose ModifiedData is "General Information" (trimmed, any case) write no
                 // change log entry. Any other value is logged as the description of the change.
@@ -219,7 +219,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                 {
                     var changeLog = new ConfigurationChangeLogEntry(userName, ConfigObjectType.Branch, branch.BranchId,
                         branch.Name, OperationType.Modify, branch.ModifiedData, changeOrigin);
-                    result |= AddConfigurationChangeLog(changeLog, transaction);
+                    result &= AddConfigurationChangeLog(changeLog, transaction);
                 }
 
                 // Commit happens only when result is true. Otherwise everything written in this
