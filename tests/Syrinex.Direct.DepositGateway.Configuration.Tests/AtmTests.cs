@@ -26,6 +26,9 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             Assert.Equal(Guid.Empty, stored.ApprovalProfileId);
             Assert.Equal("ATM Deposit", stored.ATMProperties.VIDepositTicket);
             Assert.Equal("T-100", stored.ATMProperties.Vendor.GetVendorValueFromTag("Terminal"));
+            var copy = (ATMProfileProperties)stored.ATMProperties.Clone();
+            Assert.Equal("T-100", copy.Vendor.GetVendorValueFromTag("Terminal"));
+            Assert.Equal("T-100", stored.ATMProperties.Vendor.GetVendorValueFromTag("Terminal"));
             Assert.Equal(Database.AtmDevice, DGConfigAdminDataController.GetATMDevice(profile.ATMProfileID, "CAP-7"));
             Assert.Equal(Guid.Empty, DGConfigAdminDataController.GetATMDevice(profile.ATMProfileID, "unknown"));
         }

@@ -30,7 +30,11 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
         {
             var profile = new NotifyProfile { NotifyProfileId = Guid.NewGuid(), Name = "Deposits", Description = "deposit mail" };
             Assert.True(DGConfigAdminDataController.AddNotificationProfile(profile, "admin"));
-            Assert.Equal("deposit mail", DGConfigAdminDataController.GetNotifyProfileList().Single(p => p.NotifyProfileId == profile.NotifyProfileId).Description);
+            var plain = new NotifyProfile { NotifyProfileId = Guid.NewGuid(), Name = "Plain", Description = null };
+            Assert.True(DGConfigAdminDataController.AddNotificationProfile(plain, "admin"));
+            var list = DGConfigAdminDataController.GetNotifyProfileList();
+            Assert.Equal("deposit mail", list.Single(p => p.NotifyProfileId == profile.NotifyProfileId).Description);
+            Assert.Null(list.Single(p => p.NotifyProfileId == plain.NotifyProfileId).Description);
         }
 
         [Fact]
