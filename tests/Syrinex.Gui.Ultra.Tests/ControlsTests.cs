@@ -148,6 +148,9 @@ namespace Syrinex.Gui.Ultra.Tests
 				mouse("origPicitureBox_MouseUp", 60, 60);
 				var cropped = (Bitmap)Find<PictureBox>(crop, "cropPictureBox").Image;
 				Assert.NotNull(cropped);
+				mouse("origPicitureBox_MouseDown", 200, 200);
+				mouse("origPicitureBox_MouseUp", 200, 200);
+				Assert.Same(cropped, Find<PictureBox>(crop, "cropPictureBox").Image);
 				Color centre = cropped.GetPixel(cropped.Width / 2, cropped.Height / 2);
 				Assert.True(centre.B > 200 && centre.R < 60);
 			});
@@ -163,6 +166,15 @@ namespace Syrinex.Gui.Ultra.Tests
 				editor.Text = "$1,234.56";
 				Assert.Equal(123456, editor.Amount);
 				Assert.Equal(123456, changed);
+				var keys = typeof(CurrencyEditor);
+				editor.Text = "$12.34";
+				editor.SelectionStart = 1;
+				editor.SelectionLength = 2;
+				keys.GetMethod("_textBox_KeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(editor, new object[] { null, new KeyEventArgs(Keys.Delete) });
+				Assert.Equal(34, editor.Amount);
+				editor.SelectAll();
+				keys.GetMethod("_textBox_KeyPress", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(editor, new object[] { null, new KeyPressEventArgs('\b') });
+				Assert.Equal("", editor.Text);
 				editor.Text = "";
 				Assert.Equal(0, editor.Amount);
 				editor.DefaultToZero = true;
@@ -182,6 +194,7 @@ namespace Syrinex.Gui.Ultra.Tests
 				var child = new Button();
 				panel.Controls.Add(child);
 				Assert.Equal("panel", child.Parent.Name);
+				Assert.Same(panel, panel.Controls.Find("title", false).Single().Parent);
 			});
 		}
 
