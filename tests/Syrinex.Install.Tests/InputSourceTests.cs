@@ -22,14 +22,16 @@ public class InputSourceTests
         File.WriteAllText(Path.Combine(folder, "app.exe.config"), "<configuration><appSettings><add key='Server' value='appserver' /></appSettings></configuration>");
         File.WriteAllText(Path.Combine(folder, "app.exe"), "");
         File.WriteAllText(Path.Combine(folder, "data.xml"), "<data><dir>logs</dir></data>");
+        File.WriteAllText(Path.Combine(folder, "system.cfg"), "SERVER.A= host1:80\n");
         var sources = new InputSourceList
         {
             Source("Xml", InputType.XmlFile, $"FilePath|{folder}/data.xml", "XPath|/data/dir"),
             Source("App", InputType.AppConfig, $"FilePath|{folder}/app.exe.config", "Section|appSettings", "Key|Server"),
             Source("Fixed", InputType.Literal, "Key|42"),
+            Source("Cfg", InputType.SystemCFG, $"FilePath|{folder}/system.cfg"),
         };
 
         // Web.config sources are left out: Mono's OpenMappedWebConfiguration ignores the mapped folder.
-        Assert.Equal("logs appserver 42 {Other}", sources.ResolveAgainstInputSource("{Xml} {app} {Fixed} {Other}"));
+        Assert.Equal("logs appserver 42 SERVER.A=host1 {Other}", sources.ResolveAgainstInputSource("{Xml} {app} {Fixed} {Cfg} {Other}"));
     }
 }

@@ -32,6 +32,8 @@ public class InstallEngineTests
     <FileSystemTask Name='root' Type='Create' Target='{Root}' SetPermission='false' />
     <FileSystemTask Name='config' Type='Copy' Source='files/app.config' Target='{Root}/app.config' Overwrite='true' />
     <FileSystemTask Name='logs' Type='Create' Target='{^Root}/{0},{Root}/app.config,/configuration/appSettings/add[@key=""logs""]/@value' SetPermission='false' />
+    <FileSystemTask Name='docs' Type='Copy' Source='docs' Target='{Root}/docs' Overwrite='true' SetPermission='false' />
+    <FileSystemTask Name='move' Type='Move' Source='{Root}/docs' Target='{Root}/help' Overwrite='true' />
   </FileSystemTasks>
   <ConfigFiles><ConfigFile><Name>app.config</Name><ConfigFileParameters><ConfigFileParameter><Name>Greeting</Name><Settings>
     <Setting Find=""/configuration/appSettings/add[@key='greeting']/@value"" Value='{0}' Type='Replace' Search='XPath' />
@@ -44,6 +46,8 @@ public class InstallEngineTests
 
         Assert.Equal("hello", XDocument.Load(Path.Combine(_release.Install, "app.config")).Descendants("add").First().Attribute("value").Value);
         Assert.True(Directory.Exists(Path.Combine(_release.Install, "logfiles")));
+        Assert.True(File.Exists(Path.Combine(_release.Install, "help", "readme.txt")));
+        Assert.False(Directory.Exists(Path.Combine(_release.Install, "docs")));
         using (ZipFile zip = ZipFile.Read(Path.Combine(_release.Install, "bundle.zip")))
         {
             Assert.Equal(new[] { "help/readme.txt" }, zip.EntryFileNames.ToArray());
