@@ -246,6 +246,28 @@ public class DirectInstallerTests
 		Assert.False(Directory.Exists(Install));
 	}
 
+	[Fact]
+	public void WizardReportsAFailedComponentThoughALaterOneSucceeds()
+	{
+		MainForm form = Wizard(Config("Source=\"Syrinex.Direct.config\"", "Source=\"missing.config\""));
+		Play(form,
+			() => On(form, "WelcomePage") && Click(Next(form)),
+			() => On(form, "LicensePage") && (Find<CheckBox>(form.Controller.CurrentPage.PageControl).Checked = true) && Click(Next(form)),
+			() => On(form, "QualificationPage") && Click(Next(form)),
+			() => On(form, "DSIStatusPage") && Click(Next(form)),
+			() => On(form, "DSIConfigurationPage") && Fill(Find<TableLayoutPanel>(form.Controller.CurrentPage.PageControl, "tableLayoutPanel1"), Install) && Click(Next(form)),
+			() => On(form, "SummaryPage") && Click(Next(form)),
+			() => On(form, "DSIInstallPage") && Next(form).Enabled && Click(Next(form)),
+			() =>
+			{
+				if (!On(form, "DSIFinishPage")) return false;
+				Assert.Equal("The installation failed. See the log for details.", Find<Label>(form.Controller.CurrentPage.PageControl, "labelInstallResult").Text);
+				return Click(Next(form));
+			});
+
+		Assert.True(File.Exists(Path.Combine(Install, "Help.zip")));
+	}
+
 	private static bool Fill(TableLayoutPanel rows, string installPath)
 	{
 		rows.Controls.OfType<TextBox>().Last().Text = installPath;
