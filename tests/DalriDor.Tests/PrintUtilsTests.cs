@@ -31,6 +31,31 @@ namespace DalriDor.Tests
         }
 
         [Fact]
+        public void AFieldWithoutTextAndAnUnknownDetectorAreStillLogged()
+        {
+            var log = Path.Combine(_dir, "results.txt");
+            var print = new EltalinPrintUtils();
+            print.OpenLogFiles(log, "");
+            print.PrintResults(LogFiles.FileMode.online, new[] { new s_advres { docname = "a.tif" } }, new[] { "FULL" }, 1, null);
+            var doc = new s_aiqares_doc { docname = "b.tif", num_active_fields = 1 };
+            doc.fields_buf[0].num_active_detectors = 2;
+            foreach (var detector in doc.fields_buf[0].detectors_buf)
+            {
+                detector.status = (uint)e_aiqa_detector_status.AIQA_DETECTOR_ENGN_SUSPECT;
+                detector.score = 40;
+            }
+            doc.fields_buf[0].detectors_buf[0].detector_type = 1 << 22;
+            doc.fields_buf[0].detectors_buf[1].detector_type = 2;
+            print.PrintIQUAResults(LogFiles.FileMode.online, doc);
+            print.CloseLogFile(LogFiles.FileMode.online);
+
+            var lines = File.ReadAllLines(log);
+            Assert.Equal(2, lines.Length);
+            Assert.Contains("Id=a.tif#FULL Rs= Rcf=Long ", lines[0]);
+            Assert.EndsWith(" TooDark=EngnSusp(40) ", lines[1]);
+        }
+
+        [Fact]
         public void IqaStatisticsCountASuspectDocumentBeforeOtherOutcomes()
         {
             var log = Path.Combine(_dir, "stat.txt");
