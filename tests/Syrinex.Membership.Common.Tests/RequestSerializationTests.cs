@@ -1,10 +1,12 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Syrinex.Membership.Common.Request;
+using Syrinex.Membership.Common.Request.Profile;
 using Xunit;
 
 namespace Syrinex.Membership.Common.Tests
@@ -34,6 +36,22 @@ namespace Syrinex.Membership.Common.Tests
                 foreach (PropertyInfo property in simple)
                     Assert.Equal(property.GetValue(request), property.GetValue(copy));
             }
+        }
+
+        [Fact]
+        public void AProfilePropertyKeepsItsTypeAcrossASetPropertyValuesRequest()
+        {
+            var property = new SettingsProperty("Home") { PropertyType = typeof(Uri), DefaultValue = "", SerializeAs = SettingsSerializeAs.String };
+            var value = new SettingsPropertyValue(property) { PropertyValue = new Uri("http://127.0.0.1/") };
+            var request = new SetPropertyValuesRequest(null, new SettingsPropertyValueDataCollection(new[] { new SettingsPropertyValueData(value) }));
+            var serializer = new XmlSerializer(typeof(SetPropertyValuesRequest));
+            var xml = new StringWriter();
+            serializer.Serialize(xml, request);
+
+            var copy = (SetPropertyValuesRequest)serializer.Deserialize(new StringReader(xml.ToString()));
+            SettingsPropertyValue back = SettingsPropertyValueData.CreateSettingsPropertyValue(null, copy.ValueCollection.PropertyValues[0]);
+            Assert.Equal(typeof(Uri), back.Property.PropertyType);
+            Assert.Equal(new Uri("http://127.0.0.1/"), back.PropertyValue);
         }
     }
 }
