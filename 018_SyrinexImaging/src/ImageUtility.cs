@@ -166,7 +166,7 @@ namespace Syrinex.Imaging
 		/// <returns></returns>
 		public static unsafe bool ToBitonalUnsafe(Bitmap b)
 		{
-			BitmapData bmData = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadWrite, b.PixelFormat);
+			BitmapData bmData = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
 
 			int stride = bmData.Stride;
 			IntPtr Scan0 = bmData.Scan0;
@@ -391,7 +391,7 @@ namespace Syrinex.Imaging
 		}
 
 		/// <summary>
-		/// A null image returns null. Rotation is about the centre of a bitmap that is twice the
+		/// A null image returns null. The image is turned onto a bitmap that is twice the
 		/// size of the rotated bounding box.
 		/// </summary>
 		internal static Image Rotate(Image image, int degrees)
@@ -399,7 +399,7 @@ namespace Syrinex.Imaging
 			if (image == null)
 				return null;
 
-			// Degrees are converted to radians for Math.Cos and Math.Sin. RotateAt below still
+			// Degrees are converted to radians for Math.Cos and Math.Sin. Rotate below still
 			// takes degrees.
 			double radians = degrees * System.Math.PI / 180;
 
@@ -430,17 +430,13 @@ namespace Syrinex.Imaging
 			Bitmap dest = new Bitmap(width * 2, height * 2);
 			using (Graphics g = Graphics.FromImage(dest))
 			{
-				//Span of the graphic
-				g.FillRectangle(Brushes.Blue, 0, 0, dest.Width, dest.Height);
-
-				///Rotate around the center of the destination bitmap
+				///Rotate about the origin, then move the turned corners onto the bitmap
 				Matrix m = new Matrix();
-				m.RotateAt(degrees, new Point(dest.Width / 2, dest.Height / 2));
+				m.Translate(offset.X, offset.Y);
+				m.Rotate(degrees);
 				g.Transform = m;
 
-				g.DrawImage(image, 0, 0, width, height);
-
-				g.FillRectangle(Brushes.Red, 0, 0, 5, 5);
+				g.DrawImage(image, 0, 0, image.Width, image.Height);
 			}
 
 			return dest;
