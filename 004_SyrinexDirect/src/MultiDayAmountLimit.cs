@@ -104,8 +104,8 @@ namespace Syrinex.Direct
 		public object Clone()
 		{
 			// Hard and Soft are cloned so the copy does not share the currency objects; a null
-			// Hard or Soft throws here.
-			var clone = new MultiDayAmountLimit(Days, (EvvaDex.Currency)Hard.Clone(), (EvvaDex.Currency)Soft.Clone());
+			// Hard or Soft stays null in the clone.
+			var clone = new MultiDayAmountLimit(Days, Hard != null ? (EvvaDex.Currency)Hard.Clone() : null, Soft != null ? (EvvaDex.Currency)Soft.Clone() : null);
 			return clone;
 		}
 	}
