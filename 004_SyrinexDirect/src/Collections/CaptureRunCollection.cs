@@ -19,6 +19,7 @@ namespace Syrinex.Direct.Collections
         /// <summary>
         /// Inherited RemoveAt and Clear, and Sort, change the list without raising this event.
         /// </summary>
+        [field: NonSerialized]
         public event ListChangedEventHandler ListChanged;
 
         #endregion Events
