@@ -47,6 +47,7 @@ namespace Syrinex.Direct.Security
         public XmlAttribute[] ExtendedAttributes
         {
             get { return _extendedAttributes; }
+            set { _extendedAttributes = value; }
         }
 
         private XmlElement[] _extendedElements = new XmlElement[0];
@@ -55,6 +56,7 @@ namespace Syrinex.Direct.Security
         public XmlElement[] ExtendedElements
         {
             get { return _extendedElements; }
+            set { _extendedElements = value; }
         }
 
         public FormsAuthenticationTicket ToFormsAuthTicket()
