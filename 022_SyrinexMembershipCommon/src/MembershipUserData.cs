@@ -120,13 +120,14 @@ namespace Syrinex.Membership.Common
         #region Collections
 
         /// <summary>
-        /// Collects unknown XML attributes so newer senders do not fail deserialization. The
-        /// property has no setter, so nothing read here is written back.
+        /// Collects unknown XML attributes so newer senders do not fail deserialization; what is
+        /// read here is written back.
         /// </summary>
         [XmlAnyAttribute]
         public XmlAttribute[] ExtendedAttributes
         {
             get { return _extendedAttributes; }
+            set { _extendedAttributes = value; }
         }
 
         /// <summary>
@@ -136,6 +137,7 @@ namespace Syrinex.Membership.Common
         public XmlElement[] ExtendedElements
         {
             get { return _extendedElements; }
+            set { _extendedElements = value; }
         }
 
         #endregion

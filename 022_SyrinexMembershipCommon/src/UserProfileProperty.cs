@@ -55,13 +55,14 @@ namespace Syrinex.Membership.Common
         #region Collections
 
         /// <summary>
-        /// Absorbs unknown XML attributes so a newer schema still deserializes. Because the
-        /// property is getter-only, these attributes are not kept.
+        /// Absorbs unknown XML attributes so a newer schema still deserializes; they are kept
+        /// and written back.
         /// </summary>
         [XmlAnyAttribute]
         public XmlAttribute[] ExtendedAttributes
         {
             get { return _extendedAttributes; }
+            set { _extendedAttributes = value; }
         }
 
         /// <summary>
@@ -71,6 +72,7 @@ namespace Syrinex.Membership.Common
         public XmlElement[] ExtendedElements
         {
             get { return _extendedElements; }
+            set { _extendedElements = value; }
         }
 
         #endregion
