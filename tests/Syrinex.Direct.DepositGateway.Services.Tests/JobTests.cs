@@ -64,6 +64,11 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
             var failure = Assert.Single(new MerchantApprovalEngine((FIMerchantApprovalCriteria)profile.FIApprovalCriteria, null).GetFailuresForDeposit(transmission));
             Assert.Equal(transmission.Deposit.DepositId, failure.Key);
             Assert.Equal(FIApprovalCodes.ItemCountEqualsZero, failure.Value);
+
+            // A deposit that holds items gets its real checks.
+            transmission.Items.Add(new VirtualItem());
+            failure = Assert.Single(new MerchantApprovalEngine((FIMerchantApprovalCriteria)profile.FIApprovalCriteria, null).GetFailuresForDeposit(transmission));
+            Assert.Equal(FIApprovalCodes.AmountLimitExceeded, failure.Value);
         }
 
         [Fact]
@@ -244,34 +249,46 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
                 var received = new List<string>();
                 var host = new Thread(() =>
                 {
-                    try
+                    // Each reply comes in two TLS records; the second session's memo is rejected.
+                    foreach (string memoReply in new[] { "<TrnsAddMemoRs><MESSAGE><MESSAGETEXT>posted</MESSAGETEXT></MESSAGE></TrnsAddMemoRs>",
+                        "<TrnsAddMemoRs><ERROR><ERRORMSG>Invalid account</ERRORMSG></ERROR></TrnsAddMemoRs>" })
                     {
-                        using (TcpClient client = listener.AcceptTcpClient())
-                        using (var ssl = new SslStream(client.GetStream()))
+                        try
                         {
-                            ssl.AuthenticateAsServer(certificate, false, SslProtocols.Tls12, false);
-                            var reader = new StreamReader(ssl, Encoding.ASCII);
-                            foreach (string reply in new[] { "<SignonRs><ResponseData><JobNbr>42</JobNbr></ResponseData></SignonRs>",
-                                "<TrnsAddMemoRs><MESSAGE><MESSAGETEXT>posted</MESSAGETEXT></MESSAGE></TrnsAddMemoRs>" })
+                            using (TcpClient client = listener.AcceptTcpClient())
+                            using (var ssl = new SslStream(client.GetStream()))
                             {
-                                received.Add(reader.ReadLine());
-                                byte[] bytes = Encoding.ASCII.GetBytes(reply + "\r\n");
-                                ssl.Write(bytes, 0, bytes.Length);
+                                ssl.AuthenticateAsServer(certificate, false, SslProtocols.Tls12, false);
+                                var reader = new StreamReader(ssl, Encoding.ASCII);
+                                foreach (string reply in new[] { "<SignonRs><ResponseData><JobNbr>42</JobNbr></ResponseData></SignonRs>", memoReply })
+                                {
+                                    received.Add(reader.ReadLine());
+                                    byte[] bytes = Encoding.ASCII.GetBytes(reply + "\r\n");
+                                    ssl.Write(bytes, 0, 20);
+                                    ssl.Flush();
+                                    Thread.Sleep(200);
+                                    ssl.Write(bytes, 20, bytes.Length - 20);
+                                }
                             }
                         }
+                        catch (Exception) { }
                     }
-                    catch (Exception) { }
                 });
                 host.Start();
                 var job = new MemoPostJob { ItemId = Guid.NewGuid(), Account = "123456", Amount = 250.00m, TranCode = "SV37" };
                 object item = job, config = new MemoPostConfigHorizon { ServerName = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port,
                     UserName = "teller", Password = "pw", TransactionCode = 37, AvailableAmount = 40 };
                 Assert.Equal(0, new MemoPostHorizon().Post(ref item, ref config));
+                var rejected = new MemoPostJob { ItemId = Guid.NewGuid(), Account = "999999", Amount = 1.00m, TranCode = "SV37" };
+                object rejectedItem = rejected;
+                Assert.Equal(0, new MemoPostHorizon().Post(ref rejectedItem, ref config));
                 host.Join(10000);
                 listener.Stop();
 
                 Assert.True(job.Status == MemoPostJob.MemoPostStatus.Success, job.ErrorMessage);
-                Assert.Equal(2, received.Count);
+                Assert.Equal(MemoPostJob.MemoPostStatus.Failed, rejected.Status);
+                Assert.Equal("Invalid account", rejected.ErrorMessage);
+                Assert.Equal(4, received.Count);
                 Assert.Contains("<SEQUENCE>" + job.ItemId.ToString().Substring(0, 8) + "</SEQUENCE><USERID>teller</USERID><PASSWORD>pw</PASSWORD>", received[0]);
                 Assert.Contains("<APPLCD>SV</APPLCD><ACTNBR>123456</ACTNBR><TRANCD>0000</TRANCD><TRANAMT>250.00</TRANAMT>", received[1]);
                 Assert.Contains("<AVAILAMT>100", received[1]);
