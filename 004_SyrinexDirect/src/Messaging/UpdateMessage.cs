@@ -3,35 +3,27 @@ using System;
 namespace Syrinex.Direct.Messaging
 {
     /// <summary>
-    /// Update carrying old and new values of type T; the engine applies NewValue as a stage or a
-    /// status depending on T.
+    /// Message that changes another message, identified by UpdateId.
     /// </summary>
-    public class UpdateMessage<T> : UpdateMessage
+    public class UpdateMessage : Message
     {
-        T _newValue;
-        T _oldValue;
-
-        public UpdateMessage() { }
-
-        public UpdateMessage(Guid messageId, T newValue, T oldValue)
-            : this()
+        private Guid _updateId = Guid.Empty;
+        public Guid UpdateId
         {
-            this.UpdateId = messageId;
-            this.NewValue = newValue;
-            this.OldValue = oldValue;
+            get { return _updateId; }
+            set { _updateId = value; }
         }
 
-        public T NewValue
+        /// <summary>
+        /// Puts this update in the original message's conversation and branch so the engine can
+        /// find the conversation and the target.
+        /// </summary>
+        public void Associate(Message originalMessage)
         {
-            get { return _newValue; }
-            set { _newValue = value; }
+            this.BranchId = originalMessage.BranchId;
+            this.BranchName = originalMessage.BranchName;
+            this.ConversationId = originalMessage.ConversationId;
+            this.UpdateId = originalMessage.Id;
         }
-
-        public T OldValue
-        {
-            get { return _oldValue; }
-            set { _oldValue = value; }
-        }
-
     }
 }
