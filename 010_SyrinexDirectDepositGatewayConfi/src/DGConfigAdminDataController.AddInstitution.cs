@@ -47,7 +47,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             db.AddInParameter(cmd, "@EnableEmailAlert", SqlDbType.Bit, institution.EnableEmailAlert);
 			
 			// A primary contact marked Delete is sent as NULL, so the institution row is not
-			// linked to it, while a non-null contact is still written at step 226 whatever its
+			// linked to it, while a non-null contact is still written by AddCustomerContact below whatever its
 			// state.
 			if (institution.PrimaryContact != null && institution.PrimaryContact.ObjectState != ObjectState.Delete)
 			{
@@ -217,7 +217,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 			db.AddInParameter(cmd, "@CadItemAmountLimit", SqlDbType.Decimal, institution.CadItemAmountLimit != null ? (object)(institution.CadItemAmountLimit.Value * 100) : DBNull.Value);
 
             // The billing export configuration follows the same Delete-means-NULL rule as the
-            // contact and address, yet it is still added at step 279 whenever it is non-null.
+            // contact and address, yet AddXAABillingExportConfiguration below still adds it whenever it is non-null.
             if (institution.XAABillingExportConfiguration != null && institution.XAABillingExportConfiguration.ObjectState != ObjectState.Delete)
             {
                 db.AddInParameter(cmd, "@XAABillingExportConfigurationId", SqlDbType.UniqueIdentifier, institution.XAABillingExportConfiguration.XAABillingExportConfigurationId);

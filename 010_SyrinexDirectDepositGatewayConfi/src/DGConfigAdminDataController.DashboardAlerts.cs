@@ -581,7 +581,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
         {
             bool isSuccess = false;
             // True only when every entry in EntryList has WasMoved set; an empty EntryList also
-            // counts as started, yet line 569 then reads EntryList[0] and throws.
+            // counts as started, yet the move below then reads EntryList[0] and throws.
             bool started = moveInfo.EntryList.Find(delegate(MoveListEntry mle) { return !mle.WasMoved; }) == null;
 
             SqlDatabase dbo = GetDatabase();

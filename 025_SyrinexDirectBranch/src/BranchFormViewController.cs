@@ -608,7 +608,7 @@ namespace Syrinex.Direct.Branch
         {
             // With no run, submit stays disabled. When a run exists, canSubmitRun starts true and
             // the loop recomputes it, unless admin rescan is active; in that case Submit is left
-            // as it was, because line 557 skips it.
+            // as it was, because the Enable call below is skipped.
             bool canSubmitRun = run != null;
             bool canCaptureRun = true;
             // Both counters are rebuilt from scratch on every call, so they always describe the

@@ -37,7 +37,7 @@ namespace Syrinex.Direct.Configuration {
 			_backgroundColor.Color = System.Drawing.SystemColors.ControlDark;
 			_backgroundHighlightColor.Color = System.Drawing.SystemColors.ControlLightLight;
 			_readOnlyCellHighlightColor.Color = System.Drawing.Color.White;
-			// A light blue-grey marks read-only columns, and the dark grey at line 56 is their
+			// A light blue-grey marks read-only columns, and the dark grey below is their
 			// text colour.
 			_readOnlyColumnColor.Color = System.Drawing.Color.FromArgb(176, 196, 222);
 			_readOnlyForegroundColor.Color = System.Drawing.Color.FromArgb(64, 64, 64);
