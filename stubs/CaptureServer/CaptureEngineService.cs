@@ -681,10 +681,18 @@ namespace Syrinex.Direct.CaptureServer
             return new GetMessagesCountResponse { Value = BranchMessages(request.BranchName).Length };
         }
 
+        /// <summary>A message file that the engine is still writing, or that an answer has just taken away, waits for the next call.</summary>
+        private static XmlElement LoadMessage(string path)
+        {
+            try { return Load(path); }
+            catch (XmlException) { return null; }
+            catch (IOException) { return null; }
+        }
+
         public GetMessagesResponse GetMessages(GetMessagesRequest request)
         {
             Authenticate(request);
-            return new GetMessagesResponse { Value = BranchMessages(request.BranchName).Select(Load).ToArray() };
+            return new GetMessagesResponse { Value = BranchMessages(request.BranchName).Select(LoadMessage).Where(m => m != null).ToArray() };
         }
 
         /// <summary>Marks the day closed for the branch, with the count and total of the runs it holds for that day.</summary>
