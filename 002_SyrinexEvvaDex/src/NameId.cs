@@ -114,12 +114,14 @@ namespace Syrinex.EvvaDex
         public string Name    
         {
             get { return _name; }
+            set { _name = value; }
         }
 
         [XmlAttribute("id")]
         public Guid Id
         {
             get { return _id; }
+            set { _id = value; }
         }
 
         public int CompareTo(object obj)

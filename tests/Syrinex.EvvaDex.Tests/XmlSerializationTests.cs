@@ -30,6 +30,15 @@ namespace Syrinex.EvvaDex.Tests
         }
 
         [Fact]
+        public void NameIdRoundTripsItsNameAndId()
+        {
+            var id = System.Guid.NewGuid();
+            var copy = RoundTrip(new NameId("Bob", id));
+            Assert.Equal("Bob", copy.Name);
+            Assert.Equal(id, copy.Id);
+        }
+
+        [Fact]
         public void ExtendableKeepsUnknownAttributesAndElements()
         {
             var xml = "<Settings extra=\"1\"><Name>a</Name><Future>kept</Future><Version>2</Version></Settings>";
