@@ -137,13 +137,13 @@ namespace SolneRo {
 					saveImage.RotateFlip(RotateFlipType.Rotate180FlipX);
 					break;
 				case Orientations.LeftTop:
-					saveImage.RotateFlip(RotateFlipType.Rotate270FlipX);
+					saveImage.RotateFlip(RotateFlipType.Rotate90FlipX);
 					break;
 				case Orientations.RightTop:
 					saveImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
 					break;
 				case Orientations.RightBottom:
-					saveImage.RotateFlip(RotateFlipType.Rotate90FlipX);
+					saveImage.RotateFlip(RotateFlipType.Rotate270FlipX);
 					break;
 				case Orientations.LeftBottom:
 					saveImage.RotateFlip(RotateFlipType.Rotate270FlipNone);

@@ -32,6 +32,10 @@ public class SolneRoReaderTests
             Assert.False(CheckImages.SquareAtTopLeft(reader.GetBackImage(ItemColorDepth.Grayscale)));
             Assert.Null(reader.GetFrontImage(ItemColorDepth.Color));
         }
+        // Orientation 5 (row 0 left, column 0 top) is stored transposed: turned back, the square stays top left.
+        var w = new CheckImages.Writer(false);
+        var turned = new SolneRoReader(w.Tiff(new Page(w.PageTags(6, "F", 5), CheckImages.Jpeg())));
+        Assert.True(new Bitmap(turned.GetFrontGrayImage()).GetPixel(4, 4).GetBrightness() < 0.5f);
     }
 
     [Fact]
