@@ -126,22 +126,31 @@ namespace Syrinex.ImageVision
 				_result = Ivio.Open(path, out _handle, out action, 0, CreationFlag.Normal, openFlag, openMode, IntPtr.Zero);
 			}
 
-			// Only the file-open result is checked; a failed database open is overwritten here and
-			// leaves the database handle as the call returned it.
-			if (_result != 0)
+			try
 			{
-				IVExceptionHelper.ThrowExceptionForResult(_result);
-			}
+				// Only the file-open result is checked; a failed database open is overwritten here and
+				// leaves the database handle as the call returned it.
+				if (_result != 0)
+				{
+					IVExceptionHelper.ThrowExceptionForResult(_result);
+				}
 
-			_canRead = ((access & FileAccess.Read) != 0);
-			_canWrite = ((access & FileAccess.Write) != 0);
-			_canSeek = true;
-			// Length is cached here and refreshed only by Flush, so writes past the end leave
-			// Length stale until Flush is called.
-			_length = GetLength();
-			if (mode == FileMode.Append)
+				_canRead = ((access & FileAccess.Read) != 0);
+				_canWrite = ((access & FileAccess.Write) != 0);
+				_canSeek = true;
+				// Length is cached here and refreshed only by Flush, so writes past the end leave
+				// Length stale until Flush is called.
+				_length = GetLength();
+				if (mode == FileMode.Append)
+				{
+					SeekCore(0, SeekOrigin.End);
+				}
+			}
+			catch
 			{
-				SeekCore(0, SeekOrigin.End);
+				// A failed open or length query closes the handles opened above, the database included.
+				Dispose(true);
+				throw;
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Text;
 using Syrinex.ImageVision;
 using Xunit;
@@ -59,6 +60,19 @@ namespace Syrinex.ImageVision.Tests
                 stream.Write(data, 0, data.Length);
             }
             Assert.Equal("head tail", File.ReadAllText(Path.Combine(root, "item.log")));
+        }
+
+        [DllImport("libc")]
+        private static extern int readlink(string path, byte[] buffer, int size);
+
+        [Fact]
+        public void FailedFileOpenClosesTheDatabase()
+        {
+            string file = Path.Combine(root, "item.dbf");
+            File.WriteAllText(file, "");
+            Assert.ThrowsAny<Exception>(() => new IVFileStream(@"\item.dbf", FileMode.CreateNew));
+            var link = new byte[4096];
+            Assert.DoesNotContain(Directory.GetFileSystemEntries("/proc/self/fd"), fd => Encoding.UTF8.GetString(link, 0, Math.Max(0, readlink(fd, link, link.Length))) == file);
         }
 
         [Fact]
