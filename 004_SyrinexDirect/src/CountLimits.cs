@@ -18,9 +18,10 @@ namespace Syrinex.Direct {
 
         public CountLimits(bool useMax)
         {
-            // Each limit gets its own object so that changing one never changes the other.
-            DepositCountLimit = useMax ? new CountLimit() : new CountLimit(0, 0);
-            ItemCountLimit = useMax ? new CountLimit() : new CountLimit(0, 0);
+            // Each limit gets its own object so that changing one never changes the other. With
+            // useMax both sides take 999999999, the value of CountLimit.Max.
+            DepositCountLimit = useMax ? new CountLimit(999999999, 999999999) : new CountLimit(0, 0);
+            ItemCountLimit = useMax ? new CountLimit(999999999, 999999999) : new CountLimit(0, 0);
         }
 
         public bool IsEmpty()

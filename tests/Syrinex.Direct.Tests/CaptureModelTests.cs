@@ -60,6 +60,12 @@ namespace Syrinex.Direct.Tests
             Assert.Equal(500.0, limits.DepositLimit.Hard.Value);
             Assert.Equal(AmountLimits.Max.ItemLimit.Hard.Value, limits.ItemLimit.Hard.Value);
             Assert.Null(limits.DailyLimit.Hard);
+
+            var counts = new CountLimits();
+            counts.ItemCountLimit.Soft = 7;
+            counts.SetZeroAsMax();
+            Assert.Equal(999999999, counts.DepositCountLimit.Hard);
+            Assert.Equal(7, counts.ItemCountLimit.Soft);
         }
 
         [Fact]
