@@ -19,6 +19,8 @@ namespace Syrinex.Direct.Tests
             });
             Assert.StartsWith("Select Deposits.DepositDescription, MerchantDepositItems.* ", sql);
             Assert.Matches(@"Where\s+Amount > 100 And MerchantDepositItems.ItemSequence = 'A1'\s+ORDER BY", sql);
+            Assert.Contains("ItemSequence = 'Townsend'", QueryBuilder.BuildQuery(QueryBuilder.Queries.SearchDepositItems, Columns,
+                new List<QueryField> { new QueryField("ItemSequence", QueryField.FieldTypes.String, QueryField.Operators.Equals, "Townsend", QueryField.Operators.And) }));
         }
 
         [Fact]

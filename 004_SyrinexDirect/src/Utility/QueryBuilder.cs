@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace Syrinex.Direct.Utility
 {
@@ -434,7 +435,10 @@ namespace Syrinex.Direct.Utility
                 for (int i = 0; i < SqllInjectionKeywords.Length; i++)
                 {
                     string fieldValue = qryField.FieldValue;
-                    if (fieldValue.IndexOf(SqllInjectionKeywords[i], StringComparison.InvariantCultureIgnoreCase) > -1)
+                    string keyword = SqllInjectionKeywords[i];
+                    // A keyword of letters counts only as a whole word, so a name such as "Townsend" passes.
+                    string pattern = char.IsLetter(keyword[0]) ? @"\b" + Regex.Escape(keyword) + @"\b" : Regex.Escape(keyword);
+                    if (Regex.IsMatch(fieldValue, pattern, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant))
                     {
                         //This signifies that a possible Sql Injection could occur as some of our query fields might 
                         //contain a Sql keyword.
