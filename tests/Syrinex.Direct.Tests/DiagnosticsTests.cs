@@ -72,6 +72,12 @@ namespace Syrinex.Direct.Tests
         }
 
         [Fact]
+        public void WebCacheEntriesLiveTheDefaultSeconds()
+        {
+            Assert.Equal(TimeSpan.FromSeconds(WebCacheDictionary.DefaultCacheSeconds), new WebCacheDictionary(new System.Web.Caching.Cache()).Duration);
+        }
+
+        [Fact]
         public void OfxReportListsEachTransaction()
         {
             var table = new DataTable();

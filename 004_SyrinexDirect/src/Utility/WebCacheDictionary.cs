@@ -20,10 +20,9 @@ namespace Syrinex.Direct.Utility
 
         public Cache _cache;
         /// <summary>
-        /// TimeSpan(hours, minutes, seconds) receives DefaultCacheSeconds in the minutes slot. The
-        /// default lifetime here and in the constructors is therefore 300 minutes.
+        /// The default lifetime here and in the constructors is DefaultCacheSeconds seconds.
         /// </summary>
-        public TimeSpan _duration = new TimeSpan(0, DefaultCacheSeconds, 0);
+        public TimeSpan _duration = new TimeSpan(0, 0, DefaultCacheSeconds);
         public CacheItemPriority _priority = DefaultPriority;
 
         private CacheItemRemovedCallback _removedCallback;
@@ -58,11 +57,11 @@ namespace Syrinex.Direct.Utility
 
 
         public WebCacheDictionary(Cache cache)
-            : this(cache, new TimeSpan(0, DefaultCacheSeconds, 0), DefaultPriority)
+            : this(cache, new TimeSpan(0, 0, DefaultCacheSeconds), DefaultPriority)
         { }
 
         public WebCacheDictionary(Cache cache, CacheItemPriority priority)
-            : this(cache, new TimeSpan(0, DefaultCacheSeconds, 0), priority)
+            : this(cache, new TimeSpan(0, 0, DefaultCacheSeconds), priority)
         { }
 
         public WebCacheDictionary(Cache cache, TimeSpan duration)
