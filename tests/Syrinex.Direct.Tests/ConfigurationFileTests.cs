@@ -111,6 +111,12 @@ namespace Syrinex.Direct.Tests
             gateway.ClientGuiConfiguration = new GuiConfiguration();
             Assert.NotSame(gateway.ClientGuiConfiguration, region.ClientGuiConfiguration);
 
+            var west = new GatewayRegionConfiguration();
+            gateway.Regions.Add(west);
+            gateway.Regions.Remove(west);
+            gateway.ClientZip = new byte[1];
+            Assert.Null(west.Parent);
+
             GatewayConfiguration copy = SaveAndLoad(gateway);
             var loadedRegion = Assert.IsType<GatewayRegionConfiguration>(Assert.Single(copy.Regions));
             Assert.Equal("East", loadedRegion.Description);

@@ -153,12 +153,32 @@ namespace Syrinex.Direct.Configuration
 
 		#endregion Public Properties
 		#region ParentChanged Handling
+		// The Parent whose change events this object is subscribed to.
+		private GatewayConfigurationBase _subscribedParent;
+
 		/// <summary>
 		/// This override is called when the Parent object is changed.
 		/// </summary>
 		protected override void OnParentChanged()
 		{
 			base.OnParentChanged ();
+			//unsubscribe from the former Parent.
+			if (_subscribedParent != null)
+			{
+				_subscribedParent.AggregationWebServiceConfigurationChanged -=
+					new EventHandler(Parent_AggregationWebServiceConfigurationChanged);
+				_subscribedParent.CaptureEngineUploadServiceConfigurationChanged -=
+					new EventHandler(Parent_CaptureEngineUploadServiceConfigurationChanged);
+				_subscribedParent.ClientCaptureRunControlConfigurationChanged -=
+					new EventHandler(Parent_ClientCaptureRunControlConfigurationChanged);
+				_subscribedParent.ClientConfigurationChanged -=
+					new EventHandler(Parent_ClientConfigurationChanged);
+				_subscribedParent.ClientGuiConfigurationChanged -=
+					new EventHandler(Parent_ClientGuiConfigurationChanged);
+				_subscribedParent.ClientZipChanged -=
+					new EventHandler(Parent_ClientZipChanged);
+			}
+			_subscribedParent = Parent;
 			// With no Parent there is nothing to inherit from or subscribe to.
 			if (Parent == null)
 			{
