@@ -239,8 +239,6 @@ public class ClientExportTemplate : ICloneable, IComparable
     /// <returns>A new List of ClientExportFields</returns>
     public List<ClientExportField> CloneExportFields()
     {
-        // The field copies leave out Length, JustificationType and JustificationCharacter, so each
-        // cloned field falls back to length 0, the default justification and a space.
         var clone = new List<ClientExportField>();
         foreach (ClientExportField clientExportField in _fields)
         {
@@ -251,7 +249,10 @@ public class ClientExportTemplate : ICloneable, IComparable
                 Type = clientExportField.Type,
                 DataType = clientExportField.DataType,
                 DisplayOrder = clientExportField.DisplayOrder,
-                DisplayName = clientExportField.DisplayName
+                DisplayName = clientExportField.DisplayName,
+                Length = clientExportField.Length,
+                JustificationType = clientExportField.JustificationType,
+                JustificationCharacter = clientExportField.JustificationCharacter
             };
             clone.Add(field);
         }

@@ -58,6 +58,10 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             ClientExportTemplate template = group.ExportTemplates.Single();
             Assert.Equal("Daily CSV", template.Name);
             Assert.Equal(ClientExportOptionsType.CSV, template.ExportOptionsType);
+            var flat = new ClientExportTemplate(ClientExportOptionsType.FlatFile);
+            flat.AddExportField(new ClientExportField { Name = "Amount", Length = 10, JustificationType = JustificationType.Right, JustificationCharacter = '0' });
+            ClientExportField copied = ((ClientExportTemplate)flat.Clone()).Fields.Single();
+            Assert.Equal(new object[] { 10, JustificationType.Right, '0' }, new object[] { copied.Length, copied.JustificationType, copied.JustificationCharacter });
             CustomField field = group.DepositCustomFields.Single();
             Assert.Equal("Invoice no.", field.DisplayName);
             Assert.Equal("Date", field.FieldType);
