@@ -388,7 +388,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 			SqlDatabase database = GetDatabase();
 		    DbCommand dbCommand = null;
 
-		    // Only the merchant and "Branch" schema names select a procedure here.
+		    // Only the merchant and "Branch" schema names select a procedure here; any other
+		    // schema has no item fields and gets an empty list.
 		    switch (schemaName)
 		    {                
                 case MerchantEntity:
@@ -397,6 +398,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 				case "Branch":
                     dbCommand = database.GetStoredProcCommand("GetBranchDepositItemsFields");
                     break;
+				default:
+					return result;
 		    }
 
             using (IDataReader reader = database.ExecuteReader(dbCommand))

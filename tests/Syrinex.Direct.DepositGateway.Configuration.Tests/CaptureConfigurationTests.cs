@@ -31,6 +31,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             display.DisplayConfig = new DisplayConfig { MainFieldGroup = new System.Collections.Generic.List<CaptureField> { new CaptureField { Name = "Amount", DisplayName = "Amount", Visible = true } } };
             Assert.True(DGConfigAdminDataController.AddDisplayConfiguration(display, "admin"));
             Assert.Equal("Amount", DGConfigAdminDataController.GetDisplayConfiguration(display.DisplayConfigurationId).DisplayConfig.MainFieldGroup.Single().DisplayName);
+            Assert.Empty(DGConfigAdminDataController.GetDepositItemsFields("ATM"));
 
             Assert.Equal(Database.Scanner, DGConfigAdminDataController.GetScanners(true).Single().Id);
             Assert.Equal("acmescan", DGConfigAdminDataController.GetScanner(Database.Scanner).DeviceLibrary);
