@@ -190,12 +190,13 @@ namespace Syrinex.Membership.Common
             int numCapChars = numAlphaChars / 2;
             int numLowerChars = numAlphaChars / 2;
 
-            if (numCapChars > MaxUpperCaseChars)
+            // A case cap of 0 is off, as in PasswordRulesRegex.
+            if (MaxUpperCaseChars != 0 && numCapChars > MaxUpperCaseChars)
             {
                 numCapChars = MaxUpperCaseChars;
             }
 
-            if (numLowerChars > MaxLowerCaseChars)
+            if (MaxLowerCaseChars != 0 && numLowerChars > MaxLowerCaseChars)
             {
                 numLowerChars = MaxLowerCaseChars;
             }

@@ -32,6 +32,22 @@ namespace Syrinex.Membership.Common.Tests
         }
 
         [Fact]
+        public void GeneratedPasswordHasBothCasesWithoutCaseMaxima()
+        {
+            string password = WebApp.Run(() =>
+            {
+                var provider = new EnhancedSyrinexSqlMembershipProvider();
+                provider.Initialize("mixed", new NameValueCollection
+                {
+                    { "connectionStringName", "SyrinexMembership" }, { "requireUpperAndLowerCase", "true" }, { "allowedSpecialChars", "!#" }
+                });
+                return provider.GeneratePassword("alice");
+            });
+
+            Assert.Matches("^(?=.*[a-z])(?=.*[A-Z])[A-Za-z0-9!#]+$", password);
+        }
+
+        [Fact]
         public void InitializeRefusesSettingsThatNoPasswordCanMeet()
         {
             string result = WebApp.Run(() =>
