@@ -197,9 +197,9 @@ namespace Syrinex.Install.Msi
                     "MSI Error Code:{0}", msiResult));
             }
 
-            NativeMethods.CloseHandle(dbHandle);
-            NativeMethods.CloseHandle(viewHandle);
-            NativeMethods.CloseHandle(recordHandle);
+            NativeMethods.MsiCloseHandle(dbHandle);
+            NativeMethods.MsiCloseHandle(viewHandle);
+            NativeMethods.MsiCloseHandle(recordHandle);
 
             return valueBuffer.ToString();
         }
