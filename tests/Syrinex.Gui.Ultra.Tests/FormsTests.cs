@@ -149,9 +149,10 @@ namespace Syrinex.Gui.Ultra.Tests
 		{
 			SplashForm.Message = "Loading data";
 			SplashForm.ShowSplashForm();
+			WaitForSplash();
+			SplashForm form = SplashForm.Current;
 			try
 			{
-				WaitForSplash();
 				SplashForm.Max = 10;
 				SplashForm.Progress = 4;
 				SplashForm.Progress = 15;
@@ -166,8 +167,8 @@ namespace Syrinex.Gui.Ultra.Tests
 			{
 				SplashForm.CloseForm();
 			}
-			for (int i = 0; i < 100 && !SplashForm.Current.IsDisposed; i++) Thread.Sleep(50);
-			Assert.True(SplashForm.Current.IsDisposed);
+			Assert.True(form.IsDisposed);
+			Assert.False(SplashForm.IsVisible);
 		}
 
 		[Fact]

@@ -431,10 +431,10 @@ namespace Syrinex.Gui.Ultra.Forms
                 else
                 {
                     _splashForm.Close();
-                    _thread.Join();
-                    _thread = null;
-                    _splashForm = null;
                 }
+                _thread.Join();
+                _thread = null;
+                _splashForm = null;
             }
             catch (ThreadAbortException)
             {
