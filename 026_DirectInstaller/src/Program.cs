@@ -38,6 +38,12 @@ namespace DirectInstaller
                             System.Console.WriteLine(line);
                         }
                     }
+
+                    // A component that failed also turns into exit code 1.
+                    if (_silentInstaller.ComponentFailed)
+                    {
+                        returnCode = 1;
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -12,6 +12,11 @@ namespace DirectInstaller
     {
         public string ConfigFilePath { get; set; }
 
+        /// <summary>
+        /// Set by StartInstall when any component's result is Failed.
+        /// </summary>
+        public bool ComponentFailed { get; private set; }
+
         private InstallEngine _installEngine = new InstallEngine();
         private Configuration _installConfiguration;
 
@@ -81,8 +86,9 @@ namespace DirectInstaller
                 foreach (InstallComponent installComponent in installTier.Components)
                 {
                     System.Console.WriteLine("Starting install for component {0}", installComponent.Name);
-                    // A failing component is only reported; the loop goes on to the next one.
+                    // A failing component is reported and marks ComponentFailed; the loop goes on to the next one.
                     InstallResults result = _installEngine.RunInstallEngine(installComponent);
+                    if (result == InstallResults.Failed) ComponentFailed = true;
                     System.Console.WriteLine("Install for component {0} finished. Result = {1}", installComponent.Name, result.ToString());
                 }
             }

@@ -71,12 +71,16 @@ public class DirectInstallerTests
 	}
 
 	[Fact]
-	public void SilentInstallOfAComponentTheConfigurationCannotReadExitsWithOne()
+	public void SilentInstallExitsWithOneWhenTheConfigurationCannotBeReadOrAComponentFails()
 	{
 		string output = Run(out int code, "noui", "PathToConfigFile:" + Config("<Type>Zip</Type>", "<Type>Unknown</Type>"));
 
 		Assert.Equal(1, code);
 		Assert.Contains("Could not load configuration file", output);
+
+		output = Run(out code, "noui", "PathToConfigFile:" + Config("Source=\"Syrinex.Direct.config\"", "Source=\"missing.config\""), "InstallPath=" + Install);
+		Assert.Contains("Install for component Settings finished. Result = Failed", output);
+		Assert.Equal(1, code);
 	}
 
 	/// <summary>
