@@ -68,6 +68,14 @@ namespace DLLWrapperTest.Tests
             File.WriteAllLines(micrFile, new[] { "Nm=chk0.tif Mcr=T123456789T 12345U 1001 Snm=Scanner1", "Nm=chk1.tif Mcr=T123456789T 12345U 1002" });
             var results = Path.Combine(_dir, "results.txt");
 
+            // aiqa_send_with_micr with PPay_recv is no pair: the run is refused.
+            _form.Invoke((MethodInvoker)(() =>
+            {
+                Control<ComboBox>("comboBoxSendFunc").SelectedIndex = 1;
+                Control<ComboBox>("comboBoxRecvFunc").SelectedIndex = 3;
+            }));
+            Assert.False(Form1.m_match_send_recv);
+
             _form.Invoke((MethodInvoker)(() =>
             {
                 Type("textBoxImgDir", images);

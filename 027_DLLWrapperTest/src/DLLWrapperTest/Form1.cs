@@ -1354,9 +1354,9 @@ namespace DLLWrapperTest
                 return false;
             }
 
-            // Can't have aiqa_send_with_micr and not iqa+reco
+            // Can't have aiqa_send_with_micr and PPay_recv
             if ((m_selected_send_function_index == (int)eSendFunctionName.aiqa_send_with_micr) &&
-                (m_selected_recv_function_index == (int)eRecvFunctionName.orbocar_adv_multi_recv))
+                (m_selected_recv_function_index == (int)eRecvFunctionName.PPay_recv))
             {
                 return false;
             }
