@@ -49,8 +49,8 @@ namespace Syrinex.Direct.Branch {
       return AppendPathAndFileName(type, item.Id, FileAppendTable, dirs);
     }
     /// <summary>
-    /// Black and colour images of one side share a suffix, so they map to the same cached file
-    /// name.
+    /// Black and colour images of one side share a suffix; their extensions (BitonalFormat,
+    /// GrayscaleFormat) keep the cached files apart.
     /// </summary>
     protected static void InitFileAppendTable(Hashtable table) {
       table[ImageType.BackBitonal] = "b_cs";
