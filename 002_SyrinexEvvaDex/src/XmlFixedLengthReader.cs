@@ -996,6 +996,7 @@ XmlSchemaSimpleTypeRestriction;
                 }
                 if (length == -1) {
                     parsed.Append(_reader.ReadToEnd());
+                    parseChunk = parsed.ToString();
                 } else if (parsed.Length < length) {
                     int r = length - parsed.Length;
                     char[] chunk = new char[r];

@@ -42,6 +42,16 @@ namespace Syrinex.EvvaDex.Tests
             Assert.Equal("Bob  ", doc.SelectSingleNode("/f:Record/f:Name", ns).InnerText);
             Assert.Equal("123", doc.SelectSingleNode("/f:Record/f:Amount", ns).InnerText);
             Assert.True(reader.EOF);
+
+            // A last field whose type has no length or digit facet takes the rest of the text.
+            string xsd =
+                "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:n' xmlns='urn:n' elementFormDefault='qualified'>" +
+                "<xs:element name='R'><xs:complexType><xs:sequence>" +
+                "<xs:element name='K'><xs:simpleType><xs:restriction base='xs:string'><xs:maxLength value='1'/></xs:restriction></xs:simpleType></xs:element>" +
+                "<xs:element name='Rest'><xs:simpleType><xs:restriction base='xs:string'/></xs:simpleType></xs:element>" +
+                "</xs:sequence></xs:complexType></xs:element></xs:schema>";
+            reader = new XmlFixedLengthReader(new StringReader("xyz"), XmlSchema.Read(new StringReader(xsd), null));
+            Assert.Equal("<R xmlns=\"urn:n\"><K>x</K><Rest>yz</Rest></R>", reader.ReadOuterXml());
         }
 
         [Fact]
