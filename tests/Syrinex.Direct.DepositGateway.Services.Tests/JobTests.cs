@@ -343,20 +343,23 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
         [Fact]
         public void ScheduleInItsWindowRunsATaskUntilTheWindowCloses()
         {
-            TestData.UseDatabase();
+            // The database holds a schedule whose window closes in fifteen seconds and one whose window closed an hour ago.
+            DateTime now = DateTime.Now;
+            Guid openId = Guid.NewGuid(), closedId = Guid.NewGuid();
+            TestData.Run("AddMemoPostSchedule", "@ScheduleId", openId, "@Description", "open", "@Enabled", true, "@Interval", 1,
+                "@StartTime", now.AddMinutes(-1), "@EndTime", now.AddSeconds(15), "@ExportConfigId", Guid.NewGuid());
+            TestData.Run("AddMemoPostSchedule", "@ScheduleId", closedId, "@Description", "closed", "@Enabled", true, "@Interval", 1,
+                "@StartTime", now.AddHours(-2), "@EndTime", now.AddHours(-1), "@ExportConfigId", Guid.NewGuid());
             var manager = new MemoPostProcessManager();
             manager.Start();
-            for (int i = 0; i < 200 && manager.TaskScheduler == null; i++) Thread.Sleep(50);
-            // The scheduler reads the active schedules from the database, which holds none: these two join the list it keeps.
-            DateTime now = DateTime.Now;
-            var open = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddMinutes(-1), EndTime = now.AddSeconds(10) };
-            var closed = new MemoPostSchedule { ScheduleId = Guid.NewGuid(), Enabled = true, Interval = 1, StartTime = now.AddHours(-2), EndTime = now.AddHours(-1) };
-            manager.TaskScheduler.Schedules.AddRange(new[] { open, closed });
 
             MemoPostProcessTask task = null;
-            for (int i = 0; i < 100 && task == null; i++) { Thread.Sleep(50); task = manager.ProcessingTasks.FirstOrDefault(); }
+            for (int i = 0; i < 200 && task == null; i++) { Thread.Sleep(50); task = manager.ProcessingTasks.FirstOrDefault(); }
+            TestData.Run("DeleteMemoPostSchedule", "@ScheduleId", openId);
+            TestData.Run("DeleteMemoPostSchedule", "@ScheduleId", closedId);
             Assert.NotNull(task);
-            Assert.Equal(open.ScheduleId, task.ScheduleId);
+            Assert.Equal(openId, task.ScheduleId);
+            MemoPostSchedule open = manager.TaskScheduler.Schedules.Find(s => s.ScheduleId == openId), closed = manager.TaskScheduler.Schedules.Find(s => s.ScheduleId == closedId);
             Assert.True(task.IsRunning && open.IsRunning);
 
             for (int i = 0; i < 600 && manager.CompletedTasks.Count == 0; i++) Thread.Sleep(50);
