@@ -251,12 +251,12 @@ namespace Syrinex.Membership.Common
 
             if (MaxUpperCaseChars != 0)
             {
-                sb.Append("(?=(.*[A-Z]{0," + MaxUpperCaseChars + "}.*))");
+                sb.Append("(?=([^A-Z]*([A-Z][^A-Z]*){0," + MaxUpperCaseChars + "}$))");
             }
 
             if (MaxLowerCaseChars != 0)
             {
-                sb.Append("(?=(.*[a-z]{0," + MaxLowerCaseChars + "}.*))");
+                sb.Append("(?=([^a-z]*([a-z][^a-z]*){0," + MaxLowerCaseChars + "}$))");
             }
 
             if (MinRequiredNumericChars != 0)

@@ -22,7 +22,7 @@ namespace Syrinex.Membership.Common.Tests
             Assert.Equal("InvalidPassword True", result);
 
             Assert.Equal("BlacklistedPasswordException: The password contains a blacklisted word: 'password'", WebApp.Run(() =>
-                Membership.Provider.CreateUser("bob", "Password#12", "bob@example.com", null, null, true, null, out _)?.UserName));
+                Membership.Provider.CreateUser("bob", "PassWord#12", "bob@example.com", null, null, true, null, out _)?.UserName));
             // The rules refuse the user name's fragments as written; the user-name check refuses them in any case.
             Assert.Equal("MembershipPasswordException: The password supplied does not conform to the password security policy.", WebApp.Run(() =>
                 Membership.Provider.CreateUser("bob", "Ab#12BOBx", "bob@example.com", null, null, true, null, out _)?.UserName));

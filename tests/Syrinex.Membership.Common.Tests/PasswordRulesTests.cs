@@ -25,6 +25,9 @@ namespace Syrinex.Membership.Common.Tests
             Assert.DoesNotMatch(rules, "Ab#cdEfgh");    // fewer than 2 digits
             Assert.DoesNotMatch(rules, "Ab#12cdEf&");   // '&' is not an allowed special character
             Assert.DoesNotMatch(rules, "Ab#12cdEfghij"); // longer than 12
+            Assert.Matches(rules, "ABCDEFb#12c");       // 6 upper case letters
+            Assert.DoesNotMatch(rules, "ABCDEFGb#12");   // more than 6 upper case letters
+            Assert.DoesNotMatch(rules, "abcdefgB#12");   // more than 6 lower case letters
             Assert.Contains("- contains 2 or more numeric characters.", result);
             Assert.Contains("- no more than 12 characters.", result);
             Assert.Matches(rules, result[result.Length - 1]);
