@@ -1864,12 +1864,12 @@ namespace DLLWrapperTest
             openFileDialog1.Title = "Choose micr file dialog";
 
             // Show the FileOpen dialog.
-            openFileDialog1.ShowDialog();
-            // The dialog result is not checked, so the file is parsed with whatever FileName the
-            // dialog holds, even after Cancel.
-            textBoxMicrFile.Text = openFileDialog1.FileName;
-            m_MicrFileName = textBoxMicrFile.Text;
-            ParseMicrFile();
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                textBoxMicrFile.Text = openFileDialog1.FileName;
+                m_MicrFileName = textBoxMicrFile.Text;
+                ParseMicrFile();
+            }
         }
 
         /// <summary>
@@ -1885,7 +1885,7 @@ namespace DLLWrapperTest
             // Show the FileOpen dialog. 
             openFileDialog1.ShowDialog();
 
-            // As with the MICR browse, the dialog result is not checked before parsing.
+            // The dialog result is not checked before parsing.
             textBoxRefFile.Text = openFileDialog1.FileName;
             m_RefFileName = textBoxRefFile.Text;
 
@@ -1904,7 +1904,7 @@ namespace DLLWrapperTest
 
             // Show the FileOpen dialog.
             openFileDialog1.ShowDialog();
-            // As with the MICR browse, the dialog result is not checked before parsing.
+            // The dialog result is not checked before parsing.
             textBoxPNVfile.Text = openFileDialog1.FileName;
             m_PnvFileName = textBoxPNVfile.Text;
 
