@@ -1883,13 +1883,13 @@ namespace DLLWrapperTest
             openFileDialog1.Title = "Choose Reference file dialog";
 
             // Show the FileOpen dialog. 
-            openFileDialog1.ShowDialog();
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                textBoxRefFile.Text = openFileDialog1.FileName;
+                m_RefFileName = textBoxRefFile.Text;
 
-            // The dialog result is not checked before parsing.
-            textBoxRefFile.Text = openFileDialog1.FileName;
-            m_RefFileName = textBoxRefFile.Text;
-
-            ParseReferenceFile();
+                ParseReferenceFile();
+            }
         } //buttonRefFile_Click
 
         /// <summary>
