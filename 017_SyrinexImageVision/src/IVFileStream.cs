@@ -67,9 +67,7 @@ namespace Syrinex.ImageVision
 			}
 			else if (mode == FileMode.OpenOrCreate)
 			{
-				// OpenOrCreate maps to None, which the native open is noted above as not
-				// accepting.
-				openFlag = OpenFlag.None;
+				openFlag = OpenFlag.OpenIfExists | OpenFlag.CreateIfNew;
 			}
 			else if (mode == FileMode.Truncate)
 			{

@@ -47,6 +47,14 @@ namespace Syrinex.ImageVision.Tests
                 Assert.Equal(data.Length, stream.Length);
                 Assert.Throws<InvalidOperationException>(() => stream.Write(data, 0, 1));
             }
+            using (var stream = new IVFileStream(@"\item.tif", FileMode.OpenOrCreate))
+            {
+                Assert.Equal(data.Length, stream.Length);
+            }
+            using (var stream = new IVFileStream(@"\new.tif", FileMode.OpenOrCreate))
+            {
+                Assert.Equal(0, stream.Length);
+            }
         }
 
         [Fact]
