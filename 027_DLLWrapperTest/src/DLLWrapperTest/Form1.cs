@@ -1903,12 +1903,13 @@ namespace DLLWrapperTest
             openFileDialog1.Title = "Choose PNV file dialog";
 
             // Show the FileOpen dialog.
-            openFileDialog1.ShowDialog();
-            // The dialog result is not checked before parsing.
-            textBoxPNVfile.Text = openFileDialog1.FileName;
-            m_PnvFileName = textBoxPNVfile.Text;
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                textBoxPNVfile.Text = openFileDialog1.FileName;
+                m_PnvFileName = textBoxPNVfile.Text;
 
-            ParsePnvFile();
+                ParsePnvFile();
+            }
         } //button15_Click
 
         /// <summary>
