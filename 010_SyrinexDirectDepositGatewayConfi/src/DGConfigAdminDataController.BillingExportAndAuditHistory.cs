@@ -79,7 +79,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             return db.ExecuteNonQuery(dbCommand, dbTransaction);
         }
 
-        private static void RemoveXAABillingExportConfiguration(Guid xaaBillingExportConfigurationId)
+        private static void RemoveXAABillingExportConfiguration(Guid xaaBillingExportConfigurationId, DbTransaction dbTransaction)
         {
             SqlDatabase db = GetDatabase();
 
@@ -87,9 +87,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 
             db.AddInParameter(dbCommand, "@XAABillingExportConfigurationId", SqlDbType.UniqueIdentifier, xaaBillingExportConfigurationId);
 
-            // Unlike Add and Update, this runs without a transaction, so the delete commits on its
-            // own and would survive a rollback of a surrounding save.
-            db.ExecuteNonQuery(dbCommand);
+            db.ExecuteNonQuery(dbCommand, dbTransaction);
         }
         #endregion
 

@@ -327,13 +327,16 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             return db.ExecuteNonQuery(dbCommand, dbTransaction);
         }
 
-        private static void RemoveCustomerContact(Guid customerContactId)
+        private static void RemoveCustomerContact(Guid customerContactId, DbTransaction dbTransaction = null)
         {
             SqlDatabase db = GetDatabase();
             DbCommand dbCommand = db.GetStoredProcCommand("RemoveCustomerContact");
             db.AddInParameter(dbCommand, "@CustomerContactId", System.Data.SqlDbType.UniqueIdentifier, customerContactId);
-            // Runs outside any transaction, on its own connection.
-            db.ExecuteNonQuery(dbCommand);
+            // Runs in the caller's transaction when one is given, else on its own connection.
+            if (dbTransaction == null)
+                db.ExecuteNonQuery(dbCommand);
+            else
+                db.ExecuteNonQuery(dbCommand, dbTransaction);
         }
 
         /// <summary>
@@ -508,13 +511,16 @@ namespace Syrinex.Direct.DepositGateway.Configuration
             return db.ExecuteNonQuery(dbCommand, dbTransaction);
         }
 
-        private static void RemoveCustomerAddress(Guid customerAddressId)
+        private static void RemoveCustomerAddress(Guid customerAddressId, DbTransaction dbTransaction = null)
         {
             SqlDatabase db = GetDatabase();
             DbCommand dbCommand = db.GetStoredProcCommand("RemoveCustomerAddress");
             db.AddInParameter(dbCommand, "@CustomerAddressId", System.Data.SqlDbType.UniqueIdentifier, customerAddressId);
-            // Like contact removal, this runs outside the caller's transaction.
-            db.ExecuteNonQuery(dbCommand);
+            // Like contact removal, this runs in the caller's transaction when one is given.
+            if (dbTransaction == null)
+                db.ExecuteNonQuery(dbCommand);
+            else
+                db.ExecuteNonQuery(dbCommand, dbTransaction);
         }
 
         // Scanner Order

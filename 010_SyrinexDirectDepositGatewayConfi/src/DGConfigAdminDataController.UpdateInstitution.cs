@@ -433,9 +433,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     }
                     else if (institution.PrimaryContact.ObjectState == ObjectState.Remove) //remove
                     {
-                        // This removal is given no transaction, so a later rollback does not undo
-                        // it.
-                        RemoveCustomerContact(institution.PrimaryContact.CustomerContactId);
+                        RemoveCustomerContact(institution.PrimaryContact.CustomerContactId, transaction);
                     }
                 }
 
@@ -466,12 +464,12 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     }
                     else if (institution.PrimaryAddress.ObjectState == ObjectState.Remove) //remove
                     {
-                        RemoveCustomerAddress(institution.PrimaryAddress.CustomerAddressId);
+                        RemoveCustomerAddress(institution.PrimaryAddress.CustomerAddressId, transaction);
                     }
                 }
 
                 // Billing export follows the same New/Modified/Remove pattern as the contact and
-                // address. Its Remove path is also called without the transaction.
+                // address.
                 if (institution.XAABillingExportConfiguration != null)
                 {
                     if (institution.XAABillingExportConfiguration.ObjectState == ObjectState.New)
@@ -498,7 +496,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     }
                     else if (institution.XAABillingExportConfiguration.ObjectState == ObjectState.Remove) //remove
                     {
-                        RemoveXAABillingExportConfiguration(institution.XAABillingExportConfiguration.XAABillingExportConfigurationId);
+                        RemoveXAABillingExportConfiguration(institution.XAABillingExportConfiguration.XAABillingExportConfigurationId, transaction);
                     }
                 }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 
 namespace Syrinex.Direct.DepositGateway.Configuration.Tests
 {
@@ -44,6 +45,15 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
         public static void Use()
         {
             _ = Started;
+        }
+
+        /// <summary>Whether the database file, as a new connection opens it, holds the row of that table with that id.
+        /// (A rollback puts back the stand-in's tables in memory, writes outside the transaction included.)</summary>
+        public static bool Stored(string table, Guid id)
+        {
+            var data = new DataSet("SqlServerStandIn");
+            data.ReadXml("DepositGatewayTests.xml", XmlReadMode.ReadSchema);
+            return data.Tables[table].Rows.Cast<DataRow>().Any(r => r[table + "Id"].ToString() == id.ToString());
         }
     }
 }

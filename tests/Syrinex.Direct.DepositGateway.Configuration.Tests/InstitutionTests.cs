@@ -53,6 +53,13 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             Assert.Equal("Chicago", stored.PrimaryAddress.City);
             Assert.Equal(14, stored.SurveySettings.GracePeriod);
             Assert.Equal("First", DGConfigAdminDataController.GetInstitutionByName("First").Name);
+
+            // A save that removes the address and then fails on a routing number the institution lacks keeps the address.
+            stored = Edit(stored.InstitutionId);
+            stored.PrimaryAddress.ObjectState = ObjectState.Remove;
+            stored.RoutingNumbers.Add(new InstitutionRoutingNumber(ObjectState.Modify) { RoutingNumber = "999999999" });
+            Assert.ThrowsAny<Exception>(() => DGConfigAdminDataController.UpdateInstitution(stored, "admin"));
+            Assert.True(Database.Stored("CustomerAddress", stored.PrimaryAddress.CustomerAddressId));
         }
     }
 }
