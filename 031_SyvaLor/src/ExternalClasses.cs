@@ -252,6 +252,8 @@ namespace SyvaLor
             }
             catch
             {
+                // A failure anywhere in the batch is returned as -1, not as the last call's code.
+                iRet = -1;
             }
             return (iRet);
         }

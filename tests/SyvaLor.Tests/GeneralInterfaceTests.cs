@@ -35,10 +35,12 @@ namespace SyvaLor.Tests
             var gi = new GeneralInterface();
             gi.StartEngine();
             var result = new EngineResult[files.Length];
-            gi.Multysend(result, SendMode.Payee, files[0].DirectoryName, files, new[] { "JOHN SMITH", "ANN LEE" }, false);
+            Assert.Equal(0, gi.Multysend(result, SendMode.Payee, files[0].DirectoryName, files, new[] { "JOHN SMITH", "ANN LEE" }, false));
             Assert.Equal("JOHN SMITH", result[0].Fields[FieldType.Payee].Value);
             Assert.Equal(100, result[0].Fields[FieldType.Payee].Score);
             Assert.Equal(0, result[1].Fields[FieldType.Payee].Score);
+            // One issued name for two documents: the batch fails, and says so.
+            Assert.NotEqual(0, gi.Multysend(new EngineResult[files.Length], SendMode.Payee, files[0].DirectoryName, files, new[] { "JOHN SMITH" }, false));
             gi.CloseEngine();
         }
     }
