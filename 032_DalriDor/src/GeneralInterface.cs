@@ -45,8 +45,8 @@ namespace DalriDor
  
  		/// <summary>
  		/// Results land in result[j] for p_files[j], so result must be at least as long as p_files,
- 		/// and refs too in the payee mode. Exceptions are swallowed, and the return value is only
- 		/// the last engine call's code.
+ 		/// and refs too in the payee mode. An exception ends the batch and returns -1; otherwise the
+ 		/// return value is the last engine call's code.
  		/// </summary>
  		public int multysend(EngineResult[] result, SendMode mode,
             string directory,
@@ -139,6 +139,7 @@ namespace DalriDor
             }
             catch (Exception)
             {
+                int_ret = -1;
             }
 
             return int_ret;
