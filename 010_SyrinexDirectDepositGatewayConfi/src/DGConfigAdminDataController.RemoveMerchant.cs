@@ -747,9 +747,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                         ObjectState.RemovedObject)
                     {
                         // The removed contact and the removed address further down are deleted
-                        // without the transaction, and their results are ignored. A later rollback
-                        // does not undo these deletions.
-                        RemoveCustomerContact(merchantLocation.PrimaryContact.CustomerContactId);
+                        // in the transaction, and their results are ignored.
+                        RemoveCustomerContact(merchantLocation.PrimaryContact.CustomerContactId, dbTransaction);
                     }
                 }
 
@@ -778,7 +777,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     }
                     else if (merchantLocation.PrimaryAddress.ObjectState == ObjectState.RemovedObject)
                     {
-                        RemoveCustomerAddress(merchantLocation.PrimaryAddress.CustomerAddressId);
+                        RemoveCustomerAddress(merchantLocation.PrimaryAddress.CustomerAddressId, dbTransaction);
                     }
                 }
                 // The location row is updated after the contact and address so that any new ids it

@@ -499,7 +499,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                         //-------------
                     else if (merchant.PrimaryContact.ObjectState == ObjectState.Deleted)
                     {
-                        RemoveCustomerContact(merchant.PrimaryContact.CustomerContactId);
+                        RemoveCustomerContact(merchant.PrimaryContact.CustomerContactId, txn);
                     }
                 }
 
@@ -536,7 +536,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                         //-------------
                     else if (merchant.PrimaryAddress.ObjectState == ObjectState.Deleted)
                     {
-                        RemoveCustomerAddress(merchant.PrimaryAddress.CustomerAddressId);
+                        RemoveCustomerAddress(merchant.PrimaryAddress.CustomerAddressId, txn);
                     }
                 }
 

@@ -25,7 +25,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
                     if (table.Columns.Contains(column) && table.Columns[column].DataType == typeof(DateTime))
                         table.Columns[column].DefaultValue = DateTime.Now;
             // The edit-conflict checks (Check<Entity>TimeStamp) find the objects of these tests current: Success.
-            foreach (string entity in new[] { "Institution", "MerchantGroup" })
+            data.Tables.Add("MerchantTimeStamp").Columns.Add("ReturnValue", typeof(object));
+            foreach (string entity in new[] { "Institution", "MerchantGroup", "Merchant" })
                 data.Tables[entity + "TimeStamp"].Rows.Add(1);
             // The reject reasons an institution can give, as the database ships them.
             data.Tables["FIRejectReason"].Rows.Add(RejectReasonIllegible, "Illegible", "Image is illegible");

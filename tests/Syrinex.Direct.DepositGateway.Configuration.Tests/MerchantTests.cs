@@ -16,7 +16,8 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             Assert.True(DGConfigAdminDataController.AddMerchantGroup(group, "admin"));
             Assert.Equal(institution, DGConfigAdminDataController.GetMerchantGroup(group.MerchantGroupId).InstitutionId);
 
-            var merchant = new Merchant { MerchantId = Guid.NewGuid(), Name = "corner-shop", DisplayName = "Corner Shop", TaxId = string.Empty, Description = "groceries", MerchantGroupId = group.MerchantGroupId };
+            var merchant = new Merchant { MerchantId = Guid.NewGuid(), Name = "corner-shop", DisplayName = "Corner Shop", TaxId = string.Empty, Description = "groceries", MerchantGroupId = group.MerchantGroupId,
+                PrimaryAddress = new CustomerAddress { CustomerAddressId = Guid.NewGuid(), City = "Shelbyville" } };
             DGConfigAdminDataController.AddMerchant(merchant, "admin");
             Merchant stored = DGConfigAdminDataController.GetMerchant(merchant.MerchantId);
             Assert.Equal("Corner Shop", stored.DisplayName);
@@ -26,6 +27,12 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             var location = new MerchantLocation(Guid.NewGuid(), "Front counter", merchant.MerchantId, null, new CustomerAddress { CustomerAddressId = Guid.NewGuid(), City = "Springfield" }) { Name = "Front" };
             Assert.True(DGConfigAdminDataController.AddMerchantLocation(location, "admin"));
             Assert.Equal("Springfield", DGConfigAdminDataController.GetMerchantLocation(location.MerchantLocationId).PrimaryAddress.City);
+
+            // A save that removes the address and then fails on an account at a routing number the merchant lacks keeps the address.
+            stored.PrimaryAddress.ObjectState = ObjectState.Deleted;
+            stored.Accounts.Add(new MerchantAccount { Account = "1234", RoutingNumber = "999999999", State = ObjectState.New });
+            Assert.ThrowsAny<Exception>(() => DGConfigAdminDataController.UpdateMerchant(stored, "admin"));
+            Assert.True(Database.Stored("CustomerAddress", merchant.PrimaryAddress.CustomerAddressId));
         }
     }
 }
