@@ -136,8 +136,7 @@ namespace Syrinex.ImageVision
 				_canRead = ((access & FileAccess.Read) != 0);
 				_canWrite = ((access & FileAccess.Write) != 0);
 				_canSeek = true;
-				// Length is cached here and refreshed only by Flush, so writes past the end leave
-				// Length stale until Flush is called.
+				// Length is cached here; Write and SetLength keep it, and Flush re-reads it.
 				_length = GetLength();
 				if (mode == FileMode.Append)
 				{
@@ -328,6 +327,7 @@ namespace Syrinex.ImageVision
 			{
 				IVExceptionHelper.ThrowExceptionForResult(_result);
 			}
+			_length = value;
 		}
 
 		[SecuritySafeCritical]
@@ -369,6 +369,10 @@ namespace Syrinex.ImageVision
 					IVExceptionHelper.ThrowExceptionForResult(_result);
 				}
 				_position += bytesWritten;
+				if (_position > _length)
+				{
+					_length = _position;
+				}
 			}
 			finally
 			{

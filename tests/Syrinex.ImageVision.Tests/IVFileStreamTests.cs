@@ -31,6 +31,7 @@ namespace Syrinex.ImageVision.Tests
             {
                 stream.Write(data, 0, data.Length);
                 Assert.Equal(data.Length, stream.Position);
+                Assert.Equal(data.Length, stream.Length);
                 stream.Flush();
                 Assert.Equal(data.Length, stream.Length);
 
@@ -54,6 +55,8 @@ namespace Syrinex.ImageVision.Tests
             using (var stream = new IVFileStream(@"\new.tif", FileMode.OpenOrCreate))
             {
                 Assert.Equal(0, stream.Length);
+                stream.SetLength(3);
+                Assert.Equal(3, stream.Length);
             }
         }
 
