@@ -1494,11 +1494,11 @@ namespace CaptureServerUploadService
                     using (System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(
                         zipStream, System.IO.Compression.CompressionMode.Compress, true))
                     {
-                        byte[] buffer = inputStream.GetBuffer();
+                        byte[] buffer = inputStream.ToArray();
                         gzip.Write(buffer, 0, buffer.Length);
                     }
                     //Node content is in Base64String 
-                    node.InnerText = Convert.ToBase64String(zipStream.GetBuffer());
+                    node.InnerText = Convert.ToBase64String(zipStream.ToArray());
                 }
             }
 

@@ -98,6 +98,8 @@ namespace CaptureServerUploadService.Tests
             string text = null;
             Service.WaitFor(() => Service.Gateway.Kept("Message").Select(Unzipped).Any(t => (text = t) != null && t.Contains(run.Id.ToString())), 60, "a compressed health check");
             Assert.Contains("HealthCheckMessage", text);
+            // The message text alone is compressed, with no unused buffer bytes after it.
+            Assert.Equal('>', text[text.Length - 1]);
         }
 
         private static string Unzipped(XElement message)
