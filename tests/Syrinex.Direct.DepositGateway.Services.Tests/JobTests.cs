@@ -231,7 +231,7 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
         }
 
         [Fact]
-        public void HorizonSignsOnAndPostsTheMemoOverTls()
+        public void HorizonSignsOnAndPostsTheMemoOverTlsOrPlainText()
         {
             GatewayClientTests.Isolated(() =>
             {
@@ -249,25 +249,28 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
                 var received = new List<string>();
                 var host = new Thread(() =>
                 {
-                    // Each reply comes in two TLS records; the second session's memo is rejected.
+                    // Each reply comes in two records; the second session's memo is rejected, and the third session is plain text.
                     foreach (string memoReply in new[] { "<TrnsAddMemoRs><MESSAGE><MESSAGETEXT>posted</MESSAGETEXT></MESSAGE></TrnsAddMemoRs>",
-                        "<TrnsAddMemoRs><ERROR><ERRORMSG>Invalid account</ERRORMSG></ERROR></TrnsAddMemoRs>" })
+                        "<TrnsAddMemoRs><ERROR><ERRORMSG>Invalid account</ERRORMSG></ERROR></TrnsAddMemoRs>", "<TrnsAddMemoRs><MESSAGE><MESSAGETEXT>posted</MESSAGETEXT></MESSAGE></TrnsAddMemoRs>" })
                     {
                         try
                         {
                             using (TcpClient client = listener.AcceptTcpClient())
                             using (var ssl = new SslStream(client.GetStream()))
                             {
-                                ssl.AuthenticateAsServer(certificate, false, SslProtocols.Tls12, false);
-                                var reader = new StreamReader(ssl, Encoding.ASCII);
+                                client.ReceiveTimeout = 10000;
+                                Stream stream = received.Count < 4 ? ssl : (Stream)client.GetStream();
+                                if (stream == ssl)
+                                    ssl.AuthenticateAsServer(certificate, false, SslProtocols.Tls12, false);
+                                var reader = new StreamReader(stream, Encoding.ASCII);
                                 foreach (string reply in new[] { "<SignonRs><ResponseData><JobNbr>42</JobNbr></ResponseData></SignonRs>", memoReply })
                                 {
                                     received.Add(reader.ReadLine());
                                     byte[] bytes = Encoding.ASCII.GetBytes(reply + "\r\n");
-                                    ssl.Write(bytes, 0, 20);
-                                    ssl.Flush();
+                                    stream.Write(bytes, 0, 20);
+                                    stream.Flush();
                                     Thread.Sleep(200);
-                                    ssl.Write(bytes, 20, bytes.Length - 20);
+                                    stream.Write(bytes, 20, bytes.Length - 20);
                                 }
                             }
                         }
@@ -277,18 +280,23 @@ namespace Syrinex.Direct.DepositGateway.Services.Tests
                 host.Start();
                 var job = new MemoPostJob { ItemId = Guid.NewGuid(), Account = "123456", Amount = 250.00m, TranCode = "SV37" };
                 object item = job, config = new MemoPostConfigHorizon { ServerName = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port,
-                    UserName = "teller", Password = "pw", TransactionCode = 37, AvailableAmount = 40 };
+                    UserName = "teller", Password = "pw", TransactionCode = 37, AvailableAmount = 40, SSLEnabled = true };
                 Assert.Equal(0, new MemoPostHorizon().Post(ref item, ref config));
                 var rejected = new MemoPostJob { ItemId = Guid.NewGuid(), Account = "999999", Amount = 1.00m, TranCode = "SV37" };
                 object rejectedItem = rejected;
                 Assert.Equal(0, new MemoPostHorizon().Post(ref rejectedItem, ref config));
+                var plain = new MemoPostJob { ItemId = Guid.NewGuid(), Account = "123456", Amount = 3.00m, TranCode = "SV37" };
+                object plainItem = plain;
+                ((MemoPostConfigHorizon)config).SSLEnabled = false;
+                Assert.Equal(0, new MemoPostHorizon().Post(ref plainItem, ref config));
                 host.Join(10000);
                 listener.Stop();
 
                 Assert.True(job.Status == MemoPostJob.MemoPostStatus.Success, job.ErrorMessage);
                 Assert.Equal(MemoPostJob.MemoPostStatus.Failed, rejected.Status);
                 Assert.Equal("Invalid account", rejected.ErrorMessage);
-                Assert.Equal(4, received.Count);
+                Assert.True(plain.Status == MemoPostJob.MemoPostStatus.Success, plain.ErrorMessage);
+                Assert.Equal(6, received.Count);
                 Assert.Contains("<SEQUENCE>" + job.ItemId.ToString().Substring(0, 8) + "</SEQUENCE><USERID>teller</USERID><PASSWORD>pw</PASSWORD>", received[0]);
                 Assert.Contains("<APPLCD>SV</APPLCD><ACTNBR>123456</ACTNBR><TRANCD>0000</TRANCD><TRANAMT>250.00</TRANAMT>", received[1]);
                 Assert.Contains("<AVAILAMT>100", received[1]);

@@ -292,17 +292,18 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                 string strXml = XmlFactory.ToXmlString<TrnsAddMemoRq>(CreateRequest());
                 //we write to the server our signon
                 ServicePointManager.SecurityProtocol = (Tls12);
-                // Signon and memo travel over one TLS session, in that order. This path always
-                // uses TLS, whatever SSLEnabled says.
+                // Signon and memo travel over one connection, in that order: a TLS session when
+                // SSLEnabled is set, as in Initialize, else the plain stream.
                 using (TcpClient tClient = new TcpClient(_horizonConfig.ServerName, _horizonConfig.Port))
                 {
-                    using (SslStream ssl = new SslStream(tClient.GetStream(), false, new RemoteCertificateValidationCallback(ValidateServerCertificate), null))
+                    using (Stream stream = _horizonConfig.SSLEnabled ? new SslStream(tClient.GetStream(), false, new RemoteCertificateValidationCallback(ValidateServerCertificate), null) : (Stream)tClient.GetStream())
                     {
-                        ssl.AuthenticateAsClient(_horizonConfig.ServerName, null, _Tls12, true);
+                        if (_horizonConfig.SSLEnabled)
+                            ((SslStream)stream).AuthenticateAsClient(_horizonConfig.ServerName, null, _Tls12, true);
 
                         //first we sign in 
-                        ssl.Write(writeBuffer);
-                        ReadReply(ssl, rqbuffer);
+                        stream.Write(writeBuffer, 0, writeBuffer.Length);
+                        ReadReply(stream, rqbuffer);
 
                         string strResult = Encoding.ASCII.GetString(rqbuffer);
 
@@ -313,8 +314,7 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                         int iJobNo = -1;
                         _bConnected = Int32.TryParse(rs.ResponseData.JobNbr, out iJobNo);
 
-                        // Returning here disposes the TLS stream and socket before any memo is
-                        // sent.
+                        // Returning here disposes the stream and socket before any memo is sent.
                         if (!_bConnected)
                         {
                             _mpJobData.Status = MemoPostJob.MemoPostStatus.Failed;
@@ -322,9 +322,9 @@ namespace Syrinex.Direct.DepositGateway.Services.MemoPost
                         }
 
                         //then memopost to Horizon
-                        ssl.Write(memoPostWriteBuffer);
+                        stream.Write(memoPostWriteBuffer, 0, memoPostWriteBuffer.Length);
                         // Reads until the CR that ends the reply arrives or the buffer is full.
-                        ReadReply(ssl, result);
+                        ReadReply(stream, result);
                     }
                 }
 
