@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Syrinex.Direct.Configuration;
 using Syrinex.Direct.Utility;
 using Xunit;
@@ -29,6 +31,34 @@ namespace Syrinex.Direct.Tests
                 Assert.False(unread.Passed);
                 Assert.Empty(unread.Fields);
             }
+        }
+
+        /// <summary>The engine client, whose receive waits until the test lets it go.</summary>
+        private class HeldEngine : IxvivikLib, IOrbocapi
+        {
+            public readonly ManualResetEvent Release = new ManualResetEvent(false);
+
+            int IOrbocapi.orbocar_adv_multi_recv(IntPtr fd, IxvivikAdvres[] icrRes, IxvivikField[] name_buf, int bufsize, ref int num_fields, int mode, int pack)
+            {
+                Release.WaitOne();
+                return orbocar_adv_multi_recv(fd, icrRes, name_buf, bufsize, ref num_fields, mode, pack);
+            }
+        }
+
+        [Fact]
+        public void RequestThatTimedOutIsNotCompletedAgainByItsLateResult()
+        {
+            var engine = new HeldEngine();
+            var session = new IxvivikSession(engine) { SetTimeout = 500 };
+            session.Open(new AmountRecognitionConfiguration { ServerName = "localhost", Port = 6000 });
+            IxvivikRequest request = session.IcrSendWithMicr("4713", Encoding.ASCII.GetBytes("cheque pay $12.50"), 0, "T123456789T 55501234U 1001", "", "");
+            Assert.Throws<IxvivikSessionException>(() => session.GetResults(request));
+
+            // The result arrives after the timeout; closing waits for the worker to have read it.
+            engine.Release.Set();
+            session.Dispose();
+            Assert.Equal(0, session.RequestCount);
+            Assert.Null(request.Response.Results);
         }
 
         [Fact]

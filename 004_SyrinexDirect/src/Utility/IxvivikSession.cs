@@ -217,7 +217,8 @@ namespace Syrinex.Direct.Utility
         
         /// <summary>
         /// This map holds requests sent to the engine whose results have not yet been read, keyed
-        /// by DocName.
+        /// by DocName. GetResults takes a timed-out request out of it too, so the map is changed
+        /// only under a lock on itself.
         /// </summary>
         private Dictionary<string, IxvivikRequest> _sentMap = new Dictionary<string, IxvivikRequest>();
 
@@ -512,14 +513,22 @@ namespace Syrinex.Direct.Utility
             IxvivikResponse response;
             var name = request.DocName;
 
-            // On timeout the request is completed with an error and left for the worker to remove.
-            // It may still be queued or sent, so it is not returned to the cache here. On success
-            // it is returned to the cache after its response has been read.
+            // On timeout the request is taken out of the sent map and completed with an error,
+            // unless its result was taken out first and has completed it; a queued request is left
+            // for the worker to remove. It is not returned to the cache here. On success it is
+            // returned to the cache after its response has been read.
             var completed = request.WaitToComplete();
 
             if (!completed)
             {
-                CarRequestCompleted(request, new TimeoutException("Could not get CAR result. Request timed out: " + request.DocName).Trace());
+                lock (_sentMap)
+                {
+                    if (!request.ReadyEvent.WaitOne(0))
+                    {
+                        _sentMap.Remove(request.DocName);
+                        CarRequestCompleted(request, new TimeoutException("Could not get CAR result. Request timed out: " + request.DocName).Trace());
+                    }
+                }
                 AddToClearQueue(request.DocName);
                 response = request.Response;
             }
@@ -745,13 +754,16 @@ namespace Syrinex.Direct.Utility
                 CarRequestCompleted(request, new IxvivikSessionException("Could not get CAR result. Pending request has been cancelled.").Debug());
             }    
         
-            foreach (var request in _sentMap.Values)
+            lock (_sentMap)
             {
-                CarRequestCompleted(request, new IxvivikSessionException("Could not get CAR result. Sent request has been cancelled.").Debug());
-            }
+                foreach (var request in _sentMap.Values)
+                {
+                    CarRequestCompleted(request, new IxvivikSessionException("Could not get CAR result. Sent request has been cancelled.").Debug());
+                }
 
-            // _sendMap may not be totally empty at this point in time. We may not have received all of the results.
-            _sentMap.Clear();
+                // _sendMap may not be totally empty at this point in time. We may not have received all of the results.
+                _sentMap.Clear();
+            }
         }
 
         private void CarRequestStarted(IxvivikRequest request)
@@ -1011,7 +1023,10 @@ namespace Syrinex.Direct.Utility
 
                     // This needs to be synchronized in case the user has mulitiple threads
                     // sending their stuff on a single session.
-                    _sentMap[request.DocName] = request;
+                    lock (_sentMap)
+                    {
+                        _sentMap[request.DocName] = request;
+                    }
 
                     Trace.WriteLine(string.Format("IxvivikSession:: Item {0} sent. Watermark = {1}", request.DocName, watermark));
                 }
@@ -1055,12 +1070,15 @@ namespace Syrinex.Direct.Utility
                 // Tell the user agent that the results are finished
                 IxvivikRequest request;
                 // Results are matched to requests by the docName of their first field. Results
-                // with no matching entry, including those for requests already cancelled, are
-                // dropped.
-                if (results != null && _sentMap.TryGetValue(results.Id, out request) && request != null)
+                // with no matching entry, including those for requests already cancelled or timed
+                // out, are dropped.
+                lock (_sentMap)
                 {
-                    _sentMap.Remove(results.Id);
-                    CarRequestCompleted(request, results);
+                    if (results != null && _sentMap.TryGetValue(results.Id, out request) && request != null)
+                    {
+                        _sentMap.Remove(results.Id);
+                        CarRequestCompleted(request, results);
+                    }
                 }
             }
         }
@@ -1069,6 +1087,7 @@ namespace Syrinex.Direct.Utility
         {
             // Lets clear out any requests that were canceled for some reason
             lock (_clearQueue)
+            lock (_sentMap)
             {
                 // A cancelled request may still be queued or already sent, so it is removed from
                 // whichever holds it and then returned to the cache.
