@@ -172,6 +172,18 @@ namespace Syrinex.Gui.Ultra.Tests
 		}
 
 		[Fact]
+		public void SplashForm_ClosesOnItsOwnThread()
+		{
+			SplashForm.ShowSplashForm();
+			WaitForSplash();
+			SplashForm form = SplashForm.Current;
+			form.BeginInvoke(new MethodInvoker(SplashForm.CloseForm));
+			for (int i = 0; i < 100 && SplashForm.IsVisible; i++) Thread.Sleep(50);
+			Assert.True(form.IsDisposed);
+			Assert.False(SplashForm.IsVisible);
+		}
+
+		[Fact]
 		public void WebBrowserForm_OpensWithTheAddressInItsTitle()
 		{
 			using (var form = new WebBrowserForm())

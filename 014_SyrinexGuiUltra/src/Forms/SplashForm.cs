@@ -432,7 +432,12 @@ namespace Syrinex.Gui.Ultra.Forms
                 {
                     _splashForm.Close();
                 }
-                _thread.Join();
+                // On the splash thread itself the closed form ends Application.Run once this call
+                // returns; joining there would wait for itself.
+                if (_thread != Thread.CurrentThread)
+                {
+                    _thread.Join();
+                }
                 _thread = null;
                 _splashForm = null;
             }
