@@ -172,8 +172,13 @@ namespace Syrinex.Gui.Ultra.Tests
 		}
 
 		[Fact]
-		public void SplashForm_ClosesOnItsOwnThread()
+		public void SplashForm_ClosesRightAfterShowAndOnItsOwnThread()
 		{
+			SplashForm.ShowSplashForm();
+			SplashForm.CloseForm();
+			Thread.Sleep(1000);
+			Assert.False(SplashForm.IsVisible);
+
 			SplashForm.ShowSplashForm();
 			WaitForSplash();
 			SplashForm form = SplashForm.Current;

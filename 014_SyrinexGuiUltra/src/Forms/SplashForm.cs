@@ -418,6 +418,14 @@ namespace Syrinex.Gui.Ultra.Forms
         {
             try
             {
+                // ShowSplashForm creates the form on the splash thread, so just after it the form
+                // may not exist yet, or not have the window that Invoke needs; wait while that
+                // thread runs.
+                while ((_thread != null) && _thread.IsAlive && ((_splashForm == null) || !_splashForm.IsHandleCreated))
+                {
+                    Thread.Sleep(10);
+                }
+
                 if ((_splashForm == null) || (_splashForm.IsDisposed))
                 {
                     return;
