@@ -102,6 +102,7 @@ namespace Syrinex.Install.Gui
 		public void Save(string recoveryFolder)
 		{
 			string recoveryFile = Path.Combine(recoveryFolder, RecoveryFile);
+			bool opened = false;
 
 			try
 			{
@@ -115,14 +116,16 @@ namespace Syrinex.Install.Gui
 				// recovery data.
 				using (FileStream fs = File.Open(recoveryFile, FileMode.Create, FileAccess.Write))
 				{
+					opened = true;
 					XmlSerializer serializer = new XmlSerializer(typeof(RecoveryData));
 					serializer.Serialize(fs, this);
 				}
 			}
 			catch (Exception ex)
 			{
-				// A partly written file is deleted so a later Load does not fail on broken XML.
-				File.Delete(recoveryFile);
+				// A partly written file is deleted so a later Load does not fail on broken XML. A
+				// failure before the file was opened leaves the previous recovery data in place.
+				if (opened) File.Delete(recoveryFile);
 				throw new Exception(string.Format("Could not save recovery data file '{0}'.", recoveryFile), ex);
 			}
 		}

@@ -51,6 +51,16 @@ public class InstallGuiTests
 	}
 
 	[Fact]
+	public void RecoverySaveThatFailsBeforeOpeningTheFileReportsTheSaveFailure()
+	{
+		// The folder cannot be created under a file, so Save fails in its directory step.
+		string file = Path.GetTempFileName();
+		Exception ex = Assert.Throws<Exception>(() => new RecoveryData().Save(Path.Combine(file, "recovery")));
+		Assert.StartsWith("Could not save recovery data file", ex.Message);
+		File.Delete(file);
+	}
+
+	[Fact]
 	public void SilentInstallerInstallsTheSavedSelectionWithItsCredentials()
 	{
 		string root = Path.Combine(Path.GetTempPath(), "install-gui-tests-" + Guid.NewGuid().ToString("N"));
