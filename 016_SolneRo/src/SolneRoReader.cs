@@ -854,7 +854,7 @@ namespace SolneRo {
 					ReadImageVisionItemData(ImageSide.Front, rotate180, stream);
 
 				if (primaryKey[1] == 'F' || primaryKey[1] == 'B' || primaryKey[1] == 'D') {
-					if (primaryKey[1] == 'B')
+					if (primaryKey[1] == 'B' || primaryKey[1] == 'D')
 						ReadImageVisionItemData(ImageSide.Back, rotate180, stream);
 					else
 						ReadImageVisionItemData(ImageSide.Front, rotate180, stream);

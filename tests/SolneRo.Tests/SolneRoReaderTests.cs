@@ -104,7 +104,10 @@ public class SolneRoReaderTests
     {
         var fromStream = new SolneRoReader();
         fromStream.AddImageFromStream(new MemoryStream(ImageVision("FB")));
-        foreach (var upright in new[] { new SolneRoReader(ImageVision("FB")), fromStream })
+        // "D" as the second marker names the back side too.
+        var backMarkedD = new SolneRoReader();
+        backMarkedD.AddImageFromStream(new MemoryStream(ImageVision("FD")));
+        foreach (var upright in new[] { new SolneRoReader(ImageVision("FB")), fromStream, backMarkedD })
         {
             Assert.True(CheckImages.SquareAtTopLeft(upright.GetFrontImage(ItemColorDepth.Grayscale)));
             Assert.False(CheckImages.SquareAtTopLeft(upright.GetBackImage(ItemColorDepth.Bitonal)));
