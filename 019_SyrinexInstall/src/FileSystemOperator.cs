@@ -346,9 +346,9 @@ namespace Syrinex.Install
 
                 foreach (var subDir in subDirs)
                 {
-                    // archivePath is joined by plain concatenation with no separator. Example: "a"
-                    // plus "b" gives "ab", and a null path gives just "b".
-                    if (!AddFolderToZip(archivePath + subDir.Name, subDir.FullName, ref zipFile)) success = false;
+                    // The sub-folder becomes a level of its own under archivePath: "a" and "b" give
+                    // a/b in the archive, and a null path gives just "b".
+                    if (!AddFolderToZip(Path.Combine(archivePath ?? string.Empty, subDir.Name), subDir.FullName, ref zipFile)) success = false;
                 }
                 foreach (var file in files)
                 {

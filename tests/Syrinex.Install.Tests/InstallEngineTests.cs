@@ -27,6 +27,7 @@ public class InstallEngineTests
     {
         _release.Write("files/app.config", "<configuration><appSettings><add key='greeting' value='PLACEHOLDER' /><add key='logs' value='logfiles' /></appSettings></configuration>");
         _release.Write("docs/readme.txt", "read me");
+        _release.Write("docs/guide/faq/intro.txt", "intro");
         Configuration config = _release.Load(@"<Component><Name>Files</Name><Type>Zip</Type><InstallDir>{Root}</InstallDir>
   <FileSystemTasks>
     <FileSystemTask Name='root' Type='Create' Target='{Root}' SetPermission='false' />
@@ -50,7 +51,7 @@ public class InstallEngineTests
         Assert.False(Directory.Exists(Path.Combine(_release.Install, "docs")));
         using (ZipFile zip = ZipFile.Read(Path.Combine(_release.Install, "bundle.zip")))
         {
-            Assert.Equal(new[] { "help/readme.txt" }, zip.EntryFileNames.ToArray());
+            Assert.Equal(new[] { "help/guide/faq/intro.txt", "help/readme.txt" }, zip.EntryFileNames.OrderBy(n => n).ToArray());
         }
     }
 
