@@ -756,12 +756,11 @@ namespace Syrinex.Capture
 			return DeviceGetProcessedItem(guid, micr, sequence, Config.DataDirectory);
 		}
 		/// <summary>
-		/// Gets the processed item from the configured data directory.
+		/// Gets the processed item from the given directory.
 		/// </summary>
 		public XCaptureItem DeviceGetProcessedItem(string guid, string micr, double sequence, string itemPath)
 		{
-			// The itemPath argument is discarded and Config.DataDirectory is used instead.
-			return DeviceGetProcessedItem(guid, micr, sequence, Config.DataDirectory, null);
+			return DeviceGetProcessedItem(guid, micr, sequence, itemPath, null);
 		}
 		/// <summary>
 		/// This overload provides context for business rules applied by the

@@ -208,6 +208,12 @@ public class ControlCenterTests : IDisposable
             xi = cc.DeviceGetProcessedItem(guid, ">1>", 43, Data, new StringDictionary { { "WorkType", "Retail" } });
             Assert.Equal("Retail", xi.CaptureItemData.GetValue("WorkType"));
             Assert.False(xi.Virtual);
+            // An item kept in another folder is read with its images from the folder the caller names.
+            string other = Directory.CreateDirectory(Path.Combine(root, "other")).FullName + "/";
+            File.Move(Data + guid + "f.tif", other + guid + "f.tif");
+            xi = cc.DeviceGetProcessedItem(guid, ">1>", 44, other);
+            Assert.Equal("44", xi.CaptureItemData.GetValue("SEQUENCE"));
+            Assert.Equal(items[0].FrontImage1.FileName, xi.FrontImage1.FileName);
         }
     }
 
