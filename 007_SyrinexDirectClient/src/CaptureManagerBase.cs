@@ -1659,8 +1659,9 @@ namespace Syrinex.Direct.Client
 					if (ItemInserted != null)
 						ItemInserted(this, new CaptureItemEventArgs(insertItem));
 
-					// Inserted items skip the AnalysisQueue and the pending-item count; analysis
-					// is started directly.
+					// Inserted items skip the AnalysisQueue; analysis is started directly. The
+					// pending count is taken back down in OnItemCompleted.
+					Interlocked.Increment(ref _pendingItemCount);
 					PerformAnalysis(insertItem);
 				}
 			}
@@ -1742,6 +1743,7 @@ namespace Syrinex.Direct.Client
 			if (ItemCaptured != null)
 				ItemCaptured(this, new CaptureEventArgs(item));
 
+			Interlocked.Increment(ref _pendingItemCount);
 			ThreadPool.QueueUserWorkItem(new WaitCallback(PerformAnalysisThread), item);
 			Auditor.LogMessage("Exit CaptureManagerBase.ProcessAdminRescanItem(...)", "Debug");
 		}

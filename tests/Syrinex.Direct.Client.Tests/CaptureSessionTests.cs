@@ -176,7 +176,8 @@ namespace Syrinex.Direct.Client.Tests
                 CaptureItemBase second = run.Items[1];
                 mgr.ItemInsertRequested(this, new CaptureItemEventArgs(second));
                 Load(">333>\tDBCR=Credit\tAmount=200");
-                WaitFor(() => inserted == 1 && completed == 3);
+                // The inserted item's analysis leaves nothing pending once it completes.
+                WaitFor(() => inserted == 1 && completed == 3 && !mgr.HasPendingAnalysis);
                 Assert.Equal(">333>", run.Items[1].RawMicr);
                 Assert.Equal(11d, run.Items[1].CaptureSequence);
                 Assert.Same(second, run.Items[2]);
