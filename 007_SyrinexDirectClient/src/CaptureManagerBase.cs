@@ -2024,7 +2024,7 @@ namespace Syrinex.Direct.Client
 
 				// check to see whether we keep remain in suspended state if only Iqa fails on rescan
 				if (origItem.Analysis.Status == AnalysisStatus.Suspended &&
-					rescanItem.Analysis.IqaResults.Passed == false)
+					rescanItem.Analysis.IqaResults != null && rescanItem.Analysis.IqaResults.Passed == false)
 				{
 					origItem.Analysis.Status = AnalysisStatus.Error;
 				}
