@@ -165,9 +165,19 @@ namespace Syrinex.Direct.Branch.Tests
             Assert.True(agent.Manager.TempStorageList.Contains(run.Id));
             Assert.False(File.Exists(Path.Combine(site.ServerFolder, "Runs", run.Id + ".xml")));
 
+            // Images the engine lacks are sent from the run's own folder, while an isolation folder
+            // is worked on at the same time (App.config: ProcessThreads 2).
+            string images = Path.Combine(site.ServerFolder, run.ProcessingDate.ToString("yyyyMMdd"), run.Id.ToString());
+            Directory.Delete(images, true);
+            foreach (CaptureItemBase item in run.GetAllItems())
+                item.ImageStage = ProcessingStage.Unsubmitted;
+            mgr.DataRepository.Cache.SaveRun(run);
+            Directory.CreateDirectory(Path.Combine(site.Settings.ConfigurationPath, "b"));
+            Directory.CreateDirectory(Path.Combine(site.Settings.DataCachePath, "b"));
             site.StartServer();
             agent.Manager.DoWork();
             Assert.Equal(2, ServerRun(run.Id).GetAllItems().Count());
+            Assert.Equal(4, Directory.GetFiles(images, "*.tif").Length);
         }
 
         [Fact]

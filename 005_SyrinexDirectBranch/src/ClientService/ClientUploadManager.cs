@@ -81,6 +81,11 @@ namespace Syrinex.Direct.Branch.ClientService
     /// </summary>
     private SyncronizedProperty<bool> _PendingRunUploadEnabled = new SyncronizedProperty<bool>(true);
     /// <summary>
+    /// Held while a folder's runs are worked on, so another thread cannot move the shared
+    /// ImageFileProviderBase.DefaultDirectory to its own folder meanwhile.
+    /// </summary>
+    private static readonly object DefaultDirectoryLock = new object();
+    /// <summary>
     /// The service's own config file. Renewed credentials are written back to it so that the next
     /// start logs in with them.
     /// </summary>
@@ -451,18 +456,21 @@ namespace Syrinex.Direct.Branch.ClientService
 
       if (Directory.Exists(state.Repository.Cache.CachePath))
       {
-        // Sets a static default directory. With more than one thread, folders processed at the
-        // same time share this value.
-        ImageFileProviderBase.DefaultDirectory = state.Repository.Cache.CachePath;
-        try
+        // Sets a static default directory, which the runs' image providers read. With more than
+        // one thread, the lock keeps it this folder's until its runs are done.
+        lock (DefaultDirectoryLock)
         {
-          state.ProcessReadyForEngineRuns(_PendingRunUploadEnabled);
+          ImageFileProviderBase.DefaultDirectory = state.Repository.Cache.CachePath;
+          try
+          {
+            state.ProcessReadyForEngineRuns(_PendingRunUploadEnabled);
+          }
+          catch (Exception ex)
+          {
+            Trace("Error uploading ReadyForEngine runs: " + ex);
+          }
+          CaptureRunProcessor.ProcessAllRuns(state);
         }
-        catch (Exception ex)
-        {
-          Trace("Error uploading ReadyForEngine runs: " + ex);
-        }
-        CaptureRunProcessor.ProcessAllRuns(state);
       }
     }
 
