@@ -185,7 +185,11 @@ namespace Syrinex.Membership.Common
         private string GeneratePasswordHelper(string username)
         {
             int totalChars = GetPasswordLength();
-            int numAlphaChars = totalChars - MinRequiredNumericChars - MinRequiredSpecialChars;
+            // The special characters meet both the special and the nonalphanumeric minimum. With no
+            // allowed special characters none are drawn, and a candidate that then fails the rules
+            // ends in the retry loop's configuration error.
+            int numSpecialChars = String.IsNullOrEmpty(AllowedSpecialChars) ? 0 : Math.Max(MinRequiredSpecialChars, base.MinRequiredNonAlphanumericCharacters);
+            int numAlphaChars = totalChars - MinRequiredNumericChars - numSpecialChars;
             // Letters are split evenly between cases; integer division drops the odd one.
             int numCapChars = numAlphaChars / 2;
             int numLowerChars = numAlphaChars / 2;
@@ -205,13 +209,13 @@ namespace Syrinex.Membership.Common
             // special give 8 letters, 4 upper and 4 lower; with MaxUpperCaseChars 3 that is 3
             // upper, 4 lower and 12 - 3 - 4 - 2 = 3 digits. An odd letter count also adds one
             // digit.
-            int numNumericChars = totalChars - numCapChars - numLowerChars - MinRequiredSpecialChars;
+            int numNumericChars = totalChars - numCapChars - numLowerChars - numSpecialChars;
 
             StringBuilder sb = new StringBuilder();
             sb.Append(GetRandomCapsLetter(numCapChars));
             sb.Append(GetRandomLowerLetter(numLowerChars));
             sb.Append(GetRandomIntegerString(numNumericChars));
-            sb.Append(GetRandomSpecialChar(base.MinRequiredNonAlphanumericCharacters));
+            sb.Append(GetRandomSpecialChar(numSpecialChars));
 
             // The parts are appended grouped by class, so they are shuffled to spread the classes
             // through the password.
@@ -603,7 +607,8 @@ namespace Syrinex.Membership.Common
 
         /// <summary>
         /// A configured maximum becomes the exact generated length. Otherwise the length is the sum
-        /// of the minimum counts with a floor of 12, so 4 + 3 + 2 = 9 becomes 12.
+        /// of the minimum counts or MinRequiredPasswordLength, whichever is larger, with a floor of
+        /// 12, so 4 + 3 + 2 = 9 becomes 12.
         /// </summary>
         private int GetPasswordLength()
         {
@@ -611,7 +616,7 @@ namespace Syrinex.Membership.Common
 
             if (length == 0)
             {
-                length = MinRequiredSpecialChars + MinRequiredNumericChars + (RequireUpperAndLowerCase ? 2 : 0);
+                length = Math.Max(MinRequiredPasswordLength, MinRequiredSpecialChars + MinRequiredNumericChars + (RequireUpperAndLowerCase ? 2 : 0));
                 if (length < 12)
                 {
                     length = 12;

@@ -1,4 +1,5 @@
 using System.Collections.Specialized;
+using System.Configuration.Provider;
 using System.Text.RegularExpressions;
 using System.Web.Security;
 using Xunit;
@@ -35,19 +36,39 @@ namespace Syrinex.Membership.Common.Tests
         }
 
         [Fact]
-        public void GeneratedPasswordHasBothCasesWithoutCaseMaxima()
+        public void GeneratedPasswordMeetsTheLengthAndCharacterSettings()
         {
-            string password = WebApp.Run(() =>
+            string[] passwords = WebApp.Run(() =>
             {
-                var provider = new EnhancedSyrinexSqlMembershipProvider();
-                provider.Initialize("mixed", new NameValueCollection
+                // Both cases without case maxima; one nonalphanumeric character by default, drawn from the allowed ones.
+                var mixed = new EnhancedSyrinexSqlMembershipProvider();
+                mixed.Initialize("mixed", new NameValueCollection
                 {
-                    { "connectionStringName", "SyrinexMembership" }, { "requireUpperAndLowerCase", "true" }, { "allowedSpecialChars", "!#" }
+                    { "connectionStringName", "SyrinexMembership" }, { "requireUpperAndLowerCase", "true" }, { "allowedSpecialChars", "!#" }, { "maxAllowedPasswordLength", "12" }
                 });
-                return provider.GeneratePassword("alice");
-            });
+                var longer = new EnhancedSyrinexSqlMembershipProvider();
+                longer.Initialize("longer", new NameValueCollection
+                {
+                    { "connectionStringName", "SyrinexMembership" }, { "minRequiredPasswordLength", "14" }, { "allowedSpecialChars", "!#" }
+                });
+                var noSpecials = new EnhancedSyrinexSqlMembershipProvider();
+                noSpecials.Initialize("noSpecials", new NameValueCollection { { "connectionStringName", "SyrinexMembership" } });
+                string refused;
+                try
+                {
+                    refused = noSpecials.GeneratePassword("alice");
+                }
+                catch (ProviderException e)
+                {
+                    refused = e.Message;
+                }
+                return mixed.GeneratePassword("alice") + "\n" + longer.GeneratePassword("alice") + "\n" + refused;
+            }).Split('\n');
 
-            Assert.Matches("^(?=.*[a-z])(?=.*[A-Z])[A-Za-z0-9!#]+$", password);
+            Assert.Matches("^(?=.*[a-z])(?=.*[A-Z])(?=.*[!#])[A-Za-z0-9!#]{12}$", passwords[0]);
+            Assert.Equal(14, passwords[1].Length);
+            // No allowed special character can meet the nonalphanumeric minimum.
+            Assert.Equal("Unable to generate new password.  Verify provider configuration.", passwords[2]);
         }
 
         [Fact]
