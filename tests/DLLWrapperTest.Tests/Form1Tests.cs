@@ -85,8 +85,8 @@ namespace DLLWrapperTest.Tests
                 Type("textBoxMicrFile", micrFile);
                 Type("textBoxResFile", results);
                 _form.textBox1.Text = Path.Combine(_dir, "stat.txt");
-                Control<TextBox>("textBoxSaveXml").Text = xml;
                 _form.checkBoxSaveXml.Checked = true;
+                Type("textBoxSaveXml", xml);     // typed once saving is ticked
                 _form.checkBoxMicrRepair.Checked = true;
             }));
             Assert.Equal("T123456789T 12345U 1001", Form1.m_micrs["chk0.tif"].Micr);

@@ -566,6 +566,7 @@ namespace DLLWrapperTest
             this.textBoxSaveXml.TabIndex = 31;
             this.textBoxSaveXml.Text = "D:\\Xml";
             this.textBoxSaveXml.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.textBoxSaveXml.Leave += new System.EventHandler(this.textBoxSaveXml_Leave);
             // 
             // textBoxResFile
             // 
@@ -1545,6 +1546,17 @@ namespace DLLWrapperTest
                 textBoxSaveXml.Text = m_xml_folder;
             }
         } //button14_Click
+
+        /// <summary>
+        /// Catching the event that the user left the result XML folder text box
+        /// to update the result XML folder
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void textBoxSaveXml_Leave(object sender, EventArgs e)
+        {
+            m_xml_folder = textBoxSaveXml.Text;
+        } //textBoxSaveXml_Leave
 
         /// <summary>
         /// Catching the event that the user left the result file name text box
