@@ -579,7 +579,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
 
         public static int MoveEntity(MoveLog moveInfo, string username, bool updateTranInfo, bool isRestored)
         {
-            bool isSuccess = false;
+            bool isSuccess = true;
             // True only when every entry in EntryList has WasMoved set; an empty EntryList also
             // counts as started, yet the move below then reads EntryList[0] and throws.
             bool started = moveInfo.EntryList.Find(delegate(MoveListEntry mle) { return !mle.WasMoved; }) == null;
@@ -605,14 +605,14 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                                 // example MoveId 0 becomes the id AddMoveLog returns, and any
                                 // value above 0 counts as success.
                                 moveInfo.MoveId = AddMoveLog(moveInfo, transaction);
-                                isSuccess |= (moveInfo.MoveId > 0);
+                                isSuccess &= (moveInfo.MoveId > 0);
                             }
                         }
                         else
                         {
                             // On restore the existing MoveId is flagged rather than a new log
                             // being added, so the caller must pass the id of an existing move.
-                            isSuccess |= FlagMoveLogAsRestored(moveInfo.MoveId, transaction);
+                            isSuccess &= FlagMoveLogAsRestored(moveInfo.MoveId, transaction);
                         }
 
                     }
@@ -623,7 +623,7 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                         // back.
                         foreach (MoveListEntry mle in moveInfo.EntryList)
                         {
-                            isSuccess |= AddMoveListEntryLog(moveInfo.MoveId, moveInfo.ListEntryType, mle, isRestored, transaction);
+                            isSuccess &= AddMoveListEntryLog(moveInfo.MoveId, moveInfo.ListEntryType, mle, isRestored, transaction);
                         }
                     }
                 }
@@ -634,17 +634,17 @@ namespace Syrinex.Direct.DepositGateway.Configuration
                     // Reached only when started is true; otherwise the method throws "Incorrect
                     // Move state" and the transaction is rolled back, so only a started move ever
                     // commits.
-                    isSuccess |= MoveEntryInfo(moveInfo, username, isRestored, dbo, transaction);
-                    isSuccess |= MoveListEntryDeposits(moveInfo, isRestored, transaction);
+                    isSuccess &= MoveEntryInfo(moveInfo, username, isRestored, dbo, transaction);
+                    isSuccess &= MoveListEntryDeposits(moveInfo, isRestored, transaction);
                     // Logs only the first entry of the list; with updateTranInfo set and started
                     // true, no per-entry loop runs on this path.
-                    isSuccess |= AddMoveListEntryLog(moveInfo.MoveId, moveInfo.ListEntryType, moveInfo.EntryList[0], isRestored, transaction);
+                    isSuccess &= AddMoveListEntryLog(moveInfo.MoveId, moveInfo.ListEntryType, moveInfo.EntryList[0], isRestored, transaction);
                 }
                 else
                     throw new Exception("Incorrect Move state");
 
-                // isSuccess is an OR of every step, so one step reporting success is enough to
-                // commit even if others reported failure.
+                // isSuccess is an AND of every step, so the move commits only when every step
+                // it ran reported success.
                 if (isSuccess)
                 {
                     transaction.Commit();

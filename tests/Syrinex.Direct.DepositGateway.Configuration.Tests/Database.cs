@@ -48,13 +48,13 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             _ = Started;
         }
 
-        /// <summary>Whether the database file, as a new connection opens it, holds the row of that table with that id.
+        /// <summary>Whether the database file, as a new connection opens it, holds the row of that table with that id (in its id column, or the column named).
         /// (A rollback puts back the stand-in's tables in memory, writes outside the transaction included.)</summary>
-        public static bool Stored(string table, Guid id)
+        public static bool Stored(string table, Guid id, string column = null)
         {
             var data = new DataSet("SqlServerStandIn");
             data.ReadXml("DepositGatewayTests.xml", XmlReadMode.ReadSchema);
-            return data.Tables[table].Rows.Cast<DataRow>().Any(r => r[table + "Id"].ToString() == id.ToString());
+            return data.Tables[table].Rows.Cast<DataRow>().Any(r => r[column ?? table + "Id"].ToString() == id.ToString());
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -33,6 +34,25 @@ namespace Syrinex.Direct.DepositGateway.Configuration.Tests
             stored.Accounts.Add(new MerchantAccount { Account = "1234", RoutingNumber = "999999999", State = ObjectState.New });
             Assert.ThrowsAny<Exception>(() => DGConfigAdminDataController.UpdateMerchant(stored, "admin"));
             Assert.True(Database.Stored("CustomerAddress", merchant.PrimaryAddress.CustomerAddressId));
+        }
+
+        [Fact]
+        public void MoveEntityCommitsOnlyWhenEveryStepSucceeds()
+        {
+            var group = new MerchantGroup { MerchantGroupId = Guid.NewGuid(), Name = "Old", Description = "from", InstitutionId = InstitutionTests.AddInstitution("Move bank").InstitutionId };
+            Assert.True(DGConfigAdminDataController.AddMerchantGroup(group, "admin"));
+            var merchant = new Merchant { MerchantId = Guid.NewGuid(), Name = "kiosk", DisplayName = "Kiosk", TaxId = string.Empty, Description = "papers", MerchantGroupId = group.MerchantGroupId };
+            DGConfigAdminDataController.AddMerchant(merchant, "admin");
+            var move = new MoveLog { MoveId = 7, ListEntryType = ConfigObjectType.Merchant, EntryList = new List<MoveListEntry> { new MoveListEntry { ListEntryId = merchant.MerchantId, OldName = "Kiosk" } },
+                Details = new MerchantMoveDetails { DestinationGroupId = Guid.NewGuid(), AccountConversionOption = AccountConversionOption.DontMigrateAccountInformation } };
+            Assert.Equal(7, DGConfigAdminDataController.MoveEntity(move, "admin", false, false));
+            Assert.True(Database.Stored("MoveListEntryLog", merchant.MerchantId, "ListEntryId"));
+
+            // A restore of a group entry: the entry step moves nothing and fails, while the deposit and log steps succeed.
+            var entry = new MoveListEntry { ListEntryId = Guid.NewGuid(), OldName = "Retail" };
+            var partly = new MoveLog { MoveId = 8, ListEntryType = ConfigObjectType.MerchantGroup, EntryList = new List<MoveListEntry> { entry }, Details = new MoveDetails() };
+            Assert.ThrowsAny<Exception>(() => DGConfigAdminDataController.MoveEntity(partly, "admin", false, true));
+            Assert.False(Database.Stored("MoveListEntryLog", entry.ListEntryId, "ListEntryId"));
         }
     }
 }
