@@ -1574,7 +1574,7 @@ namespace Syrinex.Direct.Client
 		/// <summary>
 		/// When the selected group is removed, the group before it is selected, or the last group
 		/// when the removed one was first or the index is out of range. Removing the last remaining
-		/// group makes the index -1, so the indexer throws.
+		/// group leaves no group selected.
 		/// </summary>
 		private void Run_GroupRemoved(object sender, ListChangedEventArgs e)
 		{
@@ -1587,7 +1587,7 @@ namespace Syrinex.Direct.Client
 				}
 				else
 				{
-					SelectedGroup = Run.Groups[Run.Groups.Count - 1];
+					SelectedGroup = Run.Groups.Count > 0 ? Run.Groups[Run.Groups.Count - 1] : null;
 				}
 			}
 		}

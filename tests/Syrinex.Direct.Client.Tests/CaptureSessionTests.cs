@@ -246,6 +246,17 @@ namespace Syrinex.Direct.Client.Tests
             Assert.Equal(Guid.Empty, new CurrentRunIdFile(Cache).GetLastKnownRunId());
         }
 
+        [Fact]
+        public void RemovingTheRunsOnlyGroupLeavesNoGroupSelected()
+        {
+            using (TestManager mgr = NewManager())
+            {
+                Transaction only = mgr.AddTransaction();
+                mgr.Run.Groups.Remove(only);
+                Assert.Null(mgr.SelectedGroup);
+            }
+        }
+
         static PhysicalItem Item(AmountType type, long amount)
         {
             var item = new PhysicalItem { AmountType = type, Amount = amount };
