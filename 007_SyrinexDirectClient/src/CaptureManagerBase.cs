@@ -1634,10 +1634,9 @@ namespace Syrinex.Direct.Client
 		{
 			Auditor.LogMessage("Enter CaptureManagerBase.ProcessInsertItem(...)", "Debug");
 			bool retVal = false;
-			// If the previous item is gone, IndexOf returns -1 and the indexer below throws before
-			// the null check is reached.
+			// If the previous item is gone, the scanned item is not added and insert mode ends.
 			int idx = Run.Items.IndexOf(_insertPrevId);
-			CaptureItemBase beforeInsert = Run.Items[idx];
+			CaptureItemBase beforeInsert = idx >= 0 ? Run.Items[idx] : null;
 			if (beforeInsert != null)
 			{
 				CaptureGroup group = beforeInsert.ParentGroup;

@@ -230,6 +230,21 @@ namespace Syrinex.Direct.Client.Tests
         }
 
         [Fact]
+        public void InsertModeEndsWhenItsReferenceItemWasRemoved()
+        {
+            Load(">1>");
+            using (TestManager mgr = NewManager())
+            {
+                CaptureItemBase item = CaptureOne(mgr);
+                mgr.ItemInsertRequested(this, new CaptureItemEventArgs(item));
+                mgr.Run.Items.Remove(item);
+                Load(">2>");
+                WaitFor(() => mgr.Mode == ScanMode.NewCapture);
+                Assert.Empty(mgr.Run.Items);
+            }
+        }
+
+        [Fact]
         public void CurrentRunIdFileFollowsTheManagersRun()
         {
             using (TestManager mgr = NewManager())
