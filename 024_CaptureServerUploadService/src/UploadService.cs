@@ -503,6 +503,7 @@ namespace CaptureServerUploadService
             // Create the WCF Service Endpoint
             if (CEServiceHost != null)
             {
+                CEServiceHost.Abort();
                 CEServiceHost.Close();
             }
             Trace("Starting CaptureEngineService...");
